@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace phoenix.compositional.text
+{
+    public class ObjectText : MonoBehaviour
+    {
+        public string Text = string.Empty;
+    }
+}

@@ -1,0 +1,14 @@
+using solnerex.core.match;
+using solnerex.core.messages;
+using JsonFx.Json;
+
+namespace phoenix.match.messages.effects
+{
+	[core.data.JSON.SolnerexJsonEffectAttribute]
+	public class MulliganEffect : EffectMessage
+	{
+		[JsonName("skipMulligan")] public bool SkipMulligan;
+
+		[JsonName("entityID")] public EntityID PlayerEntityId;
+	}
+}

@@ -1,0 +1,15 @@
+using solnerex.core.match;
+using JsonFx.Json;
+
+namespace phoenix.match.messages.effects
+{
+    [core.data.JSON.SolnerexJsonEffectAttribute]
+	public class TriggerInitiatedEffect : EffectMessage
+	{
+		[JsonName("entityID")]
+		public EntityID EntityID;
+
+		[JsonName("effectName")]
+		public string EffectName;
+	}
+}

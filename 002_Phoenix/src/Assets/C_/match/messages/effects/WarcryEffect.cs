@@ -1,0 +1,9 @@
+namespace phoenix.match.messages.effects
+{
+    [core.data.JSON.SolnerexJsonEffectAttribute]
+	public class WarcryEffect : EffectMessage
+    {
+        [JsonFx.Json.JsonName("amount")]
+		public int Amount;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using solnerex.core.game.util;
+
+namespace phoenix.localization.localeOverrides {
+    class LocaleOverrideDestroyObject : LocaleOverrideBasic {
+        public void DestroyObject(GameObject gameObject) {
+            GameObjectUtil.Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using phoenix.match.c2k;
+using UnityEngine;
+
+namespace phoenix.match.area {
+    public class SingleCardRenderer : Subscriber {
+
+        [SerializeField] SingleCardArea cardArea;
+
+        protected override void dataChanged() {
+            cardArea.Card = Data;
+        }
+    }
+}

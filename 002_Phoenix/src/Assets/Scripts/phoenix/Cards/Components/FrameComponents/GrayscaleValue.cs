@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace phoenix.cards.renderComponents
+{
+    class GrayscaleValue : MonoBehaviour
+    {
+        public float Gray;
+    }
+}

@@ -1,0 +1,20 @@
+using solnerex.core;
+using solnerex.core.archetypes;
+using solnerex.core.commerce;
+using solnerex.core.commerce.requests;
+using solnerex.core.session;
+using solnerex.core.store;
+using solnerex.core.store.items;
+using phoenix.commerce.commands;
+
+namespace phoenix.commerce
+{
+	internal static class CommerceUtils
+	{
+        public static bool CanAfford(ArchetypeID archetype, int currency, int cost)
+        {
+			WalletProvider wallets = Finder.FindOrThrow<WalletProvider>();
+			return wallets.Get(currency).GetValue() >= cost;
+        }
+	}
+}

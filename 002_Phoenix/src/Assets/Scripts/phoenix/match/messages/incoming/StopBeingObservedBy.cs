@@ -1,0 +1,12 @@
+using core.data.JSON;
+using solnerex.core.account;
+
+namespace phoenix.match.messages.incoming
+{
+    [SolnerexJsonMessageAttribute(false)]
+    class StopBeingObservedBy : NetworkMessageEvent
+    {
+        [JsonFx.Json.JsonName("accountIDs")]
+        public AccountID[] Players;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace phoenix.match.persistedEffects
+{
+    public abstract class PersistedEffect : MonoBehaviour
+    {
+        public abstract void SelfDestruct();
+    }
+}

@@ -1,0 +1,8 @@
+using solnerex.core.endorsement;
+
+namespace phoenix.scenes
+{
+    public class SceneChangeEndorser : SubscribableEndorser<SceneChangeRequest>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using solnerex.core.endorsement;
+namespace phoenix.scenes
+{
+    public class SceneChangeRequest : Request
+    {
+    }
+}

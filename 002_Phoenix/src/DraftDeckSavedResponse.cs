@@ -1,0 +1,25 @@
+using core.data;
+using core.data.JSON;
+using solnerex.core;
+using solnerex.core.deck;
+using solnerex.core.modeSelect.data;
+using JsonFx.Json;
+using phoenix;
+using phoenix.enums;
+using QueueRequestsTestCopy;
+using solnerex.core.qnextPass.data;
+using solnerex.core.settings.data;
+
+namespace solnerex.core.deck.messages
+{    
+    [SolnerexJsonMessage(false)]
+    public class DraftDeckSaved : NetworkMessageEvent
+    {
+        [JsonName("deckID")]
+        public DeckID DeckID;
+        [JsonName("deck")]
+        public SerializableDeck Deck;
+        [JsonName("validationResults")]
+        public DeckValidationResult[] Validation;
+    }
+}

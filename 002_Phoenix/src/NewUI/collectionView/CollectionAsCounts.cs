@@ -1,0 +1,6 @@
+using UnityEngine;
+using phoenix.collectionView;
+
+
+public class CollectionAsCounts : MonoBehaviour{
+}

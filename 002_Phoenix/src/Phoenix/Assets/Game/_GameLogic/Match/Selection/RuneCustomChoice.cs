@@ -1,0 +1,17 @@
+using solnerex.core.entityHolding;
+using solnerex.core.match;
+using solnerex.core.match.selection;
+using solnerex.core.rendererManagement;
+using solnerex.core.serialization;
+using UnityEngine;
+using JsonFx.Json;
+using phoenix.UI.globalNav;
+
+namespace phoenix.match.selection
+{
+	public class RuneCustomChoiceTargetInformation: CustomChoiceTargetInformation
+	{
+		[JsonName("random")]
+		public bool	Random;
+	}
+}

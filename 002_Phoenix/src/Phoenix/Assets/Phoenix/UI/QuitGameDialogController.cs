@@ -1,0 +1,16 @@
+using solnerex.core.Localization;
+using phoenix.data;
+using phoenix.enums;
+using phoenix.match.commands;
+using phoenix.match.commands.message;
+using UnityEngine;
+using phoenix.data.trophyroadEvent;
+
+namespace phoenix.UI
+{
+    public class QuitGameDialogController : MonoBehaviour
+    {
+        public QuitGameDialogButton YesButton;
+        public QuitGameDialogButton NoButton;
+    }
+}

@@ -1,0 +1,15 @@
+using core.data.JSON;
+using solnerex.core.data.composition;
+using JsonFx.Json;
+using phoenix.data.hero;
+using phoenix.inventory;
+
+namespace phoenix.profile.messages.outgoing
+{
+    [SolnerexJsonMessage(false)]
+    public class PhoenixGetProfile
+    {
+        [JsonName("name")]
+        public string Name;
+    }
+}

@@ -1,0 +1,10 @@
+using deckeditor.data;
+using phoenix.CardView;
+using UnityEngine.SceneManagement;
+
+namespace phoenix.DeckEditor.composition.commands
+{
+	public class ResetCardSetFilterCommand : ResetFilterCommand<SetFilterData>
+	{
+	}
+}

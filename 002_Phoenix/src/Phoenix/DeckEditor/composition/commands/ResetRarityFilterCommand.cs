@@ -1,0 +1,8 @@
+using deckeditor.data;
+
+namespace phoenix.DeckEditor.composition.commands
+{
+	class ResetRarityFilterCommand : ResetFilterCommand<RarityFilterData>
+	{
+	}
+}

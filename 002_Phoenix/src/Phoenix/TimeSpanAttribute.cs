@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace phoenix.time
+{
+	public class TimeSpanAttribute : PropertyAttribute
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+using UnityEngine.UI;
+using UnityEngine;
+
+namespace phoenix.match.data
+{
+    [Serializable]
+    public class CustomChoiceButtonMapping
+    {
+        public string Name;
+        public Button Button;
+    }
+}

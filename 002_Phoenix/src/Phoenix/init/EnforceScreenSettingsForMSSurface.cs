@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace phoenix.init
+{
+   public class EnforceScreenSettingsForMSSurface : MonoBehaviour
+   {
+      private void Start()
+      {
+      }
+   }
+}

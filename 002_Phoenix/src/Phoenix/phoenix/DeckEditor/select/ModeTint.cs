@@ -1,0 +1,9 @@
+using deckbuilder;
+using UnityEngine;
+
+namespace phoenix.data.DeckEditor.select
+{
+    class ModeTint : MonoBehaviour
+    {
+    }
+}

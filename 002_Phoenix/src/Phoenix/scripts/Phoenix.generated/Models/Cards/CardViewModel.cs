@@ -1,0 +1,7 @@
+namespace phoenix.data.Cards {
+	public enum Mode {
+		Detailed,
+		Tile,
+		LargeTile
+	}
+}

@@ -1,0 +1,10 @@
+using solnerex.core.data.composition;
+using phoenix.enums;
+
+namespace phoenix.data.context {
+    public class EventStateDisplay : DataComponent {
+
+        public bool PerformEventCelebration;
+        public bool PerformWinCelebration;
+    }
+}

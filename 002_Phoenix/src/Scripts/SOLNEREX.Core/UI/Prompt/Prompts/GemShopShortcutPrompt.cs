@@ -1,0 +1,9 @@
+using solnerex.core.ui.prompt.prompts;
+using UnityEngine;
+
+namespace phoenix.UI.prompt.prompts
+{
+    class GemShopShortcutPrompt : DismissablePrompt
+    {
+    }
+}

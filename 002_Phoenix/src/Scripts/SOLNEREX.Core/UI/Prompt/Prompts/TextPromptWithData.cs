@@ -1,0 +1,41 @@
+using solnerex.core.commands;
+using solnerex.core.data.composition;
+using solnerex.core.ui;
+using solnerex.core.ui.prompt.prompts;
+using solnerex.core.util;
+using phoenix.UI.prompt;
+using phoenix.UI.prompt.data;
+using phoenix.UI.prompt.prompts;
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace phoenix.UI.prompt.prompts
+{
+    public class TextPromptWithData : TextPrompt, IPromptWithData
+    {
+		public TextPromptWithData(solnerex.core.localization.LocalizedString message, solnerex.core.localization.LocalizedString submitLabel, solnerex.core.localization.LocalizedString placeholderInput = null, solnerex.core.localization.LocalizedString title = null, Func<string, bool> textValidateFunc = null) : base(message, submitLabel, placeholderInput, title, textValidateFunc)
+        {
+        }
+
+        public DataComposition PromptData
+        {
+            get
+            {
+                DataComposition data = new DataComposition(new DataComponent[] { });
+
+                data.Add(new BasicDescription(this.Message.DisplayText));
+                data.Add(new PromptButtonsData(new System.Collections.Generic.List<PromptButtonData>(
+                    new PromptButtonData[] { new PromptButtonData(this.SubmitLabel)})));
+
+                if (this.Title != null)
+                {
+                    data.Add(new BasicName(this.Title.DisplayText));
+                }
+
+                return data;
+            }
+        }
+    }
+}

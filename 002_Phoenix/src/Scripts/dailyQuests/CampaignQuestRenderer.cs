@@ -1,0 +1,40 @@
+using phoenix.campaign;
+using phoenix.campaign.data;
+using phoenix.dataBased.enums.providers;
+using phoenix.dataBased.sorting;
+using phoenix.UI.DialogUtils;
+using System;
+using System.Collections.Generic;
+using solnerex.core;
+using solnerex.core.achievements;
+using solnerex.core.data.providers;
+using UnityEngine;
+using phoenix.campaign.chapter;
+
+
+namespace phoenix.dailyQuests
+{
+	internal class CampaignQuestRenderer : Subscriber<CampaignQuestData>
+	{
+		[Serializable]
+		private class Chapter
+		{
+			public NodeChapter.Chapters ForChapter;
+			public GameObject GameObject;
+		}
+
+		[SerializeField] private List<Chapter> chapterRenderers = new List<Chapter>();
+
+		protected override void modelChanged()
+		{
+			base.modelChanged();
+
+			updateView();
+		}
+
+		private void updateView()
+		{
+			chapterRenderers.ForEach(chapter => chapter.GameObject.SetActive(chapter.ForChapter == Model.CurrentChapter));
+		}
+	}
+}

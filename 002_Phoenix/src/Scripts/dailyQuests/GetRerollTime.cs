@@ -1,0 +1,9 @@
+using solnerex.core.data.JSON;
+
+namespace phoenix.dailyQuests
+{
+	[SolnerexJsonMessage(false)]
+	public class GetRerollTime
+	{
+	}
+}

@@ -1,0 +1,17 @@
+#region
+
+using System.Collections.Generic;
+using solnerex.core.products;
+using JsonFx.Json;
+using phoenix.meta.rewards;
+
+#endregion
+
+namespace phoenix.data.rewards
+{
+    public class PhoenixFakeChestReward : PhoenixChestReward
+    {
+        [JsonName("currencies")]
+        public List<PhoenixCurrencyReward> currencies;
+    }
+}

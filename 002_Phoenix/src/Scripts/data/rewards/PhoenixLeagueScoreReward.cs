@@ -1,0 +1,8 @@
+using solnerex.core.products;
+
+namespace phoenix.data.rewards
+{
+    public class PhoenixLeagueScoreReward : RewardDefinition
+    {
+    }
+}

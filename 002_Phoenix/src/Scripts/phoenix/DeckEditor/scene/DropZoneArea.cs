@@ -1,0 +1,6 @@
+using solnerex.core;
+using phoenix.deckeditor.data;
+
+public class DropZoneArea : Subscriber<ArchetypeDragState>
+{
+}

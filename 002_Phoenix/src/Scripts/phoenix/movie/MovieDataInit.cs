@@ -1,0 +1,28 @@
+using System;
+using solnerex.core.data.composition;
+using UnityEngine;
+
+namespace phoenix.movie
+{
+	[RequireComponent(typeof(SubscriptionProvider))]
+	public class MovieDataInit : MonoBehaviour
+	{
+		[SerializeField]
+		private MovieModel movieData;
+
+		public SubscriptionProvider SubscriptionProvider
+		{
+			get { return GetComponent<SubscriptionProvider>(); }
+		}
+
+		private void Awake()
+		{
+			if (SubscriptionProvider.Data != null)
+			{
+				throw new Exception("Data already initialized!");
+			}
+
+			SubscriptionProvider.Data = new DataComposition(movieData);
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using core.data.JSON;
+using core.id;
+using core.json;
+using JsonFx.Json;
+using phoenix.enums;
+
+namespace phoenix
+{
+    [SolnerexJsonMessageAttribute(false)]
+    public class DraftModesRewards : NetworkMessageEvent
+    {
+        [JsonName("rewardsForMode")]
+        public Dictionary<DraftModes, Dictionary<int, List<ChestRewardStates>>> Rewards;
+    }
+}

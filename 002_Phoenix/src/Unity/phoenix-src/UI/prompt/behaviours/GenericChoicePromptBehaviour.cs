@@ -1,0 +1,10 @@
+using System;
+using solnerex.core.ui.prompt.behaviours;
+
+namespace phoenix.UI.prompt.behaviours
+{
+    [Serializable]
+    public sealed class GenericChoicePromptBehaviour : ResolvablePromptBehaviour<GenericChoicePrompt, int>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace phoenix.util.PrefabGameObjInspectorExtensions
+{
+    [DisallowMultipleComponent]
+    public class PrefabInstanceProtector : MonoBehaviour
+    {
+    }
+}

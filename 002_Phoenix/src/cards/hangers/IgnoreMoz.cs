@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace phoenix.cards.hangers {
+    internal class IgnoreMoz : MonoBehaviour {
+    }
+}

@@ -1,0 +1,25 @@
+using solnerex.core;
+using solnerex.core.Networking;
+using solnerex.core.session;
+using phoenix.data.events;
+using phoenix.socket;
+using phoenix.socket.events;
+using UnityEngine;
+
+namespace phoenix.data.events.renderer
+{
+
+  public class ResignEventButton:MonoBehaviour
+  {
+    public ResignEventButton()
+    { }
+
+    public void Resign()
+    {
+      EventData evnt;
+      Finder.TryFind(out evnt);
+      evnt.QuitGame();
+    }
+  }
+
+} // namespace

@@ -1,0 +1,4 @@
+using UnityEngine;
+using phoenix;
+
+public sealed class PromptRenderer : BasePromptRenderer<PromptData> { }

@@ -1,0 +1,11 @@
+using phoenix.command.ui;
+using solnerex.core.commands;
+using phoenix.UI;
+using UnityEngine;
+
+namespace phoenix.DeckEditor.exitFlow.dialogs
+{
+    public class DialogAnchor : MonoBehaviour
+    {
+    }
+}

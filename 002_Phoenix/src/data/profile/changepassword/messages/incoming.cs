@@ -1,0 +1,22 @@
+using solnerex.core.localization;
+using core.data.JSON;
+using phoenix.data;
+using phoenix.enums;
+using phoenix.server.notification;
+using phoenix.data.profile.changepassword.messages;
+using JsonFx.Json;
+
+namespace phoenix.data.profile.changepassword.messages
+{
+	[SolnerexJsonMessage(false)]
+    public class PasswordChangeFailed : NetworkMessageEvent
+    {
+		[JsonName("reason")] 
+		public LocalizableText FailureReason;
+    }
+
+    [SolnerexJsonMessage(false)]
+    public class PasswordChangeSuccessful : NetworkMessageEvent
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using core.data.JSON;
+using JsonFx.Json;
+
+namespace phoenix.campaign.messages
+{
+    [SolnerexJsonMessage(false)]
+    public class CampaignStatus : NetworkMessageEvent
+    {
+        [JsonName("opponents")]
+        public List<CampaignNodeDisplayData> Nodes;
+    }
+}

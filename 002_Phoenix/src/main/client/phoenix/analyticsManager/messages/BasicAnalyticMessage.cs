@@ -1,0 +1,38 @@
+using System;
+using System.Text;
+using UnityEngine;
+using solnerex.core.account;
+using solnerex.core.device;
+
+namespace phoenix.analytics.messages
+{
+    internal abstract class BasicAnalyticMessage : IAnalyticsMessage
+    {
+        protected abstract string endpoint();
+
+        public override string url(AnalyticsManager mgr) {
+          return mgr.URL + endpoint();
+        }
+
+        public override string body(AnalyticsManager mgr) {
+          StringBuilder bodyStr = new StringBuilder();
+          bodyStr.Append("deviceID=");
+          bodyStr.Append(WWW.EscapeURL(DeviceUniqueIdentifier.ID));
+          if (accountID != null) {
+              bodyStr.Append("&accountID=");
+              bodyStr.Append(accountID.ToString());
+          }
+          bodyStr.Append("&clientVersion=");
+          bodyStr.Append("1.15.1.2499");
+          bodyStr.Append("&clientPlatform=");
+          bodyStr.Append(Application.platform);
+          bodyStr.Append("&timestamp=");
+          bodyStr.Append(UnixTimeUtil.ToUnixTimeMilliseconds(System.DateTime.Now).ToString());
+          return bodyStr.ToString();
+        }
+
+        public override bool usePost() {
+          return false;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using core.data.JSON;
+using JsonFx.Json;
+
+namespace phoenix.commerce.external.steamStore.messages.outgoing {
+	[SolnerexJsonMessage(false)]
+	public class GetSteamUserInfo {
+
+		[JsonName("steamID")]
+		public ulong SteamID;
+	}
+}

@@ -1,0 +1,9 @@
+using core.data.JSON;
+
+namespace phoenix.commerce.messages
+{
+    [SolnerexJsonMessage(false)]
+    public class PhoenixRMTBonusAlreadyIssued : NetworkMessageEvent
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using solnerex.core.attributes;
+using solnerex.core.account;
+using JsonFx.Json;
+using phoenix.archetype.attributes;
+
+namespace phoenix.profile.messages.incoming
+{
+    /// <summary>
+    /// Profile message received from Server
+    /// </summary>
+    public class Profile : NetworkMessageEvent
+    {
+        /// <summary>
+        /// Identifier of the account(profile)
+        /// </summary>
+        [JsonName("accountID")]
+        public AccountID AccountID;
+
+        /// <summary>
+        /// Dictionary of Stats for the player.
+        /// </summary>
+        [JsonName("stats")]
+        public MutableAttributes Attributes = new MutableAttributes();
+
+        [JsonName("collectionStats")]
+        public CollectionStats CollectionStats;
+
+        [JsonName("matchHistory")]
+        public MatchHistoryItem[] MatchHistory;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using SOLNEREX;
+using solnerex.core;
+
+namespace phoenix
+{
+	public class CheckInitializeLocalCollectionView : MonoBehaviour
+	{
+		private void Start()
+		{
+			Finder.FindOrThrow<LocalCollectionViewState>().AttemptFirstTimeInitialization();
+		}
+	}
+}

@@ -1,0 +1,94 @@
+using UnityEngine;
+using SOLNEREX;
+using solnerex.core;
+using solnerex.core.archetypes;
+using phoenix.commerce;
+using phoenix.data;
+using phoenix.data.Shop;
+using phoenix.deckEditor;
+using phoenix.fx;
+using phoenix.wallet;
+using UnityEngine.Events;
+using solnerex.core.collection;
+using solnerex.core.tlys;
+
+namespace phoenix
+{
+	public sealed class StackNewFlagRenderer : VersionedSubscriber<ArchetypeStack>
+	{
+		[SerializeField] private Animator animator;
+		[SerializeField] private string animBoolParam = "isNew";
+		[SerializeField] private bool inCollectionOnly = true;
+		[SerializeField] private int suppressAfterMaximum = 4;
+		[SerializeField] private bool suppressForBasicMana = true;
+		
+		private LocalCollectionViewState localCollectionViewState;
+		private Collection collection;
+
+		protected override void start()
+		{
+			base.start();
+			localCollectionViewState = LocalCollectionViewState.Instance;
+			if( localCollectionViewState == null )
+			{
+				UnityEngine.Debug.Log( this + " is self-destructing because there is no LocalCollectionViewState to communicate with.");
+				Destroy( this );
+				return;
+			}
+			collection = Finder.FindOrThrow<Collection>();
+
+			if( animator == null )
+			{
+				animator = GetComponent<Animator>();
+			}
+			
+			localCollectionViewState.OnSeenOwnedCountChanged.AddListener(onSeenOwnedCountChanged);
+		}
+
+		protected override void onDestroy()
+		{
+			base.onDestroy();
+			if( localCollectionViewState != null )
+			{
+				localCollectionViewState.OnSeenOwnedCountChanged.RemoveListener(onSeenOwnedCountChanged);
+			}
+		}
+	
+		protected override ulong version { get { return base.version + collection.Version; } }
+		
+		protected override void dirtyUpdate()
+		{
+			if( inCollectionOnly )
+			{
+				if( model.StacksSource == null || model.StacksSource.Source != PileType.Collection )
+				{
+					Destroy(this);
+					return;
+				}
+			}
+			
+			var howShouldThisFlagBe = false;
+			int seenCount = localCollectionViewState.GetOwnedCountLastSeenByPlayer(model.Archetype.ArchetypeID);
+			if( seenCount < model.Count )
+			{
+				if( suppressAfterMaximum <= 0 || seenCount < suppressAfterMaximum )
+				{
+					if( !suppressForBasicMana || ! model.Archetype.CardTypeData.IsFreeMana )
+					{
+						howShouldThisFlagBe = true;
+					}
+				}
+			}
+			
+			animator.SetBool( animBoolParam, howShouldThisFlagBe );
+		}
+		
+		private void onSeenOwnedCountChanged( ArchetypeID archID )
+		{
+			if( archID == model.Archetype.ArchetypeID )
+			{
+				dirtyUpdate();
+			}
+		}
+	}
+}

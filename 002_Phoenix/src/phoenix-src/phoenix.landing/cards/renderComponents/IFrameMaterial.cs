@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace phoenix.cards.renderComponents
+{
+	internal interface IFrameMaterial
+	{
+		void SetFrameTexture(Texture frame);
+	}
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using core.data.JSON;
+using core.mp;
+using JsonFx.Json;
+
+namespace phoenix.leaderboards.messages.outgoing
+{
+   /// <summary>
+   /// SDK Message sent to configure what type and how many reward packs are given to players at the end of each league. 
+   /// </summary>
+   [SolnerexJsonMessage(false)]
+   public class RankRewardConfiguration : NetworkMessageEvent
+   {
+      [JsonName("packs")]
+      public int Packs = 0;
+      
+      [JsonName("rarities")]
+      public List<string> Rarities;
+   }
+}

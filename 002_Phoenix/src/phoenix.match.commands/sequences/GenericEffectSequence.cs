@@ -1,0 +1,31 @@
+using System.Collections;
+using System.Collections.Generic;
+
+using solnerex.core.commands;
+using solnerex.core.match.commands;
+using solnerex.core.match.sequence;
+
+using phoenix.command.view.sequence;
+using phoenix.match.view.sequencers;
+
+namespace phoenix.match.commands.sequences
+{
+	public sealed class GenericEffectSequence : ContextSequenceCommand
+	{
+		[SequenceCommandConstructor("GenericEffectSequence")]
+		public GenericEffectSequence(SequenceID id, string name, IList<Command> commands) : base(id, name, commands) { }
+
+
+		protected override IEnumerator executeSequence()
+		{
+			for (int i = 0; i < sequence.Count; ++i)
+			{
+				var sequenceCommand = sequence[i];
+				while (sequenceCommand.MoveNext())
+				{
+					yield return sequenceCommand.Current;
+				}
+			}
+		}
+	}
+}

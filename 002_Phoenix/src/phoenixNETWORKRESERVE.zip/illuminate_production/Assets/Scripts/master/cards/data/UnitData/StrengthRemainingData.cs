@@ -1,0 +1,7 @@
+namespace phoenix
+{
+  using solnerex.core.data.composition;
+
+  public class StrengthRemainingData : VersionedDataComponent { }
+
+}

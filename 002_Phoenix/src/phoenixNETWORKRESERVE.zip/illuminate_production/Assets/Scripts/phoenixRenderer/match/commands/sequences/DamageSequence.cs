@@ -1,0 +1,25 @@
+namespace phoenix.match.commands.sequences
+{
+  using UnityEngine;
+  using solnerex.core;
+  using solnerex.core.commands;
+  using solnerex.core.archetypes;
+  using solnerex.core.data.motion;
+  using solnerex.core.match;
+  using solnerex.core.match.commands;
+  using solnerex.core.data.motion.state;
+  using solnerex.core.geometry;
+  using solnerex.core.data.composition;
+  using solnerex.core.board.messages;
+  using phoenix;
+  using phoenix.enums;
+  using phoenix.match.commands;
+  using phoenix.data.Cards;
+  using phoenix.renderer;
+
+  class AttackerPair
+  {
+    public DamageSequence Attacker;
+    public DamageSequence Defender;
+  }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace phoenix.tools
+{
+    public class DebugToolSceneBootstrapper : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using solnerex.core.data.JSON;
+using solnerex.core.deck;
+using solnerex.core.match;
+using solnerex.core.messages;
+using JsonFx.Json;
+
+namespace phoenix.data.DeckEditor.message
+{
+    [SolnerexJsonMessage(false)]
+    public class SideboardSaved : NetworkMessageEvent
+    {
+        [JsonName("gameID")]
+        public GameID gameID;
+
+        [JsonName("deck")]
+        public SerializableDeck Deck;
+    }
+}

@@ -1,0 +1,14 @@
+using solnerex.core.data.JSON;
+using solnerex.core.messages;
+using JsonFx.Json;
+using System.Collections.Generic;
+
+namespace phoenix.commerce.messages
+{
+    [SolnerexJsonMessage(false)]
+    public class AllProducts : NetworkMessageEvent
+    {
+        [JsonName("products")]
+        public List<Archetype> products;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace phoenix.projects.phoenix.configuration
+{
+	class InitRandom: MonoBehaviour
+	{
+		void Awake()
+		{
+			Random.InitState(Time.renderedFrameCount);
+		}
+	}
+}

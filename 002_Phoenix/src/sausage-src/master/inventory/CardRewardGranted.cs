@@ -1,0 +1,8 @@
+using solnerex.core.archetypes;
+
+public class CardRewardGranted : ArchetypeRewardGranted
+{
+  public CardRewardGranted(ArchetypeComponent archetype)
+    : base(archetype)
+  {}
+}

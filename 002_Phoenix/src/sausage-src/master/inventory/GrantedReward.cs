@@ -1,0 +1,6 @@
+using solnerex.core.data;
+
+public abstract class GrantedReward : VersionedModel
+{
+  protected GrantedReward () {}
+}

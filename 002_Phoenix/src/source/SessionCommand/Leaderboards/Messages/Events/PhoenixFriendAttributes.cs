@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using JsonFx.Json;
+using solnerex.core.account;
+using solnerex.core.attributes;
+using core.data.JSON;
+using solnerex.core.session;
+using mojo.uae;
+
+namespace phoenix.leaderboards.messages.incoming
+{
+    [SolnerexJsonMessage(false)]
+    public class PhoenixFriendAttributes : NetworkMessageEvent
+    {
+        [JsonName("friendAttrs")]
+        public List<FriendAttributes> friendAttributes;
+    }
+
+    [SolnerexJsonMessage(false)]
+    public class FriendAttributes
+    {
+        [JsonName("accountID")]
+        public AccountID AccountID;
+
+        [JsonName("attrs")]
+        public IAttribute[] friendAttributes;
+    }
+}

@@ -1,0 +1,25 @@
+using JsonFx.Json;
+using System.Collections.Generic;
+using core.data.JSON;
+using solnerex.core.session;
+using mojo.uae;
+
+
+namespace phoenix.leaderboards.messages.outgoing
+{
+    [SolnerexJsonMessage(false)]
+    public class PhoenixLeagueInfo : NetworkMessageEvent
+    {
+        [JsonName("season")]
+        public int Season;
+
+        [JsonName("start")]
+        public long Start;
+
+        [JsonName("end")]
+        public long End;
+
+        [JsonName("rewardConfiguration")]
+        public Dictionary<string, RankRewardConfiguration> RewardConfiguration;
+    }
+}

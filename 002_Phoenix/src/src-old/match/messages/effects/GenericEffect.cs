@@ -1,0 +1,11 @@
+using core.data.JSON;
+
+namespace phoenix.match.messages.effects
+{
+	[SolnerexJsonEffect]
+	public class GenericEffect : EffectMessage
+	{
+		[JsonFx.Json.JsonName("key")]
+		public string Key;
+	}
+}

@@ -1,0 +1,22 @@
+using core.data.JSON;
+using solnerex.core.match;
+using phoenix.ids;
+
+namespace phoenix.match.messages.effects
+{
+	[SolnerexJsonEffect]
+	public class PhoenixModifyStackDisplay : EffectMessage
+	{
+		[JsonFx.Json.JsonName("key")]
+		public StackID Key;
+
+		[JsonFx.Json.JsonName("entityID")]
+		public EntityID EntityID;
+
+		[JsonFx.Json.JsonName("targets")]
+		public EntityListTargetResponse[] Targets;
+
+		[JsonFx.Json.JsonName("stackEffects")]
+		public AbilityStackEffects[] Effects;
+	}
+}

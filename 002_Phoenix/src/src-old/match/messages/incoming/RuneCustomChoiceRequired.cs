@@ -1,0 +1,10 @@
+using core.data.JSON;
+
+/// <summary>
+/// A serialized representation of a RuneCustomChoice.
+/// </summary>
+[SolnerexJsonMessage(false)]
+public class RuneCustomChoiceRequired : CustomChoiceRequired
+{
+
+}

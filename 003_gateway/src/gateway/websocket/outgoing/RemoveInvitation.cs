@@ -1,0 +1,12 @@
+namespace solnerex.core.platform.websocket.outgoing
+{
+  public class RemoveInvitation : OutgoingWebSocketMessage
+  {
+
+    public RemoveInvitation( string username ): base( "RemoveInvitation" )
+    {
+      Body[ "username" ] = username;
+    }
+
+  }
+}
