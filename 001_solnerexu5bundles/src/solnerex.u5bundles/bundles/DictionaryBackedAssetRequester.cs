@@ -5,8 +5,6 @@ using System.Linq;
 using UnityEngine;
 
 using solnerex.core.U5bundles.bundlemanager;
-using solnerex.core.Timeing;
-using solnerex.core.extensions;
 using solnerex.core.util;
 
 namespace solnerex.u5bundles.bundles

@@ -1,0 +1,29 @@
+// Stand-in for UnityEngine.Component: a part attached to a GameObject.
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        GameObject owner;
+
+        internal virtual void attach(GameObject go) { owner = go; }
+
+        public GameObject gameObject { get { return owner; } }
+        public Transform transform { get { return owner.transform; } }
+        public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
+
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+        public Component GetComponent(System.Type type) { return owner.GetComponent(type); }
+        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+
+        internal override void destroyNow()
+        {
+            if (destroyed) return;
+            if (this is Behaviour b) EngineLoop.ComponentDestroyed(b);
+            destroyed = true;
+            owner.components.Remove(this);
+        }
+    }
+}

@@ -1,0 +1,83 @@
+// Stand-in for the engine's coroutines: an IEnumerator stepped once a frame; a yielded IEnumerator runs nested,
+// null waits a frame, a YieldInstruction (WaitForSeconds, AsyncOperation, another Coroutine) waits until it is done.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+        internal virtual bool keepWaiting { get { return false; } }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        readonly float seconds;
+        float until = -1;
+
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+
+        internal override bool keepWaiting
+        {
+            get
+            {
+                if (until < 0) until = Time.time + seconds;
+                return Time.time < until;
+            }
+        }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        YieldInstruction waitingFor;
+        internal bool done;
+
+        internal Coroutine(IEnumerator routine) { stack.Push(routine); }
+
+        internal override bool keepWaiting { get { return !done; } }
+
+        internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
+
+        internal void Step()
+        {
+            if (done) return;
+            if (waitingFor != null)
+            {
+                if (waitingFor.keepWaiting) return;
+                waitingFor = null;
+            }
+            while (stack.Count > 0)
+            {
+                var top = stack.Peek();
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    done = true;
+                    return;
+                }
+                if (done) return;
+                if (!more)
+                {
+                    stack.Pop();
+                    continue;
+                }
+                var current = top.Current;
+                if (current is IEnumerator nested)
+                {
+                    stack.Push(nested);
+                    continue;
+                }
+                if (current is YieldInstruction instruction && instruction.keepWaiting) waitingFor = instruction;
+                return;
+            }
+            done = true;
+        }
+    }
+}

@@ -1,0 +1,94 @@
+// Stand-in for UnityEngine.GameObject: components, a transform hierarchy and the active flag.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal static readonly List<GameObject> all = new List<GameObject>();
+        internal readonly List<Component> components = new List<Component>();
+        internal bool keptOnLoad;
+        bool active = true;
+
+        public GameObject() : this("New Game Object") {}
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            all.Add(this);
+            transform = new Transform();
+            transform.attach(this);
+            this.components.Add(transform);
+            foreach (var type in components) AddComponent(type);
+        }
+
+        public Transform transform { get; private set; }
+        public GameObject gameObject { get { return this; } }
+
+        public bool activeSelf { get { return active; } }
+        public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            var before = activeInHierarchy;
+            if (before) EngineLoop.SendActivation(this, false);
+            active = value;
+            if (activeInHierarchy && !before) EngineLoop.SendActivation(this, true);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type type)
+        {
+            var component = (Component)Activator.CreateInstance(type, true);
+            component.attach(this);
+            components.Add(component);
+            EngineLoop.ComponentAdded(component);
+            return component;
+        }
+
+        public T GetComponent<T>() { return components.Where(c => c).OfType<T>().FirstOrDefault(); }
+        public Component GetComponent(Type type) { return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)); }
+        public T[] GetComponents<T>() { return components.Where(c => c).OfType<T>().ToArray(); }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var result = new List<T>();
+            collect(transform, includeInactive, result);
+            return result.ToArray();
+        }
+
+        static void collect<T>(Transform t, bool includeInactive, List<T> into)
+        {
+            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+            into.AddRange(t.gameObject.GetComponents<T>());
+            foreach (var child in t.children.ToArray()) collect(child, includeInactive, into);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var c = t.gameObject.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default(T);
+        }
+
+        internal override void destroyNow()
+        {
+            if (destroyed) return;
+            foreach (var child in transform.children.ToArray()) child.gameObject.destroyNow();
+            if (activeInHierarchy) EngineLoop.SendActivation(this, false);
+            foreach (var c in components.ToArray()) c.destroyNow();
+            transform.SetParent(null);
+            destroyed = true;
+            all.Remove(this);
+        }
+    }
+}

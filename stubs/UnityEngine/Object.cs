@@ -1,0 +1,67 @@
+// Stand-in for UnityEngine.Object: the base of everything the engine owns. A destroyed object compares equal to null.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextInstanceID = 1;
+        readonly int instanceID = nextInstanceID++;
+        internal bool destroyed;
+        string objectName;
+
+        public virtual string name { get { return objectName; } set { objectName = value; } }
+
+        public int GetInstanceID() { return instanceID; }
+
+        public override string ToString() { return name ?? GetType().Name; }
+
+        public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = ReferenceEquals(a, null) || a.destroyed;
+            bool bNull = ReferenceEquals(b, null) || b.destroyed;
+            if (aNull || bNull) return aNull && bNull;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+        public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
+        public override int GetHashCode() { return instanceID; }
+
+        public static void Destroy(Object obj) { if (obj) EngineLoop.QueueDestroy(obj); }
+        public static void Destroy(Object obj, float t) { Destroy(obj); }
+        public static void DestroyImmediate(Object obj) { if (obj) obj.destroyNow(); }
+
+        internal virtual void destroyNow() { destroyed = true; }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.keptOnLoad = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (var go in GameObject.all.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (var c in go.components)
+                {
+                    if (c && type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+                }
+            }
+            return found.ToArray();
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine.PlayerPrefs: keys and values kept in a file in the player's data folder.
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, object> values;
+
+        static string file { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+
+        static Dictionary<string, object> prefs
+        {
+            get
+            {
+                if (values == null)
+                {
+                    values = File.Exists(file) ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(file)) : new Dictionary<string, object>();
+                }
+                return values;
+            }
+        }
+
+        internal static void reload() { values = null; }
+
+        public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
+        public static void SetString(string key, string value) { set(key, value); }
+
+        static void set(string key, object value)
+        {
+            prefs[key] = value;
+            Save();
+        }
+
+        public static void Save() { File.WriteAllText(file, JsonConvert.SerializeObject(prefs)); }
+    }
+}

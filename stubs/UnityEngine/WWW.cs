@@ -1,0 +1,38 @@
+// Stand-in for UnityEngine.WWW: downloads a URL (http, https or file) in the background.
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using UnityEngine.Networking;
+
+namespace UnityEngine
+{
+    public class WWW : IDisposable
+    {
+        readonly Task<byte[]> task;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            task = Task.Run(() => load(url));
+        }
+
+        static async Task<byte[]> load(string url)
+        {
+            var uri = new Uri(url);
+            if (uri.IsFile) return File.ReadAllBytes(uri.LocalPath);
+            using (var response = await UnityWebRequest.client.GetAsync(uri))
+            {
+                response.EnsureSuccessStatusCode();
+                return await response.Content.ReadAsByteArrayAsync();
+            }
+        }
+
+        public string url { get; private set; }
+        public bool isDone { get { return task.IsCompleted; } }
+        public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
+        public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
+        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+
+        public void Dispose() {}
+    }
+}

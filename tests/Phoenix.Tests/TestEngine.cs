@@ -1,0 +1,55 @@
+using System;
+using System.Collections;
+using System.IO;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Phoenix.Tests
+{
+    /// The engine's part in a test: a fresh, empty world, objects with their components, and frames run until a routine is done.
+    public abstract class TestEngine : IDisposable
+    {
+        protected TestEngine()
+        {
+            EngineLoop.Reset(Path.Combine(Path.GetTempPath(), "phoenix-test-" + Guid.NewGuid().ToString("N")));
+        }
+
+        public virtual void Dispose()
+        {
+            EngineLoop.Reset();
+        }
+
+        protected static T Create<T>(string name = null) where T : Component
+        {
+            return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+        }
+
+        /// Runs the routine as a coroutine of the engine until it ends.
+        protected static void Run(IEnumerator routine, float timeoutSeconds = 10f)
+        {
+            var host = new GameObject("runner").AddComponent<CoroutineHost>();
+            var coroutine = host.StartCoroutine(routine);
+            bool done = false;
+            host.StartCoroutine(waitFor(coroutine, () => done = true));
+            Assert.True(EngineLoop.RunUntil(() => done, timeoutSeconds), "the routine did not end in time");
+        }
+
+        static IEnumerator waitFor(Coroutine coroutine, Action then)
+        {
+            yield return coroutine;
+            then();
+        }
+
+        protected static Platform StartPlatform()
+        {
+            var platform = new Platform(Accounts.Load(Path.Combine(AppContext.BaseDirectory, "data.json")));
+            platform.Start("http://127.0.0.1:0").Wait();
+            return platform;
+        }
+
+        public class CoroutineHost : MonoBehaviour {}
+    }
+}
