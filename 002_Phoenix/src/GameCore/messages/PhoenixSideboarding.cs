@@ -1,5 +1,5 @@
 using core.data;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.match;
 using solnerex.core.match.selection.messages;
 using JsonFx.Json;

@@ -2,7 +2,7 @@ using solnerex.core.match;
 using JsonFx.Json;
 
 namespace phoenix.match.messages.effects {
-    [core.data.JSON.SolnerexJsonEffectAttribute]
+    [solnerex.core.data.JSON.SolnerexJsonEffectAttribute]
     public class DamageEffect : EffectMessage {
         [JsonName("entityID")]
         public EntityID EntityID;

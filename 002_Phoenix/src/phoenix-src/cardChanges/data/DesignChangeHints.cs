@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using core.data;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.account;
 using JsonFx.Json;
 

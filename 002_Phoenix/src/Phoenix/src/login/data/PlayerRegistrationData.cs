@@ -1,4 +1,4 @@
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using core.user.data;
 using solnerex.core.data.composition;
 using phoenix.data.common.commands;

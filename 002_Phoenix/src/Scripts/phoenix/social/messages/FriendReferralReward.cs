@@ -1,4 +1,4 @@
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.localization;
 using solnerex.core.products;
 using JsonFx.Json;

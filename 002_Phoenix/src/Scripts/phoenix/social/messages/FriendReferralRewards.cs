@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.localization;
 using solnerex.core.products;
 using JsonFx.Json;

@@ -1,5 +1,5 @@
 using solnerex.core.localization;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using phoenix.data;
 using phoenix.enums;
 using phoenix.server.notification;

@@ -1,6 +1,6 @@
 namespace phoenix.data.league.messages
 {
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using JsonFx.Json;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using phoenix.ids;
 
 namespace phoenix.match.messages.effects

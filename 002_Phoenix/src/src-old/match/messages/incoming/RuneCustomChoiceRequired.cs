@@ -1,4 +1,4 @@
-using core.data.JSON;
+using solnerex.core.data.JSON;
 
 /// <summary>
 /// A serialized representation of a RuneCustomChoice.

@@ -4,7 +4,7 @@ using JsonFx.Json;
 
 namespace phoenix.match.messages.effects
 {
-	[core.data.JSON.SolnerexJsonEffectAttribute]
+	[solnerex.core.data.JSON.SolnerexJsonEffectAttribute]
 	public class MulliganEffect : EffectMessage
 	{
 		[JsonName("skipMulligan")] public bool SkipMulligan;

@@ -3,7 +3,7 @@ using JsonFx.Json;
 
 namespace phoenix.match.messages.effects
 {
-    [core.data.JSON.SolnerexJsonEffectAttribute]
+    [solnerex.core.data.JSON.SolnerexJsonEffectAttribute]
 	public class TriggerInitiatedEffect : EffectMessage
 	{
 		[JsonName("entityID")]

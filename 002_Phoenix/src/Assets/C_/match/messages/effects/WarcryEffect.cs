@@ -1,6 +1,6 @@
 namespace phoenix.match.messages.effects
 {
-    [core.data.JSON.SolnerexJsonEffectAttribute]
+    [solnerex.core.data.JSON.SolnerexJsonEffectAttribute]
 	public class WarcryEffect : EffectMessage
     {
         [JsonFx.Json.JsonName("amount")]

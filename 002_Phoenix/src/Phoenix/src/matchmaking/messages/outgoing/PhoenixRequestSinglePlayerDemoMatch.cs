@@ -1,4 +1,4 @@
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.matchmaking;
 using phoenix.ai;
 using phoenix.enums;

@@ -11,7 +11,7 @@ using solnerex.core.commerce;
 using solnerex.core.commerce.messages.incoming;
 using solnerex.core.commerce.messages.outgoing;
 using solnerex.core.data.composition;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.ids;
 using solnerex.core.util;
 

@@ -1,4 +1,4 @@
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.attributes;
 using JsonFx.Json;
 using phoenix.campaign.data;

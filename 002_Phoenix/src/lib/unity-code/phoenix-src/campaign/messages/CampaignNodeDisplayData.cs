@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using solnerex.core.localization;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using phoenix.enums;
 using solnerex.core.match;
 using solnerex.core.archetypes;

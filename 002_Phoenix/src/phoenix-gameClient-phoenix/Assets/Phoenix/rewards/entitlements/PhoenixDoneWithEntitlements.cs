@@ -1,5 +1,5 @@
 using JsonFx.Json;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 
 namespace phoenix
 {

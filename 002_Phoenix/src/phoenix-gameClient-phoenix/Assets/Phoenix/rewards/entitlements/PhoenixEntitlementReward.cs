@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using JsonFx.Json;
 using solnerex.core.products;
 using phoenix.data.rewards;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 
 namespace phoenix.rewards
 {

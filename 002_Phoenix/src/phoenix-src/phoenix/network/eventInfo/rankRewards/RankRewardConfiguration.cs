@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using core.mp;
 using JsonFx.Json;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using JsonFx.Json;
 using solnerex.core.account;
 using solnerex.core.attributes;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.session;
 using mojo.uae;
 

@@ -1,6 +1,6 @@
 using JsonFx.Json;
 using System.Collections.Generic;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.session;
 using mojo.uae;
 

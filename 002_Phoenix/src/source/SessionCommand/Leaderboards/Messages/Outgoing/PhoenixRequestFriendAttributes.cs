@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using JsonFx.Json;
 using solnerex.core.account;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 
 namespace phoenix.leaderboards.messages.outgoing
 {

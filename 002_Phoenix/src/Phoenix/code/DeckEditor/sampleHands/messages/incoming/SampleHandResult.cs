@@ -1,4 +1,4 @@
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.archetypes;
 using JsonFx.Json;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using JsonName = JsonFx.Json.JsonNameAttribute;
 
 namespace phoenix.commerce.messages

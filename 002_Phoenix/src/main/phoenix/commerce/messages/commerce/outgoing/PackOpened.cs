@@ -1,5 +1,5 @@
 using System.Linq;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.archetypes;
 using solnerex.core.ids;
 using Ids = solnerex.core.ids.Ids;

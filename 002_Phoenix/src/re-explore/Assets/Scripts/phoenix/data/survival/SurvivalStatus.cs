@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using core;
 using core.data;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using solnerex.core.archetypes;
 using solnerex.core.localization;
 using phoenix.data.events;

@@ -1,7 +1,7 @@
 using core;
 using phoenix.enums;
 using solnerex.core.localization;
-using core.data.JSON;
+using solnerex.core.data.JSON;
 using System.Collections.Generic;
 using solnerex.core.deck;
 using solnerex.core.archetypes;

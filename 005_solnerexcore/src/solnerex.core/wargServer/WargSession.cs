@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using JsonFx.Json;
+using Formatting = Newtonsoft.Json.Formatting;
+using JsonException = Newtonsoft.Json.JsonException;
+using Newtonsoft.Json.Linq;
+using solnerex.core.session;
+using UnityEngine;
+
+namespace solnerex.core.wargServer
+{
+    /// A session with the game server: messages written are put as JSON {"type": class name, ...} on the outgoing queue
+    /// that the transport takes them from; JSON the transport hands in is read into its message class and reaches the
+    /// listeners of its type.
+    public class WargSession
+    {
+        public enum DisconnectReasons
+        {
+            Reconnect,
+            RequestedLogout,
+            EulaDeclined,
+            MatchmakingPlayWhileNotInMatch,
+            DUPLICATE_SESSION,
+            SERVER_SHUTDOWN,
+            HEARTBEAT_FAIL,
+            SERVER_ERROR,
+            DATABASE_CONNECTION_ERROR,
+        }
+
+        readonly MessageListeners listeners = new MessageListeners();
+        readonly Queue<string> outgoing = new Queue<string>();
+
+        public bool Connected { get; private set; } = true;
+
+        /// Each message read from the server, after this session's own listeners had it.
+        public event Action<object> Received;
+
+        public void AddListener<T>(Action<T> handler) { listeners.Add(handler); }
+
+        public void AddListener<T>(Action handler) { listeners.Add<T>(handler); }
+
+        public void RemoveListener<T>(Action<T> handler) { listeners.Remove<T>(handler); }
+
+        public void RemoveListener<T>(Action handler) { listeners.Remove<T>(handler); }
+
+        public void Write(object message)
+        {
+            var json = JObject.Parse(JsonWriter.Serialize(message));
+            json.AddFirst(new JProperty("type", message.GetType().Name));
+            send(json);
+        }
+
+        public void WriteSimpleMessage(string type)
+        {
+            send(new JObject(new JProperty("type", type)));
+        }
+
+        /// The transport's side: the next message written, as JSON text.
+        public bool TryTakeOutgoing(out string json)
+        {
+            lock (outgoing)
+            {
+                json = outgoing.Count > 0 ? outgoing.Dequeue() : null;
+                return json != null;
+            }
+        }
+
+        /// The transport's side: a message from the server, read by its "type" and handed to the listeners.
+        public void Dispatch(string json)
+        {
+            object message;
+            try
+            {
+                Type messageType;
+                var type = (string)JObject.Parse(json)["type"];
+                if (!ReflectionTypeInitializer.TryGetJsonType(type, out messageType))
+                {
+                    Debug.LogWarningFormat("Ignoring a message of unknown type {0}: {1}", type, json);
+                    return;
+                }
+                message = JsonReader.Deserialize(json, messageType);
+            }
+            catch (JsonException e)
+            {
+                Debug.LogErrorFormat("Unreadable message {0}: {1}", json, e.Message);
+                return;
+            }
+            dispatch(message);
+        }
+
+        /// Ends the session; its listeners (and the provider's) get SessionProvider.Disconnected with the reason.
+        public void Disconnect(DisconnectReasons reason)
+        {
+            if (!Connected) return;
+            Connected = false;
+            lock (outgoing) outgoing.Clear();
+            dispatch(new SessionProvider.Disconnected(reason));
+        }
+
+        void dispatch(object message)
+        {
+            listeners.Dispatch(message);
+            if (Received != null) Received(message);
+        }
+
+        void send(JObject json)
+        {
+            if (!Connected)
+            {
+                Debug.LogWarningFormat("Not connected; dropping {0}", json["type"]);
+                return;
+            }
+            lock (outgoing) outgoing.Enqueue(json.ToString(Formatting.None));
+        }
+    }
+}
