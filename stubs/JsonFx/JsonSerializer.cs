@@ -1,5 +1,6 @@
 // Stand-in for JsonFx.Json's reader and writer, handing on to Newtonsoft.Json: public fields and properties,
-// under their [JsonName], leaving out [JsonIgnore]; enums are written by name.
+// under their [JsonName], leaving out [JsonIgnore]; enums are written by name; a class built from one value (an id:
+// no public fields or properties, a public constructor of one string or number, and its own ToString) is read from and written as that value.
 using System;
 using System.Reflection;
 using Newtonsoft.Json;
@@ -28,6 +29,14 @@ namespace JsonFx.Json
             NullValueHandling = NullValueHandling.Ignore,
         };
 
+        protected override JsonContract CreateContract(Type objectType)
+        {
+            var contract = base.CreateContract(objectType);
+            var constructor = ValueConverter.ConstructorOf(objectType);
+            if (constructor != null) contract.Converter = new ValueConverter(constructor);
+            return contract;
+        }
+
         protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
         {
             var property = base.CreateProperty(member, memberSerialization);
@@ -35,6 +44,41 @@ namespace JsonFx.Json
             if (name != null) property.PropertyName = name.Name;
             if (member.GetCustomAttribute<JsonIgnoreAttribute>(true) != null) property.Ignored = true;
             return property;
+        }
+    }
+
+    sealed class ValueConverter : JsonConverter
+    {
+        readonly ConstructorInfo constructor;
+
+        public ValueConverter(ConstructorInfo constructor) { this.constructor = constructor; }
+
+        internal static ConstructorInfo ConstructorOf(Type type)
+        {
+            if (!type.IsClass || type.IsAbstract || type == typeof(string) || type.GetConstructor(Type.EmptyTypes) != null) return null;
+            if (type.GetMethod("ToString", Type.EmptyTypes).DeclaringType != type || type.GetFields().Length > 0 || type.GetProperties().Length > 0) return null;
+            foreach (var constructor in type.GetConstructors())
+            {
+                var parameters = constructor.GetParameters();
+                if (parameters.Length == 1 && (parameters[0].ParameterType == typeof(string) || parameters[0].ParameterType.IsPrimitive)) return constructor;
+            }
+            return null;
+        }
+
+        public override bool CanConvert(Type objectType) { return true; }
+
+        public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null) return null;
+            var type = constructor.GetParameters()[0].ParameterType;
+            return constructor.Invoke(new[] { Convert.ChangeType(reader.Value, type, System.Globalization.CultureInfo.InvariantCulture) });
+        }
+
+        public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            var text = value.ToString();
+            if (constructor.GetParameters()[0].ParameterType == typeof(string)) writer.WriteValue(text);
+            else writer.WriteRawValue(text);
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using core;
+using solnerex.core;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.archetypes.extenders;

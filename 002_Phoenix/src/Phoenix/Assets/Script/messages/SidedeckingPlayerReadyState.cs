@@ -1,4 +1,4 @@
-using core.data;
+using solnerex.core.data;
 using solnerex.core.data.JSON;
 using solnerex.core.account;
 using JsonFx.Json;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using core;
-using core.data;
+using solnerex.core;
+using solnerex.core.data;
 using solnerex.core.data.JSON;
 using solnerex.core.archetypes;
 using solnerex.core.localization;

@@ -1,4 +1,4 @@
-using core;
+using solnerex.core;
 using phoenix.enums;
 using solnerex.core.localization;
 using solnerex.core.data.JSON;
