@@ -18,7 +18,6 @@ using System.Linq;
 using System.Collections.Generic;
 using phoenix.cards;
 using solnerex.core;
-using solnerex.core.localization.utils;
 
 public class ProductData : VersionedDataComponent
 {

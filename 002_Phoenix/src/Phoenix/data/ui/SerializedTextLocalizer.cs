@@ -1,5 +1,5 @@
 using phoenix.preferences;
-using TextLocalization;
+using static TextLocalization;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

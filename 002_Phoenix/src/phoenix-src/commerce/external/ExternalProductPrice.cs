@@ -2,7 +2,6 @@ using UnityEngine;             // MonoBehaviors, etc
 using UnityEngine.UI;          // ui components
 using solnerex.core.data.composition;
 using phoenix.localization;
-using phoenix.data.localization;
 using phoenix.data.basic;
 using solnerex.core.commerce.external;
 

@@ -10,7 +10,6 @@ using phoenix.commerce.commands;
 using phoenix.store.commands;
 using phoenix.data;
 using phoenix.data.basic;
-using phoenix.data.localization;
 using phoenix.localization;
 using phoenix.rewards;
 using solnerex.core;

@@ -13,7 +13,7 @@ using solnerex.core.settings.serverSettings.definitions;
 using solnerex.core.wargServer;
 using solnerex.core.device;
 using solnerex.core.util;
-using TextLocalization;
+using static TextLocalization;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
@@ -353,7 +353,7 @@ namespace phoenix.preferences
 
 		public Locale GetInitialLocale()
 		{
-			return IsSELROVIABuild ? Locale.ru : IsLocaleSupported(TextLocalization.TextLocalization.SystemLocale) ? TextLocalization.TextLocalization.SystemLocale : GetDefaultLocale();
+			return IsSELROVIABuild ? Locale.ru : IsLocaleSupported(TextLocalization.SystemLocale) ? TextLocalization.SystemLocale : GetDefaultLocale();
 		}
 
 		#endregion
