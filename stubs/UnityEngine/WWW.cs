@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.WWW: downloads a URL (http, https or file) in the background.
+// Stand-in for UnityEngine.WWW: downloads a URL (http, https or file) in the background; jar:file://<archive>!/<entry>
+// reads the entry from the archive, which here is a folder (the app's install folder).
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -18,6 +19,11 @@ namespace UnityEngine
 
         static async Task<byte[]> load(string url)
         {
+            if (url.StartsWith("jar:", StringComparison.Ordinal))
+            {
+                var bang = url.IndexOf("!/", StringComparison.Ordinal);
+                return File.ReadAllBytes(Path.Combine(new Uri(url.Substring(4, bang - 4)).LocalPath, url.Substring(bang + 2)));
+            }
             var uri = new Uri(url);
             if (uri.IsFile) return File.ReadAllBytes(uri.LocalPath);
             using (var response = await UnityWebRequest.client.GetAsync(uri))

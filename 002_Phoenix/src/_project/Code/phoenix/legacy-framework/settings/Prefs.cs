@@ -1,7 +1,6 @@
 using InControl;
 using JsonFx.Json;
 using solnerex.core.audio.settings;
-using solnerex.core.networking.wargServer;
 using solnerex.core.settings;
 using solnerex.core.settings.config;
 using solnerex.core.settings.config.definitions;
@@ -13,7 +12,7 @@ using solnerex.core.settings.serverSettings.definitions;
 using solnerex.core.wargServer;
 using solnerex.core.device;
 using solnerex.core.util;
-using TextLocalization;
+using static TextLocalization;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
@@ -353,7 +352,7 @@ namespace phoenix.preferences
 
 		public Locale GetInitialLocale()
 		{
-			return IsSELROVIABuild ? Locale.ru : IsLocaleSupported(TextLocalization.TextLocalization.SystemLocale) ? TextLocalization.TextLocalization.SystemLocale : GetDefaultLocale();
+			return IsSELROVIABuild ? Locale.ru : IsLocaleSupported(TextLocalization.SystemLocale) ? TextLocalization.SystemLocale : GetDefaultLocale();
 		}
 
 		#endregion

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace solnerex.core.util
+{
+    /// Small helpers for sequences.
+    public static class SOLNEREXEnumerable
+    {
+        /// A sequence of the one item.
+        public static IEnumerable<T> Only<T>(T item)
+        {
+            yield return item;
+        }
+    }
+}

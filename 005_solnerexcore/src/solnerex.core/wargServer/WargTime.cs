@@ -1,0 +1,18 @@
+namespace solnerex.core.wargServer
+{
+    /// A moment as the game server counts it: milliseconds since the Unix epoch.
+    public struct WargTime
+    {
+        public WargTime(long milliseconds)
+        {
+            Milliseconds = milliseconds;
+        }
+
+        public long Milliseconds { get; private set; }
+
+        public static WargTime FromMilliseconds(long milliseconds)
+        {
+            return new WargTime(milliseconds);
+        }
+    }
+}
