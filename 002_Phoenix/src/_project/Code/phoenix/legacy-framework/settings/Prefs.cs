@@ -1,7 +1,6 @@
 using InControl;
 using JsonFx.Json;
 using solnerex.core.audio.settings;
-using solnerex.core.networking.wargServer;
 using solnerex.core.settings;
 using solnerex.core.settings.config;
 using solnerex.core.settings.config.definitions;
