@@ -8,12 +8,31 @@ namespace solnerex.core
     {
         public static T FindOrThrow<T>()
         {
-            var found = UnityEngine.Object.FindObjectOfType(typeof(T));
-            if (found == null)
+            T found;
+            if (!TryFind(out found))
             {
                 throw new InvalidOperationException("No " + typeof(T).Name + " was found in the loaded scenes.");
             }
-            return (T)(object)found;
+            return found;
+        }
+
+        public static void FindOrThrow<T>(out T found)
+        {
+            found = FindOrThrow<T>();
+        }
+
+        public static bool TryFind<T>(out T found)
+        {
+            var match = UnityEngine.Object.FindObjectOfType(typeof(T));
+            found = match != null ? (T)(object)match : default(T);
+            return match != null;
+        }
+
+        public static T TryFind<T>()
+        {
+            T found;
+            TryFind(out found);
+            return found;
         }
     }
 }

@@ -1,56 +1,169 @@
 using System;
 using System.Collections;
+using UnityEngine;
 
 namespace solnerex.core.commands
 {
     /// The chaining of commands: each runs what it names, in order, and branches on the outcome as its name says.
     public static class CommandExtensions
     {
+        /// The routine as a command (itself when it is one).
+        public static Command AsCommand(this IEnumerator routine)
+        {
+            return routine as Command ?? new RoutineCommand(routine);
+        }
+
+        /// Runs the routine, then the next one.
+        public static Command Then(this IEnumerator first, IEnumerator next)
+        {
+            return sequence(first, _ => true, _ => next).AsCommand();
+        }
+
+        /// Runs the routine, then the action.
+        public static Command Then(this IEnumerator first, Action next)
+        {
+            return sequence(first, _ => true, _ => run(next)).AsCommand();
+        }
+
+        /// Runs the command, then the action with it.
+        public static Command Then<T>(this T first, Action<T> next) where T : IEnumerator
+        {
+            return sequence(first, _ => true, done => run(() => next(done))).AsCommand();
+        }
+
+        /// Runs the command, then the routine it leads to.
+        public static Command Then<T>(this T first, Func<T, IEnumerator> next) where T : IEnumerator
+        {
+            return sequence(first, _ => true, next).AsCommand();
+        }
+
+        /// Runs the command, then the next routine when the condition holds of it.
+        public static Command Then<T>(this T first, Func<T, bool> condition, IEnumerator next) where T : IEnumerator
+        {
+            return sequence(first, condition, _ => next).AsCommand();
+        }
+
+        /// Runs the command, then the action when the condition holds of it.
+        public static Command Then<T>(this T first, Func<T, bool> condition, Action next) where T : IEnumerator
+        {
+            return sequence(first, condition, _ => run(next)).AsCommand();
+        }
+
+        /// Runs the command, then the routine it leads to when the condition holds of it.
+        public static Command Then<T>(this T first, Func<T, bool> condition, Func<T, IEnumerator> next) where T : IEnumerator
+        {
+            return sequence(first, condition, next).AsCommand();
+        }
+
+        /// Runs the command, then one routine when the condition holds of it, else the other.
+        public static Command ThenEither<T>(this T first, Func<T, bool> condition, IEnumerator ifTrue, IEnumerator ifFalse) where T : IEnumerator
+        {
+            return sequence(first, _ => true, done => condition(done) ? ifTrue : ifFalse).AsCommand();
+        }
+
+        /// Runs the command, then one action when the condition holds of it, else the other.
+        public static Command ThenEither<T>(this T first, Func<T, bool> condition, Action ifTrue, Action ifFalse) where T : IEnumerator
+        {
+            return sequence(first, _ => true, done => run(condition(done) ? ifTrue : ifFalse)).AsCommand();
+        }
+
+        /// Runs the command, then one action with it when the condition holds of it, else the other.
+        public static Command ThenEither<T>(this T first, Func<T, bool> condition, Action<T> ifTrue, Action<T> ifFalse) where T : IEnumerator
+        {
+            return sequence(first, _ => true, done => run(() => (condition(done) ? ifTrue : ifFalse)(done))).AsCommand();
+        }
+
+        /// Runs the command; when it succeeded, then the next routine.
+        public static ConditionalCommand<T> ThenMaybe<T>(this T command, IEnumerator onSuccess) where T : IEnumerator, IFailable
+        {
+            return new ConditionalCommand<T>(command, _ => onSuccess);
+        }
+
+        /// Runs the command; when it succeeded, then the action.
+        public static ConditionalCommand<T> ThenMaybe<T>(this T command, Action onSuccess) where T : IEnumerator, IFailable
+        {
+            return new ConditionalCommand<T>(command, _ => run(onSuccess));
+        }
+
+        /// Runs the command; when it succeeded, then the action with it.
+        public static ConditionalCommand<T> ThenMaybe<T>(this T command, Action<T> onSuccess) where T : IEnumerator, IFailable
+        {
+            return new ConditionalCommand<T>(command, done => run(() => onSuccess(done)));
+        }
+
+        /// Runs the command; when it succeeded, then the routine it leads to.
+        public static ConditionalCommand<T> ThenMaybe<T>(this T command, Func<T, IEnumerator> onSuccess) where T : IEnumerator, IFailable
+        {
+            return new ConditionalCommand<T>(command, onSuccess);
+        }
+
+        /// Runs the command; when it failed, then the routine.
+        public static ConditionalCommand<T> OrElse<T>(this T command, IEnumerator onFailure) where T : IEnumerator, IFailable
+        {
+            return new ConditionalCommand<T>(command, null).OrElse(onFailure);
+        }
+
+        /// Runs the routine; its status is what the validation finds of it once it has run.
+        public static ValidatedCommand<T> Validate<T>(this T routine, Func<T, ErrorInfo> validation) where T : IEnumerator
+        {
+            return new ValidatedCommand<T>(routine, validation);
+        }
+
+        /// Runs the routine so that it can be interrupted.
+        public static InterruptableCommand WithInterrupt(this IEnumerator routine)
+        {
+            return routine as InterruptableCommand ?? new InterruptableCommand(routine);
+        }
+
+        /// Runs the routine, interrupting it as soon as the condition holds.
+        public static InterruptableCommand WithInterruptOnAction(this IEnumerator routine, Func<bool> condition)
+        {
+            var command = routine.WithInterrupt();
+            command.interruptOn(condition);
+            return command;
+        }
+
         /// Runs the routine, interrupting it once the seconds have passed.
         public static InterruptableCommand InterruptAfter(this IEnumerator routine, float seconds)
         {
-            var command = routine as InterruptableCommand ?? new InterruptableCommand(routine);
+            var command = routine.WithInterrupt();
             command.interruptAfter(seconds);
             return command;
         }
 
-        /// Runs the command; when it succeeded, then runs onSuccess with it.
-        public static ConditionalCommand<T> ThenMaybe<T>(this T command, Action<T> onSuccess) where T : IEnumerator, IFailable
+        /// Runs the routine, logging the warning once if it is still running after the seconds.
+        public static Command WarningAfter(this IEnumerator routine, float seconds, string warning)
         {
-            return new ConditionalCommand<T>(command, onSuccess);
-        }
-    }
-
-    /// A command followed by what runs when it succeeded, or else by what runs when it failed.
-    public class ConditionalCommand<T> : Command where T : IEnumerator, IFailable
-    {
-        readonly T first;
-        readonly Action<T> onSuccess;
-        Action<ErrorInfo> onFailure;
-
-        public ConditionalCommand(T first, Action<T> onSuccess)
-        {
-            this.first = first;
-            this.onSuccess = onSuccess;
+            return warnAfter(routine, seconds, warning).AsCommand();
         }
 
-        public ConditionalCommand<T> OrElse(Action<ErrorInfo> onFailure)
-        {
-            this.onFailure = onFailure;
-            return this;
-        }
-
-        protected override IEnumerator execute()
+        static IEnumerator sequence<T>(T first, Func<T, bool> condition, Func<T, IEnumerator> next) where T : IEnumerator
         {
             yield return first;
-            var status = first.Status();
-            if (status.Succeeded)
+            if (!condition(first)) yield break;
+            var then = next(first);
+            if (then != null) yield return then;
+        }
+
+        static IEnumerator run(Action action)
+        {
+            action();
+            return null;
+        }
+
+        static IEnumerator warnAfter(IEnumerator routine, float seconds, string warning)
+        {
+            float deadline = Time.time + seconds;
+            bool warned = false;
+            var steps = new NestedRoutine(routine);
+            while (steps.MoveNext())
             {
-                if (onSuccess != null) onSuccess(first);
-            }
-            else if (onFailure != null)
-            {
-                onFailure(status);
+                if (!warned && Time.time >= deadline)
+                {
+                    warned = true;
+                    Debug.LogWarning(warning);
+                }
+                yield return steps.Current;
             }
         }
     }

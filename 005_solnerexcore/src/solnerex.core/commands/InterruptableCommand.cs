@@ -1,49 +1,41 @@
+using System;
 using System.Collections;
-using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace solnerex.core.commands
 {
-    /// Runs a routine, nested routines and all, so that it can be stopped between any two steps; a routine that
-    /// receives interrupts is told. Its status is TIMEOUT when it was interrupted.
+    /// Runs a routine, nested routines and all, so that it can be stopped between any two steps; the routines running
+    /// then that receive interrupts are told. Its status is TIMEOUT when it was interrupted.
     public class InterruptableCommand : Command, IInterruptable, IFailable
     {
         readonly IEnumerator routine;
+        readonly NestedRoutine steps;
         bool interrupted;
         float timeout = -1;
+        Func<bool> interruptWhen;
 
         public InterruptableCommand(IEnumerator routine)
         {
             this.routine = routine;
+            steps = new NestedRoutine(routine);
         }
 
         internal void interruptAfter(float seconds) { timeout = seconds; }
 
+        internal void interruptOn(Func<bool> condition) { interruptWhen = condition; }
+
         protected override IEnumerator execute()
         {
             float deadline = Time.time + timeout;
-            var stack = new Stack<IEnumerator>();
-            stack.Push(routine);
-            while (stack.Count > 0)
+            while (true)
             {
-                if (interrupted) yield break;
-                if (timeout >= 0 && Time.time >= deadline)
+                if (!interrupted && ((timeout >= 0 && Time.time >= deadline) || (interruptWhen != null && interruptWhen())))
                 {
                     Interrupt();
-                    yield break;
                 }
-                var top = stack.Peek();
-                if (!top.MoveNext())
-                {
-                    stack.Pop();
-                    continue;
-                }
-                if (top.Current is IEnumerator nested)
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-                yield return top.Current;
+                if (interrupted || !steps.MoveNext()) yield break;
+                yield return steps.Current;
             }
         }
 
@@ -51,8 +43,13 @@ namespace solnerex.core.commands
         {
             if (interrupted || Completed) return;
             interrupted = true;
-            var receiver = routine as IReceivesInterrupt;
-            if (receiver != null) receiver.Interrupted();
+            foreach (var inner in steps.Running.ToList())
+            {
+                var receiver = inner as IReceivesInterrupt;
+                if (receiver != null) receiver.Interrupted();
+                var command = inner as Command;
+                if (command != null) command.abandon();
+            }
         }
 
         public bool Interrupted { get { return interrupted; } }
