@@ -1,0 +1,42 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using solnerex.core.commands;
+
+namespace solnerex.core.match.sequence.commands
+{
+    /// A server sequence run as a command: the commands of its messages, run as the sequence's executeSequence() orders them.
+    public abstract class SequenceCommand : Command
+    {
+        protected readonly IList<Command> sequence;
+
+        protected SequenceCommand(SequenceID id, string name, IList<Command> commands)
+        {
+            ID = id;
+            Name = name;
+            sequence = commands ?? new List<Command>();
+        }
+
+        public SequenceID ID { get; private set; }
+
+        public string Name { get; private set; }
+
+        public IEnumerable<Command> Sequence { get { return sequence; } }
+
+        protected abstract IEnumerator executeSequence();
+
+        protected override IEnumerator execute()
+        {
+            return executeSequence();
+        }
+
+        /// The sequence and its commands, nested sequences indented, for the log.
+        public string LogMessage()
+        {
+            return ToString() + string.Concat(sequence.Select(command =>
+                "\n  " + (command is SequenceCommand nested ? nested.LogMessage().Replace("\n", "\n  ") : command.ToString())));
+        }
+
+        public override string ToString() { return string.Format("{0} '{1}' ({2})", GetType().Name, Name, ID); }
+    }
+}
