@@ -6,7 +6,8 @@ using solnerex.core.commands;
 namespace solnerex.core.match.sequence.commands
 {
     /// A server sequence run as a command: the commands of its messages, run as the sequence's executeSequence() orders them.
-    public abstract class SequenceCommand : Command
+    /// An interrupt goes on to the commands of it that are running, then to its interrupted() hook.
+    public abstract class SequenceCommand : Command, IReceivesInterrupt
     {
         protected readonly IList<Command> sequence;
 
@@ -29,6 +30,18 @@ namespace solnerex.core.match.sequence.commands
         {
             return executeSequence();
         }
+
+        void IReceivesInterrupt.Interrupted()
+        {
+            foreach (var running in sequence.Where(command => command.Started && !command.Completed).OfType<IReceivesInterrupt>())
+            {
+                running.Interrupted();
+            }
+            interrupted();
+        }
+
+        /// Cleans up after an interrupt.
+        protected virtual void interrupted() {}
 
         /// The sequence and its commands, nested sequences indented, for the log.
         public string LogMessage()
