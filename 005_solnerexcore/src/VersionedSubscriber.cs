@@ -1,0 +1,25 @@
+using solnerex.core.data.composition;
+
+/// A subscriber that renders its model (dirtyUpdate) once it has one, and again each time the model or its version changes.
+public abstract class VersionedSubscriber<T> : Subscriber<T> where T : DataComponent, IVersionedModel
+{
+    T renderedModel;
+    ulong renderedVersion;
+
+    /// The version that decides a new render; subclasses add the versions of other things they show.
+    protected virtual ulong version
+    {
+        get { return model.Version; }
+    }
+
+    private protected override void render()
+    {
+        var now = version;
+        if (model == renderedModel && now == renderedVersion) return;
+        renderedModel = model;
+        renderedVersion = now;
+        dirtyUpdate();
+    }
+
+    protected abstract void dirtyUpdate();
+}
