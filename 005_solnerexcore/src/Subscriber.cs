@@ -1,26 +1,17 @@
 using solnerex.core.data.composition;
 using UnityEngine;
 
-/// A behaviour bound to the T component of the data held by the nearest SubscriptionProvider up its hierarchy.
-/// It follows that provider's data each frame; the hooks tell subclasses when data or model change.
-public abstract class Subscriber<T> : MonoBehaviour where T : DataComponent
+/// A behaviour that follows the data held by the nearest SubscriptionProvider up its hierarchy, each frame.
+public abstract class Subscriber : MonoBehaviour
 {
     SubscriptionProvider provider;
-    T current;
 
     /// The composition the provider holds, or null.
-    protected DataComposition data { get; private set; }
+    public DataComposition Data { get; private set; }
 
-    /// The T component of data, or null when there is none.
-    protected virtual T model
+    protected DataComposition data
     {
-        get { return current; }
-        set { current = value; }
-    }
-
-    public T Model
-    {
-        get { return model; }
+        get { return Data; }
     }
 
     void OnEnable()
@@ -31,16 +22,14 @@ public abstract class Subscriber<T> : MonoBehaviour where T : DataComponent
     void Start()
     {
         start();
-        bind();
-        if (model != null) render();
+        follow();
+        started();
     }
 
     void Update()
     {
-        bind();
-        if (model == null) return;
-        update();
-        render();
+        follow();
+        step();
     }
 
     void OnDisable()
@@ -53,26 +42,27 @@ public abstract class Subscriber<T> : MonoBehaviour where T : DataComponent
         onDestroy();
     }
 
-    /// Takes up the provider's current data and model, calling dataChanged and modelChanged when they differ.
-    void bind()
+    /// Takes up the provider's current data, calling dataChanged when it differs.
+    void follow()
     {
         if (provider == null) provider = GetComponentInParent<SubscriptionProvider>();
         var newData = provider != null ? provider.Data : null;
-        if (newData != data)
+        if (newData != Data)
         {
-            data = newData;
-            if (data != null) dataChanged();
+            Data = newData;
+            if (Data != null) dataChanged();
         }
-        var newModel = data != null ? data.TryGetOne<T>() : null;
-        if (newModel != model)
-        {
-            model = newModel;
-            if (newModel != null) modelChanged();
-        }
+        dataFollowed();
     }
 
-    /// Brings the view up to date with the model; the versioned subscriber renders here.
-    private protected virtual void render() {}
+    private protected virtual void dataFollowed() {}
+
+    private protected virtual void started() {}
+
+    private protected virtual void step()
+    {
+        update();
+    }
 
     protected virtual void start() {}
 
@@ -85,6 +75,4 @@ public abstract class Subscriber<T> : MonoBehaviour where T : DataComponent
     protected virtual void onDestroy() {}
 
     protected virtual void dataChanged() {}
-
-    protected virtual void modelChanged() {}
 }

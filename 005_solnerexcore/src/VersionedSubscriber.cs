@@ -12,8 +12,20 @@ public abstract class VersionedSubscriber<T> : Subscriber<T> where T : DataCompo
         get { return model.Version; }
     }
 
-    private protected override void render()
+    private protected override void started()
     {
+        render();
+    }
+
+    private protected override void step()
+    {
+        base.step();
+        render();
+    }
+
+    void render()
+    {
+        if (model == null) return;
         var now = version;
         if (model == renderedModel && now == renderedVersion) return;
         renderedModel = model;

@@ -7,6 +7,7 @@ using UnityEngine;
 using phoenix.commerce.messages;
 using System;
 using System.Collections.Generic;
+using solnerex.core.data.composition;
 
 namespace phoenix.commerce
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using solnerex.core.data.composition;
 
 namespace phoenix.data.Cards
 {

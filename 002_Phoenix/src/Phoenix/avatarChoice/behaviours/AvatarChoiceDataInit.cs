@@ -13,6 +13,7 @@ using solnerex.core.data;
 using System.Linq;
 using phoenix.command;
 using phoenix.data.context;
+using solnerex.core.data.composition;
 
 namespace phoenix.avatarChoice.behaviours
 {

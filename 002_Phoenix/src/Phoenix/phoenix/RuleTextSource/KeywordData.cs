@@ -6,6 +6,7 @@ using phoenix.enums;
 using System.Collections.Generic;
 using System.Text;
 using solnerex.core.util;
+using solnerex.core.data.composition;
 
 namespace phoenix.data.Cards
 {

@@ -1,4 +1,4 @@
-using solnerex.core.data.attributes;
+using solnerex.core.data.composition;
 
 namespace phoenix
 {

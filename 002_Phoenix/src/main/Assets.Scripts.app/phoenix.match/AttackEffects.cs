@@ -3,6 +3,7 @@ using phoenix.data;
 using phoenix.enums;
 using solnerex.core.ids;
 using solnerex.core.match;
+using solnerex.core.data.composition;
 
 namespace phoenix.match
 {

@@ -14,6 +14,7 @@ using System.Linq;
 using Debug = UnityEngine.Debug;
 using match = phoenix.match;
 using phoenix;
+using solnerex.core.data.composition;
 
 
 /// <summary>

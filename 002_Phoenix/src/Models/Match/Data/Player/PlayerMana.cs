@@ -3,6 +3,7 @@ using System.Linq;
 using phoenix.attributes;
 using phoenix.data;
 using phoenix.enums;
+using solnerex.core.data.composition;
 
 namespace phoenix.match.data.player
 {

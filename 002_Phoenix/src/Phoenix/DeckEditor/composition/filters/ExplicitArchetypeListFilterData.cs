@@ -1,6 +1,7 @@
 using solnerex.core.archetypes;
 using deckeditor.data;
 using phoenix.data;
+using solnerex.core.data.composition;
 
 namespace phoenix.DeckEditor.composition.filters
 {

@@ -1,3 +1,4 @@
+using solnerex.core.data.composition;
 namespace phoenix.match.selection
 {
     public class SelectionButtonsModel : VersionedModel, ISelectionPermissions

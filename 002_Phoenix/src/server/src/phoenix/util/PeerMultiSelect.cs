@@ -4,7 +4,7 @@ using solnerex.core.match;
 
 namespace phoenix.util
 {
-    class PeerMultiSelect : solnerex.core.data.providers.Subscriber<EntityComponent>, IMultiSelect
+    class PeerMultiSelect : Subscriber<EntityComponent>, IMultiSelect
     {
         IEntityComparer sortBehaviour;
         IEntityFilter filterBehaviour;

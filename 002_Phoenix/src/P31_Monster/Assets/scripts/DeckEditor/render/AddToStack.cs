@@ -4,6 +4,7 @@ using solnerex.core;
 using solnerex.core.archetypes;
 using phoenix.data.draft;
 using UnityEngine;
+using solnerex.core.data.composition;
 
 namespace phoenix.DeckEditor.render
 {

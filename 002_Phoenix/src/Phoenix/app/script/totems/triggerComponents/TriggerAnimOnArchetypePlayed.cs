@@ -5,6 +5,7 @@ using solnerex.core;
 using phoenix.match;
 using phoenix.match.events;
 using UnityEngine;
+using solnerex.core.data.composition;
 
 namespace phoenix.totems.triggerComponents
 {

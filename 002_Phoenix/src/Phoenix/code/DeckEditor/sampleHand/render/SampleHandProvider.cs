@@ -5,6 +5,7 @@ using phoenix.DeckEditor.sampleHand.messages.incoming;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using solnerex.core.data.composition;
 
 namespace phoenix.DeckEditor.sampleHand
 {

@@ -10,6 +10,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using phoenix.data.basic;
 
 namespace phoenix.UI.prompt.prompts
 {

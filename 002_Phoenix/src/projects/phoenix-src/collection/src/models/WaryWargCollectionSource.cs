@@ -12,6 +12,7 @@ using solnerex.core.data.providers;
 using solnerex.core.networking.wargServer;
 using solnerex.core.networking.wargServer.messages.outgoing;
 using UnityEngine;
+using solnerex.core.data.composition;
 
 namespace phoenix.collection
 {

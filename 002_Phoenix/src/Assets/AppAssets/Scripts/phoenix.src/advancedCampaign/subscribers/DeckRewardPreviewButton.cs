@@ -9,6 +9,7 @@ using phoenix.UI.prompt;
 using phoenix.UI.prompt.commands;
 using phoenix.UI.prompt.prompts;
 using UnityEngine;
+using solnerex.core.data.composition;
 using BasicName = solnerex.core.data.composition.BasicName;
 
 namespace phoenix.advancedCampaign.subscribers

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using solnerex.core.data.composition;
 
 namespace phoenix.match.arrows
 {

@@ -10,6 +10,7 @@ using phoenix.data.context;
 using phoenix.enums;
 using UnityEngine;
 using UnityEngine.UI;
+using solnerex.core.data.composition;
 
 #endregion
 
