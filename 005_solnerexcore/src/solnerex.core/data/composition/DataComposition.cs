@@ -27,11 +27,6 @@ namespace solnerex.core.data.composition
             foreach (var component in components) Add(component);
         }
 
-        public int Count
-        {
-            get { return components.Count; }
-        }
-
         /// Adds the component and makes this its composition; null is ignored.
         public void Add<T>(T component) where T : DataComponent
         {
