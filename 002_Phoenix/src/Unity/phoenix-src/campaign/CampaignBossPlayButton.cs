@@ -42,7 +42,7 @@ namespace phoenix.campaign
             {
                 var selectDeckCommand = new SelectDeck(GameModes.Campaign, selectDeck =>
                     new StartCampaignGame(gameID, selectDeck).ThenEither<StartCampaignGame>(
-                        startMatch => startMatch.RequestState.Status == Statuses.Failed,
+                        startMatch => startMatch.RequestState.Status == solnerex.core.matchmaking.Statuses.Failed,
                         new SelectDeck(selectDeck),
                         new PlayMatch()));
 

@@ -58,7 +58,7 @@ namespace phoenix.match.layout
       LargeLeft.Cards = piles.Left; 
       LargeRight.Cards = piles.Right;
 
-      if (OwningPlayer == Player.One)
+      if (OwningPlayer == Player.Player1)
         Finder.FindOrThrow<AnimationMatchData>().Player1Lane = this;
       else
         Finder.FindOrThrow<AnimationMatchData>().Player2Lane = this;

@@ -78,7 +78,7 @@ internal class BuyInButton : Subscriber<BuyInData>
         CommandUtil.Execute(new PresentPendingAvatarChoice().Then(new SelectDeck(model.GameMode,
             (select) => {
                 return new RequestMatch(select.GetSerializedDeck(), queue, (queue == QueueName.PhoenixOneVsOne) ? GameModes.Versus : GameModes.Phoenix1v1Casual).
-                    ThenEither((request) => request.RequestState.Status != Statuses.Matchmaking,
+                    ThenEither((request) => request.RequestState.Status != solnerex.core.matchmaking.Statuses.Matchmaking,
                     new SelectDeck(select),
                     new PlayMatch());
             })));

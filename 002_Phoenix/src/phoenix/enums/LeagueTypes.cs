@@ -1,0 +1,8 @@
+namespace phoenix.enums
+{
+    /// <summary>Kinds of league.</summary>
+    public enum LeagueTypes
+    {
+        Ranked
+    }
+}

@@ -1,0 +1,8 @@
+namespace phoenix.enums
+{
+    /// <summary>Card supertypes.</summary>
+    public enum Supertypes
+    {
+        Unique
+    }
+}
