@@ -6,7 +6,6 @@ using solnerex.core.entitlements.messages;
 using core.util.instantiation;
 using phoenix;
 using phoenix.achievements.messages;
-using phoenix.enums.messages;
 using phoenix.match.data;
 using phoenix.match.messages.data;
 using phoenix.rewards.messages;

@@ -8,7 +8,6 @@ using phoenix.rewards;
 
 using UnityEngine;
 
-using NodeTypes = phoenix.enums.NodeTypes;
 
 namespace phoenix.campaign
 {
@@ -53,7 +52,7 @@ namespace phoenix.campaign
             {
                 var nodeData = node.GetOne<NodeData>();
 
-                if (nodeData.Status == NodeStatus.Incomplete)                                                               // finding our current node with NodeStatus of incomplete
+                if (nodeData.Status == OpponentStatus.Incomplete)                                                               // finding our current node with NodeStatus of incomplete
                 {
                     currentChestRewardNode = nodeData;                                                                      // assigning the currentChestRewardNode to the incomplete node data if it satisfies the condition that its node status is INCOMPLETE
                     break;
