@@ -9,11 +9,32 @@ namespace UnityEngine
         OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
     }
 
+    public enum ThreadPriority
+    {
+        Low = 0,
+        BelowNormal = 1,
+        Normal = 2,
+        High = 4
+    }
+
     public static class Application
     {
         static string dataFolder;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return false; } }
+        public static string productName { get { return "Phoenix"; } }
+        public static string identifier { get { return "com.solnerex.phoenix"; } }
+        public static int targetFrameRate { get; set; } = -1;
+        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+        public static string temporaryCachePath { get { var p = Path.Combine(persistentDataPath, "Cache"); Directory.CreateDirectory(p); return p; } }
+
+        /// Asks the player to stop; the player's frame loop reads EngineLoop.QuitRequested.
+        public static void Quit() { EngineLoop.QuitRequested = true; }
+
+        /// The player has no browser: the address goes to the log.
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
         /// The player's data folder: PHOENIX_DATA_PATH, else a folder in the temporary folder.
         public static string persistentDataPath

@@ -16,6 +16,8 @@ namespace UnityEngine
             }
         }
 
+        internal void setEnabledSilently(bool value) { isEnabled = value; }
+
         public bool isActiveAndEnabled { get { return isEnabled && gameObject != null && gameObject.activeInHierarchy; } }
     }
 }

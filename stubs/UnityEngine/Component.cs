@@ -11,12 +11,16 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
 
+        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public bool CompareTag(string tag) { return owner.CompareTag(tag); }
+
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(System.Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return owner.GetComponentsInParent<T>(includeInactive); }
 
         internal override void destroyNow()
         {

@@ -28,6 +28,33 @@ namespace UnityEngine
         }
     }
 
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        readonly float seconds;
+        float until = -1;
+
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+
+        internal override bool keepWaiting
+        {
+            get
+            {
+                if (until < 0) until = Time.realtimeSinceStartup + seconds;
+                return Time.realtimeSinceStartup < until;
+            }
+        }
+    }
+
+    /// Waits until the frame's end: the coroutine goes on in the next frame's coroutine step.
+    public sealed class WaitForEndOfFrame : YieldInstruction {}
+
+    public sealed class WaitUntil : YieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        internal override bool keepWaiting { get { return !predicate(); } }
+    }
+
     public sealed class Coroutine : YieldInstruction
     {
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();

@@ -12,6 +12,10 @@ namespace UnityEngine
         public static void LogError(object message) { write("Error: ", message); }
         public static void LogErrorFormat(string format, params object[] args) { write("Error: ", string.Format(format, args)); }
         public static void LogException(Exception exception) { write("Exception: ", exception); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
         static void write(string level, object message)
         {

@@ -13,12 +13,17 @@ namespace UnityEngine
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
+        /// Set by Application.Quit.
+        public static bool QuitRequested { get; internal set; }
+
         /// Destroys every object, and points the player's data folder at dataPath (a fresh temporary folder when null).
         public static void Reset(string dataPath = null)
         {
             foreach (var go in GameObject.all.ToArray()) go.destroyNow();
             destroyQueue.Clear();
+            QuitRequested = false;
             Time.reset();
+            SceneManagement.SceneManager.reset();
             Application.reset(dataPath);
             PlayerPrefs.reload();
         }
@@ -46,6 +51,7 @@ namespace UnityEngine
             var queued = destroyQueue.ToArray();
             destroyQueue.Clear();
             foreach (var o in queued) o.destroyNow();
+            SceneManagement.SceneManager.loadPending();
             Time.frameCount++;
         }
 

@@ -25,6 +25,14 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+
+        public bool CompareTag(string tag) { return this.tag == tag; }
+
+        public static GameObject Find(string name) { return all.FirstOrDefault(go => go.activeInHierarchy && go.name == name); }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+        public static GameObject[] FindGameObjectsWithTag(string tag) { return all.Where(go => go.activeInHierarchy && go.tag == tag).ToArray(); }
         public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return active; } }
@@ -43,12 +51,51 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (var r in new[] { required.m_Type0, required.m_Type1, required.m_Type2 })
+                {
+                    if (r != null && GetComponent(r) == null && !r.IsAbstract) AddComponent(r);
+                }
+            }
             var component = (Component)Activator.CreateInstance(type, true);
-            component.attach(this);
-            components.Add(component);
+            if (component is Transform t)
+            {
+                if (transform.GetType() == type) return transform;
+                replaceTransform(t);
+                return t;
+            }
+            attachSilently(component);
             EngineLoop.ComponentAdded(component);
             return component;
         }
+
+        /// A RectTransform takes the place of the plain Transform, keeping the parent and children.
+        void replaceTransform(Transform t)
+        {
+            var old = transform;
+            t.attach(this);
+            components[components.IndexOf(old)] = t;
+            transform = t;
+            t.parentTransform = old.parentTransform;
+            if (t.parentTransform != null) t.parentTransform.children[t.parentTransform.children.IndexOf(old)] = t;
+            foreach (var child in old.children) child.parentTransform = t;
+            t.children.AddRange(old.children);
+            t.localPosition = old.localPosition;
+            t.localRotation = old.localRotation;
+            t.localScale = old.localScale;
+            old.children.Clear();
+            old.parentTransform = null;
+            old.destroyed = true;
+        }
+
+        internal void attachSilently(Component component)
+        {
+            component.attach(this);
+            components.Add(component);
+        }
+
+        internal void setActiveSilently(bool value) { active = value; }
 
         public T GetComponent<T>() { return components.Where(c => c).OfType<T>().FirstOrDefault(); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => c && type.IsInstanceOfType(c)); }
@@ -78,6 +125,16 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return default(T);
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            var result = new List<T>();
+            for (var t = transform; t != null; t = t.parent)
+            {
+                if (includeInactive || t.gameObject.activeInHierarchy) result.AddRange(t.gameObject.GetComponents<T>());
+            }
+            return result.ToArray();
         }
 
         internal override void destroyNow()

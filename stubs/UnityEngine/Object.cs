@@ -8,7 +8,7 @@ namespace UnityEngine
     public class Object
     {
         static int nextInstanceID = 1;
-        readonly int instanceID = nextInstanceID++;
+        int instanceID = nextInstanceID++;
         internal bool destroyed;
         string objectName;
 
@@ -43,6 +43,35 @@ namespace UnityEngine
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keptOnLoad = true;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Cloner.Clone(original, null, true, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Cloner.Clone(original, parent, true, position, rotation);
+        }
+
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, true, null, null); }
+
+        /// A copy of this object's fields, for Instantiate; the clone is a new, live object.
+        internal virtual Object cloneFields()
+        {
+            var copy = (Object)MemberwiseClone();
+            copy.instanceID = nextInstanceID++;
+            copy.destroyed = false;
+            return copy;
         }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }

@@ -27,6 +27,23 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { set(key, value); }
+        public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out var v) && (v is long || v is int) ? System.Convert.ToInt32(v) : defaultValue; }
+        public static void SetInt(string key, int value) { set(key, value); }
+        public static float GetFloat(string key, float defaultValue = 0f) { return prefs.TryGetValue(key, out var v) && (v is double || v is float) ? System.Convert.ToSingle(v) : defaultValue; }
+        public static void SetFloat(string key, float value) { set(key, value); }
+        public static bool HasKey(string key) { return prefs.ContainsKey(key); }
+
+        public static void DeleteKey(string key)
+        {
+            prefs.Remove(key);
+            Save();
+        }
+
+        public static void DeleteAll()
+        {
+            prefs.Clear();
+            Save();
+        }
 
         static void set(string key, object value)
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Transform: the hierarchy of GameObjects.
+// Stand-in for UnityEngine.Transform: the hierarchy of GameObjects, with local position, rotation and scale.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -7,8 +7,12 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
+        [SerializeField] Vector3 m_LocalPosition;
+        [SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
+        [SerializeField] Vector3 m_LocalScale = Vector3.one;
 
-        public Transform parent { get; private set; }
+        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        internal Transform parentTransform;
 
         public Transform root { get { var t = this; while (t.parent != null) t = t.parent; return t; } }
 
@@ -16,18 +20,69 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
+        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
+        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
+        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
+
+        public Vector3 position
+        {
+            get { return parent != null ? parent.TransformPoint(m_LocalPosition) : m_LocalPosition; }
+            set { m_LocalPosition = parent != null ? parent.InverseTransformPoint(value) : value; }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parent != null ? parent.rotation * m_LocalRotation : m_LocalRotation; }
+            set { m_LocalRotation = parent != null ? Quaternion.Inverse(parent.rotation) * value : value; }
+        }
+
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 lossyScale { get { return parent != null ? Vector3.Scale(parent.lossyScale, m_LocalScale) : m_LocalScale; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            var s = lossyScale;
+            var local = Quaternion.Inverse(rotation) * (p - position);
+            return new Vector3(s.x != 0 ? local.x / s.x : 0, s.y != 0 ? local.y / s.y : 0, s.z != 0 ? local.z / s.z : 0);
+        }
+
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (parent == newParent) return;
             bool wasActive = gameObject.activeInHierarchy;
-            parent?.children.Remove(this);
-            parent = newParent;
-            parent?.children.Add(this);
+            var worldPosition = position;
+            var worldRotation = rotation;
+            parentTransform?.children.Remove(this);
+            parentTransform = newParent;
+            parentTransform?.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = worldPosition;
+                rotation = worldRotation;
+            }
             bool isActive = gameObject.activeInHierarchy;
             if (wasActive != isActive) EngineLoop.SendActivation(gameObject, isActive);
         }
+
+        public int GetSiblingIndex() { return parent != null ? parent.children.IndexOf(this) : 0; }
+
+        public void SetSiblingIndex(int index)
+        {
+            if (parent == null) return;
+            parent.children.Remove(this);
+            parent.children.Insert(Mathf.Clamp(index, 0, parent.children.Count), this);
+        }
+
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public Transform Find(string path)
         {
@@ -38,6 +93,12 @@ namespace UnityEngine
                 if (t == null) return null;
             }
             return t;
+        }
+
+        public bool IsChildOf(Transform other)
+        {
+            for (var t = this; t != null; t = t.parent) if (t == other) return true;
+            return false;
         }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }

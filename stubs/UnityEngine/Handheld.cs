@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Handheld: a desktop player has no handheld movie player; nothing plays.
+namespace UnityEngine
+{
+    public enum FullScreenMovieControlMode
+    {
+        Full = 0,
+        Minimal = 1,
+        CancelOnInput = 2,
+        Hidden = 3
+    }
+
+    public enum FullScreenMovieScalingMode
+    {
+        None = 0,
+        AspectFit = 1,
+        AspectFill = 2,
+        Fill = 3
+    }
+
+    public static class Handheld
+    {
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return false; }
+    }
+}
