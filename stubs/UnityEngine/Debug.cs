@@ -13,6 +13,9 @@ namespace UnityEngine
         public static void LogErrorFormat(string format, params object[] args) { write("Error: ", string.Format(format, args)); }
         public static void LogException(Exception exception) { write("Exception: ", exception); }
         public static void Log(object message, Object context) { Log(message); }
+        public static void LogFormat(Object context, string format, params object[] args) { LogFormat(format, args); }
+        public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarningFormat(format, args); }
+        public static void LogErrorFormat(Object context, string format, params object[] args) { LogErrorFormat(format, args); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
