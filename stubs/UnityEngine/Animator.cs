@@ -94,11 +94,5 @@ namespace UnityEngine
         {
             return new AnimatorStateInfo(states.TryGetValue(layerIndex, out var s) ? s : 0);
         }
-
-        public void Rebind()
-        {
-            values.Clear();
-            states.Clear();
-        }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
         public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; } }
-        public Canvas rootCanvas { get { var all = GetComponentsInParent<Canvas>(); return all.Length > 0 ? all[all.Length - 1] : this; } }
 
         public static void ForceUpdateCanvases() {}
     }

@@ -31,15 +31,10 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
         public static bool anyKeyDown { get { return false; } }
-        public static bool anyKey { get { return false; } }
 
         public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
         public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKey(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
         public static string[] GetJoystickNames() { return new string[0]; }
     }

@@ -10,7 +10,6 @@ namespace UnityEngine
         public int value { get; set; }
 
         public static int NameToLayer(string layerName) { return Array.IndexOf(layers, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < layers.Length ? layers[layer] : ""; }
 
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }

@@ -38,19 +38,5 @@ namespace UnityEngine
             var anchorCenter = m_AnchorMin + Vector2.Scale(m_AnchorMax - m_AnchorMin, m_Pivot);
             return parentRect.position + Vector2.Scale(parentRect.size, anchorCenter);
         }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var parentSize = parent is RectTransform p ? p.rect.size : Vector2.zero;
-            var d = m_SizeDelta;
-            d[(int)axis] = size - parentSize[(int)axis] * (m_AnchorMax[(int)axis] - m_AnchorMin[(int)axis]);
-            m_SizeDelta = d;
-        }
-
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
     }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
         public Material material { get { return materials.FirstOrDefault(); } set { materials = new[] { value }; } }
 
         public void SetPropertyBlock(MaterialPropertyBlock properties) { block = properties; }
-        public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.copyFrom(block); }
     }
 
     public class MeshRenderer : Renderer {}
@@ -61,11 +60,5 @@ namespace UnityEngine
         public Texture GetTexture(int id) { return values.TryGetValue(id, out var v) ? v as Texture : null; }
         public void SetColor(int id, Color value) { values[id] = value; }
         public void Clear() { values.Clear(); }
-
-        internal void copyFrom(MaterialPropertyBlock other)
-        {
-            values.Clear();
-            if (other != null) foreach (var p in other.values) values[p.Key] = p.Value;
-        }
     }
 }

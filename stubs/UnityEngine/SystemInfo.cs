@@ -15,7 +15,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel { get { return RuntimeInformation.OSArchitecture + " " + Environment.MachineName; } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
         public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
         public static DeviceType deviceType { get { return DeviceType.Desktop; } }

@@ -95,12 +95,6 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform other)
-        {
-            for (var t = this; t != null; t = t.parent) if (t == other) return true;
-            return false;
-        }
-
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 }

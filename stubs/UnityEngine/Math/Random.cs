@@ -9,6 +9,5 @@ namespace UnityEngine
         public static float value { get { return (float)source.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
-        public static Vector2 insideUnitCircle { get { var a = Range(0f, 2f * Mathf.PI); var r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
     }
 }

@@ -25,7 +25,6 @@ namespace UnityEngine
 
         public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
         public bool Contains(Vector3 point) { return Contains((Vector2)point); }
-        public bool Overlaps(Rect other) { return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax; }
 
         public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
         public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }

@@ -37,8 +37,6 @@ namespace UnityEngine.UI
         public float horizontalNormalizedPosition { get { return normalized.x; } set { normalizedPosition = new Vector2(value, normalized.y); } }
         public float verticalNormalizedPosition { get { return normalized.y; } set { normalizedPosition = new Vector2(normalized.x, value); } }
 
-        public void StopMovement() { velocity = Vector2.zero; }
-
         public virtual void OnBeginDrag(PointerEventData eventData) { velocity = Vector2.zero; }
         public virtual void OnDrag(PointerEventData eventData) { scrollBy(-eventData.delta); }
         public virtual void OnEndDrag(PointerEventData eventData) {}

@@ -32,11 +32,5 @@ namespace UnityEngine.UI
                 m_OnValueChanged.Invoke(v);
             }
         }
-
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0 : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
-            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-        }
     }
 }

@@ -28,8 +28,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool AnyTogglesOn() { return toggles.Any(t => t.isOn); }
         public IEnumerable<Toggle> ActiveToggles() { return toggles.Where(t => t.isOn); }
-        public void SetAllTogglesOff() { foreach (var t in toggles.ToArray()) t.isOn = false; }
     }
 }
