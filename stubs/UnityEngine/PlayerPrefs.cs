@@ -39,6 +39,12 @@ namespace UnityEngine
             Save();
         }
 
+        public static void DeleteAll()
+        {
+            prefs.Clear();
+            Save();
+        }
+
         static void set(string key, object value)
         {
             prefs[key] = value;
