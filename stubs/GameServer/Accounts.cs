@@ -10,7 +10,9 @@ namespace GameServer
 {
     public class Account
     {
-        public string AccountId, Username, Email, Password;
+        public string AccountId, Username, Email, Password, DeviceId;
+
+        public bool Guest { get { return DeviceId != null; } }
     }
 
     public class Accounts
@@ -42,6 +44,17 @@ namespace GameServer
         public Account Find(string usernameOrEmail)
         {
             return All.FirstOrDefault(a => string.Equals(a.Username, usernameOrEmail, StringComparison.OrdinalIgnoreCase) || string.Equals(a.Email, usernameOrEmail, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// The guest account of a device, made on its first sign-in.
+        public Account GuestOf(string deviceId)
+        {
+            var account = All.FirstOrDefault(a => a.DeviceId == deviceId);
+            if (account != null) return account;
+            var id = (All.Select(a => long.TryParse(a.AccountId, out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1).ToString();
+            account = new Account { AccountId = id, Username = "guest-" + id, DeviceId = deviceId };
+            All.Add(account);
+            return account;
         }
 
         public Account ById(string id) { return All.FirstOrDefault(a => a.AccountId == id); }

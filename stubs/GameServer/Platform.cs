@@ -1,4 +1,4 @@
-// Stand-in for the maker's platform: its web service (tokens, invitation e-mail, scoreboards) and its socket
+// Stand-in for the maker's platform: its web service (tokens, guest accounts, invitation e-mail, scoreboards) and its socket
 // (the friend roster and invitations), answering from the account store.
 using System;
 using System.Collections.Generic;
@@ -37,6 +37,7 @@ namespace GameServer
             app.UseRouting();
             app.UseWebSockets();
             app.MapPost("/account/v1/{client}/token", (Func<HttpContext, Task<IResult>>)token);
+            app.MapPost("/account/v1/{client}/guest", (Func<HttpContext, Task<IResult>>)guest);
             app.MapPost("/account/v1/{client}/sendInvitationEmail", sendInvitationEmail);
             app.MapPost("/scoreboard/v1/{client}/scores/{evt}", postScore);
             app.MapGet("/scoreboard/v1/{client}/scores", (HttpContext c, string client) => scores(c, client));
@@ -63,6 +64,17 @@ namespace GameServer
                 return Results.Json(new JsonObject { ["code"] = 1, ["text"] = "Wrong username or password.", ["locKey"] = "Error.Accounts.WrongCredentials" }, statusCode: 403);
             }
             lock (Accounts) return Results.Json(new JsonObject { ["username"] = account.Username, ["token"] = Accounts.IssueToken(account) });
+        }
+
+        async Task<IResult> guest(HttpContext c)
+        {
+            var deviceId = (string)(await body(c))["deviceId"];
+            if (string.IsNullOrEmpty(deviceId)) return Results.Json(new JsonObject { ["code"] = 2, ["text"] = "No device id.", ["locKey"] = "Error.Accounts.Forbidden" }, statusCode: 403);
+            lock (Accounts)
+            {
+                var account = Accounts.GuestOf(deviceId);
+                return Results.Json(new JsonObject { ["username"] = account.Username, ["token"] = Accounts.IssueToken(account) });
+            }
         }
 
         async Task<IResult> sendInvitationEmail(HttpContext c, string client)

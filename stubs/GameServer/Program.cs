@@ -1,5 +1,5 @@
-// Stand-in for the maker's servers: starts the platform stand-in on 127.0.0.1 and runs until stopped.
-//   GameServer [--platform http://127.0.0.1:PORT] [--data data.json]
+// Stand-in for the maker's servers: starts the platform and the gateway stand-ins on 127.0.0.1 and runs until stopped.
+//   GameServer [--platform http://127.0.0.1:PORT] [--gateway PORT] [--data data.json]
 using System;
 using System.IO;
 using System.Threading;
@@ -11,14 +11,18 @@ namespace GameServer
         public static void Main(string[] args)
         {
             string platformUrl = "http://127.0.0.1:27401";
+            int gatewayPort = 39389;
             string data = Path.Combine(AppContext.BaseDirectory, "data.json");
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--platform") platformUrl = args[i + 1];
+                else if (args[i] == "--gateway") gatewayPort = int.Parse(args[i + 1]);
                 else if (args[i] == "--data") data = args[i + 1];
             }
-            var platform = new Platform(Accounts.Load(data));
+            var accounts = Accounts.Load(data);
+            var platform = new Platform(accounts);
             platform.Start(platformUrl).Wait();
+            new Gateway(accounts, data).Start(gatewayPort);
             Thread.Sleep(Timeout.Infinite);
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace solnerex.core.wargServer
@@ -5,25 +6,31 @@ namespace solnerex.core.wargServer
     /// A session whose transport receives on its own thread: what arrives is queued, and dispatched on the engine's frame.
     public class AsyncWargSession : WargSession
     {
-        readonly Queue<string> received = new Queue<string>();
+        readonly Queue<Action> received = new Queue<Action>();
 
         /// The transport's side, from any thread: a message from the server, to be dispatched on the next frame.
         public void Receive(string json)
         {
-            lock (received) received.Enqueue(json);
+            lock (received) received.Enqueue(() => Dispatch(json));
+        }
+
+        /// The loss of the connection reaches the listeners after the messages received before it.
+        protected override void lost(DisconnectReasons reason)
+        {
+            lock (received) received.Enqueue(() => Disconnect(reason));
         }
 
         public void DispatchReceived()
         {
-            string json;
+            Action next;
             while (true)
             {
                 lock (received)
                 {
                     if (received.Count == 0) return;
-                    json = received.Dequeue();
+                    next = received.Dequeue();
                 }
-                Dispatch(json);
+                next();
             }
         }
     }

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
 using JsonFx.Json;
 using Formatting = Newtonsoft.Json.Formatting;
 using JsonException = Newtonsoft.Json.JsonException;
 using Newtonsoft.Json.Linq;
 using solnerex.core.session;
-using UnityEngine;
+using solnerex.core.wargServer.authentication;
+using Debug = UnityEngine.Debug;
 
 namespace solnerex.core.wargServer
 {
@@ -27,10 +30,21 @@ namespace solnerex.core.wargServer
             DATABASE_CONNECTION_ERROR,
         }
 
+        const int AuthenticationTimeoutMilliseconds = 30000;
+
         readonly MessageListeners listeners = new MessageListeners();
         readonly Queue<string> outgoing = new Queue<string>();
+        readonly Stopwatch sinceServerTime = Stopwatch.StartNew();
+        long serverTimeAtStart = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        volatile bool transportOpen = true;
 
         public bool Connected { get; private set; } = true;
+
+        /// The ways of authenticating that the server offers ("platform", "digest"...), as its welcome named them.
+        public ICollection<string> ValidAuthTypes { get; private set; } = new string[0];
+
+        /// The server's answer to the last authentication; null before one.
+        public Authentication Authentication { get; private set; }
 
         /// Each message read from the server, after this session's own listeners had it.
         public event Action<object> Received;
@@ -53,6 +67,70 @@ namespace solnerex.core.wargServer
         public void WriteSimpleMessage(string type)
         {
             send(new JObject(new JProperty("type", type)));
+        }
+
+        /// The server's clock now, from the time its welcome gave and the time elapsed since.
+        public WargTime ServerTimeNow()
+        {
+            return WargTime.FromMilliseconds(serverTimeAtStart + sinceServerTime.ElapsedMilliseconds);
+        }
+
+        /// The transport's side: the server's welcome, with its ways of authenticating and its clock.
+        public void Welcomed(ICollection<string> validAuthTypes, long serverTime)
+        {
+            ValidAuthTypes = validAuthTypes;
+            serverTimeAtStart = serverTime;
+            sinceServerTime.Restart();
+        }
+
+        /// Sends the credentials under the given way of authenticating, and waits on the calling thread for the server's answer.
+        public void Authenticate(string authType, ICredentials credentials)
+        {
+            lock (outgoing) Authentication = null;
+            var request = new JObject(new JProperty("type", "Authenticate"), new JProperty("authType", authType),
+                                      new JProperty("credentials", JObject.Parse(JsonWriter.Serialize(credentials))));
+            send(request);
+            var waited = Stopwatch.StartNew();
+            lock (outgoing)
+            {
+                while (Authentication == null && transportOpen && waited.ElapsedMilliseconds < AuthenticationTimeoutMilliseconds)
+                {
+                    Monitor.Wait(outgoing, 100);
+                }
+                if (Authentication == null) Authentication = Authentication.Errored(transportOpen ? "No answer from the server." : "The connection was closed.");
+            }
+        }
+
+        /// The transport's side: the server's answer to the authentication.
+        public void Authenticated(Authentication authentication)
+        {
+            lock (outgoing)
+            {
+                Authentication = authentication;
+                Monitor.PulseAll(outgoing);
+            }
+        }
+
+        /// The transport's side, from any thread: the connection is lost; the listeners hear why when the session is next dispatched.
+        public void Lost(DisconnectReasons reason)
+        {
+            transportOpen = false;
+            lock (outgoing) Monitor.PulseAll(outgoing);
+            lost(reason);
+        }
+
+        protected virtual void lost(DisconnectReasons reason)
+        {
+            Disconnect(reason);
+        }
+
+        /// The transport's side: waits up to the given time for a message to send.
+        public bool WaitOutgoing(int milliseconds)
+        {
+            lock (outgoing)
+            {
+                return outgoing.Count > 0 || Monitor.Wait(outgoing, milliseconds) && outgoing.Count > 0;
+            }
         }
 
         /// The transport's side: the next message written, as JSON text.
@@ -110,7 +188,11 @@ namespace solnerex.core.wargServer
                 Debug.LogWarningFormat("Not connected; dropping {0}", json["type"]);
                 return;
             }
-            lock (outgoing) outgoing.Enqueue(json.ToString(Formatting.None));
+            lock (outgoing)
+            {
+                outgoing.Enqueue(json.ToString(Formatting.None));
+                Monitor.PulseAll(outgoing);
+            }
         }
     }
 }

@@ -70,7 +70,30 @@ namespace solnerex.core.platform.providers
         /// POSTs the username and password to the platform's URL; on success the answer is the token.
         public IEnumerator GetToken(string url, string username, string password, Action<ApiStatus, AuthResponseError> callback)
         {
-            var body = new Dictionary<string, string> { { "username", username }, { "password", password } };
+            return requestToken(url, new Dictionary<string, string> { { "username", username }, { "password", password } }, callback);
+        }
+
+        /// POSTs the device's id to the platform's guest URL; the answer is the token of the device's guest account.
+        public IEnumerator GetGuestToken(string url, string deviceId, Action<ApiStatus, AuthResponseError> callback)
+        {
+            return requestToken(url, new Dictionary<string, string> { { "deviceId", deviceId } }, callback);
+        }
+
+        public static void ClearToken()
+        {
+            token = new PlatformToken();
+        }
+
+        /// Closes the platform socket; clearToken also forgets the account's token.
+        public void Disconnect(bool clearToken)
+        {
+            if (socket != null) socket.Abort();
+            socket = null;
+            if (clearToken) ClearToken();
+        }
+
+        IEnumerator requestToken(string url, Dictionary<string, string> body, Action<ApiStatus, AuthResponseError> callback)
+        {
             var post = new UnityWebRequest(url);
             post.method = "POST";
             post.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(body.ToJSON()));
