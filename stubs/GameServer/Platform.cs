@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace GameServer
@@ -49,6 +50,9 @@ namespace GameServer
         }
 
         public Task Stop() { return app.StopAsync(); }
+
+        /// Waits until the process is told to stop (Ctrl+C, SIGTERM).
+        public void WaitForShutdown() { app.WaitForShutdown(); }
 
         static async Task<JsonNode> body(HttpContext c)
         {

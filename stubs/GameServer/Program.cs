@@ -2,7 +2,6 @@
 //   GameServer [--platform http://127.0.0.1:PORT] [--gateway PORT] [--data data.json]
 using System;
 using System.IO;
-using System.Threading;
 
 namespace GameServer
 {
@@ -23,7 +22,7 @@ namespace GameServer
             var platform = new Platform(accounts);
             platform.Start(platformUrl).Wait();
             new Gateway(accounts, data).Start(gatewayPort);
-            Thread.Sleep(Timeout.Infinite);
+            platform.WaitForShutdown();
         }
     }
 }
