@@ -4,7 +4,6 @@ using solnerex.core.collection.messages.incoming;
 using solnerex.core.data.async;
 using solnerex.core.session;
 using solnerex.core.commerce.messages.incoming;
-using solnerex.core.ids;
 
 using System.Collections.Generic;
 
