@@ -8,7 +8,10 @@ namespace solnerex.core.audio.settings
     {
         public AudioCategoryVolumePrefDefinition(string category, float defaultVolume = 1f) : base(category, false, new AudioVolume { StoredVolume = defaultVolume })
         {
+            Category = category;
         }
+
+        public string Category { get; private set; }
 
         protected override AudioVolume read(string storageKey)
         {

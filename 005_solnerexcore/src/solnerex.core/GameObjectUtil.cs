@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace solnerex.core
+{
+    /// Helpers on GameObjects and their components.
+    public static class GameObjectUtil
+    {
+        /// The object's component of that type, added when it has none.
+        public static T GetComponentForced<T>(GameObject gameObject) where T : Component
+        {
+            var component = gameObject.GetComponent<T>();
+            return component != null ? component : gameObject.AddComponent<T>();
+        }
+    }
+}

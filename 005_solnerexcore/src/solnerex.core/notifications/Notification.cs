@@ -1,0 +1,16 @@
+namespace solnerex.core.notifications
+{
+    /// A notice the server keeps for the player until it is acknowledged; Payload is its message, null when the client can't read it.
+    public class Notification
+    {
+        public Notification(string id, NetworkMessageEvent payload)
+        {
+            ID = id;
+            Payload = payload;
+        }
+
+        public string ID { get; private set; }
+
+        public NetworkMessageEvent Payload { get; private set; }
+    }
+}
