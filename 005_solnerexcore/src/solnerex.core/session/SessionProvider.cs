@@ -48,6 +48,10 @@ namespace solnerex.core.session
 
         public void RemoveListener<T>(Action<T> handler) { listeners.Remove<T>(handler); }
 
+        public void AddListener<T>(Action handler) { listeners.Add<T>(handler); }
+
+        public void RemoveListener<T>(Action handler) { listeners.Remove<T>(handler); }
+
         public void Write(object message)
         {
             if (Session == null) Debug.LogWarningFormat("No session; dropping {0}", message.GetType().Name);

@@ -32,6 +32,9 @@ namespace solnerex.core.wargServer
 
         public bool Connected { get; private set; } = true;
 
+        /// The options the server gives the session (names and values), filled in when the session opens.
+        public IDictionary<string, string> Options { get; } = new Dictionary<string, string>();
+
         /// Each message read from the server, after this session's own listeners had it.
         public event Action<object> Received;
 

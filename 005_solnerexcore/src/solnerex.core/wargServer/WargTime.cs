@@ -14,5 +14,10 @@ namespace solnerex.core.wargServer
         {
             return new WargTime(milliseconds);
         }
+
+        public static WargTime operator +(WargTime time, System.TimeSpan span)
+        {
+            return new WargTime(time.Milliseconds + (long)span.TotalMilliseconds);
+        }
     }
 }

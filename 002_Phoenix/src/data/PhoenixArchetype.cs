@@ -1,0 +1,33 @@
+using solnerex.core.archetypes;
+using solnerex.core.attributes;
+using solnerex.core.data;
+using solnerex.core.data.composition;
+using phoenix.attributes;
+using phoenix.data.Cards;
+using phoenix.data.common;
+
+namespace phoenix.data
+{
+    /// An archetype of the game with the data every archetype has: name, image, description, selectable.
+    public class PhoenixArchetype : ArchetypeComponent
+    {
+        public readonly NameData NameData;
+        public readonly ImageData ImageData;
+        public readonly DescriptionFromAttribute DescriptionFromAttribute;
+        public readonly SelectableData SelectableData;
+
+        public PhoenixArchetype(ArchetypeID archetypeID, MutableAttributes attributes) : base(archetypeID, attributes)
+        {
+            NameData = new NameData(attributes.GetAttribute(PhoenixAttributes.Name));
+            ImageData = new ImageData(attributes.GetAttribute(PhoenixAttributes.CardImage));
+            DescriptionFromAttribute = new DescriptionFromAttribute(attributes.GetAttribute(PhoenixAttributes.Description));
+            SelectableData = new SelectableData();
+        }
+
+        /// A copy of the archetype's whole composition, to show or change apart from the shared one.
+        public DataComposition FullClone()
+        {
+            return Composition.Clone();
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace solnerex.core.archetypes
+{
+    /// The id of an archetype (a card, a product, an avatar...): a GUID.
+    public class ArchetypeID
+    {
+        readonly Guid id;
+
+        public ArchetypeID(string id)
+        {
+            this.id = Guid.Parse(id);
+        }
+
+        public ArchetypeID(Guid id)
+        {
+            this.id = id;
+        }
+
+        public bool IdEquals(ArchetypeID other) { return !ReferenceEquals(other, null) && other.id == id; }
+
+        public override string ToString() { return id.ToString(); }
+        public override bool Equals(object obj) { return IdEquals(obj as ArchetypeID); }
+        public override int GetHashCode() { return id.GetHashCode(); }
+
+        public static bool operator ==(ArchetypeID a, ArchetypeID b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.IdEquals(b); }
+        public static bool operator !=(ArchetypeID a, ArchetypeID b) { return !(a == b); }
+    }
+}

@@ -1,0 +1,12 @@
+using solnerex.core.data.composition;
+
+namespace solnerex.core.attributes
+{
+    /// One attribute of a card, an account or an entity: its key (the definition's) and its value, untyped.
+    public interface IAttribute : IVersionedModel
+    {
+        int Name { get; }
+
+        object Value { get; }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+namespace solnerex.core.attributes
+{
+    /// Attributes that take the server's updates: each changed attribute keeps its identity and raises its Version.
+    public class MutableAttributes : ReadOnlyAttributes
+    {
+        public MutableAttributes()
+        {
+        }
+
+        public MutableAttributes(IEnumerable<IAttribute> attributes) : base(attributes)
+        {
+        }
+
+        public new MutableAttribute<T> GetAttribute<T>(AttributeDefinition<T> definition)
+        {
+            return (MutableAttribute<T>)base.GetAttribute(definition);
+        }
+
+        protected override System.Type attributeType { get { return typeof(MutableAttribute<>); } }
+
+        public void Update(IEnumerable<IAttribute> changed)
+        {
+            foreach (var attribute in changed) set(attribute);
+        }
+    }
+}
