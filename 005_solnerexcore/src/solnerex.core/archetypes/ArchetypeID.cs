@@ -1,17 +1,29 @@
+using System;
+
 namespace solnerex.core.archetypes
 {
-    /// The id of a card archetype (a GUID string).
+    /// The id of an archetype (a card, a product, an avatar...): a GUID.
     public class ArchetypeID
     {
-        readonly string id;
+        readonly Guid id;
 
         public ArchetypeID(string id)
+        {
+            this.id = Guid.Parse(id);
+        }
+
+        public ArchetypeID(Guid id)
         {
             this.id = id;
         }
 
-        public override string ToString() { return id; }
-        public override bool Equals(object obj) { return obj is ArchetypeID other && other.id == id; }
-        public override int GetHashCode() { return id == null ? 0 : id.GetHashCode(); }
+        public bool IdEquals(ArchetypeID other) { return !ReferenceEquals(other, null) && other.id == id; }
+
+        public override string ToString() { return id.ToString(); }
+        public override bool Equals(object obj) { return IdEquals(obj as ArchetypeID); }
+        public override int GetHashCode() { return id.GetHashCode(); }
+
+        public static bool operator ==(ArchetypeID a, ArchetypeID b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.IdEquals(b); }
+        public static bool operator !=(ArchetypeID a, ArchetypeID b) { return !(a == b); }
     }
 }

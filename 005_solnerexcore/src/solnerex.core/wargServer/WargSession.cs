@@ -46,6 +46,9 @@ namespace solnerex.core.wargServer
         /// The server's answer to the last authentication; null before one.
         public Authentication Authentication { get; private set; }
 
+        /// The options the server gives the session (names and values), filled in when the session opens.
+        public IDictionary<string, string> Options { get; } = new Dictionary<string, string>();
+
         /// Each message read from the server, after this session's own listeners had it.
         public event Action<object> Received;
 
