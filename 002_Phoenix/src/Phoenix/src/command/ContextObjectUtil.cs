@@ -1,32 +1,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using solnerex.core.context;
-using core.utility;
 using solnerex.core.commands;
-using solnerex.core.context.config;
 using solnerex.core.data.composition;
-using solnerex.core.deck;
-using solnerex.core.user;
-using phoenix.context;
-using phoenix.cards.models;
 using phoenix.data.basic;
 using phoenix.data.context;
 using phoenix.data.events;
-using phoenix.data.profiles;
-using phoenix.Draft.command;
 using phoenix.enums;
-using phoenix.factory;
-using phoenix.gameboard;
-using phoenix.gameboard.cutscene;
-using phoenix.levels;
 using phoenix.login.data;
-using phoenix.play.commands;
-using phoenix.UI.command;
-using phoenix.UI.drafting;
-using phoenix.UI.drafting.strategies;
-using phoenix.UI.playmat;
-using phoenix.user;
 using phoenix.command;
 
 namespace phoenix.command {

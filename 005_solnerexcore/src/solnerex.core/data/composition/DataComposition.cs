@@ -27,12 +27,13 @@ namespace solnerex.core.data.composition
             foreach (var component in components) Add(component);
         }
 
-        /// Adds the component and makes this its composition; null is ignored.
-        public void Add<T>(T component) where T : DataComponent
+        /// Adds the component, makes this its composition and returns it; null is ignored.
+        public T Add<T>(T component) where T : DataComponent
         {
-            if (component == null) return;
+            if (component == null) return null;
             component.Composition = this;
             components.Add(component);
+            return component;
         }
 
         /// The first component that is a T; throws when there is none.

@@ -1,7 +1,6 @@
 using solnerex.core.data.composition;
 using solnerex.core.localization;
 using solnerex.core;
-using solnerex.core.utils;
 
 namespace phoenix.data.context
 {
