@@ -1,4 +1,4 @@
-// Stand-in for the maker's platform: its web service (tokens, invitation e-mail, scoreboards) and its socket
+// Stand-in for the maker's platform: its web service (tokens, invitation e-mail, scoreboards, the analytics collector) and its socket
 // (the friend roster and invitations), answering from the account store.
 using System;
 using System.Collections.Generic;
@@ -21,6 +21,9 @@ namespace GameServer
         readonly Dictionary<string, List<WebSocket>> sockets = new Dictionary<string, List<WebSocket>>();
         WebApplication app;
 
+        /// The analytics messages posted to the collector: their end point and body, in the order received.
+        public readonly List<(string EndPoint, JsonObject Data)> Analytics = new List<(string, JsonObject)>();
+
         public Platform(Accounts accounts) { Accounts = accounts; }
 
         /// The address it listens at, once started.
@@ -41,6 +44,7 @@ namespace GameServer
             app.MapPost("/scoreboard/v1/{client}/scores/{evt}", postScore);
             app.MapGet("/scoreboard/v1/{client}/scores", (HttpContext c, string client) => scores(c, client));
             app.MapGet("/scoreboard/v1/scores", (HttpContext c) => scores(c, null));
+            app.MapPost("/collector/v1/{endPoint}", collect);
             app.Map("/socket/{client}", socket);
             await app.StartAsync();
             Url = app.Urls.First();
@@ -78,6 +82,15 @@ namespace GameServer
                 Console.WriteLine("Invitation e-mail from {0} to {1} ({2})", from.Username, to, client);
                 return Results.Ok();
             }
+        }
+
+        async Task<IResult> collect(HttpContext c, string endPoint)
+        {
+            var data = (await body(c)) as JsonObject;
+            if (data == null || data["timestamp"] == null) return Results.Text("No analytics message.", statusCode: 400);
+            lock (Analytics) Analytics.Add((endPoint, data));
+            Console.WriteLine("Analytics {0}", endPoint);
+            return Results.Ok();
         }
 
         async Task<IResult> postScore(HttpContext c, string client, string evt)

@@ -25,6 +25,8 @@ namespace UnityEngine
         public static bool isEditor { get { return false; } }
         public static bool isMobilePlatform { get { return false; } }
         public static string productName { get { return "Phoenix"; } }
+        /// The link the player was opened with: none on a desktop player.
+        public static string absoluteURL { get { return string.Empty; } }
         public static string identifier { get { return "com.solnerex.phoenix"; } }
         public static int targetFrameRate { get; set; } = -1;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;

@@ -1,0 +1,51 @@
+using System;
+using JsonFx.Json;
+using phoenix.analytics.messages;
+using solnerex.core.commands;
+using UnityEngine;
+
+namespace phoenix.analytics
+{
+    /// Measures the memory in use when a scene is left and logs each scene change with it.
+    public class PerformanceMetrics : MonoBehaviour
+    {
+        private long preUnloadMemory;
+
+        public void UpdateScenePreUnloadMemory()
+        {
+            preUnloadMemory = GC.GetTotalMemory(false);
+        }
+
+        public void SendSceneChangeAnalytics(string fromScene, string toScene)
+        {
+            if (!preferences.Prefs.Instance.AnalyticsEnabled.Get().Get())
+            {
+                return;
+            }
+            CommandUtil.Execute(new SendAnalyticsData(new SceneChange
+            {
+                FromScene = fromScene,
+                ToScene = toScene,
+                PreUnloadMemory = preUnloadMemory,
+                Memory = GC.GetTotalMemory(false)
+            }));
+        }
+
+        private class SceneChange : SessionAnalyticsData
+        {
+            [JsonName("from_scene")]
+            public string FromScene;
+
+            [JsonName("to_scene")]
+            public string ToScene;
+
+            [JsonName("pre_unload_memory")]
+            public long PreUnloadMemory;
+
+            [JsonName("memory")]
+            public long Memory;
+
+            public override string UrlEndPoint { get { return "sceneChange"; } }
+        }
+    }
+}

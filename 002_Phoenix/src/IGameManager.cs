@@ -1,0 +1,7 @@
+namespace phoenix
+{
+    /// A game-wide manager behaviour of the boot scene, found through GameManagers.
+    public interface IGameManager
+    {
+    }
+}
