@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using solnerex.core;
-using phoenix.app;
 
 namespace phoenix.match.commands
 {
