@@ -1,5 +1,4 @@
 using solnerex.core.client;
-using solnerex.core.UI;
 using UnityEngine;
 
 namespace phoenix.util
