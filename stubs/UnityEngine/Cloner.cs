@@ -56,7 +56,9 @@ namespace UnityEngine
             }
             foreach (var child in source.transform.children.ToArray())
             {
-                cloneStructure(child.gameObject, map).transform.SetParent(go.transform, false);
+                var childCopy = cloneStructure(child.gameObject, map);
+                childCopy.transform.SetParent(go.transform, false);
+                childCopy.setActiveSilently(child.gameObject.activeSelf);
             }
             return go;
         }
@@ -69,6 +71,33 @@ namespace UnityEngine
                 {
                     if (!serialized(f)) continue;
                     f.SetValue(target, copyValue(f.GetValue(source), map));
+                }
+            }
+        }
+
+        /// As the engine deserializes a new component: its serialized lists, arrays, events and [Serializable] objects are never null.
+        internal static void FillSerialized(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (var t = target.GetType(); t != null && Array.IndexOf(engineCore, t) < 0; t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!serialized(f) || f.GetValue(target) != null) continue;
+                    var type = f.FieldType;
+                    if (type.IsArray)
+                    {
+                        f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                    }
+                    else if (type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type != typeof(string)
+                        && (typeof(UnityEventBase).IsAssignableFrom(type) || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                            || type.IsDefined(typeof(SerializableAttribute), false))
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    {
+                        var value = Activator.CreateInstance(type, true);
+                        if (!(value is UnityEventBase) && !(value is IList)) FillSerialized(value, depth + 1);
+                        f.SetValue(target, value);
+                    }
                 }
             }
         }

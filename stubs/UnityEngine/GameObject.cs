@@ -59,6 +59,7 @@ namespace UnityEngine
                 }
             }
             var component = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillSerialized(component);
             if (component is Transform t)
             {
                 if (transform.GetType() == type) return transform;

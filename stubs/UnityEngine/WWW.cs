@@ -38,6 +38,16 @@ namespace UnityEngine
         public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
         public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+        /// A blank placeholder texture, of the size a PNG's header gives.
+        public Texture2D texture
+        {
+            get
+            {
+                var b = bytes;
+                bool png = b.Length >= 24 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G';
+                return png ? new Texture2D(b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]) : new Texture2D(1, 1);
+            }
+        }
 
         public void Dispose() {}
     }

@@ -13,7 +13,7 @@ namespace phoenix.UI.prompt;
 /// <summary>
 /// A custom prompter for the message of the day.
 /// </summary>
-public sealed class MOTDPrompter :MonoBehaviour, IScopedModalPrompter<PhoenixModalPromptScopes>, IModalPrompter<MOTDPrompt>
+public sealed class MOTDPrompter :MonoBehaviour, IScopedModalPrompter<PhoenixModalScope, MOTDPrompt>
 {
 	/// <inheritdoc />
 	public bool IsPrompting => CurrentPrompt != null;
@@ -69,7 +69,7 @@ public sealed class MOTDPrompter :MonoBehaviour, IScopedModalPrompter<PhoenixMod
 	}
 
 	/// <inheritdoc />
-	public bool HandlesScope(PhoenixModalPromptScopes scope) => scope == PhoenixModalPromptScopes.LoggedInSession;
+	public bool HandlesScope(PhoenixModalScope scope) => scope == PhoenixModalScope.LoggedInSession;
 
 	private System.Collections.IEnumerator downloadImage(string url, BasicSprite basicSprite)
 	{

@@ -154,36 +154,6 @@ namespace phoenix
     }
 
     /// <summary>
-    /// A Bool with a Unity Event
-    /// </summary>
-    [System.Serializable]
-    public class UnityEventBool : UnityEngine.Events.UnityEvent<bool> { }
-
-    /// <summary>
-    /// An Int with a Unity Event
-    /// </summary>
-    [System.Serializable]
-    public class UnityEventInt : UnityEngine.Events.UnityEvent<int> { }
-
-    /// <summary>
-    /// A Float with a Unity Event
-    /// </summary>
-    [System.Serializable]
-    public class UnityEventFloat : UnityEngine.Events.UnityEvent<float> { }
-
-    /// <summary>
-    /// A String with a Unity Event
-    /// </summary>
-    [System.Serializable]
-    public class UnityEventString : UnityEngine.Events.UnityEvent<string> { }
-
-    /// <summary>
-    /// A DataComposition with a Unity Event
-    /// </summary>
-    [System.Serializable]
-    public class UnityEventForDataComp : UnityEngine.Events.UnityEvent<DataComposition> { }
-
-    /// <summary>
     /// An EntityComponent with a Unity Event
     /// </summary>
     [System.Serializable]
@@ -200,10 +170,4 @@ namespace phoenix
     /// </summary>
     [System.Serializable]
     public class UnityEventEntityListSelection : UnityEngine.Events.UnityEvent<IEntityListSelection> { }
-
-    /// <summary>
-    /// A prompt with a Unity Event
-    /// </summary>
-    [System.Serializable]
-    public class UnityEventIPrompt : UnityEngine.Events.UnityEvent<IPrompt> { }
 }

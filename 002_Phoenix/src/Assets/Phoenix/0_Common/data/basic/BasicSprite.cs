@@ -6,7 +6,7 @@ namespace phoenix.data.basic
     class BasicSprite : SpriteLookup
     {
         private Sprite spriteImage;
-        public BasicSprite(Sprite image)
+        public BasicSprite(Sprite image = null)
         {
             spriteImage = image;
         }

@@ -2,8 +2,6 @@ using solnerex.core.localization;
 using solnerex.core.data.composition;
 using solnerex.core.ui.prompt.prompts;
 
-using phoenix.command.resolvers;
-using phoenix.data.command;
 using phoenix.command;
 
 

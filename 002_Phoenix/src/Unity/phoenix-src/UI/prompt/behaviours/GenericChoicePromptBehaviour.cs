@@ -1,5 +1,6 @@
 using System;
 using solnerex.core.ui.prompt.behaviours;
+using phoenix.UI.prompt.prompts;
 
 namespace phoenix.UI.prompt.behaviours
 {
