@@ -3,6 +3,7 @@ using solnerex.core.localization;
 
 namespace phoenix.network
 {
+    [solnerex.core.data.JSON.SolnerexJsonMessage]
     public class SystemMessage : NetworkMessageEvent
     {
         [JsonName("message")]
