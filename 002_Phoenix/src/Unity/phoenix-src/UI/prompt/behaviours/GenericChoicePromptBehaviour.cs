@@ -4,7 +4,7 @@ using solnerex.core.ui.prompt.behaviours;
 namespace phoenix.UI.prompt.behaviours
 {
     [Serializable]
-    public sealed class GenericChoicePromptBehaviour : ResolvablePromptBehaviour<GenericChoicePrompt, int>
+    public sealed class GenericChoicePromptBehaviour : ResolvablePromptBehaviour<phoenix.UI.prompt.prompts.GenericChoicePrompt, int>
     {
     }
 }
