@@ -21,7 +21,9 @@ namespace GameServer
             var accounts = Accounts.Load(data);
             var platform = new Platform(accounts);
             platform.Start(platformUrl).Wait();
-            new Gateway(accounts, data).Start(gatewayPort);
+            var gateway = new Gateway(accounts, data);
+            PlayerData.Answer(gateway);
+            gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }
     }

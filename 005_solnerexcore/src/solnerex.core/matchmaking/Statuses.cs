@@ -1,0 +1,16 @@
+namespace solnerex.core.matchmaking
+{
+    /// Where a request for a match stands.
+    public enum Statuses
+    {
+        NONE,
+        Queued,
+        InQueue,
+        Matchmaking,
+        Started,
+        Complete,
+        Cancelled,
+        Failed,
+        Error
+    }
+}
