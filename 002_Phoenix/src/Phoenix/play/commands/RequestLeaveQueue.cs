@@ -4,7 +4,6 @@ using solnerex.core.ids;
 using solnerex.core.matchmaking;
 using solnerex.core.matchmaking.messages.outgoing;
 using solnerex.core.session;
-using phoenix.match.teams;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -26,9 +26,10 @@ namespace solnerex.core.achievements.status
             return Current >= Max;
         }
 
-        /// Takes the server's count; the one held before becomes Previous.
-        public void Set(int current, int max)
+        /// Takes the server's count (and the achievement as last built); the count held before becomes Previous.
+        public void Set(AchievementComponent achievement, int current, int max)
         {
+            Achievement = achievement;
             if (current == Current && max == Max) return;
             Previous = Current;
             Current = current;

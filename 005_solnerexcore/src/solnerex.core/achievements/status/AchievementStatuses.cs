@@ -41,9 +41,9 @@ namespace solnerex.core.achievements.status
         public void Set(AchievementComponent achievement, int current, int max)
         {
             AchievementStatus status;
-            if (all.TryGetValue(achievement.AchievementID, out status) && status.Achievement == achievement)
+            if (all.TryGetValue(achievement.AchievementID, out status))
             {
-                status.Set(current, max);
+                status.Set(achievement, current, max);
                 return;
             }
             all[achievement.AchievementID] = new AchievementStatus(achievement, current, max);
