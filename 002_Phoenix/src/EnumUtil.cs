@@ -49,7 +49,7 @@ namespace phoenix
             return Array.AsReadOnly((T[])Enum.GetValues(typeof(T)));
         }
 
-        public static string GetLocalizationKey<T>(T value) where T : struct, Enum
+        public static string GetLocalizationKey<T>(this T value) where T : struct, Enum
         {
             return string.Format("enum.{0}.{1}", typeof(T).FullName, GetName(value));
         }

@@ -2,6 +2,7 @@ using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.data;
 using solnerex.core.data.composition;
+using phoenix.advancedCampaign.data;
 using phoenix.attributes;
 using phoenix.data.Cards;
 using phoenix.data.common;
@@ -15,6 +16,10 @@ namespace phoenix.data
         public readonly ImageData ImageData;
         public readonly DescriptionFromAttribute DescriptionFromAttribute;
         public readonly SelectableData SelectableData;
+        /// The archetype's product data when the archetype is sold (it has a product type), else null.
+        public readonly ProductData ProductData;
+        /// The archetype's campaign data when it belongs to a campaign (a campaign, a node, a puzzle), else null.
+        public readonly CampaignData CampaignData;
 
         public PhoenixArchetype(ArchetypeID archetypeID, MutableAttributes attributes) : base(archetypeID, attributes)
         {
@@ -22,6 +27,14 @@ namespace phoenix.data
             ImageData = new ImageData(attributes.GetAttribute(PhoenixAttributes.CardImage));
             DescriptionFromAttribute = new DescriptionFromAttribute(attributes.GetAttribute(PhoenixAttributes.Description));
             SelectableData = new SelectableData();
+            if (attributes.GetAttribute(PhoenixAttributes.ProductType).Value != null)
+            {
+                ProductData = new ProductData(attributes, archetypeID);
+            }
+            if (attributes.GetAttribute(PhoenixAttributes.MicroCampaignParent).Value != null || attributes.GetAttribute(PhoenixAttributes.SolitaireGameType).Value != null)
+            {
+                CampaignData = new CampaignData(attributes);
+            }
         }
 
         /// A copy of the archetype's whole composition, to show or change apart from the shared one.

@@ -1,7 +1,6 @@
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
-using solnerex.core.Extensions.System;
 using phoenix.attributes;
 using phoenix.enums;
 using UnityEngine;

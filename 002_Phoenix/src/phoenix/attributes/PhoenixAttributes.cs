@@ -6,6 +6,7 @@ using solnerex.core.attributes;
 using solnerex.core.ids;
 using solnerex.core.localization;
 using solnerex.core.wargServer;
+using phoenix.campaign.data;
 using phoenix.commerce;
 using phoenix.enums;
 
@@ -149,6 +150,8 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<string[]> VfxTags = new AttributeDefinition<string[]>(227, "VfxTags");
         public static readonly AttributeDefinition<bool?> WasDeckManaWizardOpen = new AttributeDefinition<bool?>(228, "WasDeckManaWizardOpen");
         public static readonly AttributeDefinition<int?> Strength = new AttributeDefinition<int?>(229, "Strength");
+        public static readonly AttributeDefinition<CampaignID> MicroCampaignParent = new AttributeDefinition<CampaignID>(230, "MicroCampaignParent");
+        public static readonly AttributeDefinition<CampaignID> PlayableWhenCampaignCompleted = new AttributeDefinition<CampaignID>(231, "PlayableWhenCampaignCompleted");
 
         public static readonly IAttributeDefinition[] Definitions =
         {
@@ -286,7 +289,9 @@ namespace phoenix.attributes
             UnlockedSigilsIDs,
             VfxTags,
             WasDeckManaWizardOpen,
-            Strength
+            Strength,
+            MicroCampaignParent,
+            PlayableWhenCampaignCompleted
         };
     }
 }

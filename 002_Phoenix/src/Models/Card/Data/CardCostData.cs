@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using solnerex.core.console;
 using solnerex.core.data;
 using solnerex.core.data.composition;
-using solnerex.core.events;
 using solnerex.core.localization;
 using phoenix.attributes;
 using phoenix.enums;

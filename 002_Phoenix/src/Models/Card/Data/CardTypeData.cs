@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using solnerex.core.console;
+using solnerex.core.util;
 using solnerex.core.data.composition;
-using solnerex.core.events;
 using solnerex.core.localization;
 using phoenix.attributes;
 using phoenix.enums;

@@ -11,7 +11,6 @@ using phoenix.data;
 using phoenix.data.Cards;
 using phoenix.enums;
 using phoenix.localization;
-using phoenix.scenes;
 using phoenix.commerce;
 
 using System.Linq;

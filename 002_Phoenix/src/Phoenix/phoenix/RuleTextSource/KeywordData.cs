@@ -1,3 +1,4 @@
+using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using phoenix.attributes;

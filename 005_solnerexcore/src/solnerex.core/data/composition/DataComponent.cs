@@ -7,6 +7,9 @@ namespace solnerex.core.data.composition
     {
         public DataComposition Composition { get; internal set; }
 
+        /// The type this component is listed under when kinds of components are told apart (a base type for a family of them).
+        protected virtual Type universalTypeInList { get { return GetType(); } }
+
         /// A copy of this component, not yet in any composition.
         public virtual DataComponent Clone()
         {

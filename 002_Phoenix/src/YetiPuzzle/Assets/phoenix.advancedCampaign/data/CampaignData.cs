@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.ids;
-using solnerex.core.local;
 using UnityEngine;
 using phoenix.attributes;
 using phoenix.campaign.data;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.data.composition;
 using phoenix.enums;
-using solnerex.core.proto;
 
 public abstract class ColorsData : DataComponent, IVersionedModel, IEnumerable<Colors>
 {

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+namespace solnerex.core.util
+{
+    /// Small list helpers that spare the allocations of LINQ.
+    public static class ListUtil
+    {
+        /// Whether the list (an array may be null: then it holds nothing) holds the value, as the comparer tells values apart.
+        public static bool ArrayContains<T>(this IList<T> list, T value, IEqualityComparer<T> comparer)
+        {
+            if (list == null) return false;
+            for (var i = 0; i < list.Count; i++)
+            {
+                if (comparer.Equals(list[i], value)) return true;
+            }
+            return false;
+        }
+    }
+}
