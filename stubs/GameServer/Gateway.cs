@@ -32,6 +32,7 @@ namespace GameServer
         {
             Accounts = accounts;
             Data = JsonNode.Parse(File.ReadAllText(dataFile))["gateway"].AsObject();
+            Cards.Answer(this);
         }
 
         public int Port { get; private set; }

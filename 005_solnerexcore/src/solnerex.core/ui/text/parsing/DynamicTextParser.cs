@@ -7,9 +7,9 @@ using solnerex.core.ui.text.parsing.nodes;
 
 namespace solnerex.core.ui.text.parsing
 {
-    /// Replaces each {expression} of a text with its value. An expression is a token the resolver knows (else a number or a
-    /// word, or a "quoted" text), followed by member calls such as .Contains(Item), which the resolver gives for ".Contains".
-    /// An expression that cannot be read is left as it is written.
+    /// Replaces each {expression} of a text with its value. An expression is a token the resolver knows or a number (in
+    /// arguments also a word or a "quoted" text), followed by member calls such as .Contains(Item), which the resolver gives
+    /// for ".Contains". An expression that cannot be read, or names an unknown token, is left as it is written.
     public static class DynamicTextParser
     {
         public static string ParseText(string text, Func<string, Node> resolveToken)
@@ -68,14 +68,14 @@ namespace solnerex.core.ui.text.parsing
 
             public object ReadAll()
             {
-                var value = expression();
+                var value = expression(false);
                 if (peek() != '\0') throw new FormatException("Unexpected '" + peek() + "' in {" + text + "}.");
                 return value;
             }
 
-            object expression()
+            object expression(bool argument)
             {
-                var value = operand();
+                var value = operand(argument);
                 while (peek() == '.')
                 {
                     position++;
@@ -86,11 +86,11 @@ namespace solnerex.core.ui.text.parsing
                     expect('(');
                     if (peek() != ')')
                     {
-                        arguments.Add(expression());
+                        arguments.Add(expression(true));
                         while (peek() == ',')
                         {
                             position++;
-                            arguments.Add(expression());
+                            arguments.Add(expression(true));
                         }
                     }
                     expect(')');
@@ -99,9 +99,9 @@ namespace solnerex.core.ui.text.parsing
                 return value;
             }
 
-            object operand()
+            object operand(bool argument)
             {
-                if (peek() == '"')
+                if (argument && peek() == '"')
                 {
                     var end = text.IndexOf('"', position + 1);
                     if (end < 0) throw new FormatException("Unclosed quote in {" + text + "}.");
@@ -114,6 +114,7 @@ namespace solnerex.core.ui.text.parsing
                 if (node != null) return node.Evaluate(new object[0]);
                 int number;
                 if (int.TryParse(token, NumberStyles.Integer, CultureInfo.InvariantCulture, out number)) return number;
+                if (!argument) throw new FormatException("Unknown token " + token + ".");
                 return token;
             }
 
