@@ -43,7 +43,7 @@ public abstract class Subscriber : MonoBehaviour
     }
 
     /// Takes up the provider's current data, calling dataChanged when it differs.
-    void follow()
+    private protected void follow()
     {
         if (provider == null) provider = GetComponentInParent<SubscriptionProvider>();
         var newData = provider != null ? provider.Data : null;

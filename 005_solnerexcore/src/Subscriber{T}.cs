@@ -12,9 +12,14 @@ public abstract class Subscriber<T> : Subscriber where T : DataComponent
         set { current = value; }
     }
 
+    /// The model; before the first frame has followed the provider, it is looked up now.
     public T Model
     {
-        get { return model; }
+        get
+        {
+            if (model == null) follow();
+            return model;
+        }
     }
 
     private protected override void dataFollowed()

@@ -26,12 +26,32 @@ namespace GameServer
         readonly Dictionary<string, Handler> handlers = new Dictionary<string, Handler>();
         readonly List<Action<Client>> onLogin = new List<Action<Client>>();
         readonly List<Client> clients = new List<Client>();
+        readonly HashSet<string> eulaAccepted = new HashSet<string>();
         TcpListener listener;
 
         public Gateway(Accounts accounts, string dataFile)
         {
             Accounts = accounts;
             Data = JsonNode.Parse(File.ReadAllText(dataFile))["gateway"].AsObject();
+            foreach (var id in Data["eula"]["acceptedBy"].AsArray()) eulaAccepted.Add((string)id);
+            OnLogin(sendLoginStatus);
+            On("SetAccountEulaVersion", (client, message) =>
+            {
+                lock (eulaAccepted) eulaAccepted.Add(client.Account.AccountId);
+            });
+        }
+
+        /// What a player learns as it logs in: the game it is still in (or none), the message of the day, and whether
+        /// it has accepted the current EULA (else its text).
+        void sendLoginStatus(Client client)
+        {
+            var id = client.Account.AccountId;
+            client.Send("InMatchStatus", new JsonObject { ["gameID"] = (string)Data["inMatch"][id] });
+            client.Send("MessageOfTheDay", Data["motd"].DeepClone().AsObject());
+            bool accepted;
+            lock (eulaAccepted) accepted = eulaAccepted.Contains(id);
+            if (accepted) client.Send("EulaVerified", new JsonObject());
+            else client.Send("EulaExpired", new JsonObject { ["eulaContent"] = (string)Data["eula"]["content"] });
         }
 
         public int Port { get; private set; }

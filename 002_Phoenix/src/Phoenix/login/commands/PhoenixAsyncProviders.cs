@@ -3,7 +3,6 @@ using System.Linq;
 using solnerex.core.data.async;
 using solnerex.core.notifications;
 using solnerex.core.switchboard;
-using phoenix.conditions.asyncData;
 using phoenix.dailyQuests;
 using solnerex.core;
 using UnityEngine;
@@ -33,6 +32,18 @@ namespace phoenix.login.commands
          var trueAsyncProviders = providersToWaitOn.Where(x => !x.Initialized);
 
          return new LoadAsyncData(trueAsyncProviders);
+      }
+
+      /// The account's data that loads after login, and again after a game.
+      internal static LoadAsyncData GetAsync()
+      {
+         return new LoadAsyncData(new List<IAsyncData> {
+            Finder.FindOrThrow<solnerex.core.collection.Collection>(),
+            Finder.FindOrThrow<solnerex.core.commerce.WalletProvider>(),
+            Finder.FindOrThrow<phoenix.commerce.ProductProvider>(),
+            Finder.FindOrThrow<phoenix.data.league.LeagueProvider>(),
+            Finder.FindOrThrow<phoenix.advancedCampaign.AdvancedCampaignProvider>(),
+         });
       }
    }
 }
