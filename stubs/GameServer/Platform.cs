@@ -286,7 +286,10 @@ namespace GameServer
         static Task send(WebSocket ws, string type, JsonObject body)
         {
             var bytes = Encoding.UTF8.GetBytes(new JsonObject { ["type"] = type, ["body"] = body }.ToJsonString());
-            lock (ws) return ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None);
+            // One send at a time on a socket: answers to one client and roster updates from another may cross.
+            try { lock (ws) ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).Wait(); }
+            catch (AggregateException) {} // the client has gone
+            return Task.CompletedTask;
         }
     }
 }

@@ -202,8 +202,7 @@ namespace solnerex.core.platform.providers
             var typeName = (string)envelope["type"];
             if (incomingTypes == null)
             {
-                incomingTypes = AppDomain.CurrentDomain.GetAssemblies()
-                    .SelectMany(a => a.GetTypes())
+                incomingTypes = typeof(TypedMessage).Assembly.GetTypes()
                     .Where(t => typeof(TypedMessage).IsAssignableFrom(t) && !t.IsAbstract)
                     .GroupBy(t => t.Name)
                     .ToDictionary(g => g.Key, g => g.First());
