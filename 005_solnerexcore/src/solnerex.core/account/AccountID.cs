@@ -13,5 +13,8 @@ namespace solnerex.core.account
         public override string ToString() { return id; }
         public override bool Equals(object obj) { return obj is AccountID other && other.id == id; }
         public override int GetHashCode() { return id == null ? 0 : id.GetHashCode(); }
+
+        public static bool operator ==(AccountID a, AccountID b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b); }
+        public static bool operator !=(AccountID a, AccountID b) { return !(a == b); }
     }
 }

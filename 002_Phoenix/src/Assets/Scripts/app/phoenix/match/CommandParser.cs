@@ -2,16 +2,12 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using solnerex.unity;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.lobby;
 using solnerex.core.session;
 
 using phoenix.play.commands;
 
-using phoenix.match.teams;
-using phoenix.commands;
 
 using solnerex.core.matchmaking.messages.incoming;
 

@@ -1,0 +1,14 @@
+using JsonFx.Json;
+
+namespace solnerex.core.match.selection.messages
+{
+    /// The server asks the player to choose (targets, a mulligan, a deck...); Counter numbers the game's offers.
+    public abstract class SelectionMessage : NetworkMessageEvent, IGameMessage
+    {
+        [JsonName("gameID")]
+        public GameID GameID { get; set; }
+
+        [JsonName("counter")]
+        public int Counter;
+    }
+}
