@@ -27,6 +27,7 @@ using solnerex.core.networking;
 using solnerex.core.notifications;
 using solnerex.core.notifications.messages.incoming;
 using solnerex.core.platform;
+using solnerex.core.platform.util;
 using solnerex.core.platform.security;
 using solnerex.core.session;
 using solnerex.core.settings.config.definitions;

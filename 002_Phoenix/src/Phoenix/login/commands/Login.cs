@@ -12,6 +12,7 @@ using solnerex.core.localization;
 using solnerex.core.localization.service;
 using solnerex.core.networking.wargServer;
 using solnerex.core.platform;
+using solnerex.core.platform.util;
 using solnerex.core.session;
 using solnerex.core.switchboard;
 using solnerex.core.wargServer;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using solnerex.core;
 using solnerex.core.data.composition;
 
 namespace phoenix.login

@@ -1,19 +1,12 @@
 using solnerex.core.commands;
 using solnerex.core.session;
 using solnerex.core.data.composition;
-using phoenix.commerce.commands;
-using phoenix.store.commands;
 using phoenix.data;
 using phoenix.data.basic;
-using phoenix.rewards;
 using solnerex.core;
 using phoenix.UI.prompt;
-using phoenix.UI.prompt.prompts;
-using phoenix.UI.prompt.commands;
 using phoenix.analytics;
 using phoenix.founderspacks;
-using phoenix.rewards.commands;
-using solnerex.core.products;
 using phoenix.UI.globalNav;
 
 namespace phoenix.commerce.external {

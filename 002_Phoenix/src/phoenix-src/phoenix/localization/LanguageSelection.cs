@@ -2,6 +2,7 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.localization.service;
 using solnerex.core.platform;
+using solnerex.core.platform.util;
 using phoenix.account.commands;
 using phoenix.localization.commands;
 using phoenix.preferences;
