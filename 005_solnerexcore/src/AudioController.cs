@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// The game's sound player: its categories of sounds, each with a volume.
 public class AudioController : SingletonMonoBehaviour<AudioController>
@@ -17,5 +18,24 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
         var category = new AudioCategory(name);
         Instance.categories[name] = category;
         return category;
+    }
+
+    /// Plays the sound of that name (from Resources) on a source of its own.
+    public static AudioSource Play(string audioID)
+    {
+        var source = new GameObject(audioID).AddComponent<AudioSource>();
+        source.transform.SetParent(Instance.transform, false);
+        source.clip = Resources.Load<AudioClip>(audioID);
+        source.Play();
+        return source;
+    }
+
+    /// Stops every sound the controller plays.
+    public static void StopAll()
+    {
+        foreach (var source in Instance.GetComponentsInChildren<AudioSource>())
+        {
+            source.Stop();
+        }
     }
 }

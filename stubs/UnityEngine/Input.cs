@@ -35,6 +35,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
         public static string[] GetJoystickNames() { return new string[0]; }
     }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources: loads what the game ships in its Resources folder (Application.dataPath/Resources);
-// what is not there loads as null, as in the engine. Only text files are there: prefabs and art are not written.
+// what is not there loads as null, as in the engine. Only text files are there: prefabs and art are not written
+// (a movie is a text file giving its length in seconds).
 using System.IO;
 using System.Linq;
 
@@ -12,6 +13,7 @@ namespace UnityEngine
         static T load<T>(string file, string name) where T : Object
         {
             if (typeof(T).IsAssignableFrom(typeof(TextAsset))) return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = name };
+            if (typeof(T) == typeof(MovieTexture)) return (T)(Object)new MovieTexture { name = name, duration = float.Parse(File.ReadAllText(file).Trim(), System.Globalization.CultureInfo.InvariantCulture) };
             return null;
         }
 

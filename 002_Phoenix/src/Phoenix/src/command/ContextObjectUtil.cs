@@ -46,7 +46,7 @@ namespace phoenix.command {
 			return context != null ? context.TryGetOne<T>() : default(T);
 		}
 
-		public static void CleanupContextObject(string contextName, bool warnIfMissing = true) {
+		public static void CleanupContextObject(this string contextName, bool warnIfMissing = true) {
 			if (string.IsNullOrEmpty(contextName)) {
 				throw new ArgumentNullException("contextName");
 			}
