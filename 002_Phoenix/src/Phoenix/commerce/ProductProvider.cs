@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.commands;
+using solnerex.core.commerce.messages.incoming;
 using solnerex.core.commerce.messages.outgoing;
 using solnerex.core.data.async;
 using solnerex.core.session;
