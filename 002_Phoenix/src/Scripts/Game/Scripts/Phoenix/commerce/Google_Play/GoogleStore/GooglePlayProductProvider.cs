@@ -8,6 +8,7 @@ using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.data.@async;
 using solnerex.core.data.composition;
+using phoenix.commerce.external;
 using phoenix.commerce.external.googleStore;
 using phoenix.commerce.external.googleStore.Prime31;
 using UnityEngine;
