@@ -27,6 +27,7 @@ namespace solnerex.core.platform.providers
 
         readonly TypedMessageDispatcher dispatcher = new TypedMessageDispatcher();
         ClientWebSocket socket;
+        volatile bool opened;
         Task sending = Task.CompletedTask;
         float nextPing;
         bool rosterRequested;
@@ -37,7 +38,7 @@ namespace solnerex.core.platform.providers
         public RosterList Friends { get; private set; }
         public RosterList Invitations { get; private set; }
 
-        public bool Connected { get { return socket != null && socket.State == WebSocketState.Open; } }
+        public bool Connected { get { return opened && socket.State == WebSocketState.Open; } }
 
         void Awake()
         {
@@ -121,6 +122,7 @@ namespace solnerex.core.platform.providers
         public void Connect(string server, string client)
         {
             socket = new ClientWebSocket();
+            opened = false;
             rosterRequested = false;
             var ws = socket;
             var uri = new Uri(server.TrimEnd('/') + "/" + client + "?token=" + Uri.EscapeDataString(TokenString ?? string.Empty));
@@ -129,6 +131,7 @@ namespace solnerex.core.platform.providers
                 try
                 {
                     await ws.ConnectAsync(uri, CancellationToken.None);
+                    opened = ws == socket;
                     await receive(ws);
                 }
                 catch (Exception e)
