@@ -9,4 +9,10 @@ public static class GameObjectUtil
         var component = gameObject.GetComponent<T>();
         return component != null ? component : gameObject.AddComponent<T>();
     }
+
+    /// The first component of the transform's object that implements the interface, or null.
+    public static T GetMonoInterface<T>(Transform transform) where T : class
+    {
+        return transform.GetComponent(typeof(T)) as T;
+    }
 }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources: loads what the game ships in its Resources folder (Application.dataPath/Resources);
-// what is not there loads as null, as in the engine. Only text files are there: prefabs and art are not written.
+// what is not there loads as null, as in the engine. Text files load as TextAssets; a `.prefab` file, asked for as a
+// component, loads as a blank placeholder prefab holding that component. Art is not written.
 using System.IO;
 using System.Linq;
 
@@ -12,6 +13,13 @@ namespace UnityEngine
         static T load<T>(string file, string name) where T : Object
         {
             if (typeof(T).IsAssignableFrom(typeof(TextAsset))) return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = name };
+            if (typeof(Component).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract && Path.GetExtension(file) == ".prefab")
+            {
+                // A prefab file stands for a blank placeholder prefab holding the asked component (inactive, as an asset).
+                var prefab = new GameObject(name);
+                prefab.SetActive(false);
+                return (T)(Object)prefab.AddComponent(typeof(T));
+            }
             return null;
         }
 

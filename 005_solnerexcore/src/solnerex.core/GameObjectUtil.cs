@@ -11,5 +11,11 @@ namespace solnerex.core
             var component = gameObject.GetComponent<T>();
             return component != null ? component : gameObject.AddComponent<T>();
         }
+
+        /// The first component of the transform's object that implements the interface, or null.
+        public static T GetMonoInterface<T>(Transform transform) where T : class
+        {
+            return global::GameObjectUtil.GetMonoInterface<T>(transform);
+        }
     }
 }

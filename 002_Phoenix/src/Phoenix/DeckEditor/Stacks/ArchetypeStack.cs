@@ -34,6 +34,12 @@ namespace phoenix.deckEditor
 
         public int Count { get { return CommonCount + PremiumCount; } }
 
+        /// How gray the stack is drawn where unowned cards are grayed: fully when its source holds none of it.
+        public float GetGrayscale()
+        {
+            return Count == 0 ? 1f : 0f;
+        }
+
         /// How many of this stack's cards the given counts of a source hold.
         public int TotalRemainingCountInSource(ReadOnlyDictionary<ArchetypeID, int> counts)
         {

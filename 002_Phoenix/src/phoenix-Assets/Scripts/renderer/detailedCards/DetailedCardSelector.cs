@@ -82,7 +82,7 @@ namespace phoenix.renderer
                         UnityEngine.Debug.LogWarningFormat("Using CardTypes.Unit for {0}", typeData.CardType.Value);
                     }
                     var phoenix = config as configData.PhoenixConfiguration;
-                    if (phoenix == null || phoenix.Mode == GameModes.Draft)
+                    if (phoenix == null || phoenix.Mode == DisplayMode.Detailed)
                     {
                         prefab = prefabs[DetailedCardPrefabs.Unit];
                     }

@@ -1,0 +1,16 @@
+using solnerex.core.data.composition;
+
+namespace phoenix.renderer.configData
+{
+    /// How a shown card zooms on mouse-over: what, where, after how long, and whether animated.
+    public sealed class MOZConfig : DataComponent
+    {
+        public MOZType Type;
+
+        public MOZPosition Position = MOZPosition.PreferRight;
+
+        public float Delay;
+
+        public bool NoAnimate;
+    }
+}
