@@ -19,6 +19,6 @@ namespace phoenix.renderer
             return (int) obj;
         }
 
-        public static readonly DetailedCardPrefabsComparer Default = new DetailedCardPrefabsComparer();
+        public static new readonly DetailedCardPrefabsComparer Default = new DetailedCardPrefabsComparer();
     }
 }
