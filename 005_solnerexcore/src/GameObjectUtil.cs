@@ -15,4 +15,17 @@ public static class GameObjectUtil
     {
         return transform.GetComponent(typeof(T)) as T;
     }
+
+    /// The object's T component; throws when it has none.
+    public static T GetComponentOrThrow<T>(GameObject gameObject)
+    {
+        var component = gameObject.GetComponent<T>();
+        if (component == null) throw new System.InvalidOperationException(gameObject.name + " has no " + typeof(T).Name + ".");
+        return component;
+    }
+
+    public static T GetComponentOrThrow<T>(Component component)
+    {
+        return GetComponentOrThrow<T>(component.gameObject);
+    }
 }

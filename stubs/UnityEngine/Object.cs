@@ -14,6 +14,9 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
+        /// Kept only: the stand-in has no editor to hide objects from.
+        public HideFlags hideFlags { get; set; }
+
         public int GetInstanceID() { return instanceID; }
 
         public override string ToString() { return name ?? GetType().Name; }

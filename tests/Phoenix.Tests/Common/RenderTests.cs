@@ -5,7 +5,9 @@ using System.Linq;
 using phoenix;
 using phoenix.attributes;
 using phoenix.cards;
+using phoenix.cards.renderComponents;
 using phoenix.dailyQuests.weeklyQuests;
+using phoenix.data.DeckEditor.render;
 using phoenix.data;
 using phoenix.data.Cards;
 using phoenix.deckEditor;
@@ -167,6 +169,41 @@ namespace Phoenix.Tests.Common
         }
 
         [Fact]
+        public void ATileReportsWhereItsCardIsWithoutShowingItAndAnArchetypeRequesterAboveShowsIt()
+        {
+            manager.gameObject.AddComponent<ArchetypeConfiguration>();
+            var archetype = card();
+            var tile = Create<SubscriptionProvider>("tile");
+            tile.Data = archetype.Composition;
+            tile.transform.position = new Vector3(3, 1, 0);
+            var reporter = tile.gameObject.AddComponent<TilePositionReporter>();
+            reporter.layer = (UILayer)16;
+            reporter.Mode = DisplayMode.Simple;
+            var zoom = Create<ArchetypeRequester>("zoom");
+            zoom.transform.position = new Vector3(0, 0, -5);
+            zoom.layer = (UILayer)32;
+            zoom.Mode = DisplayMode.Detailed;
+            frames();
+
+            var reported = (PhoenixConfiguration)manager.GetCards(16)[archetype.Composition];
+            Assert.False(reported.Show);
+            Assert.Equal(new Vector3(3, 1, 0), reported.Transform.position);
+            Assert.Equal(DisplayMode.Simple, reported.Mode);
+            Assert.Same(tile.transform, reported.Parent);
+            Assert.Equal(MOZType.HangersOnly, reported.MOZConfig.Type);
+
+            // no archetype to show: the requester leaves the tile's report as it is
+            Assert.False(manager.GetCards(32)[archetype.Composition].Show);
+            zoom.Archetype = archetype;
+            frames();
+            var shown = (PhoenixConfiguration)manager.GetCards(32)[archetype.Composition];
+            Assert.True(shown.Show);
+            Assert.Equal(new Vector3(0, 0, -5), shown.Transform.position);
+            Assert.Equal(DisplayMode.Detailed, shown.Mode);
+            Assert.Same(zoom.transform, shown.Parent);
+        }
+
+        [Fact]
         public void TheDetailedCardSelectorPicksThePrefabOfTheCardsType()
         {
             var root = "test-" + Guid.NewGuid().ToString("N");
@@ -222,7 +259,7 @@ namespace Phoenix.Tests.Common
         {
             var attributes = new MutableAttributes();
             set(attributes, PhoenixAttributes.CardType, (CardTypes?)CardTypes.Unit);
-            return new PhoenixCardArchetype(new ArchetypeID(Guid.NewGuid()), attributes);
+            return (PhoenixCardArchetype)PhoenixArchetypes.CreateArchetype(new ArchetypeID(Guid.NewGuid()), attributes);
         }
 
         static void set<T>(MutableAttributes attributes, AttributeDefinition<T> definition, T value)

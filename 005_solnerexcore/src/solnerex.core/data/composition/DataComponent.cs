@@ -3,7 +3,7 @@ using System;
 namespace solnerex.core.data.composition
 {
     /// One typed part of a DataComposition; it knows the composition that holds it and reaches its siblings through it.
-    public abstract class DataComponent
+    public abstract class DataComponent : IDataComposition
     {
         public DataComposition Composition { get; internal set; }
 

@@ -6,7 +6,7 @@ using System.Linq;
 namespace solnerex.core.data.composition
 {
     /// A bag of typed data components that together describe one thing (a card, a prompt, a friend...).
-    public class DataComposition : IEnumerable<DataComponent>
+    public class DataComposition : IEnumerable<DataComponent>, IDataComposition
     {
         readonly List<DataComponent> components;
 
@@ -81,6 +81,11 @@ namespace solnerex.core.data.composition
         public DataComposition Clone()
         {
             return new DataComposition(components.Select(c => c.Clone()));
+        }
+
+        DataComposition IDataComposition.Composition
+        {
+            get { return this; }
         }
 
         public IEnumerator<DataComponent> GetEnumerator()
