@@ -9,4 +9,23 @@ public static class GameObjectUtil
         var component = gameObject.GetComponent<T>();
         return component != null ? component : gameObject.AddComponent<T>();
     }
+
+    /// The first component of the transform's object that implements the interface, or null.
+    public static T GetMonoInterface<T>(Transform transform) where T : class
+    {
+        return transform.GetComponent(typeof(T)) as T;
+    }
+
+    /// The object's T component; throws when it has none.
+    public static T GetComponentOrThrow<T>(GameObject gameObject)
+    {
+        var component = gameObject.GetComponent<T>();
+        if (component == null) throw new System.InvalidOperationException(gameObject.name + " has no " + typeof(T).Name + ".");
+        return component;
+    }
+
+    public static T GetComponentOrThrow<T>(Component component)
+    {
+        return GetComponentOrThrow<T>(component.gameObject);
+    }
 }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources: loads what the game ships in its Resources folder (Application.dataPath/Resources);
-// what is not there loads as null, as in the engine. Only text files are there: prefabs and art are not written
-// (a movie is a text file giving its length in seconds).
+// what is not there loads as null, as in the engine. Text files load as TextAssets (a movie is a text file giving its
+// length in seconds); a `.prefab` file, asked for as a component, loads as a blank placeholder prefab holding that
+// component. Art is not written.
 using System.IO;
 using System.Linq;
 
@@ -14,6 +15,13 @@ namespace UnityEngine
         {
             if (typeof(T).IsAssignableFrom(typeof(TextAsset))) return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = name };
             if (typeof(T) == typeof(MovieTexture)) return (T)(Object)new MovieTexture { name = name, duration = float.Parse(File.ReadAllText(file).Trim(), System.Globalization.CultureInfo.InvariantCulture) };
+            if (typeof(Component).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract && Path.GetExtension(file) == ".prefab")
+            {
+                // A prefab file stands for a blank placeholder prefab holding the asked component (inactive, as an asset).
+                var prefab = new GameObject(name);
+                prefab.SetActive(false);
+                return (T)(Object)prefab.AddComponent(typeof(T));
+            }
             return null;
         }
 
