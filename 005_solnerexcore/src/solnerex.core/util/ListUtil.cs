@@ -15,5 +15,11 @@ namespace solnerex.core.util
             }
             return false;
         }
+
+        /// Whether the collection holds nothing.
+        public static bool IsEmpty<T>(this ICollection<T> collection)
+        {
+            return collection.Count == 0;
+        }
     }
 }

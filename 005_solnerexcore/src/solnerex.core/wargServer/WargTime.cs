@@ -19,5 +19,10 @@ namespace solnerex.core.wargServer
         {
             return new WargTime(time.Milliseconds + (long)span.TotalMilliseconds);
         }
+
+        public static System.TimeSpan operator -(WargTime a, WargTime b)
+        {
+            return System.TimeSpan.FromMilliseconds(a.Milliseconds - b.Milliseconds);
+        }
     }
 }

@@ -46,5 +46,12 @@ namespace solnerex.core.data.composition
         {
             return TryGetOne<T>() != null;
         }
+
+        /// Adds a sibling to this component's composition (a new one holding both when it has none).
+        public T Add<T>(T component) where T : DataComponent
+        {
+            if (Composition == null) new DataComposition(this);
+            return Composition.Add(component);
+        }
     }
 }

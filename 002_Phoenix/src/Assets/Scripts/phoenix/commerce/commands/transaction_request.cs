@@ -1,7 +1,6 @@
 using System.Collections;
 using solnerex.core;
 using solnerex.core.commerce;
-using solnerex.core.commerce.requests;
 
 namespace phoenix.commerce.commands
 {

@@ -9,7 +9,7 @@ using solnerex.core.data.providers;
 using solnerex.core.session;
 using solnerex.iap.google;
 using phoenix.commerce.external;
-using Prime31;
+using phoenix.commerce.external.googleStore.Prime31;
 using UnityEngine;
 
 namespace phoenix.commerce.external.googleStore

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using solnerex.core;
+using solnerex.core.archetypes;
+
+namespace phoenix.commerce.messages
+{
+    /// The commerce requests the client writes to the session.
+    public static class Outgoing
+    {
+        public static object SellArchetypes(Dictionary<ArchetypeID, int> archetypes, Dictionary<ArchetypeID, int> priceInfo, string currency)
+        {
+            return new Dictionary<string, object> { {"name", "SellArchetypes"}, {"archetypes", archetypes}, {"prices", priceInfo}, {"currency", currency} };
+        }
+
+        /// The price the client expects for selling each card's copies, as the singles prices (and their overrides) stand.
+        public static Dictionary<ArchetypeID, int> GetSellPriceInfo(Dictionary<ArchetypeID, int> archetypes)
+        {
+            SinglesPricingProvider pricing = Finder.FindOrThrow<SinglesPricingProvider>();
+            var prices = new Dictionary<ArchetypeID, int>();
+            foreach (KeyValuePair<ArchetypeID, int> pair in archetypes)
+            {
+                prices[pair.Key] = pricing.GetMultiSellPrice(pair.Key, pair.Value);
+            }
+            return prices;
+        }
+
+        public static object PurchaseGoogleProducts(string orderId, string key, string signature, string countryCode, string price, string purchaseData)
+        {
+            return new Dictionary<string, object> { {"name", "PurchaseGoogleProducts"}, {"orderId", orderId}, {"key", key}, {"signature", signature}, {"countryCode", countryCode}, {"price", price}, {"purchaseData", purchaseData} };
+        }
+    }
+}
