@@ -62,6 +62,17 @@ namespace solnerex.core.wargServer
 
         public void Write(object message)
         {
+            // A message built as {"name": type, "value": {fields}} goes as its fields under that type.
+            var named = message as IDictionary<string, object>;
+            object name;
+            if (named != null && named.TryGetValue("name", out name))
+            {
+                object value;
+                var fields = named.TryGetValue("value", out value) && value != null ? JObject.Parse(JsonWriter.Serialize(value)) : new JObject();
+                fields.AddFirst(new JProperty("type", (string)name));
+                send(fields);
+                return;
+            }
             var json = JObject.Parse(JsonWriter.Serialize(message));
             json.AddFirst(new JProperty("type", message.GetType().Name));
             send(json);

@@ -9,7 +9,7 @@ namespace phoenix.commerce.messages
     {
         public static object SellArchetypes(Dictionary<ArchetypeID, int> archetypes, Dictionary<ArchetypeID, int> priceInfo, string currency)
         {
-            return new Dictionary<string, object> { {"name", "SellArchetypes"}, {"archetypes", archetypes}, {"prices", priceInfo}, {"currency", currency} };
+            return message("SellArchetypes", new Dictionary<string, object> { {"archetypes", archetypes}, {"prices", priceInfo}, {"currency", currency} });
         }
 
         /// The price the client expects for selling each card's copies, as the singles prices (and their overrides) stand.
@@ -26,7 +26,12 @@ namespace phoenix.commerce.messages
 
         public static object PurchaseGoogleProducts(string orderId, string key, string signature, string countryCode, string price, string purchaseData)
         {
-            return new Dictionary<string, object> { {"name", "PurchaseGoogleProducts"}, {"orderId", orderId}, {"key", key}, {"signature", signature}, {"countryCode", countryCode}, {"price", price}, {"purchaseData", purchaseData} };
+            return message("PurchaseGoogleProducts", new Dictionary<string, object> { {"orderId", orderId}, {"key", key}, {"signature", signature}, {"countryCode", countryCode}, {"price", price}, {"purchaseData", purchaseData} });
+        }
+
+        private static object message(string name, Dictionary<string, object> value)
+        {
+            return new Dictionary<string, object> { {"name", name}, {"value", value} };
         }
     }
 }
