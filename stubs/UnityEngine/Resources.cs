@@ -15,6 +15,9 @@ namespace UnityEngine
             return null;
         }
 
+        /// Nothing is held that a scene alone used: done at once.
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(() => true); }
+
         public static T Load<T>(string path) where T : Object
         {
             var dir = Path.GetDirectoryName(folder(path));

@@ -1,5 +1,5 @@
 using phoenix.demoMode;
-using static solnerex.core.platform.PlatformUtil;
+using static solnerex.core.platform.util.PlatformUtil;
 using solnerex.core.account;
 using UnityEngine.SceneManagement;
 

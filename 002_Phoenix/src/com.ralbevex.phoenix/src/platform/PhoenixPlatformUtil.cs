@@ -1,4 +1,5 @@
 using solnerex.core.platform;
+using solnerex.core.platform.util;
 using phoenix.preferences;
 
 namespace phoenix.platform

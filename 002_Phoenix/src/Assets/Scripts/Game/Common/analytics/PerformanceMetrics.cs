@@ -10,10 +10,28 @@ namespace phoenix.analytics
     public class PerformanceMetrics : MonoBehaviour
     {
         private long preUnloadMemory;
+        private long postUnloadMemory;
+        private long nextScenePreLoadMemory;
+        private long postLoadMemory;
 
         public void UpdateScenePreUnloadMemory()
         {
             preUnloadMemory = GC.GetTotalMemory(false);
+        }
+
+        public void UpdateScenePostUnloadMemory()
+        {
+            postUnloadMemory = GC.GetTotalMemory(false);
+        }
+
+        public void UpdateNextScenePreLoadMemory()
+        {
+            nextScenePreLoadMemory = GC.GetTotalMemory(false);
+        }
+
+        public void UpdateScenePostLoadMemory()
+        {
+            postLoadMemory = GC.GetTotalMemory(false);
         }
 
         public void SendSceneChangeAnalytics(string fromScene, string toScene)
@@ -27,6 +45,9 @@ namespace phoenix.analytics
                 FromScene = fromScene,
                 ToScene = toScene,
                 PreUnloadMemory = preUnloadMemory,
+                PostUnloadMemory = postUnloadMemory,
+                PreLoadMemory = nextScenePreLoadMemory,
+                PostLoadMemory = postLoadMemory,
                 Memory = GC.GetTotalMemory(false)
             }));
         }
@@ -41,6 +62,15 @@ namespace phoenix.analytics
 
             [JsonName("pre_unload_memory")]
             public long PreUnloadMemory;
+
+            [JsonName("post_unload_memory")]
+            public long PostUnloadMemory;
+
+            [JsonName("pre_load_memory")]
+            public long PreLoadMemory;
+
+            [JsonName("post_load_memory")]
+            public long PostLoadMemory;
 
             [JsonName("memory")]
             public long Memory;
