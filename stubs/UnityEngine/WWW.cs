@@ -1,13 +1,15 @@
 // Stand-in for UnityEngine.WWW: downloads a URL (http, https or file) in the background; jar:file://<archive>!/<entry>
-// reads the entry from the archive, which here is a folder (the app's install folder).
+// reads the entry from the archive, which here is a folder (the app's install folder). With a WWWForm it posts the form.
+// A coroutine that yields it waits until it is done.
 using System;
 using System.IO;
+using System.Net.Http;
 using System.Threading.Tasks;
 using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW : YieldInstruction, IDisposable
     {
         readonly Task<byte[]> task;
 
@@ -16,6 +18,23 @@ namespace UnityEngine
             this.url = url;
             task = Task.Run(() => load(url));
         }
+
+        public WWW(string url, WWWForm form)
+        {
+            this.url = url;
+            task = Task.Run(() => post(url, form));
+        }
+
+        static async Task<byte[]> post(string url, WWWForm form)
+        {
+            using (var response = await UnityWebRequest.client.PostAsync(new Uri(url), new FormUrlEncodedContent(form.fields)))
+            {
+                response.EnsureSuccessStatusCode();
+                return await response.Content.ReadAsByteArrayAsync();
+            }
+        }
+
+        internal override bool keepWaiting { get { return !isDone; } }
 
         static async Task<byte[]> load(string url)
         {

@@ -14,6 +14,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 using phoenix.analytics;
+using phoenix.data.UI;
 
 namespace Phoenix.Tests.UI
 {
@@ -104,6 +105,29 @@ namespace Phoenix.Tests.UI
             {
                 phoenix.demoMode.DemoMode.Activated = false;
             }
+        }
+
+        [Fact]
+        public void ObjectsAreShownOnlyInTheScenesNamed()
+        {
+            var nav = Create<SetActiveByScene>();
+            Object.DontDestroyOnLoad(nav.gameObject);
+            var loginOnly = new GameObject("login only");
+            loginOnly.transform.SetParent(nav.transform, false);
+            Set(nav, "sceneNames", new[] { "Login" });
+            Set(nav, "objects", new[] { loginOnly });
+            EngineLoop.Frame();
+            Assert.False(loginOnly.activeSelf);
+
+            var toLogin = new SceneTransition(PhxScenes.Login);
+            CommandUtil.Execute(toLogin);
+            Assert.True(EngineLoop.RunUntil(() => toLogin.Completed));
+            Assert.True(loginOnly.activeSelf);
+
+            var toLanding = new SceneTransition(PhxScenes.Landing);
+            CommandUtil.Execute(toLanding);
+            Assert.True(EngineLoop.RunUntil(() => toLanding.Completed));
+            Assert.False(loginOnly.activeSelf);
         }
 
         public class DenyingHandler : SceneChangeHandler

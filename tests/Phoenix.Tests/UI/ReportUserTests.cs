@@ -1,0 +1,74 @@
+using System;
+using HockeyApp;
+using phoenix.data;
+using phoenix.attributes;
+using phoenix.UI.prompt;
+using phoenix.UI.reportUsername;
+using solnerex.core.account;
+using solnerex.core.attributes;
+using solnerex.core.commands;
+using solnerex.core.hockeyapp.feedback;
+using solnerex.core.session;
+using solnerex.core.ui.prompt.behaviours;
+using solnerex.core.wargServer;
+using UnityEngine;
+using Xunit;
+
+namespace Phoenix.Tests.UI
+{
+    /// Reporting a user: the report goes to the app's HockeyApp feedback, then the player is thanked.
+    public class ReportUserTests : UiTest
+    {
+        readonly FeedbackService hockey = new FeedbackService();
+
+        public ReportUserTests()
+        {
+            HockeyFeedback.ServerURL = hockey.Url;
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            var session = Create<SessionProvider>();
+            session.gameObject.AddComponent<SessionOptions>();
+            var account = Create<AccountProvider>();
+            account.SetFactory(new PhoenixAccount());
+            account.SetSource(new WargAccountSource(account, session));
+            var warg = new AsyncWargSession();
+            session.Initialize(warg);
+            EngineLoop.Frame();
+            warg.Receive("{\"type\":\"AccountInfo\",\"account\":{\"accountID\":\"1001\",\"username\":\"ada@example.com\",\"attributes\":[" +
+                "{\"name\":" + PhoenixAttributes.ScreenName.Key + ",\"value\":\"Ada\"},{\"name\":" + PhoenixAttributes.ScreenNameID.Key + ",\"value\":\"4242\"}]}}");
+            EngineLoop.Frame();
+            Assert.True(account.Initialized);
+        }
+
+        public override void Dispose()
+        {
+            hockey.Dispose();
+            HockeyFeedback.ServerURL = "https://rink.hockeyapp.net/";
+            base.Dispose();
+        }
+
+        [Fact]
+        public void AReportIsPostedToHockeyAppThenThePlayerIsThanked()
+        {
+            var view = View("OkPrompt");
+            view.AddComponent<DismissablePromptBehaviour>();
+            var prompter = Prompter(new[] { PhoenixModalScope.LoggedInSession }, view);
+
+            var report = new ReportUserCommand("Mallory", new AccountID("2002"), "thread-7", "Mallory: hello\nMallory: something rude");
+            CommandUtil.Execute(report);
+            Assert.True(EngineLoop.RunUntil(() => prompter.IsPrompting));
+
+            var feedback = Assert.Single(hockey.Received);
+            Assert.Equal("thread-7", feedback.Token);
+            Assert.Equal("User Report From Chat", feedback.Fields["subject"]);
+            var body = feedback.Fields["text"];
+            Assert.Contains("Username Reported: Mallory\nAccountID Reported: 2002", body);
+            Assert.Contains("Reported by Ada+4242", body);
+            Assert.EndsWith("Chat Log Begins Here:\nMallory: hello\nMallory: something rude", body);
+            Assert.IsType<phoenix.UI.prompt.prompts.OkPrompt>(prompter.CurrentPrompt);
+            Assert.False(report.Completed);
+
+            Shown(prompter).GetComponent<DismissablePromptBehaviour>().Event_Dismiss();
+            Assert.True(EngineLoop.RunUntil(() => report.Completed));
+        }
+    }
+}
