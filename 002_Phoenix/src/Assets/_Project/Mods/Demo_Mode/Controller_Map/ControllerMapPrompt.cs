@@ -1,5 +1,4 @@
 using solnerex.core.input.compositeModule;
-using solnerex.core.TextParticles.Scripts;
 using solnerex.core.ui.prompt.prompts;
 using UnityEngine;
 using UnityEngine.UI;
