@@ -1,5 +1,4 @@
 using solnerex.core.commands;
-using phoenix.config;
 using phoenix.scenes;
 using phoenix.UI.globalNav;
 using UnityEngine;
