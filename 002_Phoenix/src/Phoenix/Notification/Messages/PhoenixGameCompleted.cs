@@ -4,7 +4,6 @@ using solnerex.core.data.JSON;
 using solnerex.core.archetypes;
 using solnerex.core.match;
 using solnerex.core.products;
-using solnerex.core.tickets;
 using solnerex.core.util;
 using phoenix.enums;
 using JsonFx.Json;
@@ -13,17 +12,13 @@ using solnerex.core.data.composition;
 
 using phoenix.achievements.messages;
 using phoenix.dailyQuests.weeklyQuests;
-using phoenix.claim;
 using phoenix.data;
-using phoenix.matchService;
 using phoenix.dailyQuests;
 using phoenix.login.commands;
 using solnerex.core.commands;
 using System.Collections;
 using phoenix.login;
-using phoenix.rewards.commands;
 using solnerex.core.notifications;
-using phoenix.league.commands;
 using phoenix.demoMode;
 using phoenix.rewards;
 using phoenix.match.messages;
@@ -73,7 +68,7 @@ namespace phoenix.match.notifications
 
         public override string ToString()
         {
-            return string.Format("[PhoenixGameCompleted: GameID: {0}, GameType: {1}, Rewards: {2}, Timestamp: {3}]", gameID, GameType, StringUtil.JoinString(rewards, ", "), Timestamp);
+            return string.Format("[PhoenixGameCompleted: GameID: {0}, GameType: {1}, Rewards: {2}, Timestamp: {3}]", gameID, GameType, solnerex.core.util.StringUtil.JoinString(rewards, ", "), Timestamp);
         }
     }
 }

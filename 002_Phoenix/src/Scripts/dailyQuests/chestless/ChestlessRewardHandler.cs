@@ -1,5 +1,4 @@
 using solnerex.core.localization;
-using phoenix.dataBased.sorting;
 using System;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using phoenix.dataBased.sorting;
 using solnerex.core;
 using UnityEngine;
 

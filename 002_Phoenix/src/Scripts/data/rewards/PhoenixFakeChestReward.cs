@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using solnerex.core.products;
 using JsonFx.Json;
-using phoenix.meta.rewards;
 
 #endregion
 

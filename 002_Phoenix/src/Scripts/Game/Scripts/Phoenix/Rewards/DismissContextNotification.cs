@@ -4,7 +4,6 @@ using solnerex.core.notifications;
 using phoenix.command;
 using phoenix.data;
 using phoenix.data.context;
-using phoenix.notifications;
 using UnityEngine;
 
 namespace phoenix.rewards
