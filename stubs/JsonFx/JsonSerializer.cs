@@ -1,7 +1,9 @@
 // Stand-in for JsonFx.Json's reader and writer, handing on to Newtonsoft.Json: public fields and properties,
 // under their [JsonName], leaving out [JsonIgnore]; enums are written by name; a class built from one value (an id:
-// no public fields or properties, a public constructor of one string or number, and its own ToString) is read from and written as that value.
+// no public fields or properties, a public constructor of one string or number, and its own ToString) is read from and written as that value,
+// also as a dictionary key.
 using System;
+using System.ComponentModel;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -33,7 +35,11 @@ namespace JsonFx.Json
         {
             var contract = base.CreateContract(objectType);
             var constructor = ValueConverter.ConstructorOf(objectType);
-            if (constructor != null) contract.Converter = new ValueConverter(constructor);
+            if (constructor != null)
+            {
+                contract.Converter = new ValueConverter(constructor);
+                TypeDescriptor.AddAttributes(objectType, new TypeConverterAttribute(typeof(KeyConverter)));
+            }
             return contract;
         }
 
@@ -44,6 +50,22 @@ namespace JsonFx.Json
             if (name != null) property.PropertyName = name.Name;
             if (member.GetCustomAttribute<JsonIgnoreAttribute>(true) != null) property.Ignored = true;
             return property;
+        }
+    }
+
+    /// Reads such a class from a dictionary key, its one value.
+    sealed class KeyConverter : TypeConverter
+    {
+        readonly ConstructorInfo constructor;
+
+        public KeyConverter(Type type) { constructor = ValueConverter.ConstructorOf(type); }
+
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) { return sourceType == typeof(string); }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            var type = constructor.GetParameters()[0].ParameterType;
+            return constructor.Invoke(new[] { Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture) });
         }
     }
 
