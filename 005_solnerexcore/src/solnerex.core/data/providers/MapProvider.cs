@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using solnerex.core.data.composition;
+using UnityEngine;
+
+namespace solnerex.core.data.providers
+{
+    /// A provider of keyed data (leagues, campaigns, sets...): All, filled at once by Initialize, then kept by its subclass.
+    public abstract class MapProvider<TKey, TValue> : MonoBehaviour, IVersionedModel
+    {
+        protected readonly Dictionary<TKey, TValue> writableAll = new Dictionary<TKey, TValue>();
+        private bool initialized;
+
+        public IDictionary<TKey, TValue> All { get { return writableAll; } }
+
+        public ulong Version { get; private set; }
+
+        public virtual bool Initialized
+        {
+            get { return initialized; }
+            protected set
+            {
+                initialized = value;
+                Version++;
+            }
+        }
+
+        protected void Initialize(IDictionary<TKey, TValue> all)
+        {
+            writableAll.Clear();
+            foreach (var entry in all)
+            {
+                writableAll[entry.Key] = entry.Value;
+            }
+            Initialized = true;
+        }
+    }
+}
