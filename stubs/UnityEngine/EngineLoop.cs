@@ -23,6 +23,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             QuitRequested = false;
             Time.reset();
+            Screen.SetResolution(1280, 720, false);
             SceneManagement.SceneManager.reset();
             Application.reset(dataPath);
             PlayerPrefs.reload();
