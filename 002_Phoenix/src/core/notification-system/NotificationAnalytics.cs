@@ -1,5 +1,4 @@
 using solnerex.core.account;
-using solnerex.core.analytics.messages;
 using JsonFx.Json;
 using phoenix.analytics.messages;
 using UnityEngine;
