@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using phoenix.data.basic;
-using phoenix.PhxUI;
 using UnityEngine;
 
 namespace phoenix.UI.globalNav {

@@ -1,4 +1,3 @@
-using phoenix.PhxUI;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Object = UnityEngine.Object;

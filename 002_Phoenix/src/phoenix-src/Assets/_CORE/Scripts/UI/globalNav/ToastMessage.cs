@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
-using solnerex.core.events;
-using solnerex.core.UI.Tooltips;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
