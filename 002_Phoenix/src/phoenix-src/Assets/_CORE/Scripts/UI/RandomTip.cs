@@ -43,7 +43,7 @@ namespace phoenix.UI
 			}
 			if (allTips.Count <= 0)
 			{
-				Debug.LogWarningFormat("No tips found for prefixes {0}", StringUtil.JoinString(tipPrefixes, ", "));
+				Debug.LogWarningFormat("No tips found for prefixes {0}", solnerex.core.util.StringUtil.JoinString(tipPrefixes, ", "));
 				textComponent.text = string.Empty;
 			}
 			DataComposition contextObject = ContextObjectUtil.GetContextObject("RequestMatchContext");
