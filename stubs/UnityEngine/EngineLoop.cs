@@ -23,6 +23,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             QuitRequested = false;
             Time.reset();
+            Screen.reset();
             SceneManagement.SceneManager.reset();
             Application.reset(dataPath);
             PlayerPrefs.reload();

@@ -14,6 +14,8 @@ namespace UnityEngine
             Screen.height = height;
             fullScreen = fullscreen;
         }
+
+        internal static void reset() { SetResolution(1280, 720, false); }
     }
 }
 

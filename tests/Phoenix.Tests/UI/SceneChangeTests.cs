@@ -104,6 +104,7 @@ namespace Phoenix.Tests.UI
             finally
             {
                 phoenix.demoMode.DemoMode.Activated = false;
+                PlatformUtil.ProjectPlatform = null;
             }
         }
 
