@@ -1,0 +1,62 @@
+using phoenix.UI;
+using phoenix.UI.tooltips;
+using solnerex.core.session;
+using solnerex.core.wargServer;
+using UnityEngine;
+using Xunit;
+
+namespace Phoenix.Tests.UI
+{
+    /// Small shared widgets: a UnityEvent on the server's MatchRequested, and a tooltip that shows once its layout is stable.
+    public class WidgetTests : UiTest
+    {
+        [Fact]
+        public void AMatchRequestFromTheServerFiresTheEventWhileEnabled()
+        {
+            var session = Create<SessionProvider>();
+            var warg = new AsyncWargSession();
+            session.Initialize(warg);
+            var listener = Create<EventOnMatchRequested>();
+            int fired = 0;
+            ((UnityEngine.Events.UnityEvent)Get(listener, "onMatchRequested")).AddListener(() => fired++);
+
+            warg.Receive("{\"type\":\"MatchRequested\"}");
+            EngineLoop.Frame();
+            Assert.Equal(1, fired);
+
+            listener.enabled = false;
+            warg.Receive("{\"type\":\"MatchRequested\"}");
+            EngineLoop.Frame();
+            Assert.Equal(1, fired);
+        }
+
+        /// A tooltip whose text sets its size.
+        public class SizedTooltip : TooltipItem
+        {
+            protected override void updateTooltip()
+            {
+                var text = TooltipData as string;
+                RectTransform.sizeDelta = new Vector2(text == null ? 0 : text.Length * 10, 30);
+            }
+        }
+
+        [Fact]
+        public void ATooltipShowsOnlyOnceItsSizeHasSettled()
+        {
+            var go = new GameObject("tooltip", typeof(RectTransform), typeof(CanvasGroup));
+            var tooltip = go.AddComponent<SizedTooltip>();
+            var group = go.GetComponent<CanvasGroup>();
+            tooltip.TooltipData = "Silver league: 2 packs";
+            EngineLoop.Frame();
+            Assert.Equal(0f, group.alpha);
+            Frames(2);
+            Assert.Equal(1f, group.alpha);
+
+            tooltip.TooltipData = "Gold league: 3 packs and a rare";
+            EngineLoop.Frame();
+            Assert.Equal(0f, group.alpha);
+            Frames(2);
+            Assert.Equal(1f, group.alpha);
+        }
+    }
+}
