@@ -58,5 +58,24 @@ namespace Phoenix.Tests.UI
             Frames(2);
             Assert.Equal(1f, group.alpha);
         }
+
+        [Fact]
+        public void ANumberCountsUpToItsNewValueAfterTheDelay()
+        {
+            var label = Create<FreeTypePluginTextArea>();
+            var number = label.gameObject.AddComponent<AnimatedNumericText>();
+            Set(number, "intPerSecond", 100f);
+            Set(number, "delay", 0.5f);
+            EngineLoop.Frame();
+            number.SetValue(1000, true);
+            Assert.Equal(1000.ToString("N0"), label.Text);
+
+            number.SetValue(1200, false);
+            float start = Time.time;
+            var seen = new System.Collections.Generic.List<string>();
+            Assert.True(EngineLoop.RunUntil(() => { seen.Add(label.Text); return label.Text == 1200.ToString("N0"); }));
+            Assert.InRange(Time.time - start, 2.4f, 2.7f);
+            Assert.Contains(1100.ToString("N0"), seen);
+        }
     }
 }
