@@ -77,5 +77,25 @@ namespace Phoenix.Tests.UI
             Assert.InRange(Time.time - start, 2.4f, 2.7f);
             Assert.Contains(1100.ToString("N0"), seen);
         }
+
+        [Fact]
+        public void AnItemShowsTheSpriteOfItsIndexWrappingAroundTheList()
+        {
+            var gold = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            var silver = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            var item = Create<SubscriptionProvider>();
+            var image = new GameObject("rank").AddComponent<UnityEngine.UI.Image>();
+            image.transform.SetParent(item.transform, false);
+            var setter = image.gameObject.AddComponent<phoenix.ui.SetSpriteFromIndex>();
+            Set(setter, "listSprites", new[] { new phoenix.ui.SpriteForIndex { ListIndex = 0, Sprite = gold }, new phoenix.ui.SpriteForIndex { ListIndex = 1, Sprite = silver } });
+
+            item.Data = new solnerex.core.data.composition.DataComposition(new phoenix.ui.SpriteIndexData(3));
+            Frames(2);
+            Assert.Same(silver, image.sprite);
+
+            item.Data = new solnerex.core.data.composition.DataComposition(new phoenix.ui.SpriteIndexData(4));
+            Frames(2);
+            Assert.Same(gold, image.sprite);
+        }
     }
 }
