@@ -10,20 +10,22 @@ public static class GameObjectUtil
         return component != null ? component : gameObject.AddComponent<T>();
     }
 
+    /// The first component of the transform's object that implements the interface, or null.
+    public static T GetMonoInterface<T>(Transform transform) where T : class
+    {
+        return transform.GetComponent(typeof(T)) as T;
+    }
+
     /// The object's T component; throws when it has none.
-    public static T GetComponentOrThrow<T>(this GameObject gameObject) where T : class
+    public static T GetComponentOrThrow<T>(GameObject gameObject)
     {
         var component = gameObject.GetComponent<T>();
-        if (component == null)
-        {
-            throw new System.InvalidOperationException(string.Format("{0} has no {1}", gameObject.name, typeof(T).Name));
-        }
+        if (component == null) throw new System.InvalidOperationException(gameObject.name + " has no " + typeof(T).Name + ".");
         return component;
     }
 
-    /// The T component of the component's object; throws when it has none.
-    public static T GetComponentOrThrow<T>(this Component component) where T : class
+    public static T GetComponentOrThrow<T>(Component component)
     {
-        return component.gameObject.GetComponentOrThrow<T>();
+        return GetComponentOrThrow<T>(component.gameObject);
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace solnerex.core.data.composition
 {
     /// One typed part of a DataComposition; it knows the composition that holds it and reaches its siblings through it.
-    public abstract class DataComponent
+    public abstract class DataComponent : IDataComposition
     {
         public DataComposition Composition { get; internal set; }
 
@@ -45,6 +45,13 @@ namespace solnerex.core.data.composition
         public bool Has<T>()
         {
             return TryGetOne<T>() != null;
+        }
+
+        /// Adds a sibling to this component's composition (a new one holding both when it has none).
+        public T Add<T>(T component) where T : DataComponent
+        {
+            if (Composition == null) new DataComposition(this);
+            return Composition.Add(component);
         }
     }
 }
