@@ -25,6 +25,7 @@ namespace GameServer
         public readonly JsonObject Data;
         readonly Dictionary<string, Handler> handlers = new Dictionary<string, Handler>();
         readonly List<Action<Client>> onLogin = new List<Action<Client>>();
+        readonly List<Action<Client>> onLogout = new List<Action<Client>>();
         readonly List<Client> clients = new List<Client>();
         readonly HashSet<string> eulaAccepted = new HashSet<string>();
         TcpListener listener;
@@ -34,6 +35,7 @@ namespace GameServer
             Accounts = accounts;
             Data = JsonNode.Parse(File.ReadAllText(dataFile))["gateway"].AsObject();
             Cards.Answer(this);
+            Social.Answer(this);
             foreach (var id in Data["eula"]["acceptedBy"].AsArray()) eulaAccepted.Add((string)id);
             OnLogin(sendLoginStatus);
             On("SetAccountEulaVersion", (client, message) =>
@@ -62,6 +64,12 @@ namespace GameServer
 
         /// What the server sends a client as soon as it has authenticated.
         public void OnLogin(Action<Client> send) { onLogin.Add(send); }
+
+        /// What the server does when an authenticated client's connection ends.
+        public void OnLogout(Action<Client> handler) { onLogout.Add(handler); }
+
+        /// The clients connected now.
+        public Client[] Clients { get { lock (clients) return clients.ToArray(); } }
 
         public void Start(int port)
         {
@@ -183,6 +191,7 @@ namespace GameServer
                 {
                     lock (gateway.clients) gateway.clients.Remove(this);
                     socket.Close();
+                    if (Account != null) foreach (var handler in gateway.onLogout) handler(this);
                 }
             }
 

@@ -43,6 +43,7 @@ namespace GameServer
             app.UseWebSockets();
             app.MapPost("/account/v1/{client}/token", (Func<HttpContext, Task<IResult>>)token);
             app.MapPost("/account/v1/{client}/guest", (Func<HttpContext, Task<IResult>>)guest);
+            app.MapPost("/account/v1/{client}/password", (Func<HttpContext, Task<IResult>>)password);
             app.MapPost("/account/v1/{client}/sendInvitationEmail", sendInvitationEmail);
             app.MapPost("/scoreboard/v1/{client}/scores/{evt}", postScore);
             app.MapGet("/scoreboard/v1/{client}/scores", (HttpContext c, string client) => scores(c, client));
@@ -83,6 +84,25 @@ namespace GameServer
             {
                 var account = Accounts.GuestOf(deviceId);
                 return Results.Json(new JsonObject { ["username"] = account.Username, ["token"] = Accounts.IssueToken(account) });
+            }
+        }
+
+        /// Changes the signed-in account's password when the old one is right.
+        async Task<IResult> password(HttpContext c)
+        {
+            var request = await body(c);
+            lock (Accounts)
+            {
+                var account = Accounts.ByToken((string)request["token"]);
+                if (account == null) return Results.Json(new JsonObject { ["code"] = 3, ["text"] = "Not signed in.", ["locKey"] = "Error.Accounts.Forbidden" }, statusCode: 401);
+                if (account.Password == null || account.Password != (string)request["oldPassword"])
+                {
+                    return Results.Json(new JsonObject { ["code"] = 1, ["text"] = "Wrong password.", ["locKey"] = "Error.Accounts.WrongCredentials" }, statusCode: 403);
+                }
+                var newPassword = (string)request["newPassword"];
+                if (string.IsNullOrEmpty(newPassword)) return Results.Json(new JsonObject { ["code"] = 4, ["text"] = "No new password.", ["locKey"] = "Error.Accounts.BadRequest" }, statusCode: 400);
+                account.Password = newPassword;
+                return Results.Ok();
             }
         }
 

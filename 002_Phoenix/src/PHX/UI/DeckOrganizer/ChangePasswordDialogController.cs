@@ -7,8 +7,6 @@ using phoenix.deckEditor;
 using phoenix.network;
 using phoenix.platform.providers;
 using phoenix.DeckEditor;
-using phoenix.cards.presentation;
-using phoenix.platform.network;
 using phoenix.UI;
 using phoenix.data.profile.changepassword.messages;
 

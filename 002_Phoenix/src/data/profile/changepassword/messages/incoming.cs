@@ -2,7 +2,6 @@ using solnerex.core.localization;
 using solnerex.core.data.JSON;
 using phoenix.data;
 using phoenix.enums;
-using phoenix.server.notification;
 using phoenix.data.profile.changepassword.messages;
 using JsonFx.Json;
 
