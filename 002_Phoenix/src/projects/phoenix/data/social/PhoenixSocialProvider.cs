@@ -4,6 +4,7 @@ using System.Linq;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.data.composition;
+using solnerex.core.Model;
 using solnerex.core.platform.providers;
 using solnerex.core.platform.websocket.incoming;
 using solnerex.core.session;
@@ -22,6 +23,7 @@ namespace phoenix.projects.phoenix.data.social
 
 		readonly List<Friend> friends = new List<Friend>();
 		readonly List<FriendInvite> incomingFriendInvites = new List<FriendInvite>();
+		readonly VersionedReference<FriendChallenge> currentChallenge = new VersionedReference<FriendChallenge>();
 		SessionProvider session;
 		PlatformProvider platform;
 		bool requested;
@@ -40,6 +42,9 @@ namespace phoenix.projects.phoenix.data.social
 
 		/// The player, as friends see it.
 		public Friend Self { get; private set; }
+
+		/// The friend's challenge the player has to answer, if any.
+		public VersionedReference<FriendChallenge> CurrentChallenge { get { return currentChallenge; } }
 
 		public int MaxRosterLimit { get { return maxRosterLimit; } }
 
