@@ -1,22 +1,18 @@
-using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.archetypes;
 
 namespace solnerex.core.deck
 {
     /// One pile of a deck: how many copies of each archetype it holds, in the order they first appear.
-    public class Pile : IEnumerable<KeyValuePair<ArchetypeID, int>>
+    public class Pile : Dictionary<ArchetypeID, int>
     {
-        readonly List<ArchetypeID> order = new List<ArchetypeID>();
-        readonly Dictionary<ArchetypeID, int> counts = new Dictionary<ArchetypeID, int>();
-
         public Pile(IEnumerable<ArchetypeID> cards)
         {
             foreach (var card in cards ?? new ArchetypeID[0])
             {
                 int count;
-                if (!counts.TryGetValue(card, out count)) order.Add(card);
-                counts[card] = count + 1;
+                TryGetValue(card, out count);
+                this[card] = count + 1;
             }
         }
 
@@ -35,21 +31,11 @@ namespace solnerex.core.deck
         public ArchetypeID[] ToArray()
         {
             var cards = new List<ArchetypeID>();
-            foreach (var id in order)
+            foreach (var entry in this)
             {
-                for (var i = 0; i < counts[id]; i++) cards.Add(id);
+                for (var i = 0; i < entry.Value; i++) cards.Add(entry.Key);
             }
             return cards.ToArray();
-        }
-
-        public IEnumerator<KeyValuePair<ArchetypeID, int>> GetEnumerator()
-        {
-            foreach (var id in order) yield return new KeyValuePair<ArchetypeID, int>(id, counts[id]);
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }

@@ -8,7 +8,6 @@ using solnerex.core.data.composition;
 using solnerex.core.deck;
 using solnerex.core.localization;
 using phoenix.attributes;
-using SessionOptions = phoenix.preferences.SessionOptions;
 
 /// <summary>
 /// Creates Phoenix DeckComponents and SerializableDecks.

@@ -4,7 +4,7 @@ using solnerex.core.archetypes;
 using solnerex.core.collection;
 using solnerex.core.deck;
 using phoenix.data;
-using phoenix.debug;
+using phoenix;
 using System.Collections.Generic;
 using phoenix.data.deck.validation;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using solnerex.core.attributes;
 using phoenix.attributes;
 using solnerex.core.data.composition;
-using solnerex.core.player;
 using collection = solnerex.core.collection;
 
 public class DeckPermissionsData : VersionedDataComponent

@@ -1,4 +1,3 @@
-using solnerex.core.collection.comparison;
 using deckbuilder;
 using solnerex.core.data.composition;
 using solnerex.core.deck;
