@@ -1,7 +1,9 @@
+using solnerex.core.data.composition;
+
 namespace solnerex.core.settings
 {
     /// A setting's current value, with a version that grows each time the value is changed.
-    public class Setting<T>
+    public class Setting<T> : IVersionedModel
     {
         T value;
 

@@ -19,5 +19,10 @@ namespace solnerex.core.wargServer
         {
             return new WargTime(time.Milliseconds + (long)span.TotalMilliseconds);
         }
+
+        public static System.TimeSpan operator -(WargTime time, WargTime earlier)
+        {
+            return System.TimeSpan.FromMilliseconds(time.Milliseconds - earlier.Milliseconds);
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using solnerex.core;
-using solnerex.core.Tolk;
 using solnerex.core.wargServer;
 using solnerex.core.data.composition;
 using solnerex.core.session;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using solnerex.core.Tolk;
 
 namespace phoenix.time
 {
