@@ -23,6 +23,7 @@ namespace GameServer
             platform.Start(platformUrl).Wait();
             var gateway = new Gateway(accounts, data);
             PlayerData.Answer(gateway);
+            AccountAnswers.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }

@@ -1,12 +1,14 @@
 using System;
 using solnerex.core.commands;
+using solnerex.core.settings.serverSettings;
 using solnerex.core.wargServer;
 using UnityEngine;
 
 namespace solnerex.core.session
 {
     /// The game's message bus to the server: listeners by message type that outlive each session, writes to the live
-    /// session, and for each message received, the command its [MessageCommandConstructor] builds, run here.
+    /// session, and for each message received, the command its [MessageCommandConstructor] builds, run here. Each change of
+    /// a server setting is written to the live session.
     public class SessionProvider : MonoBehaviour
     {
         /// Raised when the session ends, with the reason.
@@ -62,6 +64,21 @@ namespace solnerex.core.session
         {
             if (Session == null) Debug.LogWarningFormat("No session; dropping {0}", type);
             else Session.WriteSimpleMessage(type);
+        }
+
+        void Awake()
+        {
+            ServerSettingSender.Changed += serverSettingChanged;
+        }
+
+        void OnDestroy()
+        {
+            ServerSettingSender.Changed -= serverSettingChanged;
+        }
+
+        void serverSettingChanged(int key, object value)
+        {
+            if (Session != null) Session.Write(new SetServerSetting(key, value));
         }
 
         void Update()

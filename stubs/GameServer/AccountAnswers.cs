@@ -1,0 +1,50 @@
+// Stand-in for the game server's answers about the account itself: a new screen name (refused when empty, temporary
+// or held by another account) and the settings the server keeps for the account; each accepted change comes back as
+// AccountPropertiesUpdated with the changed attribute.
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public static class AccountAnswers
+    {
+        // The keys of the account attributes, as the game numbers them (PhoenixAttributes).
+        const int ScreenNameAttribute = 211;
+        const int AccountSettingsAttribute = 101;
+
+        public static void Answer(Gateway gateway)
+        {
+            var screenNames = new Dictionary<string, string>();
+            var settings = new Dictionary<string, JsonObject>();
+            gateway.On("PhoenixSetScreenName", (client, msg) =>
+            {
+                var name = ((string)msg["screenName"] ?? "").Trim();
+                string error = null;
+                lock (screenNames)
+                {
+                    if (name.Length == 0 || name.StartsWith("temp_")) error = "$$$login.selectusername.error.message.generic$$$";
+                    else if (screenNames.TryGetValue(name.ToLowerInvariant(), out var holder) && holder != client.Account.AccountId) error = "$$$login.selectusername.error.message.taken$$$";
+                    else screenNames[name.ToLowerInvariant()] = client.Account.AccountId;
+                }
+                if (error != null) client.Send("PhoenixScreenNameError", new JsonObject { ["error"] = error });
+                else client.Send("AccountPropertiesUpdated", updated(ScreenNameAttribute, name));
+            });
+            gateway.On("SetServerSetting", (client, msg) =>
+            {
+                JsonObject all;
+                lock (settings)
+                {
+                    if (!settings.TryGetValue(client.Account.AccountId, out all)) settings[client.Account.AccountId] = all = new JsonObject();
+                    all[((int)msg["key"]).ToString()] = (string)msg["value"];
+                    all = all.DeepClone().AsObject();
+                }
+                client.Send("AccountPropertiesUpdated", updated(AccountSettingsAttribute, all));
+            });
+        }
+
+        static JsonObject updated(int attribute, JsonNode value)
+        {
+            return new JsonObject { ["attributes"] = new JsonArray(new JsonObject { ["name"] = attribute, ["value"] = value }) };
+        }
+    }
+}
