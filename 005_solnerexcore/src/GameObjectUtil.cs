@@ -9,4 +9,10 @@ public static class GameObjectUtil
         var component = gameObject.GetComponent<T>();
         return component != null ? component : gameObject.AddComponent<T>();
     }
+
+    /// Destroys the object, if there is one.
+    public static void Destroy(Object target)
+    {
+        if (target != null) Object.Destroy(target);
+    }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using solnerex.core.game.util;
 
 namespace phoenix.localization.localeOverrides {
     class LocaleOverrideDestroyObject : LocaleOverrideBasic {
