@@ -1,8 +1,6 @@
 using System.Collections;
 
 using solnerex.core;
-using solnerex.core.bi.messages.enums;
-using solnerex.core.bi.messages.uiMessages;
 using solnerex.core.commands;
 using solnerex.core.session;
 using solnerex.core.ui.prompt.finders;

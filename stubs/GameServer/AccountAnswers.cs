@@ -1,6 +1,6 @@
 // Stand-in for the game server's answers about the account itself: a new screen name (refused when empty, temporary
-// or held by another account) and the settings the server keeps for the account; each accepted change comes back as
-// AccountPropertiesUpdated with the changed attribute.
+// or held by another account) and the settings the server keeps for the account, each accepted change coming back as
+// AccountPropertiesUpdated with the changed attribute; and resigning the game the player is still in ("inMatch").
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -39,6 +39,17 @@ namespace GameServer
                     all = all.DeepClone().AsObject();
                 }
                 client.Send("AccountPropertiesUpdated", updated(AccountSettingsAttribute, all));
+            });
+            gateway.On("ResignMatch", (client, msg) =>
+            {
+                var inMatch = gateway.Data["inMatch"]?.AsObject();
+                if (inMatch == null) return;
+                lock (inMatch)
+                {
+                    if ((string)inMatch[client.Account.AccountId] != (string)msg["gameID"]) return;
+                    inMatch.Remove(client.Account.AccountId);
+                }
+                client.Send("GameEnded", new JsonObject { ["gameID"] = (string)msg["gameID"], ["winners"] = new JsonArray() });
             });
         }
 
