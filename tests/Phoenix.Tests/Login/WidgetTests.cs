@@ -1,4 +1,5 @@
 using System;
+using phoenix.battery;
 using phoenix.time;
 using solnerex.core.data.composition;
 using solnerex.core.wargServer;
@@ -9,7 +10,7 @@ using Xunit;
 
 namespace Phoenix.Tests.Login
 {
-    /// The countdown to a time on the server's clock.
+    /// The countdown to a time on the server's clock, and the battery gauge.
     public class WidgetTests : SessionTest
     {
         [Fact]
@@ -40,6 +41,18 @@ namespace Phoenix.Tests.Login
             Frames(3);
             Assert.Equal(1, expired);
             Assert.Equal(string.Empty, timer.GetComponent<Text>().text);
+        }
+    
+        [Fact]
+        public void TheBatteryGaugeFollowsTheDevicesCharge()
+        {
+            var gauge = Create<BatteryFill>();
+            var animator = gauge.gameObject.AddComponent<Animator>();
+            Set(gauge, "animator", animator);
+            animator.SetFloat("Blend", -5f);
+            Frames(2);
+            var charge = SystemInfo.batteryLevel;
+            Assert.Equal(charge < 0 ? 1f : charge, animator.GetFloat("Blend"), 2);
         }
     }
 }
