@@ -17,7 +17,8 @@ namespace phoenix.UI.prompt
         {
             Submit,
             Cancel,
-            Login
+            Login,
+            Back = Cancel
         }
 		
 		public RegistrationPrompt (PlayerRegistrationFieldData playerRegistrationFieldData)
