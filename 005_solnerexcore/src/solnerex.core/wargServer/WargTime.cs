@@ -20,9 +20,9 @@ namespace solnerex.core.wargServer
             return new WargTime(time.Milliseconds + (long)span.TotalMilliseconds);
         }
 
-        public static System.TimeSpan operator -(WargTime time, WargTime earlier)
+        public static System.TimeSpan operator -(WargTime a, WargTime b)
         {
-            return System.TimeSpan.FromMilliseconds(time.Milliseconds - earlier.Milliseconds);
+            return System.TimeSpan.FromMilliseconds(a.Milliseconds - b.Milliseconds);
         }
     }
 }
