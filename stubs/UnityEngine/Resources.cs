@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Resources: loads what the game ships in its Resources folder (Application.dataPath/Resources);
 // what is not there loads as null, as in the engine. Text files load as TextAssets (a movie is a text file giving its
 // length in seconds); a `.prefab` file, asked for as a component, loads as a blank placeholder prefab holding that
-// component. Art is not written.
+// component, and asked for as a GameObject, as a blank placeholder prefab. Art is not written.
 using System.IO;
 using System.Linq;
 
@@ -21,6 +21,12 @@ namespace UnityEngine
                 var prefab = new GameObject(name);
                 prefab.SetActive(false);
                 return (T)(Object)prefab.AddComponent(typeof(T));
+            }
+            if (typeof(T) == typeof(GameObject) && Path.GetExtension(file) == ".prefab")
+            {
+                var prefab = new GameObject(name);
+                prefab.SetActive(false);
+                return (T)(Object)prefab;
             }
             return null;
         }
