@@ -1,4 +1,6 @@
+using phoenix;
 using phoenix.preferences;
+using solnerex.core.input.compositeModule.inputDetection;
 using phoenix.preferences.subscribers;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,6 +43,24 @@ namespace Phoenix.Tests.Login
             var sent = AwaitSent("SetServerSetting");
             Assert.Equal((int)PhoenixServerSettingKey.SmartAutoPass, (int)sent["key"]);
             Assert.Equal("false", (string)sent["value"]);
+        }
+    
+        [Fact]
+        public void HotkeysFollowThePlayersPreferenceOnceLoggedIn()
+        {
+            var detector = Create<InputDetector>();
+            detector.HotkeysEnabled = false;
+            detector.gameObject.AddComponent<SetHotkeysEnabledFromPrefs>();
+            Frames(3);
+            Assert.False(detector.HotkeysEnabled);
+
+            LogIn("Ada");
+            Frames(2);
+            Assert.True(detector.HotkeysEnabled);
+
+            Prefs.Instance.DisableHotKeys.Set(true);
+            Frames(1);
+            Assert.False(detector.HotkeysEnabled);
         }
     }
 }

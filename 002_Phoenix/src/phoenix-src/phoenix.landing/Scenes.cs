@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using solnerex.core.platform;
+using solnerex.core.platform.util;
 using phoenix.demoMode;
 namespace phoenix
 {

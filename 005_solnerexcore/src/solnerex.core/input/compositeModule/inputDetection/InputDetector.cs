@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace solnerex.core.input.compositeModule.inputDetection
+{
+    /// Sits on the event system and says which kinds of input the player may use now (the keyboard's hotkeys).
+    public class InputDetector : MonoBehaviour
+    {
+        public bool HotkeysEnabled { get; set; } = true;
+    }
+}
