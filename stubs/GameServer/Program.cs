@@ -24,6 +24,7 @@ namespace GameServer
             var gateway = new Gateway(accounts, data);
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
+            Demo.Answer(gateway);
             Rewards.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
