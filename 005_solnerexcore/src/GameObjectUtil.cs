@@ -10,6 +10,12 @@ public static class GameObjectUtil
         return component != null ? component : gameObject.AddComponent<T>();
     }
 
+    /// Destroys the object, if there is one.
+    public static void Destroy(Object target)
+    {
+        if (target != null) Object.Destroy(target);
+    }
+
     /// The first component of the transform's object that implements the interface, or null.
     public static T GetMonoInterface<T>(Transform transform) where T : class
     {
