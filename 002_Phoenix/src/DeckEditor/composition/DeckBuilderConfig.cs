@@ -1,6 +1,5 @@
 using System.Linq;
 using solnerex.core.deck;
-using solnerex.core.deck.validation;
 using deckeditor.data;
 using phoenix.data.deck.validation;
 using phoenix.deckEditor;

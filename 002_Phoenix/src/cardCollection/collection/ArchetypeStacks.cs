@@ -49,8 +49,8 @@ namespace phoenix.deckEditor{
     /// </summary>
     public readonly bool CombinePremiums;
 
-    public ArchetypeStacks(ArchetypeSourceData.Sources source,bool combinePremiums = false){
-      CombinePremiums = combinePremiums;
+    public ArchetypeStacks(ArchetypeSourceData.Sources source,bool calculateTotals = false){
+      CombinePremiums = calculateTotals;
 
       Source = source;
       Finder.TryFind(out archetypes);

@@ -6,20 +6,15 @@ using solnerex.core.attributes;
 using solnerex.core.collection;
 using solnerex.core.data.composition;
 using solnerex.core.deck;
-using solnerex.core.dialog;
 using solnerex.core.match.selection;
-using solnerex.core.rpc;
 using deckbuilder;
 using deckeditor.data;
 using phoenix.data;
 using phoenix.data.Cards;
 using phoenix.DeckEditor.wizard;
 using phoenix.enums;
-using phoenix.rpc.request;
 using phoenix.selection.node;
-using phoenix.survival.messages.outgoing;
 using UnityEngine;
-using ISelection = solnerex.core.match.selection.ISelection;
 
 namespace phoenix.deckEditor
 {
@@ -116,7 +111,7 @@ namespace phoenix.deckEditor
 
         public SerializableDeck AsSerializableDeck()
         {
-            return PhoenixDecks.GetSerializableDeck(sourceDeck, sourceDeck.Name, deckStacks.Counts, sideboardPileToSave(), avatarStacks.Counts);
+            return PhoenixDecks.GetSerializableDeck(sourceDeck, sourceDeck.Name, deckStacks.Counts, sideboardPileToSave(), avatarStacks.Counts, manaWizardActive);
         }
 
         private Dictionary<ArchetypeID, int> sideboardPileToSave()

@@ -8,6 +8,9 @@ namespace solnerex.core.match.selection
     {
         public SelectionMessage OfferMessage { get; private set; }
 
+        /// The node of the offer the player is answering now, or null.
+        public ISelectionNode CurrentChoice { get; set; }
+
         public static Selection Get()
         {
             return Finder.FindOrThrow<Selection>();
@@ -21,6 +24,7 @@ namespace solnerex.core.match.selection
         public void EndOffer()
         {
             OfferMessage = null;
+            CurrentChoice = null;
         }
     }
 }

@@ -3,7 +3,6 @@ using solnerex.core.data.composition;
 using solnerex.core;
 using solnerex.core.collection;
 using phoenix.deckEditor;
-using phoenix.Wallet;
 using solnerex.core.commerce;
 using System;
 using phoenix.attributes;

@@ -9,8 +9,6 @@ using solnerex.core.data.composition;
 using deckeditor.data;
 using solnerex.core.deck;
 using phoenix.data.deck;
-using solnerex.core.player;
-using phoenix.DeckEditor.DataComposition;
 using phoenix.data.deck.validation;
 using deckbuilder;
 using phoenix.data.DeckEditor.composition.components;
@@ -23,8 +21,6 @@ using solnerex.core.collection;
 using phoenix.data.DeckEditor;
 using phoenix.DeckEditor.wizard;
 
-using solnerex.core.rewards;
-using phoenix.data.cards.spi;
 using solnerex.core.archetypes;
 
 

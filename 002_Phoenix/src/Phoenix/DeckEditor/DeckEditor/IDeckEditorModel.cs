@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using solnerex.core.archetypes;
+using solnerex.core.data.composition;
+using solnerex.core.deck;
+using deckeditor;
+
+namespace phoenix.deckEditor
+{
+    /// The deck being edited in the deck builder, whatever it is built from (collection, draft, sideboard).
+    public interface IDeckEditorModel
+    {
+        DataComposition Composition { get; }
+
+        ICardSource Deck { get; }
+
+        ICardSource Sideboard { get; }
+
+        IArchetypeStacks RemainingStacks { get; }
+
+        IDictionary<string, IDictionary<ArchetypeID, int>> InProgressPiles { get; }
+
+        ulong InProgressVersion { get; }
+
+        int MinimumMana { get; }
+
+        void Load(DeckComponent deck);
+
+        bool MoveToDeck(ArchetypeID card, int count = 1);
+
+        bool MoveFromDeck(ArchetypeID card, int count = 1);
+
+        bool MoveToSideboard(ArchetypeID card, int count = 1);
+
+        bool MoveFromSideboard(ArchetypeID card, int count = 1);
+
+        void SelectAvatar(ArchetypeID card, bool initialLoad);
+
+        int GetAvailableCount(ArchetypeComponent archetype);
+
+        SerializableDeck AsSerializableDeck();
+
+        bool HasUnownedCards();
+
+        void RunManaWizard();
+
+        bool ManaWizardWouldModify();
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using solnerex.core.data.composition;
+using phoenix.data;
+using phoenix.deckEditor;
+
+namespace deckeditor.data
+{
+    /// The stacks of several piles (deck, sideboard...) as one list, each pile still reachable by its source.
+    public abstract class MultisourceDeckEditList : VersionedDataComponent
+    {
+        protected readonly List<ICardSource> sources;
+
+        protected MultisourceDeckEditList(List<ICardSource> sources)
+        {
+            this.sources = sources;
+        }
+
+        public List<ArchetypeStack> GetSourceItems(ArchetypeSourceData.Sources source)
+        {
+            return sources.Where(x => x.ArchetypeSource == source).SelectMany(x => x.Items).ToList();
+        }
+
+        public List<ArchetypeStack> AllSourceItems
+        {
+            get { return sources.SelectMany(x => x.Items).ToList(); }
+        }
+
+        public override ulong Version
+        {
+            get { return base.Version + sources.Aggregate(0UL, (v, x) => v + x.StackVersion + x.CountsVersion); }
+        }
+    }
+}
