@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GameServer;
+using phoenix.achievements;
 using phoenix.attributes;
+using phoenix.commerce;
+using phoenix.dailyQuests;
 using phoenix.data;
 using phoenix.data.rewards;
 using phoenix.match.notifications;
@@ -15,7 +18,6 @@ using phoenix.rewards;
 using solnerex.core.account;
 using solnerex.core.achievements;
 using solnerex.core.achievements.dailyQuests;
-using solnerex.core.achievements.serialization;
 using solnerex.core.achievements.status;
 using solnerex.core.attributes;
 using solnerex.core.commands;
@@ -35,14 +37,6 @@ namespace Phoenix.Tests.Rewards
     /// achievement statuses) and the rewards of a game finished while away, waiting among the notifications.
     public class PendingRewardsAndQuestsTests : TestEngine
     {
-        class Factory : IAchievementFactory
-        {
-            public AchievementComponent Create(SerializableAchievement achievement)
-            {
-                return new AchievementComponent(achievement.AchievementID, achievement.Name, achievement.Attributes);
-            }
-        }
-
         [Fact]
         public void AfterLoginTheDailyQuestsAndTheRewardsOfAFinishedGameLoad()
         {
@@ -79,7 +73,7 @@ namespace Phoenix.Tests.Rewards
                 account.SetSource(new WargAccountSource(account, session));
                 var achievements = Create<Achievements>();
                 var statuses = achievements.gameObject.AddComponent<AchievementStatuses>();
-                achievements.SetSource(new WargAchievementsSource(statuses, session, new Factory()));
+                achievements.SetSource(new WargAchievementsSource(statuses, session, new PhoenixAchievements()));
 
                 var load = new LoadAsyncData(new List<IAsyncData> { notifications, achievements, statuses });
                 CommandUtil.Execute(load);
@@ -90,6 +84,9 @@ namespace Phoenix.Tests.Rewards
                 Assert.Equal("quest.win3", quest.Key.ToString());
                 Assert.Equal(1, quest.Value.Current);
                 Assert.Equal(3, quest.Value.Max);
+                var questReward = Assert.IsType<PhoenixCurrencyReward>(Assert.Single(quest.Value.Achievement.GetOne<QuestData>().Rewards));
+                Assert.Equal(CurrencyTypes.PhoenixBux, questReward.rewardCurrency);
+                Assert.Equal(250, questReward.RewardAmount);
 
                 var game = Assert.IsType<PhoenixGameCompleted>(Assert.Single(notifications.All).Payload);
                 var gold = Assert.IsType<PhoenixCurrencyReward>(Assert.Single(game.Rewards));

@@ -2,27 +2,30 @@ using phoenix.achievements;
 using phoenix.achievements.data;
 using phoenix.attributes;
 using solnerex.core.achievements;
-using solnerex.core.achievements.serialization;
 using solnerex.core.achievements.status;
 using solnerex.core.attributes;
-using solnerex.core.data.composition;
 using solnerex.core.session;
 using solnerex.core.wargServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Phoenix.Tests.UI;
+using phoenix.dailyQuests;
+using phoenix.data.rewards;
 
 namespace Phoenix.Tests.Start
 {
     /// The achievements as GameInit joins them: Achievements and AchievementStatuses filled by a WargAchievementsSource,
     /// shown by TotalAchievementPoints.
-    public class AchievementsTests : TestEngine
+    public class AchievementsTests : UiTest
     {
         const string List = "{\"type\":\"AchievementList\",\"achievements\":[" +
             "{\"achievementID\":\"a.first\",\"name\":\"a.first.name\",\"attributes\":[{\"name\":102,\"value\":10}]}," +
             "{\"achievementID\":\"a.collector\",\"name\":\"a.collector.name\",\"attributes\":[{\"name\":102,\"value\":25}]}," +
-            "{\"achievementID\":\"a.quest\",\"name\":\"a.quest.name\",\"attributes\":[{\"name\":102,\"value\":5}]}]," +
+            "{\"achievementID\":\"a.quest\",\"name\":\"a.quest.name\",\"attributes\":[{\"name\":102,\"value\":5},{\"name\":136,\"value\":true}," +
+            "{\"name\":143,\"value\":\"quest.win3.description\"},{\"name\":232,\"value\":[{\"type\":\"PhoenixCurrencyReward\",\"rewardType\":\"PhoenixBux\",\"rewardAmount\":1500}]}]}]," +
             "\"statuses\":[{\"achievementID\":\"a.first\",\"current\":1,\"max\":1},{\"achievementID\":\"a.collector\",\"current\":40,\"max\":100}]}";
+        const string Quest = "a.quest";
         readonly SessionProvider session;
         readonly AsyncWargSession wargSession = new AsyncWargSession();
         readonly Achievements achievements;
@@ -34,18 +37,7 @@ namespace Phoenix.Tests.Start
             session = Create<SessionProvider>();
             achievements = Create<Achievements>();
             statuses = achievements.gameObject.AddComponent<AchievementStatuses>();
-            achievements.SetSource(new WargAchievementsSource(statuses, session, new Factory()));
-        }
-
-        class Factory : IAchievementFactory
-        {
-            public AchievementComponent Create(SerializableAchievement achievement)
-            {
-                return new DataComposition(
-                    new AchievementComponent(achievement.AchievementID, achievement.Name, achievement.Attributes),
-                    new AchievementPointsData(achievement.Attributes.GetAttribute<int?>(PhoenixAttributes.AchievementPoints))
-                ).GetOne<AchievementComponent>();
-            }
+            achievements.SetSource(new WargAchievementsSource(statuses, session, new PhoenixAchievements()));
         }
 
         [Fact]
@@ -88,6 +80,62 @@ namespace Phoenix.Tests.Start
             Assert.Equal(40, collector.Previous);
             Assert.True(collector.IsCompleted());
             Assert.NotEqual(version, statuses.Version);
+        }
+    
+        static GameObject sprite(RewardImage image, string name)
+        {
+            var sprite = new GameObject(name);
+            sprite.transform.SetParent(image.transform, false);
+            return sprite;
+        }
+
+        [Fact]
+        public void AQuestShowsItsDescriptionAndItsRewardsAmountAndType()
+        {
+            session.Initialize(wargSession);
+            wargSession.Receive(List);
+            EngineLoop.Frame();
+            var quest = achievements.All[new AchievementID(Quest)];
+            Assert.True(quest.GetOne<QuestData>().IsDailyQuest);
+            Assert.IsType<PhoenixCurrencyReward>(Assert.Single(quest.GetOne<QuestData>().Rewards));
+
+            var view = Create<SubscriptionProvider>();
+            view.Data = quest.Composition;
+            var description = Child<Text>(view.gameObject);
+            description.gameObject.AddComponent<QuestDescriptionRenderer>();
+            var amount = Child<Text>(view.gameObject);
+            amount.gameObject.AddComponent<RewardAmountLabel>();
+            var image = Child<RewardImage>(view.gameObject);
+            var bux = sprite(image, "PhoenixBux");
+            var gold = sprite(image, "Gold");
+            Set(image, "sprites", new[] { gold, bux });
+            EngineLoop.Frame();
+
+            Assert.Equal("Win three games.", description.text);
+            Assert.Equal(1500.ToString("N0", TextLocalization.CurrentCultureInfo), amount.text);
+            Assert.True(bux.activeSelf);
+            Assert.False(gold.activeSelf);
+        }
+
+        [Fact]
+        public void AnAchievementWithoutRewardsIsNoDailyQuestAndItsRewardImageShowsNothingNew()
+        {
+            session.Initialize(wargSession);
+            wargSession.Receive(List);
+            EngineLoop.Frame();
+            var first = achievements.All[new AchievementID("a.first")];
+            Assert.False(first.GetOne<QuestData>().IsDailyQuest);
+            Assert.Equal(string.Empty, first.GetOne<QuestData>().RewardType);
+
+            var view = Create<SubscriptionProvider>();
+            view.Data = first.Composition;
+            var image = Child<RewardImage>(view.gameObject);
+            var bux = sprite(image, "PhoenixBux");
+            bux.SetActive(false);
+            Set(image, "sprites", new[] { bux });
+            EngineLoop.Frame();
+            Assert.False(bux.activeSelf);
+            Assert.Null(Get(image, "renderedReward"));
         }
     }
 }

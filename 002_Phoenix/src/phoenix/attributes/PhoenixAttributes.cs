@@ -5,6 +5,7 @@ using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.ids;
 using solnerex.core.localization;
+using solnerex.core.products;
 using solnerex.core.wargServer;
 using phoenix.campaign.data;
 using phoenix.commerce;
@@ -152,6 +153,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<int?> Strength = new AttributeDefinition<int?>(229, "Strength");
         public static readonly AttributeDefinition<CampaignID> MicroCampaignParent = new AttributeDefinition<CampaignID>(230, "MicroCampaignParent");
         public static readonly AttributeDefinition<CampaignID> PlayableWhenCampaignCompleted = new AttributeDefinition<CampaignID>(231, "PlayableWhenCampaignCompleted");
+        public static readonly AttributeDefinition<RewardDefinition[]> Rewards = new AttributeDefinition<RewardDefinition[]>(232, "Rewards");
 
         public static readonly IAttributeDefinition[] Definitions =
         {
@@ -291,7 +293,8 @@ namespace phoenix.attributes
             WasDeckManaWizardOpen,
             Strength,
             MicroCampaignParent,
-            PlayableWhenCampaignCompleted
+            PlayableWhenCampaignCompleted,
+            Rewards
         };
     }
 }

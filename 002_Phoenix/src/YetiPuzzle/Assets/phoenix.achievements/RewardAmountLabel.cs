@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using solnerex.core;
-using solnerex.core.rewards;
-using solnerex.core.players;
-using solnerex.core.data.presenter;
 using phoenix.achievements.data;
 
 namespace phoenix.achievements {

@@ -1,7 +1,5 @@
 using solnerex.core;
-using solnerex.core.rewards;
 using UnityEngine;
-using solnerex.core.players;
 using System.Linq;
 using phoenix.achievements.data;
 

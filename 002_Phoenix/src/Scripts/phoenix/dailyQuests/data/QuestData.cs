@@ -4,7 +4,6 @@ using solnerex.core.data;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
 using solnerex.core.products;
-using solnerex.core.quest;
 using UnityEngine.Assertions;
 
 namespace phoenix.dailyQuests
