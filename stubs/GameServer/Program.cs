@@ -25,6 +25,7 @@ namespace GameServer
             PlayerData.Answer(gateway);
             Demo.Answer(gateway);
             Rewards.Answer(gateway);
+            Campaigns.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }

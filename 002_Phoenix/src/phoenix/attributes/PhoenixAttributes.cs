@@ -5,6 +5,8 @@ using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.ids;
 using solnerex.core.localization;
+using solnerex.core.match;
+using solnerex.core.products;
 using solnerex.core.wargServer;
 using phoenix.campaign.data;
 using phoenix.commerce;
@@ -152,6 +154,10 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<int?> Strength = new AttributeDefinition<int?>(229, "Strength");
         public static readonly AttributeDefinition<CampaignID> MicroCampaignParent = new AttributeDefinition<CampaignID>(230, "MicroCampaignParent");
         public static readonly AttributeDefinition<CampaignID> PlayableWhenCampaignCompleted = new AttributeDefinition<CampaignID>(231, "PlayableWhenCampaignCompleted");
+        public static readonly AttributeDefinition<CampaignID> OverrideMicroCampaignParent = new AttributeDefinition<CampaignID>(232, "OverrideMicroCampaignParent");
+        public static readonly AttributeDefinition<CampaignID[]> CompletedMicroCampaigns = new AttributeDefinition<CampaignID[]>(233, "CompletedMicroCampaigns");
+        public static readonly AttributeDefinition<SolitaireID> SoliID = new AttributeDefinition<SolitaireID>(234, "SoliID");
+        public static readonly AttributeDefinition<RewardDefinition[]> Rewards = new AttributeDefinition<RewardDefinition[]>(235, "Rewards");
 
         public static readonly IAttributeDefinition[] Definitions =
         {
@@ -291,7 +297,11 @@ namespace phoenix.attributes
             WasDeckManaWizardOpen,
             Strength,
             MicroCampaignParent,
-            PlayableWhenCampaignCompleted
+            PlayableWhenCampaignCompleted,
+            OverrideMicroCampaignParent,
+            CompletedMicroCampaigns,
+            SoliID,
+            Rewards
         };
     }
 }

@@ -10,6 +10,26 @@ namespace solnerex.core.wargServer
 
         public long Milliseconds { get; private set; }
 
+        private System.DateTime utc { get { return System.DateTimeOffset.FromUnixTimeMilliseconds(Milliseconds).UtcDateTime; } }
+
+        public int Month { get { return utc.Month; } }
+
+        public int Day { get { return utc.Day; } }
+
+        public int Hour { get { return utc.Hour; } }
+
+        public int Minute { get { return utc.Minute; } }
+
+        public WargTime AddHours(double hours)
+        {
+            return AddTimeSpan(System.TimeSpan.FromHours(hours));
+        }
+
+        public WargTime AddTimeSpan(System.TimeSpan span)
+        {
+            return this + span;
+        }
+
         public static WargTime FromMilliseconds(long milliseconds)
         {
             return new WargTime(milliseconds);

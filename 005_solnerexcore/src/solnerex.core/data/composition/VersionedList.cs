@@ -34,6 +34,12 @@ namespace solnerex.core.data.composition
             get { return data.Count; }
         }
 
+        /// A read-only view that follows this list.
+        public ReadOnlyVersionedList<T> AsReadOnly
+        {
+            get { return new ReadOnlyVersionedList<T>(this); }
+        }
+
         public bool IsReadOnly
         {
             get { return false; }

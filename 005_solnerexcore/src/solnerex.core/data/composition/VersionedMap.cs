@@ -20,6 +20,16 @@ namespace solnerex.core.data.composition
             }
         }
 
+        public int Count
+        {
+            get { return data.Count; }
+        }
+
+        public bool ContainsKey(TKey key)
+        {
+            return data.ContainsKey(key);
+        }
+
         public ICollection<TValue> Values
         {
             get { return data.Values; }

@@ -21,16 +21,12 @@ using solnerex.core.wargServer;
 using phoenix.attributes;
 using phoenix.advancedCampaign;
 using phoenix.data;
-using phoenix.data.Wargear;
 using phoenix.enums;
 using phoenix.notifications;
 using phoenix.preferences;
 using phoenix.util;
-using solnerex.core.account.events;
 using solnerex.core.account.messages.incoming;
-using phoenix.data.preconDeck;
 using phoenix.network;
-using solnerex.core.network.messages;
 using solnerex.core.achievements.messages.incoming;
 
 
