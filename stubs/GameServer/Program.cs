@@ -26,6 +26,7 @@ namespace GameServer
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
             Rewards.Answer(gateway);
+            Campaigns.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }

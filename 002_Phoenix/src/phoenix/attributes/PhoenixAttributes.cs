@@ -5,6 +5,7 @@ using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.ids;
 using solnerex.core.localization;
+using solnerex.core.match;
 using solnerex.core.products;
 using solnerex.core.wargServer;
 using phoenix.campaign.data;
@@ -154,6 +155,9 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<CampaignID> MicroCampaignParent = new AttributeDefinition<CampaignID>(230, "MicroCampaignParent");
         public static readonly AttributeDefinition<CampaignID> PlayableWhenCampaignCompleted = new AttributeDefinition<CampaignID>(231, "PlayableWhenCampaignCompleted");
         public static readonly AttributeDefinition<RewardDefinition[]> Rewards = new AttributeDefinition<RewardDefinition[]>(232, "Rewards");
+        public static readonly AttributeDefinition<CampaignID> OverrideMicroCampaignParent = new AttributeDefinition<CampaignID>(233, "OverrideMicroCampaignParent");
+        public static readonly AttributeDefinition<CampaignID[]> CompletedMicroCampaigns = new AttributeDefinition<CampaignID[]>(234, "CompletedMicroCampaigns");
+        public static readonly AttributeDefinition<SolitaireID> SoliID = new AttributeDefinition<SolitaireID>(235, "SoliID");
 
         public static readonly IAttributeDefinition[] Definitions =
         {
@@ -294,6 +298,9 @@ namespace phoenix.attributes
             Strength,
             MicroCampaignParent,
             PlayableWhenCampaignCompleted,
+            OverrideMicroCampaignParent,
+            CompletedMicroCampaigns,
+            SoliID,
             Rewards
         };
     }
