@@ -38,7 +38,7 @@ namespace phoenix
             return sceneAsPhxScene;
         }
 
-        public static string GetSceneNameForPhxScene(PhxScenes scene)
+        public static string GetSceneNameForPhxScene(this PhxScenes scene)
         {
             string sceneName = scene.ToString();
             if (scene == PhxScenes.Landing && DemoMode.Activated)

@@ -12,7 +12,6 @@ using solnerex.core.account;
 using solnerex.core.client;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
-using solnerex.core.events;
 using solnerex.core.platform;
 using solnerex.core.platform.providers;
 using solnerex.core.session;

@@ -6,7 +6,6 @@ using solnerex.core.account;
 using solnerex.core.collection;
 using solnerex.core.commands;
 using solnerex.core.data.async;
-using solnerex.core.events;
 using solnerex.core.hockeyapp;
 using solnerex.core.localization;
 using solnerex.core.localization.service;
