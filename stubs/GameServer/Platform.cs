@@ -1,5 +1,5 @@
 // Stand-in for the maker's platform: its web service (tokens, guest accounts, invitation e-mail, scoreboards, the analytics
-// collector) and its socket
+// collector, the u5 bundle manifest) and its socket
 // (the friend roster and invitations), answering from the account store.
 using System;
 using System.Collections.Generic;
@@ -26,6 +26,17 @@ namespace GameServer
         /// The analytics messages posted to the collector: their end point and body, in the order received.
         public readonly List<(string EndPoint, JsonObject Data)> Analytics = new List<(string, JsonObject)>();
 
+        /// The u5 bundle manifest served to every platform: a bundle's name, file, versions by locale and assets.
+        public JsonArray BundleManifest = new JsonArray
+        {
+            new JsonObject
+            {
+                ["name"] = "cardart", ["pathMap"] = "cardart.unity3d",
+                ["versionings"] = new JsonArray { new JsonObject { ["Locale"] = "en", ["version"] = 1, ["CRC"] = 0 } },
+                ["assets"] = new JsonArray { new JsonObject { ["name"] = "CardBack" }, new JsonObject { ["name"] = "CardFrame" } },
+            },
+        };
+
         public Platform(Accounts accounts) { Accounts = accounts; }
 
         /// The address it listens at, once started.
@@ -49,6 +60,7 @@ namespace GameServer
             app.MapGet("/scoreboard/v1/{client}/scores", (HttpContext c, string client) => scores(c, client));
             app.MapGet("/scoreboard/v1/scores", (HttpContext c) => scores(c, null));
             app.MapPost("/collector/v1/{endPoint}", collect);
+            app.MapGet("/bundles/{platform}/manifest.json", () => Results.Json(BundleManifest));
             app.Map("/socket/{client}", socket);
             await app.StartAsync();
             Url = app.Urls.First();

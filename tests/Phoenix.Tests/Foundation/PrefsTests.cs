@@ -40,7 +40,7 @@ namespace Phoenix.Tests.Foundation
             Assert.Equal("http://127.0.0.1:27401", prefs.PlatformAuthURL.Get() + "");
             Assert.Equal("ws://127.0.0.1:27401/socket", (string)prefs.SocialService);
             Assert.Equal("http://127.0.0.1:27401/collector/v1/", prefs.AnalyticsURL.Get().Get());
-            Assert.Equal("https://assets.example", (string)prefs.AssetURL);
+            Assert.Equal("http://127.0.0.1:27401", (string)prefs.AssetURL);
             Assert.False(prefs.DemoModeAvailable);
         }
 
