@@ -11,7 +11,6 @@ using phoenix.cardChanges.incoming;
 using phoenix.command;
 using phoenix.UI.globalNav;
 using phoenix.data;
-using phoenix.match.incoming.session;
 
 namespace phoenix.cardChanges {
     internal class ShowDesignChanges : Command {

@@ -68,7 +68,7 @@ namespace Phoenix.Tests.Rewards
                 ContextObjectUtil.CleanupContextObject("GoToRewardsContext");
             }
 
-            Assert.Equal("won", Assert.Single(notifications.All).ID);
+            Assert.Equal("won", Assert.Single(notifications.All).NotificationID);
             Assert.True(wargSession.TryTakeOutgoing(out json));
             Assert.Equal("{\"type\":\"AcknowledgeNotification\",\"id\":\"lost\"}", json);
         }

@@ -30,7 +30,7 @@ namespace Phoenix.Tests.Start
 
             Assert.True(notifications.Initialized);
             var kept = Assert.Single(notifications.All);
-            Assert.Equal("n1", kept.ID);
+            Assert.Equal("n1", kept.NotificationID);
             Assert.Equal("BeingObservedBy", kept.Payload.GetType().Name);
             Assert.True(wargSession.TryTakeOutgoing(out json));
             Assert.Equal("{\"type\":\"AcknowledgeNotification\",\"id\":\"n2\"}", json);

@@ -5,11 +5,11 @@ namespace solnerex.core.notifications
     {
         public Notification(string id, NetworkMessageEvent payload)
         {
-            ID = id;
+            NotificationID = id;
             Payload = payload;
         }
 
-        public string ID { get; private set; }
+        public string NotificationID { get; private set; }
 
         public NetworkMessageEvent Payload { get; private set; }
     }

@@ -40,7 +40,7 @@ namespace solnerex.core.notifications
         public void Acknowledge(Notification notification)
         {
             if (!all.Remove(notification)) return;
-            sessionProvider.Write(new AcknowledgeNotification(notification.ID));
+            sessionProvider.Write(new AcknowledgeNotification(notification.NotificationID));
             Version++;
         }
 
@@ -48,7 +48,7 @@ namespace solnerex.core.notifications
         {
             foreach (var entry in message.Notifications)
             {
-                if (all.Exists(n => n.ID == entry.ID)) continue;
+                if (all.Exists(n => n.NotificationID == entry.ID)) continue;
                 var notification = new Notification(entry.ID, read(entry));
                 all.Add(notification);
                 if (autoAcknowledge != null && autoAcknowledge(notification)) Acknowledge(notification);

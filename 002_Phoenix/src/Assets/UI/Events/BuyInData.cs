@@ -4,7 +4,6 @@ using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.switchboard;
 using phoenix.enums;
-using phoenix.FlagUtils;
 using phoenix.preferences;
 
 namespace phoenix.events.data {
