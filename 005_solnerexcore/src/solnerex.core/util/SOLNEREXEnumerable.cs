@@ -6,7 +6,7 @@ namespace solnerex.core.util
     public static class SOLNEREXEnumerable
     {
         /// A sequence of the one item.
-        public static IEnumerable<T> Only<T>(T item)
+        public static IEnumerable<T> Only<T>(this T item)
         {
             yield return item;
         }

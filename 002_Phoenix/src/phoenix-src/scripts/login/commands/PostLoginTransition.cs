@@ -1,11 +1,8 @@
 using System.Collections;
 
-using solnerex.collectionContent;
 using solnerex.core.account;
 using solnerex.core.commands;
-using solnerex.core.commands.userInput;
 using solnerex.core.settings.serverSettings;
-using solnerex.core.UI.globalNav;
 
 using phoenix.advancedCampaign;
 using phoenix.advancedCampaign.command;
