@@ -4,6 +4,7 @@ using phoenix.login.eula;
 using solnerex.core.account.eula.incoming;
 using UnityEngine;
 using UnityEngine.UI;
+using solnerex.core.commands;
 using Xunit;
 
 namespace Phoenix.Tests.Login
@@ -52,6 +53,23 @@ namespace Phoenix.Tests.Login
             Assert.True(dialog.ChoiceMade);
             Assert.True(EngineLoop.QuitRequested);
             Assert.DoesNotContain(Sent(), m => (string)m["type"] == "SetAccountEulaVersion");
+        }
+    
+        [Fact]
+        public void ShowEulaAtLoginWaitsForTheChoiceThenClosesTheDialog()
+        {
+            var show = new ShowEula(new EulaExpired { EulaContent = "Play fair." });
+            CommandUtil.Execute(show);
+            EngineLoop.Frame();
+
+            Assert.Equal("Play fair.", text.text);
+            Assert.False(show.Completed);
+
+            dialog.Accept();
+            EngineLoop.RunUntil(() => show.Completed);
+
+            Assert.False(dialog.gameObject.activeSelf);
+            Assert.Equal("1001", (string)AwaitSent("SetAccountEulaVersion")["accountId"]);
         }
     }
 }
