@@ -38,10 +38,13 @@ namespace solnerex.core.match
             }
             foreach (var entity in all.Values)
             {
+                entity.Detach();
+            }
+            foreach (var entity in all.Values)
+            {
                 EntityComponent parent = null;
                 var parentID = parents[entity.EntityID];
-                if (parentID != null) all.TryGetValue(parentID, out parent);
-                entity.Parent = parent;
+                if (parentID != null && all.TryGetValue(parentID, out parent)) parent.AddChild(entity);
                 if (parentID == null) Playmat = entity;
             }
         }

@@ -2,17 +2,56 @@ using solnerex.core.data.composition;
 
 namespace solnerex.core.match
 {
-    /// The part of an entity's composition that names it in the game and places it under its parent.
+    /// The part of an entity's composition that names it in the game and places it, in order, among its parent's children.
     public class EntityComponent : DataComponent
     {
+        private readonly VersionedList<EntityComponent> children = new VersionedList<EntityComponent>();
+        private readonly ReadOnlyVersionedList<EntityComponent> readOnlyChildren;
+
         public EntityComponent(EntityID entityID)
         {
             EntityID = entityID;
+            readOnlyChildren = children.AsReadOnly;
         }
 
         public EntityID EntityID { get; private set; }
 
-        public EntityComponent Parent { get; internal set; }
+        public EntityComponent Parent { get; private set; }
+
+        public ReadOnlyVersionedList<EntityComponent> Children { get { return readOnlyChildren; } }
+
+        /// Moves the child under this entity, last among its children, taking it from its old parent.
+        public void AddChild(EntityComponent child)
+        {
+            if (child.Parent != null)
+            {
+                child.Parent.children.Remove(child);
+            }
+            child.Parent = this;
+            children.Add(child);
+        }
+
+        public void RemoveChild(EntityComponent child)
+        {
+            if (children.Remove(child))
+            {
+                child.Parent = null;
+            }
+        }
+
+        /// Takes the entity from its parent and its children from it.
+        internal void Detach()
+        {
+            if (Parent != null)
+            {
+                Parent.RemoveChild(this);
+            }
+            foreach (var child in children)
+            {
+                child.Parent = null;
+            }
+            children.Clear();
+        }
 
         public override string ToString() { return "Entity " + EntityID; }
     }

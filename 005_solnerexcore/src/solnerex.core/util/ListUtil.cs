@@ -16,6 +16,18 @@ namespace solnerex.core.util
             return false;
         }
 
+        /// Puts the list's items in a random order (Fisher-Yates).
+        public static void Shuffle<T>(IList<T> list)
+        {
+            for (var i = list.Count - 1; i > 0; i--)
+            {
+                var j = UnityEngine.Random.Range(0, i + 1);
+                var item = list[i];
+                list[i] = list[j];
+                list[j] = item;
+            }
+        }
+
         /// Whether the collection holds nothing.
         public static bool IsEmpty<T>(this ICollection<T> collection)
         {

@@ -1,0 +1,13 @@
+namespace proto.match.enums
+{
+    // How good a target the server hints an entity to be, from a weak harmful one to a strong one.
+    public enum TargetStrength
+    {
+        NONE = 0,
+        LOW_NEGATIVE = 1,
+        NEGATIVE = 2,
+        LOW_STRENGTH = 3,
+        POSITIVE = 4,
+        STRENGTH = 5
+    }
+}
