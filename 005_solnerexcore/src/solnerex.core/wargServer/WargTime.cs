@@ -12,6 +12,8 @@ namespace solnerex.core.wargServer
 
         private System.DateTime utc { get { return System.DateTimeOffset.FromUnixTimeMilliseconds(Milliseconds).UtcDateTime; } }
 
+        public System.DateTime AsLocalTime { get { return utc.ToLocalTime(); } }
+
         public int Month { get { return utc.Month; } }
 
         public int Day { get { return utc.Day; } }
@@ -38,6 +40,16 @@ namespace solnerex.core.wargServer
         public static WargTime operator +(WargTime time, System.TimeSpan span)
         {
             return new WargTime(time.Milliseconds + (long)span.TotalMilliseconds);
+        }
+
+        public static bool operator >=(WargTime a, WargTime b)
+        {
+            return a.Milliseconds >= b.Milliseconds;
+        }
+
+        public static bool operator <=(WargTime a, WargTime b)
+        {
+            return a.Milliseconds <= b.Milliseconds;
         }
 
         public static System.TimeSpan operator -(WargTime a, WargTime b)

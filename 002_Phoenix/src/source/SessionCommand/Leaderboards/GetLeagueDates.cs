@@ -5,7 +5,6 @@ using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.session;
 using phoenix.command;
-using phoenix.scene;
 using phoenix.leaderboards.messages.outgoing;
 using phoenix.leaderboards.render;
 using Object = UnityEngine.Object;

@@ -1,6 +1,6 @@
 namespace phoenix.data.league.messages
 {
-using solnerex.core.util;
+using solnerex.core;
 using JsonFx.Json;
 using System;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using solnerex.core.data.JSON;
-using core.mp;
 using JsonFx.Json;
 
 namespace phoenix.leaderboards.messages.outgoing

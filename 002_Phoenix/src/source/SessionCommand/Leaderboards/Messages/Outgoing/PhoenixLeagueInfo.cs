@@ -2,7 +2,6 @@ using JsonFx.Json;
 using System.Collections.Generic;
 using solnerex.core.data.JSON;
 using solnerex.core.session;
-using mojo.uae;
 
 
 namespace phoenix.leaderboards.messages.outgoing
