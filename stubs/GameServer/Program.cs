@@ -27,6 +27,7 @@ namespace GameServer
             Demo.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
+            Leagues.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }
