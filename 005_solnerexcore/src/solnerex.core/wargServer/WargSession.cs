@@ -35,6 +35,8 @@ namespace solnerex.core.wargServer
         readonly MessageListeners listeners = new MessageListeners();
         readonly Queue<string> outgoing = new Queue<string>();
         readonly Stopwatch sinceServerTime = Stopwatch.StartNew();
+        readonly Stopwatch latencyClock = new Stopwatch();
+        int latencySamples;
         long serverTimeAtStart = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         volatile bool transportOpen = true;
 
@@ -138,6 +140,9 @@ namespace solnerex.core.wargServer
             Disconnect(reason);
         }
 
+        /// The average time in milliseconds from a message written to the server's next message.
+        public float LatencyAverage { get; private set; }
+
         /// The transport's side: waits up to the given time for a message to send.
         public bool WaitOutgoing(int milliseconds)
         {
@@ -177,6 +182,15 @@ namespace solnerex.core.wargServer
                 Debug.LogErrorFormat("Unreadable message {0}: {1}", json, e.Message);
                 return;
             }
+            lock (latencyClock)
+            {
+                if (latencyClock.IsRunning)
+                {
+                    latencySamples++;
+                    LatencyAverage += (latencyClock.ElapsedMilliseconds - LatencyAverage) / latencySamples;
+                    latencyClock.Reset();
+                }
+            }
             dispatch(message);
         }
 
@@ -205,6 +219,7 @@ namespace solnerex.core.wargServer
             lock (outgoing)
             {
                 outgoing.Enqueue(json.ToString(Formatting.None));
+                lock (latencyClock) if (!latencyClock.IsRunning) latencyClock.Start();
                 Monitor.PulseAll(outgoing);
             }
         }
