@@ -34,4 +34,14 @@ public static class GameObjectUtil
     {
         return GetComponentOrThrow<T>(component.gameObject);
     }
+
+    /// Destroys every child of the transform, except those keep says to keep.
+    public static void DestroyAllChildren(Transform parent, System.Func<Transform, bool> keep = null)
+    {
+        for (int i = parent.childCount - 1; i >= 0; i--)
+        {
+            var child = parent.GetChild(i);
+            if (keep == null || !keep(child)) Object.Destroy(child.gameObject);
+        }
+    }
 }

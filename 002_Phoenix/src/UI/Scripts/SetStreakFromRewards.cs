@@ -3,7 +3,6 @@ using UnityEngine;
 using phoenix.data.context;
 using phoenix.command;
 using phoenix.match.notifications;
-using phoenix.match.data.result;
 
 namespace phoenix.UI.globalNav
 {

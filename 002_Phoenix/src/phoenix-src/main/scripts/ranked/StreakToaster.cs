@@ -4,11 +4,6 @@ using solnerex.core.localization;
 using solnerex.core.session;
 using phoenix.data.basic;
 using phoenix.dailyQuests;
-using phoenix.data.entitlements.messages.incoming;
-using phoenix.CurrencyDrops.messages;
-using solnerex.core.currency.messages;
-using solnerex.core.events.messages;
-using phoenix.events.messages;
 using phoenix.match.notifications;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using solnerex.core.achievements;
 using solnerex.core.achievements.status;
 using solnerex.core.commands;
 using phoenix.data.context;
-using phoenix.data.units.status;
 using phoenix.UI.globalNav;
 
 namespace phoenix
