@@ -39,7 +39,7 @@ namespace phoenix
             return Enum.IsDefined(typeof(T), value);
         }
 
-        public static string GetName<T>(T value) where T : struct, Enum
+        public static string GetName<T>(this T value) where T : struct, Enum
         {
             return Enum.GetName(typeof(T), value) ?? value.ToString();
         }

@@ -7,7 +7,7 @@ public static class L
 
     public static Localizer Localizer { get { return localizer; } }
 
-    public static string LT(string key, params object[] args)
+    public static string LT(this string key, params object[] args)
     {
         return localizer.Localize(key, args);
     }

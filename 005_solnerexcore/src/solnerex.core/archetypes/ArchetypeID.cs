@@ -3,7 +3,7 @@ using System;
 namespace solnerex.core.archetypes
 {
     /// The id of an archetype (a card, a product, an avatar...): a GUID.
-    public class ArchetypeID
+    public class ArchetypeID : IComparable<ArchetypeID>
     {
         readonly Guid id;
 
@@ -18,6 +18,8 @@ namespace solnerex.core.archetypes
         }
 
         public bool IdEquals(ArchetypeID other) { return !ReferenceEquals(other, null) && other.id == id; }
+
+        public int CompareTo(ArchetypeID other) { return ReferenceEquals(other, null) ? 1 : id.CompareTo(other.id); }
 
         public override string ToString() { return id.ToString(); }
         public override bool Equals(object obj) { return IdEquals(obj as ArchetypeID); }

@@ -18,6 +18,12 @@ namespace solnerex.core.match
 
         public EntityComponent Parent { get; private set; }
 
+        /// Whether the client has been shown what the entity is: its composition holds its archetype.
+        public bool Introduced
+        {
+            get { return Composition != null && Composition.TryGetOne<solnerex.core.archetypes.ArchetypeComponent>() != null; }
+        }
+
         public ReadOnlyVersionedList<EntityComponent> Children { get { return readOnlyChildren; } }
 
         /// Moves the child under this entity, last among its children, taking it from its old parent.

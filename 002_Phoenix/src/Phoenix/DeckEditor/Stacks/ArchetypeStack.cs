@@ -34,6 +34,12 @@ namespace phoenix.deckEditor
 
         public int Count { get { return CommonCount + PremiumCount; } }
 
+        /// Whether the stack holds that archetype, as its common or its premium card.
+        public bool HasArchetype(ArchetypeID id)
+        {
+            return CommonArchetype.ArchetypeID.IdEquals(id) || (PremiumArchetype != null && PremiumArchetype.ArchetypeID.IdEquals(id));
+        }
+
         /// How gray the stack is drawn where unowned cards are grayed: fully when its source holds none of it.
         public float GetGrayscale()
         {

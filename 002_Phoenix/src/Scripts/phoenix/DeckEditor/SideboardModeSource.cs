@@ -5,6 +5,7 @@ using phoenix.enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using phoenix.Utils;
 
 public class SideboardModeSource : ICardSource
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace solnerex.core.data.composition
 {
     /// A dictionary that raises its Version with each change.
-    public class VersionedMap<TKey, TValue> : IEnumerable<KeyValuePair<TKey, TValue>>
+    public class VersionedMap<TKey, TValue> : IDictionary<TKey, TValue>
     {
         private readonly Dictionary<TKey, TValue> data = new Dictionary<TKey, TValue>();
 
@@ -25,14 +25,79 @@ namespace solnerex.core.data.composition
             get { return data.Count; }
         }
 
+        public bool IsReadOnly
+        {
+            get { return false; }
+        }
+
         public bool ContainsKey(TKey key)
         {
             return data.ContainsKey(key);
         }
 
+        public bool TryGetValue(TKey key, out TValue value)
+        {
+            return data.TryGetValue(key, out value);
+        }
+
+        public ICollection<TKey> Keys
+        {
+            get { return data.Keys; }
+        }
+
         public ICollection<TValue> Values
         {
             get { return data.Values; }
+        }
+
+        public void Add(TKey key, TValue value)
+        {
+            data.Add(key, value);
+            Version++;
+        }
+
+        public bool Remove(TKey key)
+        {
+            if (!data.Remove(key)) return false;
+            Version++;
+            return true;
+        }
+
+        /// Replaces all entries with the given ones.
+        public void Set(IDictionary<TKey, TValue> entries)
+        {
+            data.Clear();
+            foreach (var entry in entries) data[entry.Key] = entry.Value;
+            Version++;
+        }
+
+        public void Clear()
+        {
+            if (data.Count == 0) return;
+            data.Clear();
+            Version++;
+        }
+
+        void ICollection<KeyValuePair<TKey, TValue>>.Add(KeyValuePair<TKey, TValue> item)
+        {
+            Add(item.Key, item.Value);
+        }
+
+        bool ICollection<KeyValuePair<TKey, TValue>>.Contains(KeyValuePair<TKey, TValue> item)
+        {
+            return ((ICollection<KeyValuePair<TKey, TValue>>)data).Contains(item);
+        }
+
+        void ICollection<KeyValuePair<TKey, TValue>>.CopyTo(KeyValuePair<TKey, TValue>[] array, int index)
+        {
+            ((ICollection<KeyValuePair<TKey, TValue>>)data).CopyTo(array, index);
+        }
+
+        bool ICollection<KeyValuePair<TKey, TValue>>.Remove(KeyValuePair<TKey, TValue> item)
+        {
+            if (!((ICollection<KeyValuePair<TKey, TValue>>)data).Remove(item)) return false;
+            Version++;
+            return true;
         }
 
         public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()

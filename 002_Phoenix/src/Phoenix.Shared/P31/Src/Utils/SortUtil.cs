@@ -12,7 +12,6 @@ using phoenix.data;
 using phoenix.data.Cards;
 using phoenix.enums;
 using phoenix.match;
-using phoenix.serialization;
 
 namespace phoenix
 {

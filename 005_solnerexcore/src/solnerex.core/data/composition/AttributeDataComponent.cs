@@ -1,0 +1,25 @@
+using solnerex.core.attributes;
+
+namespace solnerex.core.data.composition
+{
+    /// A data component described by server attributes (an archetype, for one).
+    public abstract class AttributeDataComponent : DataComponent, IHasAttributes
+    {
+        protected AttributeDataComponent(MutableAttributes attributes)
+        {
+            Attributes = attributes;
+        }
+
+        public MutableAttributes Attributes { get; private set; }
+
+        public ReadOnlyAttribute<T> GetAttribute<T>(AttributeDefinition<T> definition)
+        {
+            return Attributes.GetAttribute(definition);
+        }
+
+        IAttribute<T> IHasAttributes.GetAttribute<T>(AttributeDefinition<T> definition)
+        {
+            return GetAttribute(definition);
+        }
+    }
+}
