@@ -9,7 +9,7 @@ namespace phoenix.demoMode
 			get
 			{
 				bool flag = ContextObjectUtil.HasContextObject("AdvancedCampaignContext");
-				return !flag || true;
+				return !flag || DemoCampaignUtils.DemoCompletedCampaignIDs.Count == 0;
 			}
 		}
 

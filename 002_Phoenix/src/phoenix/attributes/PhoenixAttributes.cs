@@ -43,7 +43,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<Colors[]> ColorCost = new AttributeDefinition<Colors[]>(123, "ColorCost");
         public static readonly AttributeDefinition<Colors[]> ColorList = new AttributeDefinition<Colors[]>(124, "ColorList");
         public static readonly AttributeDefinition<int?> ConstructedFriendMasterIndex = new AttributeDefinition<int?>(125, "ConstructedFriendMasterIndex");
-        public static readonly AttributeDefinition<int?> ConstructedLastLeagueSeasonLeague = new AttributeDefinition<int?>(126, "ConstructedLastLeagueSeasonLeague");
+        public static readonly AttributeDefinition<string> ConstructedLastLeagueSeasonLeague = new AttributeDefinition<string>(126, "ConstructedLastLeagueSeasonLeague");
         public static readonly AttributeDefinition<int?> ConstructedLastLeagueSeasonPosition = new AttributeDefinition<int?>(127, "ConstructedLastLeagueSeasonPosition");
         public static readonly AttributeDefinition<int?> ConstructedLastLeagueSeasonTier = new AttributeDefinition<int?>(128, "ConstructedLastLeagueSeasonTier");
         public static readonly AttributeDefinition<int?> ConstructedLeagueCurrentSeason = new AttributeDefinition<int?>(129, "ConstructedLeagueCurrentSeason");
@@ -63,7 +63,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<LocalizableText> Description = new AttributeDefinition<LocalizableText>(143, "Description");
         public static readonly AttributeDefinition<bool?> DontShowPowerInfluence = new AttributeDefinition<bool?>(144, "DontShowPowerInfluence");
         public static readonly AttributeDefinition<int?> DraftFriendMasterIndex = new AttributeDefinition<int?>(145, "DraftFriendMasterIndex");
-        public static readonly AttributeDefinition<int?> DraftLastLeagueSeasonLeague = new AttributeDefinition<int?>(146, "DraftLastLeagueSeasonLeague");
+        public static readonly AttributeDefinition<string> DraftLastLeagueSeasonLeague = new AttributeDefinition<string>(146, "DraftLastLeagueSeasonLeague");
         public static readonly AttributeDefinition<int?> DraftLastLeagueSeasonPosition = new AttributeDefinition<int?>(147, "DraftLastLeagueSeasonPosition");
         public static readonly AttributeDefinition<int?> DraftLastLeagueSeasonTier = new AttributeDefinition<int?>(148, "DraftLastLeagueSeasonTier");
         public static readonly AttributeDefinition<int?> DraftLeagueScore = new AttributeDefinition<int?>(149, "DraftLeagueScore");

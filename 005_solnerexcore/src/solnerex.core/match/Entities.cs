@@ -27,6 +27,7 @@ namespace solnerex.core.match
                 {
                     entity = new DataComposition().Add(new EntityComponent(serialized.EntityID));
                 }
+                if (serialized.Attributes != null) entity.Attributes.Update(serialized.Attributes);
                 kept[serialized.EntityID] = entity;
                 parents[serialized.EntityID] = serialized.ParentID;
             }

@@ -1,3 +1,4 @@
+using solnerex.core.attributes;
 using solnerex.core.data.composition;
 
 namespace solnerex.core.match
@@ -17,6 +18,14 @@ namespace solnerex.core.match
         public EntityID EntityID { get; private set; }
 
         public EntityComponent Parent { get; private set; }
+
+        /// The entity's attributes, as the server last sent them.
+        public MutableAttributes Attributes { get; } = new MutableAttributes();
+
+        public ReadOnlyAttribute<T> GetAttribute<T>(AttributeDefinition<T> definition)
+        {
+            return Attributes.GetAttribute(definition);
+        }
 
         /// Whether the client has been shown what the entity is: its composition holds its archetype.
         public bool Introduced

@@ -1,4 +1,5 @@
 using JsonFx.Json;
+using solnerex.core.attributes;
 
 namespace solnerex.core.match
 {
@@ -10,5 +11,8 @@ namespace solnerex.core.match
 
         [JsonName("parentID")]
         public EntityID ParentID;
+
+        [JsonName("attributes")]
+        public ReadOnlyAttributes Attributes;
     }
 }

@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.achievements;
 using solnerex.core.data.composition;
-using solnerex.core.entitlements.messages;
 using core.util.instantiation;
 using phoenix;
 using phoenix.achievements.messages;
 using phoenix.match.data;
-using phoenix.match.messages.data;
-using phoenix.rewards.messages;
 using UnityEngine;
 using System.Linq;
 

@@ -5,7 +5,6 @@ using solnerex.core.attributes;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.ids;
-using solnerex.core.players;
 using phoenix;
 using phoenix.advancedCampaign;
 using phoenix.advancedCampaign.data;

@@ -65,7 +65,7 @@ namespace phoenix.match.commands.message
                 {
                     Debug.LogErrorFormat("Received PhoenixGameCompleted for GameID: {0} when not on the Playmat. GameType: {1}, Timestamp: {2}"+
                                         " on scene {3} with results {4}",
-                         message.gameID, message.GameType, message.Timestamp, PhxScenesUtil.GetCurrentPhxScene(), StringUtil.JoinString(resultsSet, ", "));
+                         message.gameID, message.GameType, message.Timestamp, PhxScenesUtil.GetCurrentPhxScene(), solnerex.core.util.StringUtil.JoinString(resultsSet, ", "));
                 }
                 yield break;
             }

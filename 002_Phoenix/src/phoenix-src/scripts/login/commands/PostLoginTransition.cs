@@ -1,5 +1,6 @@
 using System.Collections;
 
+using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
 using solnerex.core.settings.serverSettings;

@@ -4,12 +4,10 @@ using solnerex.core.data.composition;
 using phoenix.advancedCampaign.data;
 using phoenix.advancedCampaign.messages;
 using phoenix.campaign.data;
-using phoenix.cinematic.data;
 using phoenix.command;
 using phoenix.data.context;
 using phoenix.demoMode;
 using phoenix.enums;
-using phoenix.paperplay.data;
 using phoenix.UI.globalNav;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using solnerex.core.data.composition;
 using solnerex.core.match;
 using phoenix.attributes;
 using phoenix.data.league.messages;
-using phoenix.data.providers;
 using phoenix.enums;
 
 namespace phoenix.data.league
