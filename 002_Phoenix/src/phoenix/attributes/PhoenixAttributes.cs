@@ -158,6 +158,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<CampaignID> OverrideMicroCampaignParent = new AttributeDefinition<CampaignID>(233, "OverrideMicroCampaignParent");
         public static readonly AttributeDefinition<CampaignID[]> CompletedMicroCampaigns = new AttributeDefinition<CampaignID[]>(234, "CompletedMicroCampaigns");
         public static readonly AttributeDefinition<SolitaireID> SoliID = new AttributeDefinition<SolitaireID>(235, "SoliID");
+        public static readonly AttributeDefinition<bool?> GuestRegistrationRequired = new AttributeDefinition<bool?>(236, "GuestRegistrationRequired");
 
         public static readonly IAttributeDefinition[] Definitions =
         {
@@ -301,6 +302,7 @@ namespace phoenix.attributes
             OverrideMicroCampaignParent,
             CompletedMicroCampaigns,
             SoliID,
+            GuestRegistrationRequired,
             Rewards
         };
     }
