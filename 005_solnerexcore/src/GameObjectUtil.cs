@@ -22,6 +22,14 @@ public static class GameObjectUtil
         return transform.GetComponent(typeof(T)) as T;
     }
 
+    /// The first component of the object that implements the interface; throws when there is none.
+    public static T GetMonoInterfaceOrThrow<T>(this Component component) where T : class
+    {
+        var found = GetMonoInterface<T>(component.transform);
+        if (found == null) throw new System.InvalidOperationException(component.name + " has no " + typeof(T).Name + ".");
+        return found;
+    }
+
     /// The object's T component; throws when it has none.
     public static T GetComponentOrThrow<T>(GameObject gameObject)
     {

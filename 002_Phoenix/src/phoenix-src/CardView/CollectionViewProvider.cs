@@ -12,7 +12,6 @@ using phoenix.enums;
 using phoenix.command;
 using deckeditor.data;
 using UnityEngine;
-using solnerex.core.triggers.binding.components;
 
 namespace phoenix.CardView {
     [RequireComponent(typeof(SubscriptionProvider))]
@@ -66,7 +65,7 @@ namespace phoenix.CardView {
                 sortType = ctx.GetOne<CardPreviewContext>().SortType;
             }
 
-            collectionSrc = new CollectionSource(remainingStacks, sortType, new deckeditor.data.DeckEditFilterData[] {
+            collectionSrc = new CollectionSource(remainingStacks, sortType, new global::deckeditor.data.DeckEditFilterData[] {
                 archetypeData, colorData, costData, rarityData, textSearchData, setData, typeData, ownershipData, showNoAvatarsData, premiumData
             });
 

@@ -9,6 +9,7 @@ namespace solnerex.core.attributes
             Buffed,
             Debuffed,
             Damaged,
+            NotModified,
         }
 
         public static State GetState(IAttribute<int?> attribute)

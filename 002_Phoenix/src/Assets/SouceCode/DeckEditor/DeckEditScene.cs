@@ -1,7 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using solnerex.core;
+using solnerex.core.archetypes;
 using solnerex.core.collection;
+using solnerex.core.commands;
 using solnerex.core.localization;
 using solnerex.core.settings.serverSettings.definitions;
 using phoenix;

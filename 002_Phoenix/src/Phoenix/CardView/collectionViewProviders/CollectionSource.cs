@@ -8,7 +8,6 @@ using solnerex.core.ids;
 using phoenix.data;
 using UnityEngine;
 using solnerex.core.data.composition;
-using sausage.data;
 using deckeditor;
 
 using deckeditor.data;

@@ -73,6 +73,19 @@ namespace phoenix.data.Cards
             get{ return keywordCounts[index].Keyword; }
         }
 
+        /// Each keyword the card has, once.
+        public IEnumerable<Keywords> UniqueKeywords
+        {
+            get
+            {
+                var seen = new HashSet<Keywords>();
+                for (int i = 0; i < Count; i++)
+                {
+                    if (seen.Add(this[i])) yield return this[i];
+                }
+            }
+        }
+
         private void updateKeywords()
         {
             if (cachedKWVersion != Version)

@@ -160,12 +160,6 @@ namespace phoenix
     public class UnityEventForEntityComp : UnityEngine.Events.UnityEvent<EntityComponent> { }
     
     /// <summary>
-    /// A Archetype ID with a Unity Event
-    /// </summary>
-    [System.Serializable]
-    public class UnityEventArchID : UnityEngine.Events.UnityEvent<ArchetypeID> { }
-
-    /// <summary>
     /// A selection with a Unity Event
     /// </summary>
     [System.Serializable]

@@ -1,4 +1,5 @@
 // Moved from PlayerInteractionReporter.cs (first commit), whose class waits for the match model: the UnityEvent types the UI uses.
+using solnerex.core.archetypes;
 using solnerex.core.data.composition;
 using solnerex.core.ui.prompt.prompts;
 
@@ -39,4 +40,10 @@ namespace phoenix
     /// </summary>
     [System.Serializable]
     public class UnityEventIPrompt : UnityEngine.Events.UnityEvent<IPrompt> { }
+
+    /// <summary>
+    /// A Archetype ID with a Unity Event
+    /// </summary>
+    [System.Serializable]
+    public class UnityEventArchID : UnityEngine.Events.UnityEvent<ArchetypeID> { }
 }

@@ -4,17 +4,11 @@ using phoenix.data.Cards;
 using phoenix.data.deck.validation;
 using phoenix.enums;
 using phoenix.DeckEditor.composition.components;
-using phoenix.DeckEditor.tooltips;
 using phoenix.DeckEditor;
-using phoenix.UI.buttons;
 using phoenix.UI.itemlist;
 using UnityEngine;
-using solnerex.core.archetypes.serialized.descriptions;
 using deckeditor.data;
 using solnerex.core.collection;
-using solnerex.core.macros.structures;
-using phoenix.macros.conditions;
-using phoenix.macros.targets;
 
 namespace deckeditor.data
 {

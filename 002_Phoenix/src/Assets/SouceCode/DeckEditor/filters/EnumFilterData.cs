@@ -5,7 +5,6 @@ using solnerex.core;
 using solnerex.core.util;
 using UnityEngine;
 using phoenix.DeckEditor;
-using phoenix.archetypes;
 using phoenix.data;
 
 namespace deckeditor.data

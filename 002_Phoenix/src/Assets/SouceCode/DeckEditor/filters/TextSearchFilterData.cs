@@ -9,7 +9,7 @@ namespace deckeditor.data
         private string _SearchQuery;
         private ulong cachedSearchTokens;
         private readonly List<string> searchTokens = new List<string>();
-        private PhoenixArchetypeSearch searchData = new PhoenixArchetypeSearch();
+        private phoenix.PhoenixArchetypeSearch searchData = new phoenix.PhoenixArchetypeSearch(L.Localizer);
 
         public string SearchQuery
         {
@@ -45,7 +45,6 @@ namespace deckeditor.data
         public override bool Matches(PhoenixCardArchetype card)
         {
             updateSearchTokens();
-            searchData.UpdateLoc();
             return string.IsNullOrEmpty(_SearchQuery) || searchData.Matches(searchTokens, card);
         }
 

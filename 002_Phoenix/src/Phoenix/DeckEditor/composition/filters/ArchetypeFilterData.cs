@@ -2,6 +2,7 @@ using solnerex.core.archetypes;
 using deckeditor.data;
 using phoenix.data;
 using System.Linq;
+using solnerex.core.util;
 
 namespace phoenix.DeckEditor.composition.filters
 {

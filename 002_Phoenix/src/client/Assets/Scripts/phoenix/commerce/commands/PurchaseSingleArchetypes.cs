@@ -1,17 +1,12 @@
-using solnerex.core.accounting.messages.outgoing;
 using solnerex.core.archetypes;
 using solnerex.core.collection;
 using solnerex.core.collection.messages.incoming;
 using solnerex.core.commerce.messages.incoming;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
-using solnerex.core.Networking;
 using System.Collections.Generic;
 using solnerex.core.localization;
-using solnerex.core.BTS;
-using solnerex.core.logging;
 using phoenix.deckeditor.commands;
-using phoenix.preconstructed.decks;
 using phoenix.commerce.messages;
 using phoenix.commerce.messages.incoming;
 using phoenix.DeckEditor;

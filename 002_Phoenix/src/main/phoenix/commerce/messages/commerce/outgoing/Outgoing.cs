@@ -29,6 +29,11 @@ namespace phoenix.commerce.messages
             return message("PurchaseGoogleProducts", new Dictionary<string, object> { {"orderId", orderId}, {"key", key}, {"signature", signature}, {"countryCode", countryCode}, {"price", price}, {"purchaseData", purchaseData} });
         }
 
+        public static object PurchaseArchetypes(IDictionary<ArchetypeID, int> archetypes, IDictionary<ArchetypeID, int> prices)
+        {
+            return message("PurchaseArchetypes", new Dictionary<string, object> { {"archetypes", archetypes}, {"prices", prices} });
+        }
+
         private static object message(string name, Dictionary<string, object> value)
         {
             return new Dictionary<string, object> { {"name", name}, {"value", value} };

@@ -1,7 +1,7 @@
 using phoenix.data;
 
 namespace phoenix.DeckEditor.composition.filters {
-	internal class PremiumFilterData:deckeditor.data.DeckEditFilterData {
+	internal class PremiumFilterData:global::deckeditor.data.DeckEditFilterData {
 
 		private bool showPremium=true;
 		public bool ShowPremium {

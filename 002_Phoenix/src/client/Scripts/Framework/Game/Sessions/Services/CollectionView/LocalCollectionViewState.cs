@@ -1,5 +1,4 @@
 using solnerex.core.session;
-using solnerex.core.networking.messages;
 using solnerex.core.collection;
 using solnerex.core.account;
 using solnerex.core.archetypes;

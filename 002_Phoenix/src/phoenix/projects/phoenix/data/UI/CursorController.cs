@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace phoenix.projects.phoenix.data.UI
+{
+    /// The pointer over the cards: which card it hovers.
+    public class CursorController : MonoBehaviour
+    {
+        public GameObject Hovered { get; private set; }
+
+        public void MouseEnter(GameObject card)
+        {
+            Hovered = card;
+        }
+
+        public void MouseExit()
+        {
+            Hovered = null;
+        }
+    }
+}
