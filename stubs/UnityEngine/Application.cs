@@ -30,7 +30,8 @@ namespace UnityEngine
         public static string identifier { get { return "com.solnerex.phoenix"; } }
         public static int targetFrameRate { get; set; } = -1;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
-        public static string temporaryCachePath { get { var p = Path.Combine(persistentDataPath, "Cache"); Directory.CreateDirectory(p); return p; } }
+        /// The player's cache folder, made with the data folder when the player starts.
+        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "Cache"); } }
 
         /// Asks the player to stop; the player's frame loop reads EngineLoop.QuitRequested.
         public static void Quit() { EngineLoop.QuitRequested = true; }
@@ -51,7 +52,7 @@ namespace UnityEngine
         internal static void reset(string path)
         {
             dataFolder = path ?? Environment.GetEnvironmentVariable("PHOENIX_DATA_PATH") ?? Path.Combine(Path.GetTempPath(), "phoenix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dataFolder);
+            Directory.CreateDirectory(Path.Combine(dataFolder, "Cache"));
         }
 
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
