@@ -1,6 +1,6 @@
 // Stand-in for the game server's answers about the account itself: a new screen name (refused when empty, temporary
 // or held by another account) and the settings the server keeps for the account, each accepted change coming back as
-// AccountPropertiesUpdated with the changed attribute; and resigning the game the player is still in ("inMatch").
+// AccountPropertiesUpdated with the changed attribute; and reconnecting to or resigning the game the player is still in ("inMatch").
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -39,6 +39,18 @@ namespace GameServer
                     all = all.DeepClone().AsObject();
                 }
                 client.Send("AccountPropertiesUpdated", updated(AccountSettingsAttribute, all));
+            });
+            gateway.On("ReconnectToGame", (client, msg) =>
+            {
+                var inMatch = gateway.Data["inMatch"]?.AsObject();
+                string gameID = null;
+                if (inMatch != null) lock (inMatch) gameID = (string)inMatch[client.Account.AccountId];
+                if (gameID == null || gameID != (string)msg["gameID"])
+                {
+                    client.Send("MatchQueueJoinFailed", new JsonObject { ["reason"] = "matchmaking.noGameInProgress" });
+                    return;
+                }
+                client.Send("MatchFound", new JsonObject { ["gameID"] = gameID, ["gameOptions"] = new JsonObject { ["gameHandler"] = "PhoenixVersus", ["Reconnecting"] = "true" } });
             });
             gateway.On("ResignMatch", (client, msg) =>
             {

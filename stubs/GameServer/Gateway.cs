@@ -207,6 +207,7 @@ namespace GameServer
                 {
                     ["validAuthTypes"] = new JsonArray("platform", "digest"),
                     ["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                    ["serverVersion"] = (string)gateway.Data["serverVersion"],
                 });
             }
         }

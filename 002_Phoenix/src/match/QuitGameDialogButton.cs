@@ -1,3 +1,4 @@
+using solnerex.core;
 using solnerex.core.match;
 using phoenix.data.UI;
 using UnityEngine;

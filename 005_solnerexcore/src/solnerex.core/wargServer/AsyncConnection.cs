@@ -76,7 +76,7 @@ namespace solnerex.core.wargServer
                     return;
                 }
                 if ((string)welcome["type"] != "Welcome") throw new IOException("Unexpected answer to hello: " + welcome);
-                Session.Welcomed(welcome["validAuthTypes"].Select(t => (string)t).ToList(), (long)welcome["serverTime"]);
+                Session.Welcomed(welcome["validAuthTypes"].Select(t => (string)t).ToList(), (long)welcome["serverTime"], (string)welcome["serverVersion"]);
             }
             catch (Exception e) when (e is IOException || e is SocketException || e is JsonException || e is InvalidOperationException)
             {

@@ -45,6 +45,9 @@ namespace solnerex.core.wargServer
         /// The ways of authenticating that the server offers ("platform", "digest"...), as its welcome named them.
         public ICollection<string> ValidAuthTypes { get; private set; } = new string[0];
 
+        /// The server's version, as its welcome gave it.
+        public string Version { get; private set; }
+
         /// The server's answer to the last authentication; null before one.
         public Authentication Authentication { get; private set; }
 
@@ -91,10 +94,11 @@ namespace solnerex.core.wargServer
             return WargTime.FromMilliseconds(serverTimeAtStart + sinceServerTime.ElapsedMilliseconds);
         }
 
-        /// The transport's side: the server's welcome, with its ways of authenticating and its clock.
-        public void Welcomed(ICollection<string> validAuthTypes, long serverTime)
+        /// The transport's side: the server's welcome, with its ways of authenticating, its clock and its version.
+        public void Welcomed(ICollection<string> validAuthTypes, long serverTime, string version = null)
         {
             ValidAuthTypes = validAuthTypes;
+            Version = version;
             serverTimeAtStart = serverTime;
             sinceServerTime.Restart();
         }

@@ -48,6 +48,11 @@ namespace phoenix.bundles.commands
                 assetRequester.Requester.Cleanup();
             }
             assetRequester.Requester = requester;
+            BundleManager bundleManager;
+            if (Finder.TryFind(out bundleManager))
+            {
+                bundleManager.ManifestLoaded(bundles ?? new List<AssetBundleDescriptor>());
+            }
             status = ErrorInfo.NONE;
         }
 

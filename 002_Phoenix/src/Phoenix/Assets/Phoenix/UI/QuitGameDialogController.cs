@@ -1,10 +1,8 @@
-using solnerex.core.Localization;
 using phoenix.data;
 using phoenix.enums;
 using phoenix.match.commands;
 using phoenix.match.commands.message;
 using UnityEngine;
-using phoenix.data.trophyroadEvent;
 
 namespace phoenix.UI
 {

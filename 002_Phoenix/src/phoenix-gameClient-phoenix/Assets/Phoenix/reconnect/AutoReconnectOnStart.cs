@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using SOLNEREX;
 using solnerex.core;
 
 namespace phoenix.reconnect

@@ -1,4 +1,7 @@
+using solnerex.core;
 using solnerex.core.match;
+using solnerex.core.match.messages.outgoing;
+using solnerex.core.matchmaking;
 using UnityEngine;
 
 namespace phoenix.reconnect
@@ -21,6 +24,17 @@ namespace phoenix.reconnect
 		{
 			InProgressGame = game;
 			Status = game != null ? MatchStatus.InProgress : MatchStatus.NotInMatch;
+		}
+
+		/// Asks the server to take the player back into the game in progress; its MatchFound starts the match again.
+		public State Reconnect()
+		{
+			if (Status != MatchStatus.InProgress)
+			{
+				Debug.LogWarning("No game in progress to reconnect to.");
+				return null;
+			}
+			return MatchmakingProvider.Find().RequestMatch(new ReconnectToGame(InProgressGame));
 		}
 
 		public void ClearInProgressGame()
