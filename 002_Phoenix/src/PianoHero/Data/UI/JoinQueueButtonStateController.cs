@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using solnerex.core;
-using Messages;
 using phoenix.data;
 using deckbuilder;
 using solnerex.core.data.composition;

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using solnerex.core;
 using solnerex.core.attributes;
 using solnerex.core.deck;
-using solnerex.core.mechanics;
 using phoenix.attributes;
 using phoenix.data.deck;
 using System.Linq;

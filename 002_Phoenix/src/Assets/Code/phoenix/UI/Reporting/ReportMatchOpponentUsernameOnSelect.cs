@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using phoenix.data;
-using phoenix.projects.phoenix.activePlayers.match;
 using UnityEngine;
 using UnityEngine.UI;
 

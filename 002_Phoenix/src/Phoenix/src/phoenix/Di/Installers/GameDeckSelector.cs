@@ -7,7 +7,6 @@ using solnerex.core.session;
 using phoenix.command;
 using phoenix.data;
 using phoenix.data.context;
-using phoenix.deckeditor.commands;
 using phoenix.DeckEditor.select;
 using phoenix.UI.prompt;
 using phoenix.UI.prompt.commands;
