@@ -5,6 +5,7 @@ namespace phoenix.cards.renderComponents
 {
 	static class ImageMaterial
 	{
+		public const string LOW_QUALITY_IMAGE_MATERIAL_ADD = "_MINSPEC";
 		/// <summary>
 		/// Loads an asset by populating a list of parameterized resource paths with the image name.
 		/// </summary>

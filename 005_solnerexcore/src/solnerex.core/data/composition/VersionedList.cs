@@ -59,6 +59,17 @@ namespace solnerex.core.data.composition
             markDirty();
         }
 
+        public void AddRange(IEnumerable<T> items)
+        {
+            data.AddRange(items);
+            markDirty();
+        }
+
+        public T[] ToArray()
+        {
+            return data.ToArray();
+        }
+
         public void Insert(int index, T item)
         {
             data.Insert(index, item);
