@@ -6,14 +6,11 @@ using phoenix.commerce;
 using phoenix.data;
 using phoenix.data.basic;
 using phoenix.data.rewards;
-using phoenix.data.rewards.components;
 using phoenix.enums;
-using phoenix.faction.renderer;
 using phoenix.UI;
 using phoenix.UI.itemlist;
 using phoenix.UI.prompt.data;
 
-using phoenix.commerce.buyCommand;
 
 namespace phoenix.UI.prompt
 {

@@ -6,8 +6,6 @@ using phoenix.cards;
 using phoenix.data;
 using phoenix.data.basic;
 using phoenix.data.Cards;
-using phoenix.faction.data;
-using phoenix.faction.renderer;
 using phoenix.UI.itemlist;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using solnerex.core.commands;
 using solnerex.core.video;
-using phoenix.time.commands;
 using phoenix.UI.prompt.prompts;
 using System.Collections;
 using System.Linq;

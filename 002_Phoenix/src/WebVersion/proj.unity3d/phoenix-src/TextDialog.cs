@@ -2,15 +2,12 @@ using solnerex.core;
 using solnerex.core.match;
 using UnityEngine;
 using UnityEngine.UI;
-using phoenix.data.Abilities;
 using phoenix.data;
 using phoenix.attributes;
 using solnerex.core.ids;
 using solnerex.core.account;
 using solnerex.core.matchmaking;
-using phoenix.match.messages.targetspecs;
 using phoenix.match.messages;
-using phoenix.match.messages.selection;
 using phoenix.match.messages.effects;
 
 namespace phoenix.UI

@@ -1,4 +1,3 @@
-using phoenix.UI.pane;
 using solnerex.core.diagnostics;
 using UnityEngine;
 
