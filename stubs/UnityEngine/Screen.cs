@@ -8,6 +8,12 @@ namespace UnityEngine
         public static float dpi { get { return 96f; } }
         public static bool fullScreen { get; set; }
 
+        /// The display's full-screen modes: the stand-in's display offers 1280x720 and 1920x1080.
+        public static Resolution[] resolutions
+        {
+            get { return new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 }, new Resolution { width = 1920, height = 1080, refreshRate = 60 } }; }
+        }
+
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
