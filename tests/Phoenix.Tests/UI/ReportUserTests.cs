@@ -1,8 +1,11 @@
 using System;
 using HockeyApp;
 using phoenix.data;
+using phoenix.data.social;
+using phoenix.projects.phoenix.data.social;
 using phoenix.attributes;
 using phoenix.UI.prompt;
+using phoenix.UI.prompt.behaviours;
 using phoenix.UI.reportUsername;
 using solnerex.core.account;
 using solnerex.core.attributes;
@@ -67,6 +70,40 @@ namespace Phoenix.Tests.UI
             Assert.IsType<phoenix.UI.prompt.prompts.OkPrompt>(prompter.CurrentPrompt);
             Assert.False(report.Completed);
 
+            Shown(prompter).GetComponent<DismissablePromptBehaviour>().Event_Dismiss();
+            Assert.True(EngineLoop.RunUntil(() => report.Completed));
+        }
+
+        [Fact]
+        public void AChatReportIsSentOnlyOnceThePlayerConfirmsIt()
+        {
+            Create<PhoenixSocialProvider>();
+            var confirm = View("BinaryPrompt");
+            confirm.AddComponent<BinaryPromptBehaviour>();
+            var ok = View("OkPrompt");
+            ok.AddComponent<DismissablePromptBehaviour>();
+            var prompter = Prompter(new[] { PhoenixModalScope.LoggedInSession }, confirm, ok);
+            var mallory = new Friend("Mallory", new AccountID("2002"), Presence.Online);
+
+            var declined = new ReportUserForChatCommand("Mallory: hello\n", mallory, "thread-7");
+            CommandUtil.Execute(declined);
+            Assert.True(EngineLoop.RunUntil(() => prompter.IsPrompting));
+            Assert.IsType<phoenix.UI.prompt.prompts.BinaryPrompt>(prompter.CurrentPrompt);
+            Shown(prompter).GetComponent<BinaryPromptBehaviour>().Event_Resolve(false);
+            Assert.True(EngineLoop.RunUntil(() => declined.Completed));
+            Assert.Empty(hockey.Received);
+
+            var report = new ReportUserForChatCommand("Mallory: something rude\n", mallory, "thread-7");
+            CommandUtil.Execute(report);
+            Assert.True(EngineLoop.RunUntil(() => prompter.IsPrompting));
+            Shown(prompter).GetComponent<BinaryPromptBehaviour>().Event_Resolve(true);
+            Assert.True(EngineLoop.RunUntil(() => prompter.CurrentPrompt is phoenix.UI.prompt.prompts.OkPrompt));
+
+            var feedback = Assert.Single(hockey.Received);
+            Assert.Equal("User Report From Chat", feedback.Fields["subject"]);
+            Assert.Contains("Username Reported: Mallory\nAccountID Reported: 2002", feedback.Fields["text"]);
+            Assert.EndsWith("Chat Log Begins Here:\nMallory: something rude\n", feedback.Fields["text"]);
+            Assert.False(report.Completed);
             Shown(prompter).GetComponent<DismissablePromptBehaviour>().Event_Dismiss();
             Assert.True(EngineLoop.RunUntil(() => report.Completed));
         }
