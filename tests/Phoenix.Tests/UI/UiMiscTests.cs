@@ -1,6 +1,10 @@
 using System.Threading;
 using phoenix;
+using phoenix.attributes;
 using phoenix.command;
+using phoenix.commerce;
+using phoenix.data;
+using phoenix.data.Shop;
 using phoenix.data.context;
 using phoenix.data.deck;
 using phoenix.enums;
@@ -10,6 +14,9 @@ using phoenix.UI.itemlist;
 using phoenix.UI.prompt;
 using phoenix.UI.prompt.prompts;
 using phoenix.UI.widgits;
+using solnerex.core.archetypes;
+using solnerex.core.attributes;
+using solnerex.core.collection;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.deck;
@@ -179,6 +186,45 @@ namespace Phoenix.Tests.UI
             controls.Toggle();
             Frames(1);
             Assert.StartsWith("FPS", label.text);
+        }
+
+        static ArchetypeComponent product(string id, ProductTypes type)
+        {
+            var attributes = new MutableAttributes();
+            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<ProductTypes?>(PhoenixAttributes.ProductType.Key, type, type, null) });
+            return PhoenixArchetypes.CreateArchetype(new ArchetypeID(id), attributes);
+        }
+
+        [Fact]
+        public void TheShopButtonGlowsWhileThePlayerHasUnopenedPacks()
+        {
+            const string Pack = "6a1d0c3e-2a41-4c5e-9d0e-1f6a8c3b7d02", Trophy = "6a1d0c3e-2a41-4c5e-9d0e-1f6a8c3b7d03";
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            var warg = new AsyncWargSession();
+            var session = Create<SessionProvider>();
+            session.Initialize(warg);
+            Create<Archetypes>().Set(new[] { product(Pack, ProductTypes.Packs), product(Trophy, ProductTypes.Trophy) });
+            var products = Create<ProductProvider>();
+            Create<Collection>().SetSource(new WargCollectionSource(session));
+            Frames(1);
+            products.Request();
+            warg.Receive("{\"type\":\"AvailableProducts\",\"products\":[\"" + Pack + "\",\"" + Trophy + "\"]}");
+            warg.Receive("{\"type\":\"CollectionCountFound\",\"collectionCountList\":[{\"archetypeID\":\"" + Trophy + "\",\"tradable\":0,\"nontradable\":1}]}");
+            Assert.True(EngineLoop.RunUntil(() => products.Initialized));
+
+            var shop = new GameObject("ShopButton");
+            shop.AddComponent<DataForUnopenedPacks>();
+            var animator = shop.AddComponent<Animator>();
+            var glow = shop.AddComponent<SetParameterByUnopenedPacks>();
+            Set(glow, "animator", animator);
+            Set(glow, "paramName", "HasPacks");
+            Frames(3);
+            Assert.False(animator.GetBool("HasPacks"));
+
+            warg.Receive("{\"type\":\"CollectionCountFound\",\"collectionCountList\":[{\"archetypeID\":\"" + Pack + "\",\"tradable\":0,\"nontradable\":2}," +
+                         "{\"archetypeID\":\"" + Trophy + "\",\"tradable\":0,\"nontradable\":1}]}");
+            Frames(3);
+            Assert.True(animator.GetBool("HasPacks"));
         }
     }
 }
