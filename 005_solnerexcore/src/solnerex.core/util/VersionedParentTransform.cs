@@ -1,24 +1,31 @@
+using System.Collections.Generic;
 using solnerex.core.data.composition;
 using UnityEngine;
 
 namespace solnerex.core.util
 {
-    /// Marks the parent of a list's item renderers; its version rises when its children change.
+    /// A parent transform whose Version rises each time its children change (added, removed or reordered).
     public class VersionedParentTransform : MonoBehaviour, IVersionedModel
     {
-        private int childCount = -1;
-        private Transform firstChild;
+        private readonly List<Transform> children = new List<Transform>();
         private ulong version;
 
         public ulong Version
         {
             get
             {
-                var first = transform.childCount > 0 ? transform.GetChild(0) : null;
-                if (transform.childCount != childCount || first != firstChild)
+                bool same = children.Count == transform.childCount;
+                for (int i = 0; same && i < children.Count; i++)
                 {
-                    childCount = transform.childCount;
-                    firstChild = first;
+                    same = children[i] == transform.GetChild(i);
+                }
+                if (!same)
+                {
+                    children.Clear();
+                    for (int i = 0; i < transform.childCount; i++)
+                    {
+                        children.Add(transform.GetChild(i));
+                    }
                     version++;
                 }
                 return version;
