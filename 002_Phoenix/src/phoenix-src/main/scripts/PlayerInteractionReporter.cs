@@ -6,8 +6,6 @@ using solnerex.core.match.interaction.messages.outgoing;
 using solnerex.core.match.selection;
 using solnerex.core.session;
 using solnerex.core.ui.prompt.prompts;
-using solnerex.core.ui.prompt.reveal.behaviours;
-using solnerex.core.utils;
 using phoenix.data;
 using phoenix.match.selection;
 using UnityEngine;

@@ -1,0 +1,39 @@
+using System;
+using phoenix.data;
+using solnerex.core;
+using solnerex.core.match;
+using UnityEngine;
+
+namespace phoenix
+{
+    /// The match as the animations show it: the current match's entities, seen from the local player's seat.
+    public class AnimationMatchData : MonoBehaviour
+    {
+        public static AnimationMatchData Find()
+        {
+            return Finder.FindOrThrow<AnimationMatchData>();
+        }
+
+        CurrentMatch match
+        {
+            get { return CurrentMatch.Find(); }
+        }
+
+        /// Whether the local player only watches the game.
+        public bool Observing
+        {
+            get { return match.IsObserving; }
+        }
+
+        /// The entity of the local player (of player 1 when observing): the playmat holds the players' entities
+        /// first, in the order of the game state's player accounts.
+        public EntityComponent SelfPlayerEntity
+        {
+            get
+            {
+                var seat = Array.IndexOf(match.GameState.PlayerAccounts, match.Player1AccountID);
+                return match.AnimationEntities.Playmat.Children[seat];
+            }
+        }
+    }
+}
