@@ -5,7 +5,6 @@ using phoenix.dailyQuests;
 using solnerex.core.archetypes;
 using phoenix.leaderboards.composition;
 using solnerex.core.data.composition;
-using solnerex.core.UI;
 
 namespace phoenix.UI.tooltips
 {

@@ -6,12 +6,10 @@ using phoenix.data.league;
 using solnerex.core.data.providers;
 using phoenix.enums;
 using System;
-using solnerex.core.data.providers.messages;
 using phoenix.leaderboards.messages.outgoing;
 using UnityEngine.UI;
 using solnerex.core;
 using phoenix.data.league.messages;
-using solnerex.core.UI;
 
 namespace phoenix.UI.tootips
 {
