@@ -10,6 +10,11 @@ public static class GameObjectUtil
         return component != null ? component : gameObject.AddComponent<T>();
     }
 
+    public static T GetComponentForced<T>(Component component) where T : Component
+    {
+        return GetComponentForced<T>(component.gameObject);
+    }
+
     /// Destroys the object, if there is one.
     public static void Destroy(Object target)
     {

@@ -8,7 +8,6 @@ using phoenix.attributes;
 using phoenix.enums;
 using solnerex.core.archetypes;
 using solnerex.core.deck;
-using solnerex.core.Tolk;
 
 namespace phoenix.tips
 {

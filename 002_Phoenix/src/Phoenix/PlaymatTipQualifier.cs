@@ -1,6 +1,5 @@
 using solnerex.core;
 using solnerex.core.data;
-using solnerex.core.Tolk;
 using solnerex.core.tips.network.jsonTypes;
 using solnerex.core.match;
 using phoenix.data;

@@ -11,12 +11,17 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> {}
 
         [SerializeField] RectTransform m_Content;
+        [SerializeField] RectTransform m_Viewport;
+        [SerializeField] Scrollbar m_VerticalScrollbar;
         [SerializeField] bool m_Horizontal = true;
         [SerializeField] bool m_Vertical = true;
         [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         Vector2 normalized = new Vector2(0, 1);
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
+        /// The visible area (the scroll view itself when none is set).
+        public RectTransform viewport { get { return m_Viewport != null ? m_Viewport : transform as RectTransform; } set { m_Viewport = value; } }
+        public Scrollbar verticalScrollbar { get { return m_VerticalScrollbar; } set { m_VerticalScrollbar = value; } }
         public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
         public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
         public Vector2 velocity { get; set; }

@@ -1,10 +1,12 @@
+using System.Collections;
+using System.Collections.Generic;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 
 namespace solnerex.core.match
 {
     /// The part of an entity's composition that names it in the game and places it, in order, among its parent's children.
-    public class EntityComponent : DataComponent
+    public class EntityComponent : DataComponent, IEnumerable<IAttribute>
     {
         private readonly VersionedList<EntityComponent> children = new VersionedList<EntityComponent>();
         private readonly ReadOnlyVersionedList<EntityComponent> readOnlyChildren;
@@ -25,6 +27,16 @@ namespace solnerex.core.match
         public ReadOnlyAttribute<T> GetAttribute<T>(AttributeDefinition<T> definition)
         {
             return Attributes.GetAttribute(definition);
+        }
+
+        public IEnumerator<IAttribute> GetEnumerator()
+        {
+            return Attributes.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         /// Whether the client has been shown what the entity is: its composition holds its archetype.

@@ -1,6 +1,5 @@
 using solnerex.core.commands;
 using solnerex.core.util;
-using solnerex.core.util.unity;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

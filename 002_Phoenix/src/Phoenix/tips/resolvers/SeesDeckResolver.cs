@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.attributes;
 using solnerex.core.tips.behaviours;
 using solnerex.core.tips.resolvers;
-using solnerex.core.Tolk;
 using System.Collections.Generic;
 using System.Linq;
 using solnerex.core.data.composition;

@@ -1,9 +1,11 @@
+using System.Collections;
+using System.Collections.Generic;
 using solnerex.core.attributes;
 
 namespace solnerex.core.data.composition
 {
     /// A data component described by server attributes (an archetype, for one).
-    public abstract class AttributeDataComponent : DataComponent, IHasAttributes
+    public abstract class AttributeDataComponent : DataComponent, IHasAttributes, IEnumerable<IAttribute>
     {
         protected AttributeDataComponent(MutableAttributes attributes)
         {
@@ -20,6 +22,16 @@ namespace solnerex.core.data.composition
         IAttribute<T> IHasAttributes.GetAttribute<T>(AttributeDefinition<T> definition)
         {
             return GetAttribute(definition);
+        }
+
+        public IEnumerator<IAttribute> GetEnumerator()
+        {
+            return Attributes.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }
