@@ -24,6 +24,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.reset();
             Screen.reset();
+            Input.reset();
             SceneManagement.SceneManager.reset();
             Application.reset(dataPath);
             PlayerPrefs.reload();

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace solnerex.core.input
@@ -5,6 +7,44 @@ namespace solnerex.core.input
     /// The scene's reader of the player's presses (mouse buttons and touches).
     public class InputManager : MonoBehaviour
     {
+        readonly List<Press> presses = new List<Press>();
+
+        /// The mouse pointer when there is a mouse, with what it is over; null on a touch screen.
+        public InputSample? Cursor { get; private set; }
+
+        /// The presses of the mouse's button held now, or released this frame.
+        public IList<Press> Presses { get { return presses; } }
+
+        void Update()
+        {
+            presses.RemoveAll(p => p.Up != null);
+            Cursor = Input.mousePresent ? sample(Input.mousePosition) : (InputSample?)null;
+            if (Input.GetMouseButtonDown(0))
+            {
+                var down = sample(Input.mousePosition);
+                presses.Add(new Press { Down = down, Current = down });
+            }
+            foreach (var press in presses)
+            {
+                press.Current = sample(Input.mousePosition);
+                if (!Input.GetMouseButton(0))
+                {
+                    press.Up = press.Current;
+                }
+            }
+        }
+
+        /// The pointer at that screen position, over the enabled bounds it falls in, nearest the camera first.
+        static InputSample sample(Vector2 position)
+        {
+            var hits = FindObjectsOfType<MonoBounds>()
+                .Where(b => b.isActiveAndEnabled && RayUtil.GetScreenRect(b).Contains(position))
+                .OrderBy(b => b.Bounds.center.z)
+                .Select(b => b.transform)
+                .ToList();
+            return new InputSample { Position = position, Hit = hits.Count > 0 ? new InputHit { Transforms = hits } : (InputHit?)null };
+        }
+
         public static InputManager Find()
         {
             return Finder.FindOrThrow<InputManager>();

@@ -6,5 +6,11 @@ namespace solnerex.core.input.compositeModule.inputDetection
     public class InputDetector : MonoBehaviour
     {
         public bool HotkeysEnabled { get; set; } = true;
+
+        /// Whether the button bound to the action is held.
+        public bool ButtonIsDown(string actionId)
+        {
+            return Input.GetButton(actionId);
+        }
     }
 }

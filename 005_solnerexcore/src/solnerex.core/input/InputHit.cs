@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace solnerex.core.input
+{
+    /// What lies under a pointer: the objects whose bounds it is over, front-most first.
+    public struct InputHit
+    {
+        public IList<Transform> Transforms;
+    }
+}

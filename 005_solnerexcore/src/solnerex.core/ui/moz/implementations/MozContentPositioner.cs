@@ -1,0 +1,74 @@
+using UnityEngine;
+
+namespace solnerex.core.ui.moz.implementations
+{
+    /// Keeps a zoom's content beside its source on the screen: right of the source when it fits, else left, then
+    /// moved by the offset sources beside it.
+    public class MozContentPositioner : MonoBehaviour
+    {
+        IMozSource currentSource;
+        IMozContent currentContent;
+
+        public IMozSource CurrentSource
+        {
+            get { return currentSource; }
+            set
+            {
+                if (currentSource != value)
+                {
+                    currentSource = value;
+                    onCurrentSourceChanged(value);
+                }
+            }
+        }
+
+        public IMozContent CurrentContent
+        {
+            get { return currentContent; }
+            set
+            {
+                if (currentContent != value)
+                {
+                    currentContent = value;
+                    onCurrentContentChanged(value);
+                }
+            }
+        }
+
+        protected virtual void Start()
+        {
+        }
+
+        protected virtual void Update()
+        {
+            if (CurrentSource != null && CurrentContent != null && CurrentContent.Active)
+            {
+                updateContentScreenPosition();
+            }
+        }
+
+        protected virtual void onCurrentSourceChanged(IMozSource currentSource)
+        {
+        }
+
+        protected virtual void onCurrentContentChanged(IMozContent currentContent)
+        {
+        }
+
+        protected void updateContentScreenPosition()
+        {
+            ScreenRect source = CurrentSource.GetCurrentScreenRect();
+            var position = new Vector2(source.X + source.Width, source.Center.y);
+            ScreenRect area = CurrentContent.GetScreenAreaOccupiedAtRootPosition(position);
+            if (area.X + area.Width > Screen.width)
+            {
+                position.x = source.X - (area.X + area.Width - position.x);
+            }
+            foreach (var offset in GetComponents<IMozContentPositionOffsetSource>())
+            {
+                offset.OffsetContentScreenPosition(CurrentContent, CurrentSource, ref position);
+            }
+            CurrentContent.SetRootScreenPosition(position);
+        }
+    }
+}
