@@ -1,5 +1,23 @@
+using System;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using phoenix;
+using phoenix.attributes;
+using phoenix.cards;
+using phoenix.data.DeckEditor.render;
+using phoenix.enums;
+using phoenix.layout;
+using phoenix.renderer.configData;
+using phoenix.UI.MOZ;
+using solnerex.core.archetypes;
+using solnerex.core.attributes;
+using solnerex.core.input;
+using solnerex.core.input.compositeModule.inputDetection;
+using solnerex.core.layout.itemlist;
+using solnerex.core.rendererManagement;
+using solnerex.core.rendererManagement.configData;
+using solnerex.core.ui.moz.implementations;
+using UnityEngine.EventSystems;
 using phoenix.data;
 using solnerex.core.account;
 using solnerex.core.commands;
@@ -108,5 +126,110 @@ namespace Phoenix.Tests.UI
         }
 
         class Reveal : IRevealChoice {}
+
+        // ---- card hover-zoom: a deck editor list's card, the pointer over it, and the zoom the scene holds
+
+        RendererManager manager;
+        DataComposition listed;
+        PhoenixMozContentController controller;
+        PhoenixMozContent zoomedCard;
+
+        void zoomScene(MOZType type)
+        {
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            manager = Create<RendererManager>();
+            manager.gameObject.AddComponent<ArchetypeConfiguration>();
+            Create<InputManager>();
+            Create<EventSystem>().gameObject.AddComponent<InputDetector>();
+
+            var attributes = new MutableAttributes();
+            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<CardTypes?>(PhoenixAttributes.CardType.Key, CardTypes.Unit, CardTypes.Unit, null) });
+            listed = new DataComposition(PhoenixArchetypes.CreateArchetype(new ArchetypeID(Guid.NewGuid()), attributes));
+            var list = new GameObject("collection");
+            list.AddComponent<ItemList>();
+            list.AddComponent<ContextAndDepthArcLayoutArea>();
+            var animator = list.AddComponent<DeckEditorListAnimator>();
+            animator.MOZType = type;
+            animator.MOZDelay = 0.5f;
+            list.GetComponent<ItemList>().SetData(new[] { listed });
+
+            // the card's renderer, as the render pipeline puts it on the screen
+            var shown = new GameObject("card");
+            shown.transform.position = new Vector3(200, 300, 0);
+            shown.transform.localScale = new Vector3(100, 140, 1);
+            shown.AddComponent<SubscriptionProvider>().Data = listed;
+            shown.AddComponent<MonoBounds>();
+
+            var moz = new GameObject("MOZ");
+            moz.SetActive(false);
+            moz.AddComponent<PhoenixMozWatcher>();
+            controller = moz.AddComponent<PhoenixMozContentController>();
+            moz.AddComponent<MozWatcherBridge>();
+            var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
+            var content = new GameObject("Content");
+            content.transform.SetParent(canvas.transform, false);
+            var aggregated = content.AddComponent<BaseMozContentAggregated>();
+            zoomedCard = new GameObject("ZoomedCard").AddComponent<PhoenixMozContent>();
+            zoomedCard.transform.SetParent(content.transform, false);
+            zoomedCard.transform.localScale = new Vector3(200, 280, 1);
+            Set(controller, "startingContentInstance", aggregated);
+            moz.SetActive(true);
+            EngineLoop.Frame();
+        }
+
+        VisibilityConfiguration zoomed()
+        {
+            return manager.GetCards(int.MaxValue).Where(c => c.Key != listed && c.Value.Show).Select(c => c.Value).SingleOrDefault();
+        }
+
+        static void pointAt(float x, float y)
+        {
+            Input.mousePresent = true;
+            Input.mousePosition = new Vector3(x, y, 0);
+        }
+
+        [Fact]
+        public void HoveringACardLongEnoughShowsItZoomedBesideItAndLeavingHidesIt()
+        {
+            zoomScene(MOZType.NoHangers);
+            DataComposition started = null;
+            int ended = 0;
+            controller.OnMozStarted.AddListener(d => started = d);
+            controller.OnMozEnded.AddListener(() => ended++);
+
+            pointAt(210, 310);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.Null(zoomed());
+            Assert.True(EngineLoop.RunUntil(() => zoomed() != null, 2f));
+            Assert.Same(listed, started);
+            Assert.InRange(Time.time, 0.5f, 1f);
+
+            var shown = manager.GetCards(int.MaxValue).Single(c => c.Key != listed && c.Value.Show);
+            var config = (PhoenixConfiguration)shown.Value;
+            Assert.True(config.ColliderDisabled);
+            Assert.Equal(listed.GetOne<PhoenixArchetype>().ArchetypeID, shown.Key.GetOne<PhoenixArchetype>().ArchetypeID);
+            Assert.Equal(new Vector3(350, 300, 0), config.Transform.position);
+
+            int endedBefore = ended;
+            pointAt(900, 600);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.Null(zoomed());
+            Assert.Equal(endedBefore + 1, ended);
+            Assert.False(zoomedCard.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ACardWithoutZoomOrLeftTooSoonIsNotZoomed()
+        {
+            zoomScene(MOZType.None);
+            pointAt(210, 310);
+            EngineLoop.RunUntil(() => Time.time > 1f);
+            Assert.Null(zoomed());
+            Assert.Null(controller.GetComponent<PhoenixMozWatcher>().CurrentMozSource);
+        }
     }
 }

@@ -60,9 +60,12 @@ namespace solnerex.core.ui.moz.implementations
             ScreenRect source = CurrentSource.GetCurrentScreenRect();
             var position = new Vector2(source.X + source.Width, source.Center.y);
             ScreenRect area = CurrentContent.GetScreenAreaOccupiedAtRootPosition(position);
-            if (area.X + area.Width > Screen.width)
+            float leftExtent = position.x - area.X;
+            float rightExtent = area.X + area.Width - position.x;
+            position.x = source.X + source.Width + leftExtent;
+            if (position.x + rightExtent > Screen.width)
             {
-                position.x = source.X - (area.X + area.Width - position.x);
+                position.x = source.X - rightExtent;
             }
             foreach (var offset in GetComponents<IMozContentPositionOffsetSource>())
             {
