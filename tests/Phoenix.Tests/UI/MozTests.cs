@@ -134,7 +134,7 @@ namespace Phoenix.Tests.UI
         PhoenixMozContentController controller;
         PhoenixMozContent zoomedCard;
 
-        void zoomScene(MOZType type)
+        void zoomScene(MOZType type, params DataComponent[] extra)
         {
             AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
             manager = Create<RendererManager>();
@@ -145,6 +145,7 @@ namespace Phoenix.Tests.UI
             var attributes = new MutableAttributes();
             attributes.Update(new IAttribute[] { new ReadOnlyAttribute<CardTypes?>(PhoenixAttributes.CardType.Key, CardTypes.Unit, CardTypes.Unit, null) });
             listed = new DataComposition(PhoenixArchetypes.CreateArchetype(new ArchetypeID(Guid.NewGuid()), attributes));
+            foreach (var component in extra) listed.Add(component);
             var list = new GameObject("collection");
             list.AddComponent<ItemList>();
             list.AddComponent<ContextAndDepthArcLayoutArea>();
@@ -230,6 +231,33 @@ namespace Phoenix.Tests.UI
             EngineLoop.RunUntil(() => Time.time > 1f);
             Assert.Null(zoomed());
             Assert.Null(controller.GetComponent<PhoenixMozWatcher>().CurrentMozSource);
+        }
+
+        [Fact]
+        public void TheDeckBuilderZoomsADeckCardWithTheDeckTilesControllerAndOthersWithTheirOwn()
+        {
+            zoomScene(MOZType.NoHangers, new ArchetypeSourceData(ArchetypeSourceData.Sources.Deck));
+            var watcher = controller.GetComponent<PhoenixMozWatcher>();
+            var delegatorObject = new GameObject("DeckBuilderMOZ");
+            delegatorObject.SetActive(false);
+            var deckTiles = new GameObject("DeckTiles").AddComponent<PhoenixMozContentController>();
+            var other = new GameObject("Other").AddComponent<PhoenixMozContentController>();
+            delegatorObject.AddComponent<PhoenixMozWatcher>();
+            var delegator = delegatorObject.AddComponent<DeckBuilderMozDelegator>();
+            Set(delegator, "controllerForDeckTiles", deckTiles);
+            Set(delegator, "controllerForOther", other);
+            delegatorObject.SetActive(true);
+            EngineLoop.Frame();
+
+            pointAt(210, 310);
+            Assert.True(EngineLoop.RunUntil(() => deckTiles.CurrentSource != null, 1f));
+            Assert.True(deckTiles.gameObject.activeSelf);
+            Assert.False(other.gameObject.activeSelf);
+            Assert.Same(listed, deckTiles.CurrentSource.SourceData);
+
+            pointAt(900, 600);
+            Assert.True(EngineLoop.RunUntil(() => deckTiles.CurrentSource == null, 1f));
+            Assert.False(deckTiles.gameObject.activeSelf);
         }
     }
 }
