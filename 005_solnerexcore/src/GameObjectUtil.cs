@@ -16,6 +16,11 @@ public static class GameObjectUtil
         return Object.Instantiate(prefab, parent, false);
     }
 
+    public static T GetComponentForced<T>(Component component) where T : Component
+    {
+        return GetComponentForced<T>(component.gameObject);
+    }
+
     /// Destroys the object, if there is one.
     public static void Destroy(Object target)
     {
