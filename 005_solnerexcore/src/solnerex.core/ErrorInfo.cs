@@ -17,6 +17,12 @@ namespace solnerex.core
         public bool Succeeded { get { return Code == 0 && Exception == null; } }
         public bool Failed { get { return !Succeeded; } }
 
+        /// The error of a code (none for 0).
+        public static explicit operator ErrorInfo(int code)
+        {
+            return code == 0 ? NONE : new ErrorInfo { Code = code, Exception = new Exception("Error code " + code) };
+        }
+
         public override string ToString() { return Succeeded ? "NONE" : Code + ": " + (Exception != null ? Exception.Message : string.Empty); }
     }
 }

@@ -9,6 +9,17 @@ namespace solnerex.core.data.composition
         protected readonly List<T> data = new List<T>();
         ulong version;
 
+        public VersionedList()
+        {
+        }
+
+        /// A list holding the given items, sorted by the comparer when one is given.
+        public VersionedList(IEnumerable<T> items, IComparer<T> comparer)
+        {
+            data.AddRange(items);
+            if (comparer != null) data.Sort(comparer);
+        }
+
         public virtual ulong Version
         {
             get { return version; }

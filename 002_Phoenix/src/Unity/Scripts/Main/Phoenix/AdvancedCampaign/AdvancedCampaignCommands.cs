@@ -63,7 +63,7 @@ namespace phoenix.advancedCampaign.command
                
                 CampaignNodePlayData playDataComponent = initialSelectedNode.GetOne<CampaignNodePlayData>();
                 if (playDataComponent.PlayImmediately
-                    && initialSelectedNode.GetOne<campaign.NodeData>().Status == TournamentNodeStatus.Available)
+                    && initialSelectedNode.GetOne<campaign.NodeData>().Status == OpponentStatus.Available)
                 {
                     if (!string.IsNullOrEmpty(playDataComponent.MovieToPlay))
                     {

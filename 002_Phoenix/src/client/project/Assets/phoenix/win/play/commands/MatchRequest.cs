@@ -3,7 +3,6 @@ using System.Collections;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.matchmaking.messages.incoming;
-using solnerex.core.position;
 using solnerex.core.session;
 using phoenix.command;
 using phoenix.data;

@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+using solnerex.core.account;
+using solnerex.core.chat.data;
+using solnerex.core.chat.messages.outgoing;
+using solnerex.core.commands;
+using solnerex.core.session;
+using UnityEngine;
+
+namespace solnerex.core.chat.provider
+{
+    /// The player's private chats: initializes once the account is known, sends chat lines through the session.
+    public class ChatProvider : MonoBehaviour
+    {
+        protected SessionProvider session;
+        protected AccountProvider account;
+
+        public bool Initialized { get; private set; }
+
+        /// A chat line the player sent.
+        public event Action<PrivateChatMessage> PrivateMessageSent;
+
+        private void Start()
+        {
+            StartCoroutine(run());
+        }
+
+        private IEnumerator run()
+        {
+            yield return initialize();
+            Initialized = true;
+        }
+
+        protected virtual IEnumerator initialize()
+        {
+            session = Finder.FindOrThrow<SessionProvider>();
+            account = Finder.FindOrThrow<AccountProvider>();
+            yield return new While(() => !account.Initialized);
+        }
+
+        private void OnDestroy()
+        {
+            onDestroy();
+        }
+
+        protected virtual void onDestroy()
+        {
+        }
+
+        public void Send(PrivateChat chat)
+        {
+            session.Write(chat);
+            onSentOutgoingChatMessage(chat);
+        }
+
+        protected virtual void onSentOutgoingChatMessage(PrivateChat outgoingPrivateChat)
+        {
+        }
+
+        protected void firePrivateMessageSentEvent(PrivateChatMessage message)
+        {
+            if (PrivateMessageSent != null)
+            {
+                PrivateMessageSent(message);
+            }
+        }
+    }
+}
