@@ -1,17 +1,44 @@
 // Stand-in for the game server's micro-campaign progress: answers MicroCampaignGetStatus with MicroCampaignStatus, the
-// player's campaign nodes of data.json's "gateway"."microCampaignNodes" (each: id, status, attributes in the wire format).
+// player's campaign nodes of data.json's "gateway"."microCampaignNodes" (each: id, status, attributes in the wire format),
+// and MicroCampaignPlayGame with the match of an available node (a solitaire game against the node's opponent, its
+// SolitaireID from the node's attribute 235), or MatchQueueJoinFailed for a node the player can't play.
+using System;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
 {
     public static class Campaigns
     {
+        const int SoliID = 235;
+
         public static void Answer(Gateway gateway)
         {
             gateway.On("MicroCampaignGetStatus", (client, msg) =>
             {
                 var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId];
                 client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes == null ? new JsonArray() : nodes.DeepClone() });
+            });
+            gateway.On("MicroCampaignPlayGame", (client, msg) =>
+            {
+                var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId] as JsonArray;
+                var node = nodes?.FirstOrDefault(n => (string)n["id"] == (string)msg["gameToPlay"]);
+                if (node == null || (string)node["status"] != "Available")
+                {
+                    client.Send("MatchQueueJoinFailed", new JsonObject { ["reason"] = "campaign.node.unavailable" });
+                    return;
+                }
+                var soli = (node["attributes"] as JsonArray)?.FirstOrDefault(a => (int?)a["name"] == SoliID)?["value"];
+                client.Send("MatchFound", new JsonObject
+                {
+                    ["gameID"] = Guid.NewGuid().ToString(),
+                    ["gameOptions"] = new JsonObject
+                    {
+                        ["gameHandler"] = "PhoenixSolitaire",
+                        ["ClientGameMode"] = "MicroCampaign",
+                        ["SolitaireID"] = soli == null ? null : (string)soli,
+                    },
+                });
             });
         }
     }
