@@ -20,6 +20,7 @@ namespace Player
                 return 2;
             }
 
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("Player: scene {0} loaded ({1}).", scene.name, mode);
             BootScene.Build("videos/splash");
             var clock = Stopwatch.StartNew();
             int frame = 0;

@@ -30,8 +30,8 @@ namespace UnityEngine
         public static string identifier { get { return "com.solnerex.phoenix"; } }
         public static int targetFrameRate { get; set; } = -1;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
-        /// The player's cache folder, made with the data folder when the player starts.
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "Cache"); } }
+        /// The player's cache folder, beside the data folder (as the engine keeps them apart), made when the player starts.
+        public static string temporaryCachePath { get { return persistentDataPath + "-cache"; } }
 
         /// Asks the player to stop; the player's frame loop reads EngineLoop.QuitRequested.
         public static void Quit() { EngineLoop.QuitRequested = true; }
@@ -52,7 +52,8 @@ namespace UnityEngine
         internal static void reset(string path)
         {
             dataFolder = path ?? Environment.GetEnvironmentVariable("PHOENIX_DATA_PATH") ?? Path.Combine(Path.GetTempPath(), "phoenix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(dataFolder, "Cache"));
+            Directory.CreateDirectory(dataFolder);
+            Directory.CreateDirectory(dataFolder + "-cache");
         }
 
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }

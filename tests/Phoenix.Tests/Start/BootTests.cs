@@ -47,7 +47,8 @@ namespace Phoenix.Tests.Start
             var root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Phoenix.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
             var data = Path.Combine(Path.GetTempPath(), "phoenix-batch-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(data, "Cache"));
+            Directory.CreateDirectory(data);
+            Directory.CreateDirectory(data + "-cache");
             File.WriteAllText(Path.Combine(data, "PlayerPrefs"), "{\"SavedLocale\":\"fr\"}");
 
             var start = new ProcessStartInfo("dotnet", "Player.dll -batchmode --frames 300")
@@ -64,6 +65,7 @@ namespace Phoenix.Tests.Start
                 Assert.Contains("the application quit", output);
             }
             Assert.False(Directory.Exists(data));
+            Assert.False(Directory.Exists(data + "-cache"));
         }
     }
 }
