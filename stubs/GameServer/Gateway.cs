@@ -38,6 +38,7 @@ namespace GameServer
             Social.Answer(this);
             foreach (var id in Data["eula"]["acceptedBy"].AsArray()) eulaAccepted.Add((string)id);
             OnLogin(sendLoginStatus);
+            On("GetFeatureStatuses", (client, message) => client.Send("FeatureStatuses", new JsonObject { ["features"] = Data["features"].DeepClone() }));
             On("SetAccountEulaVersion", (client, message) =>
             {
                 lock (eulaAccepted) eulaAccepted.Add(client.Account.AccountId);
@@ -133,6 +134,8 @@ namespace GameServer
             lock (clients) others = clients.Where(c => c != client && c.Account == account).ToArray();
             foreach (var other in others) other.Disconnect("DUPLICATE_SESSION");
             client.Account = account;
+            Handler accountInfo;
+            if (handlers.TryGetValue("RequestAccount", out accountInfo)) accountInfo(client, new JsonObject()); // the account comes with the login
             client.Send("AuthenticationResult", new JsonObject { ["succeeded"] = true, ["accountId"] = account.AccountId, ["username"] = account.Username });
             foreach (var send in onLogin) send(client);
         }
@@ -208,6 +211,7 @@ namespace GameServer
                     ["validAuthTypes"] = new JsonArray("platform", "digest"),
                     ["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
                     ["serverVersion"] = (string)gateway.Data["serverVersion"],
+                    ["options"] = gateway.Data["sessionOptions"].DeepClone(),
                 });
             }
         }

@@ -39,6 +39,7 @@ namespace solnerex.core.session
             if (Session != null) Session.Received -= received;
             Session = session;
             session.Received += received;
+            session.DispatchReceived(); // what came with the login reaches the listeners at once
         }
 
         public void Terminate(WargSession.DisconnectReasons reason)

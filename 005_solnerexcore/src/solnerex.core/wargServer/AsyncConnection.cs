@@ -77,6 +77,7 @@ namespace solnerex.core.wargServer
                 }
                 if ((string)welcome["type"] != "Welcome") throw new IOException("Unexpected answer to hello: " + welcome);
                 Session.Welcomed(welcome["validAuthTypes"].Select(t => (string)t).ToList(), (long)welcome["serverTime"], (string)welcome["serverVersion"]);
+                foreach (var option in (welcome["options"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>()) Session.Options[option.Name] = (string)option.Value;
             }
             catch (Exception e) when (e is IOException || e is SocketException || e is JsonException || e is InvalidOperationException)
             {
