@@ -276,7 +276,7 @@ namespace phoenix.match.commands
 
             var chat = Finder.FindOrThrow<PhoenixChatProvider>();
             var social = Finder.FindOrThrow<PhoenixSocialProvider>();
-            social.SetSelfStatus(chat.ChatData.Away ? Presence.STATE_AWAY : Presence.STATE_ONLINE, null, null, null);
+            social.SetSelfStatus(chat.ChatData.Away ? Presence.Away : Presence.Online);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace phoenix.rewards.commands
 
         readonly bool checkForOrphans;
 
-        public PresentAllPendingRewardsToPlayer(bool checkForOrphans)
+        public PresentAllPendingRewardsToPlayer(bool checkForOrphans = false)
         {
             this.checkForOrphans = checkForOrphans;
         }

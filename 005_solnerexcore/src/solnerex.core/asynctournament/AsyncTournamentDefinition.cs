@@ -1,0 +1,58 @@
+using JsonFx.Json;
+using solnerex.core.tournament;
+using solnerex.core.wargServer;
+
+namespace solnerex.core.asynctournament
+{
+    /// A tournament as the server defines it: its id, the times of its phases (server milliseconds) and whether it was cancelled.
+    public class AsyncTournamentDefinition
+    {
+        [JsonName("id")]
+        public TournamentID ID;
+
+        [JsonName("previewTime")]
+        public long PreviewMillis;
+
+        [JsonName("startTime")]
+        public long StartMillis;
+
+        [JsonName("entryClosingTime")]
+        public long EntryClosingMillis;
+
+        [JsonName("resolutionTime")]
+        public long ResolutionMillis;
+
+        [JsonName("disappearTime")]
+        public long DisappearMillis;
+
+        [JsonName("cancelled")]
+        public bool Cancelled;
+
+        [JsonIgnore]
+        public WargTime PreviewTime { get { return WargTime.FromMilliseconds(PreviewMillis); } }
+
+        [JsonIgnore]
+        public WargTime StartTime { get { return WargTime.FromMilliseconds(StartMillis); } }
+
+        [JsonIgnore]
+        public WargTime EntryClosingTime { get { return WargTime.FromMilliseconds(EntryClosingMillis); } }
+
+        [JsonIgnore]
+        public WargTime ResolutionTime { get { return WargTime.FromMilliseconds(ResolutionMillis); } }
+
+        [JsonIgnore]
+        public WargTime DisappearTime { get { return WargTime.FromMilliseconds(DisappearMillis); } }
+
+        /// The tournament's state at the given server time.
+        public States StateAt(WargTime now)
+        {
+            if (Cancelled) return States.Cancelled;
+            long t = now.Milliseconds;
+            if (t < PreviewMillis || t >= DisappearMillis) return States.Hidden;
+            if (t < StartMillis) return States.Preview;
+            if (t < EntryClosingMillis) return States.Open;
+            if (t < ResolutionMillis) return States.EntryClosed;
+            return States.Resolved;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace solnerex.core.match.selection
+{
+    /// The first node of an offer: the choice the server asked for, from which the player's answer is built.
+    public interface ISelectionRoot : ISelectionNode
+    {
+    }
+}
