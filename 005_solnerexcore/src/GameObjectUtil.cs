@@ -54,6 +54,26 @@ public static class GameObjectUtil
         return GetComponentOrThrow<T>(component.gameObject);
     }
 
+    /// The first T on the hit transforms or their parents, front-most transform first; null if none has one.
+    public static T GetComponentInVisualAncestry<T>(this System.Collections.Generic.IList<Transform> transforms) where T : class
+    {
+        foreach (var hit in transforms)
+        {
+            for (var current = hit; current != null; current = current.parent)
+            {
+                var found = current.GetComponent(typeof(T)) as T;
+                if (found != null) return found;
+            }
+        }
+        return null;
+    }
+
+    /// The T that the pointer of the sample is over (on a hit transform or its parents), or null.
+    public static T GetInterfaceFromSample<T>(solnerex.core.input.InputSample sample) where T : class
+    {
+        return sample.Hit.HasValue ? sample.Hit.Value.Transforms.GetComponentInVisualAncestry<T>() : null;
+    }
+
     /// Destroys every child of the transform, except those keep says to keep.
     public static void DestroyAllChildren(Transform parent, System.Func<Transform, bool> keep = null)
     {

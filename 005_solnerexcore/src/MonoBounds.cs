@@ -9,7 +9,7 @@ public class MonoBounds : MonoBehaviour
     [SerializeField]
     Vector3 size = Vector3.one;
 
-    public Bounds Bounds
+    public virtual Bounds Bounds
     {
         get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
     }

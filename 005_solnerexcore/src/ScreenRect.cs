@@ -16,6 +16,11 @@ public struct ScreenRect
         Height = height;
     }
 
+    public float XMin { get { return X; } }
+    public float XMax { get { return X + Width; } }
+    public float YMin { get { return Y; } }
+    public float YMax { get { return Y + Height; } }
+
     public Vector2 Center { get { return new Vector2(X + Width / 2f, Y + Height / 2f); } }
 
     public bool Contains(Vector2 point)

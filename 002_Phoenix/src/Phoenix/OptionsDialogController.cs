@@ -7,7 +7,6 @@ using solnerex.core.util;
 using phoenix.analytics;
 using phoenix.data;
 using phoenix.data.events;
-using phoenix.servertime;
 using phoenix.ui;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using phoenix.commerce.commands;
-using phoenix.data.collection;
-using phoenix.decks;
 using solnerex.core;
 using solnerex.core.commands;
 using phoenix.match.commands;
@@ -9,7 +7,6 @@ using phoenix.data;
 using phoenix.data.Cards;
 using phoenix.enums;
 using phoenix.renderer.configData;
-using phoenix.renderer.builder;
 
 
 namespace phoenix.UI

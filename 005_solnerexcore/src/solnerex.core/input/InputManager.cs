@@ -18,31 +18,20 @@ namespace solnerex.core.input
         void Update()
         {
             presses.RemoveAll(p => p.Up != null);
-            Cursor = Input.mousePresent ? sample(Input.mousePosition) : (InputSample?)null;
+            Cursor = Input.mousePresent ? InputUtil.GetSample(Input.mousePosition) : (InputSample?)null;
             if (Input.GetMouseButtonDown(0))
             {
-                var down = sample(Input.mousePosition);
+                var down = InputUtil.GetSample(Input.mousePosition);
                 presses.Add(new Press { Down = down, Current = down });
             }
             foreach (var press in presses)
             {
-                press.Current = sample(Input.mousePosition);
+                press.Current = InputUtil.GetSample(Input.mousePosition);
                 if (!Input.GetMouseButton(0))
                 {
                     press.Up = press.Current;
                 }
             }
-        }
-
-        /// The pointer at that screen position, over the enabled bounds it falls in, nearest the camera first.
-        static InputSample sample(Vector2 position)
-        {
-            var hits = FindObjectsOfType<MonoBounds>()
-                .Where(b => b.isActiveAndEnabled && RayUtil.GetScreenRect(b).Contains(position))
-                .OrderBy(b => b.Bounds.center.z)
-                .Select(b => b.transform)
-                .ToList();
-            return new InputSample { Position = position, Hit = hits.Count > 0 ? new InputHit { Transforms = hits } : (InputHit?)null };
         }
 
         public static InputManager Find()

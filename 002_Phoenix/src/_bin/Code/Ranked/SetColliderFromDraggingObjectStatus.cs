@@ -1,5 +1,4 @@
 using solnerex.core;
-using phoenix.projects.phoenix.UI.GenericDrag;
 using UnityEngine;
 
 namespace phoenix.UI

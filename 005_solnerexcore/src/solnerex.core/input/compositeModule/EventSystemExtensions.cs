@@ -3,9 +3,16 @@ using UnityEngine.EventSystems;
 
 namespace solnerex.core.input.compositeModule
 {
-    /// Selection that honours the input locks: nothing is selected while the event system's input module is locked.
+    /// Selection that honours the input locks (nothing is selected while the input module is locked); the module's type.
     public static class EventSystemExtensions
     {
+        /// The type of the event system's current input module ("MouseOrTouch", "Gamepad"...), or null.
+        public static string GetCurrentModuleType(this EventSystem eventSystem)
+        {
+            var module = eventSystem.currentInputModule as CompositeInputModule;
+            return module != null ? module.TypeIdentifier : null;
+        }
+
         public static bool SelectIfAllowed(this EventSystem eventSystem, GameObject toSelect)
         {
             var module = eventSystem.currentInputModule as CompositeInputModule;

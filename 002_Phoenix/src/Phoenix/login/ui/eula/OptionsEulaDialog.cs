@@ -19,7 +19,7 @@ namespace phoenix.login.eula
 
       public void Event_CloseDialog()
       {
-         optionsDialog.ShowOptions();
+         optionsDialog.ShowOptions(true);
          gameObject.SetActive(false);
       }
    }

@@ -16,6 +16,22 @@ namespace deckeditor.data
             this.sources = sources;
         }
 
+        private ArchetypeSourceData.Sources archetypeSource = ArchetypeSourceData.Sources.Deck;
+
+        /// The pile the editor's list shows now (the deck or the sideboard).
+        public ArchetypeSourceData.Sources ArchetypeSource
+        {
+            get { return archetypeSource; }
+            set
+            {
+                if (archetypeSource != value)
+                {
+                    archetypeSource = value;
+                    markDirty();
+                }
+            }
+        }
+
         public List<ArchetypeStack> GetSourceItems(ArchetypeSourceData.Sources source)
         {
             return sources.Where(x => x.ArchetypeSource == source).SelectMany(x => x.Items).ToList();

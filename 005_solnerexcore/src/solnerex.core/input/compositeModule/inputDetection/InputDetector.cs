@@ -12,5 +12,11 @@ namespace solnerex.core.input.compositeModule.inputDetection
         {
             return Input.GetButton(actionId);
         }
+
+        /// How far the axis bound to the action is pushed, from -1 to 1.
+        public float GetAxisValue(string actionId)
+        {
+            return Input.GetAxis(actionId);
+        }
     }
 }
