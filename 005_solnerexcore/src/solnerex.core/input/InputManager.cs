@@ -1,13 +1,23 @@
 using System.Collections.Generic;
 using System.Linq;
+using solnerex.core.events;
+using solnerex.core.input.click;
+using solnerex.core.input.drag;
 using UnityEngine;
 
 namespace solnerex.core.input
 {
-    /// The scene's reader of the player's presses (mouse buttons and touches).
+    /// The scene's reader of the player's presses (mouse buttons and touches); tells the pressed transforms of clicks and drags.
     public class InputManager : MonoBehaviour
     {
+        const float dragSlopPixels = 10f;
+        const float consecutiveClickSeconds = 0.3f;
+
         readonly List<Press> presses = new List<Press>();
+        readonly HashSet<Press> dragging = new HashSet<Press>();
+        Transform lastClicked;
+        float lastClickTime;
+        int consecutiveClicks;
 
         /// The mouse pointer when there is a mouse, with what it is over; null on a touch screen.
         public InputSample? Cursor { get; private set; }
@@ -17,6 +27,7 @@ namespace solnerex.core.input
 
         void Update()
         {
+            dragging.RemoveWhere(p => p.Up != null);
             presses.RemoveAll(p => p.Up != null);
             Cursor = Input.mousePresent ? InputUtil.GetSample(Input.mousePosition) : (InputSample?)null;
             if (Input.GetMouseButtonDown(0))
@@ -31,6 +42,42 @@ namespace solnerex.core.input
                 {
                     press.Up = press.Current;
                 }
+                tell(press);
+            }
+        }
+
+        /// Sends the press's transform (the front-most it went down on) a drag once it has moved, then its end or a click.
+        void tell(Press press)
+        {
+            if (!press.Down.Hit.HasValue || press.Down.Hit.Value.Transforms.Count == 0)
+            {
+                return;
+            }
+            var pressed = press.Down.Hit.Value.Transforms[0];
+            if (pressed == null)
+            {
+                return;
+            }
+            if (!dragging.Contains(press) && (press.Current.Position - press.Down.Position).magnitude > dragSlopPixels)
+            {
+                dragging.Add(press);
+                pressed.DispatchEvent(new DragStartedEvent(press));
+            }
+            if (press.Up == null)
+            {
+                return;
+            }
+            if (dragging.Contains(press))
+            {
+                pressed.DispatchEvent(new DragEndedEvent(press));
+            }
+            else if (press.Up.Value.Hit.HasValue && press.Up.Value.Hit.Value.Transforms.Contains(pressed))
+            {
+                bool repeated = pressed == lastClicked && Time.unscaledTime - lastClickTime <= consecutiveClickSeconds;
+                consecutiveClicks = repeated ? consecutiveClicks + 1 : 1;
+                lastClicked = pressed;
+                lastClickTime = Time.unscaledTime;
+                pressed.DispatchEvent(new ClickedEvent(press, consecutiveClicks));
             }
         }
 
