@@ -20,6 +20,12 @@ namespace solnerex.core.attributes
 
         protected override System.Type attributeType { get { return typeof(MutableAttribute<>); } }
 
+        /// Every attribute takes its original value again, losing its modifications.
+        public void Reset()
+        {
+            foreach (var attribute in attributes.Values) attribute.ResetToOriginal();
+        }
+
         public void Update(IEnumerable<IAttribute> changed)
         {
             foreach (var attribute in changed) set(attribute);

@@ -21,6 +21,8 @@ namespace solnerex.core.attributes
         /// Takes the values of another attribute of the same key.
         internal abstract void SetFrom(ReadOnlyAttribute other);
 
+        internal abstract void ResetToOriginal();
+
         protected void markDirty()
         {
             version++;

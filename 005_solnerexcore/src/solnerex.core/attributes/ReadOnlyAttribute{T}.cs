@@ -30,6 +30,11 @@ namespace solnerex.core.attributes
             markDirty();
         }
 
+        internal override void ResetToOriginal()
+        {
+            Set(OriginalValue, OriginalValue, default(T));
+        }
+
         internal override void SetFrom(ReadOnlyAttribute other)
         {
             var typed = other as ReadOnlyAttribute<T>;

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using solnerex.core.account;
+using solnerex.core.attributes;
 using solnerex.core.data.composition;
 
 namespace solnerex.core.match
@@ -11,6 +13,8 @@ namespace solnerex.core.match
         public IDictionary<EntityID, EntityComponent> All { get { return all; } }
 
         public int Count { get { return all.Count; } }
+
+        public EntityComponent this[EntityID entityID] { get { return all[entityID]; } }
 
         /// The entity with no parent, which holds the others.
         public EntityComponent Playmat { get; private set; }
@@ -25,8 +29,9 @@ namespace solnerex.core.match
                 EntityComponent entity;
                 if (!all.TryGetValue(serialized.EntityID, out entity))
                 {
-                    entity = new DataComposition().Add(new EntityComponent(serialized.EntityID));
+                    entity = create(serialized.EntityID, serialized.ParentID);
                 }
+                entity.OwningPlayerID = serialized.OwningPlayerID;
                 if (serialized.Attributes != null) entity.Attributes.Update(serialized.Attributes);
                 kept[serialized.EntityID] = entity;
                 parents[serialized.EntityID] = serialized.ParentID;
@@ -48,6 +53,64 @@ namespace solnerex.core.match
                 if (parentID != null && all.TryGetValue(parentID, out parent)) parent.AddChild(entity);
                 if (parentID == null) Playmat = entity;
             }
+        }
+
+        /// A new entity of a player joins the game, last under its parent.
+        public EntityComponent Add(EntityID entityID, AccountID owningPlayerID, EntityID parentID)
+        {
+            var entity = create(entityID, parentID);
+            entity.OwningPlayerID = owningPlayerID;
+            all.Add(entityID, entity);
+            EntityComponent parent;
+            if (parentID != null && all.TryGetValue(parentID, out parent)) parent.AddChild(entity);
+            if (parentID == null) Playmat = entity;
+            return entity;
+        }
+
+        /// The entity leaves the game, with every entity it holds.
+        public void Remove(EntityID entityID)
+        {
+            EntityComponent entity;
+            if (!all.TryGetValue(entityID, out entity)) return;
+            foreach (var child in new List<EntityComponent>(entity.Children))
+            {
+                Remove(child.EntityID);
+            }
+            entity.Detach();
+            all.Remove(entityID);
+            if (entity == Playmat) Playmat = null;
+        }
+
+        /// The client learns what the entity is: its name and attributes.
+        public void Introduce(EntityID entityID, string entityName, IEnumerable<IAttribute> attributes)
+        {
+            EntityComponent entity;
+            if (!all.TryGetValue(entityID, out entity))
+            {
+                UnityEngine.Debug.LogErrorFormat("Unable to introduce {0} ({1}), the entity does not exist!", entityID, entityName);
+                return;
+            }
+            entity.EntityName = entityName;
+            if (attributes != null) entity.Attributes.Update(attributes);
+        }
+
+        /// The entity's attributes take their original values again.
+        public void ResetAttributes(EntityID entityID)
+        {
+            EntityComponent entity;
+            if (all.TryGetValue(entityID, out entity)) entity.Attributes.Reset();
+        }
+
+        EntityComponent create(EntityID entityID, EntityID parentID)
+        {
+            var entity = new DataComposition().Add(new EntityComponent(entityID));
+            composed(entity, parentID);
+            return entity;
+        }
+
+        /// Lets a game add its own parts to a new entity's composition (parentless: the playmat).
+        protected virtual void composed(EntityComponent entity, EntityID parentID)
+        {
         }
 
         public void Clear()

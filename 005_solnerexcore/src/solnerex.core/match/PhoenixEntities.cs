@@ -12,5 +12,11 @@ namespace solnerex.core.match
             created.Reinitialize(entities);
             return created;
         }
+
+        /// The playmat holds the state of the turn.
+        protected override void composed(EntityComponent entity, EntityID parentID)
+        {
+            if (parentID == null) entity.Composition.Add(new phoenix.match.data.PlaymatData());
+        }
     }
 }

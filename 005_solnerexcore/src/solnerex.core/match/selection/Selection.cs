@@ -8,6 +8,9 @@ namespace solnerex.core.match.selection
     {
         public SelectionMessage OfferMessage { get; private set; }
 
+        /// The root node built from the offer's message, set by whoever builds the offer's nodes; null when no offer stands.
+        public ISelectionRoot CurrentOffer { get; set; }
+
         /// The node of the offer the player is answering now, or null.
         public ISelectionNode CurrentChoice { get; set; }
 
@@ -24,6 +27,7 @@ namespace solnerex.core.match.selection
         public void EndOffer()
         {
             OfferMessage = null;
+            CurrentOffer = null;
             CurrentChoice = null;
         }
     }

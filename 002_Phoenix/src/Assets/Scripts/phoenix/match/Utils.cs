@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using solnerex.core.account;
 using solnerex.core.attributes;
 
 namespace phoenix.match
@@ -9,6 +12,16 @@ namespace phoenix.match
         public static ReadOnlyAttribute<T> GetAttribute<T>(ReadOnlyAttributes attributes, AttributeDefinition<T> definition)
         {
             return attributes.GetAttribute(definition);
+        }
+
+        /// The game's two players with the local one first (the server's order when only observing).
+        public static AccountID[] SortPlayerIDs(AccountID[] playerIDs, AccountID self)
+        {
+            if (playerIDs == null || playerIDs.Length != 2)
+            {
+                throw new ArgumentException("Expecting 2 players.");
+            }
+            return playerIDs.Contains(self) ? new[] { self, playerIDs.First(id => id != self) } : playerIDs.ToArray();
         }
     }
 }

@@ -21,6 +21,7 @@ using phoenix.enums;
 using phoenix.eventTriggers.clientActions;
 using UnityEngine;
 using solnerex.core.attributes.messages;
+using solnerex.core.account;
 
 namespace phoenix.match.delorean
 {

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using solnerex.core.match;
 using solnerex.core.eventTriggers;
 using JsonFx.Json;
-using phoenix.match.layout;
 using solnerex.core;
 using solnerex.core.localization;
 

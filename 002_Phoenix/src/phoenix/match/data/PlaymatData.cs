@@ -1,0 +1,27 @@
+using System;
+using phoenix.attributes;
+using phoenix.enums;
+using solnerex.core.data.composition;
+using solnerex.core.match;
+
+namespace phoenix.match.data
+{
+    /// The playmat's part of the game state: the phase of the turn, from the playmat entity's Phase attribute.
+    public class PlaymatData : DataComponent
+    {
+        /// The phase the server last set, or null before it sets one.
+        public Phases? Phase
+        {
+            get
+            {
+                var phase = GetOne<EntityComponent>().GetAttribute(PhoenixAttributes.Phase).Value;
+                Phases parsed;
+                if (string.IsNullOrEmpty(phase) || !Enum.TryParse(phase, out parsed))
+                {
+                    return null;
+                }
+                return parsed;
+            }
+        }
+    }
+}

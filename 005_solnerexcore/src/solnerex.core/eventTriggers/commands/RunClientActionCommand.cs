@@ -1,0 +1,53 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using solnerex.core.commands;
+using solnerex.core.eventTriggers.clientActions;
+using UnityEngine;
+
+namespace solnerex.core.eventTriggers.commands
+{
+    /// Runs a client action: the command whose constructor takes that action alone (ShowPhoenixPopupCommand for a ShowPhoenixPopup...).
+    public class RunClientActionCommand : Command
+    {
+        static readonly Dictionary<Type, Func<ClientAction, Command>> factories = new Dictionary<Type, Func<ClientAction, Command>>();
+
+        private readonly ClientAction clientAction;
+
+        public RunClientActionCommand(ClientAction clientAction)
+        {
+            this.clientAction = clientAction;
+        }
+
+        protected override IEnumerator execute()
+        {
+            var command = create(clientAction);
+            if (command == null)
+            {
+                Debug.LogErrorFormat("No command runs the client action {0}.", clientAction.GetType().Name);
+                yield break;
+            }
+            yield return command;
+        }
+
+        static Command create(ClientAction action)
+        {
+            Func<ClientAction, Command> factory;
+            lock (factories)
+            {
+                var type = action.GetType();
+                if (!factories.TryGetValue(type, out factory))
+                {
+                    var constructor = typeof(Command).Assembly.GetTypes()
+                        .Where(t => typeof(Command).IsAssignableFrom(t) && !t.IsAbstract)
+                        .SelectMany(t => t.GetConstructors())
+                        .FirstOrDefault(c => c.GetParameters().Length == 1 && c.GetParameters()[0].ParameterType == type);
+                    factory = constructor == null ? (Func<ClientAction, Command>)(a => null) : a => (Command)constructor.Invoke(new object[] { a });
+                    factories.Add(type, factory);
+                }
+            }
+            return factory(action);
+        }
+    }
+}
