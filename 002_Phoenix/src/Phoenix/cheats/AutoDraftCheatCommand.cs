@@ -8,7 +8,6 @@ using solnerex.core.data;
 using phoenix.data.draft;
 using phoenix.deckEditor;
 using UnityEngine;
-using solnerex.core.util.animation;
 
 namespace phoenix.cheats
 {

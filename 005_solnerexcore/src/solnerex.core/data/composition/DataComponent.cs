@@ -7,6 +7,12 @@ namespace solnerex.core.data.composition
     {
         public DataComposition Composition { get; internal set; }
 
+        /// A component stands for the composition that holds it (a card's entity for the card).
+        public static implicit operator DataComposition(DataComponent component)
+        {
+            return component == null ? null : component.Composition;
+        }
+
         /// The type this component is listed under when kinds of components are told apart (a base type for a family of them).
         protected virtual Type universalTypeInList { get { return GetType(); } }
 

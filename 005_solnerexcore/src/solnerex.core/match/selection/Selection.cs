@@ -8,6 +8,9 @@ namespace solnerex.core.match.selection
     {
         public SelectionMessage OfferMessage { get; private set; }
 
+        /// The root node of the offer, or null when none is open.
+        public ISelectionNode CurrentOffer { get; set; }
+
         /// The node of the offer the player is answering now, or null.
         public ISelectionNode CurrentChoice { get; set; }
 
@@ -24,6 +27,7 @@ namespace solnerex.core.match.selection
         public void EndOffer()
         {
             OfferMessage = null;
+            CurrentOffer = null;
             CurrentChoice = null;
         }
     }

@@ -9,7 +9,6 @@ using solnerex.core.match.selection;
 using solnerex.core.session;
 using phoenix.match.messages;
 using UnityEngine;
-using solnerex.core.util.animation;
 
 namespace phoenix.cheats
 {

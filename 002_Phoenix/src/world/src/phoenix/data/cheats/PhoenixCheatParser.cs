@@ -10,7 +10,7 @@ using solnerex.core.data;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using solnerex.core.util;
-using JsonFx.Linq;
+using System.Linq;
 using solnerex.core.data.composition;
 
 namespace phoenix.cheats
@@ -50,7 +50,7 @@ namespace phoenix.cheats
         private bool tryParseArchetypeName(string cheatInput, out ArchetypeID archId)
         {
             var split = cheatInput.Split(' ');
-            string delimiter = StringUtil.JoinString(split, ".+");
+            string delimiter = solnerex.core.util.StringUtil.JoinString(split, ".+");
 
             Regex regex = new Regex(delimiter, RegexOptions.IgnoreCase);
 
