@@ -1,5 +1,4 @@
 using solnerex.core.localization;
-using solnerex.core.output;
 using solnerex.core.platform;
 using phoenix.platform;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using phoenix.collectionView;
 
 
 public class CollectionAsCounts : MonoBehaviour{

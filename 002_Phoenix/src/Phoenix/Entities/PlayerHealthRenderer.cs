@@ -1,5 +1,4 @@
 using solnerex.core.match;
-using phoenix.components;
 using phoenix.data.Cards;
 using phoenix.enums;
 using UnityEngine;

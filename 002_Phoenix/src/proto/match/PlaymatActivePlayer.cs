@@ -1,7 +1,6 @@
 using solnerex.core.account;
 using solnerex.core.data.composition;
 using solnerex.core.ids;
-using solnerex.utils;
 
 namespace proto.match
 {

@@ -1,5 +1,4 @@
 using solnerex.core;
-using solnerex.core.ui.burst;
 using phoenix.data;
 using phoenix.deckEditor;
 

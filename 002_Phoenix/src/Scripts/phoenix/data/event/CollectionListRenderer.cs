@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using solnerex.core.layout.itemlist;
 using solnerex.core.match;
-using solnerex.core.match.entity;
 using solnerex.core.events;
 using System.Linq;
 using solnerex.core.layout;

@@ -1,4 +1,3 @@
-using solnerex.core.animation;
 using UnityEngine;
 using phoenix.data.Shop;
 

@@ -12,7 +12,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using phoenix.attributes;
 using solnerex.core.match;
-using solnerex.common;
 using phoenix.advancedCampaign;
 
 namespace phoenix

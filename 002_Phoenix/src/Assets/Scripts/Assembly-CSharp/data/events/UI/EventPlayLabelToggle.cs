@@ -1,6 +1,5 @@
 using solnerex.core.data.composition;
 using phoenix;
-using phoenix.data.renderer;
 
 namespace data.events.UI
 {

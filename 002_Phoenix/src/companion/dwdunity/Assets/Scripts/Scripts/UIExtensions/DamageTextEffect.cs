@@ -1,6 +1,4 @@
 using solnerex.core.util;
-using Freetype;
-using phoenix.mobile.UI.components;
 using UnityEngine;
 
 public class DamageTextEffect : MonoBehaviour

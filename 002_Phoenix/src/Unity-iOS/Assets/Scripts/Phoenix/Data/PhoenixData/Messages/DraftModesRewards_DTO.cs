@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using solnerex.core.data.JSON;
-using core.id;
-using core.json;
 using JsonFx.Json;
 using phoenix.enums;
 
