@@ -1,7 +1,6 @@
 using System;
 using solnerex.core.settings.playerPrefs;
 using phoenix.preferences;
-using phoenix.preferences.definitions;
 using UnityEngine;
 using UnityEngine.UI;
 

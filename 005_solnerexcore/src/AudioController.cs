@@ -30,6 +30,18 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
         return source;
     }
 
+    /// Stops the sounds of that name the controller plays.
+    public static void Stop(string audioID)
+    {
+        foreach (var source in Instance.GetComponentsInChildren<AudioSource>())
+        {
+            if (source.gameObject.name == audioID)
+            {
+                source.Stop();
+            }
+        }
+    }
+
     /// Stops every sound the controller plays.
     public static void StopAll()
     {

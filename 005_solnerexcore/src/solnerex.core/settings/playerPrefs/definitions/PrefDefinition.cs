@@ -1,9 +1,10 @@
+using solnerex.core.data.composition;
 using UnityEngine;
 
 namespace solnerex.core.settings.playerPrefs.definitions
 {
     /// A setting kept in the PlayerPrefs, for the device (system pref) or for the signed-in account (user pref).
-    public abstract class PrefDefinition<T> : ISettingDefinition<T>
+    public abstract class PrefDefinition<T> : ISettingDefinition<T>, IVersionedModel
     {
         readonly string key;
         readonly bool isUserPref;
