@@ -11,7 +11,7 @@ namespace phoenix.data
             return entity != null && entity.Parent != null && entity.Parent.Parent == null;
         }
 
-        public static bool IsCard(EntityComponent entity)
+        public static bool IsCard(this EntityComponent entity)
         {
             return entity != null && entity.Parent != null && entity.Parent.Parent != null && entity.Parent.Parent.Parent != null;
         }

@@ -1,4 +1,5 @@
 using solnerex.core.data.composition;
+using solnerex.core.events;
 
 public class PackItemClicked : BubbleEvent
 {
