@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using System.Linq;
+using phoenix;
+using phoenix.attributes;
+using phoenix.data.Cards;
+using phoenix.enums;
+using phoenix.util;
+using phoenix.preferences;
+using solnerex.core.attributes;
+using solnerex.core.audio.settings;
+using solnerex.core.audio.settings.ui;
+using solnerex.core.data.composition;
+using solnerex.core.match;
+using solnerex.core.products;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Phoenix.Tests.Common
+{
+    /// The small shared behaviours: the volume sliders, a sound stopped with its object, the peers of an entity, the
+    /// season's end rewards named for the league.
+    public class CommonWidgetTests : TestEngine
+    {
+        static void set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        [Fact]
+        public void TheVolumeSliderShowsTheStoredVolumeAndStoresWhatThePlayerSets()
+        {
+            Prefs.Instance.MusicVolume.Set(new AudioVolume { StoredVolume = 0.25f });
+            var go = new GameObject("music");
+            go.SetActive(false);
+            var slider = go.AddComponent<Slider>();
+            var mute = go.AddComponent<Toggle>();
+            var skin = go.AddComponent<CategoryVolumeSkin>();
+            skin.AudioType = CategoryVolumeSkin.AudioTypes.Music;
+            set(skin, "volumeSlider", slider);
+            set(skin, "muteToggle", mute);
+            go.SetActive(true);
+            EngineLoop.Frame();
+            Assert.Equal(0.25f, slider.value);
+            Assert.False(mute.isOn);
+
+            slider.value = 0.75f;
+            mute.isOn = true;
+            EngineLoop.Frame();
+            var stored = Prefs.Instance.MusicVolume.Get().Get();
+            Assert.Equal(0.75f, stored.StoredVolume);
+            Assert.True(stored.Muted);
+            // the other categories keep theirs
+            Assert.Equal(1f, Prefs.Instance.SFXVolume.Get().Get().StoredVolume);
+        }
+
+        [Fact]
+        public void ASoundStopsWhenTheObjectThatPlaysItIsDestroyed()
+        {
+            var clip = new AudioClip { length = 60f };
+            var loop = AudioController.Play("ambience.wind");
+            loop.clip = clip;
+            var other = AudioController.Play("ambience.fire");
+            other.clip = clip;
+            var holder = Create<StopAudioOnDestroy>();
+            holder.SoundName = "ambience.wind";
+            EngineLoop.Frame();
+            Assert.True(loop.isPlaying);
+
+            Object.Destroy(holder.gameObject);
+            EngineLoop.Frame();
+            Assert.False(loop.isPlaying);
+            Assert.True(other.isPlaying);
+        }
+
+        static EntityComponent card(Entities entities, int id, params Subtypes[] subtypes)
+        {
+            var entity = entities.All[new EntityID(id)];
+            entity.Attributes.Update(new IAttribute[] { new ReadOnlyAttribute<Subtypes[]>(PhoenixAttributes.SubtypeList.Key, subtypes, subtypes, null) });
+            entity.Add(new CardTypeData(entity.Attributes));
+            return entity;
+        }
+
+        [Fact]
+        public void AnEntitysPeersAreTheCardsBesideItThatAreNoWeapons()
+        {
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            var entities = new Entities();
+            // playmat 1 > player 2 > field 3 > units 4, 5, weapon 6, and an empty zone 7 under the player
+            entities.Reinitialize(new[] { 1, 2, 3, 4, 5, 6, 7 }.Select(id => new SerializedEntity
+            {
+                EntityID = new EntityID(id),
+                ParentID = id == 1 ? null : new EntityID(id == 2 ? 1 : id == 3 || id == 7 ? 2 : 3)
+            }));
+            var unit = card(entities, 4);
+            card(entities, 5, Subtypes.Relic);
+            card(entities, 6, Subtypes.Weapon);
+
+            var go = new GameObject("peers");
+            go.AddComponent<SubscriptionProvider>().Data = unit.Composition;
+            go.AddComponent<FilterForNonWeaponCards>();
+            var peers = go.AddComponent<PeerMultiSelect>();
+            EngineLoop.Frame();
+            Assert.Equal(new[] { 4, 5 }, peers.Selections.Select(e => int.Parse(e.EntityID.ToString())));
+
+            // a zone's peers are no cards
+            go.GetComponent<SubscriptionProvider>().Data = entities.All[new EntityID(3)].Composition;
+            EngineLoop.Frame();
+            Assert.Empty(peers.Selections);
+        }
+
+        [Fact]
+        public void TheSeasonsEndFromTheServerNamesItsRewardsForTheLeague()
+        {
+            var message = JsonFx.Json.JsonReader.Deserialize<LeagueSeasonComplete>(
+                "{\"league\":\"Gold\",\"score\":12.5,\"rank\":\"Gold\",\"rewards\":[{}]}");
+            Assert.Single(((IHasRewards)message).Rewards);
+            Assert.Equal(12.5f, message.CurrentScore);
+            Assert.Equal(L.LT("rewards.offertype.LeagueSeasonComplete.Gold"), ((IRewardsWithShownName)message).ShownName.DisplayText);
+        }
+    }
+}
