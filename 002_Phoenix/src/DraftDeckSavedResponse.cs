@@ -2,13 +2,9 @@ using solnerex.core.data;
 using solnerex.core.data.JSON;
 using solnerex.core;
 using solnerex.core.deck;
-using solnerex.core.modeSelect.data;
 using JsonFx.Json;
 using phoenix;
 using phoenix.enums;
-using QueueRequestsTestCopy;
-using solnerex.core.qnextPass.data;
-using solnerex.core.settings.data;
 
 namespace solnerex.core.deck.messages
 {    

@@ -5,6 +5,12 @@ using phoenix.attributes;
 using phoenix.data.Cards;
 using phoenix.enums;
 using phoenix.util;
+using phoenix.data;
+using phoenix.data.Shop;
+using solnerex.core.archetypes;
+using solnerex.core.collection;
+using solnerex.core.session;
+using solnerex.core.wargServer;
 using phoenix.preferences;
 using solnerex.core.attributes;
 using solnerex.core.audio.settings;
@@ -118,5 +124,51 @@ namespace Phoenix.Tests.Common
             Assert.Equal(12.5f, message.CurrentScore);
             Assert.Equal(L.LT("rewards.offertype.LeagueSeasonComplete.Gold"), ((IRewardsWithShownName)message).ShownName.DisplayText);
         }
+    
+        [Fact]
+        public void ThePackAnimationIsTriggeredWhenThePlayerGetsMoreUnopenedPacks()
+        {
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            const string pack = "9a0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01";
+            const string unit = "9a0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d02";
+            var packAttributes = new MutableAttributes();
+            packAttributes.Update(new IAttribute[] { new ReadOnlyAttribute<ProductTypes?>(PhoenixAttributes.ProductType.Key, ProductTypes.Packs, ProductTypes.Packs, null) });
+            var unitAttributes = new MutableAttributes();
+            unitAttributes.Update(new IAttribute[] { new ReadOnlyAttribute<CardTypes?>(PhoenixAttributes.CardType.Key, CardTypes.Unit, CardTypes.Unit, null) });
+            Create<Archetypes>().Set(new[] { PhoenixArchetypes.CreateArchetype(new ArchetypeID(pack), packAttributes), PhoenixArchetypes.CreateArchetype(new ArchetypeID(unit), unitAttributes) });
+            var session = new AsyncWargSession();
+            var provider = Create<SessionProvider>();
+            provider.gameObject.AddComponent<SessionOptions>();
+            provider.Initialize(session);
+            Create<Collection>().SetSource(new WargCollectionSource(provider));
+            System.Action<int, int> counts = (packs, units) =>
+            {
+                session.Receive("{\"type\":\"CollectionCountFound\",\"collectionCountList\":[{\"archetypeID\":\"" + pack + "\",\"tradable\":" + packs +
+                                ",\"nontradable\":1},{\"archetypeID\":\"" + unit + "\",\"tradable\":" + units + ",\"nontradable\":0}]}");
+                EngineLoop.Frame();
+                EngineLoop.Frame();
+            };
+            counts(1, 3);
+
+            var go = new GameObject("shop button");
+            go.SetActive(false);
+            go.AddComponent<DataForUnopenedPacks>();
+            var animator = go.AddComponent<Animator>();
+            var trigger = go.AddComponent<TriggerOnUnopenedPackChange>();
+            set(trigger, "animator", animator);
+            go.SetActive(true);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.False(animator.GetBool("PackPurchased"));
+
+            // more cards are no packs; fewer packs (one opened) trigger nothing
+            counts(1, 5);
+            Assert.False(animator.GetBool("PackPurchased"));
+            counts(0, 5);
+            Assert.False(animator.GetBool("PackPurchased"));
+            counts(2, 5);
+            Assert.True(animator.GetBool("PackPurchased"));
+        }
     }
 }
+

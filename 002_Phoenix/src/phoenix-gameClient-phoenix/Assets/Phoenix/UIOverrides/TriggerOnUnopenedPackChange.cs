@@ -1,3 +1,4 @@
+using solnerex.core.animation;
 using UnityEngine;
 using phoenix.data.Shop;
 
