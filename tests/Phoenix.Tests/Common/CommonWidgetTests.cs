@@ -169,6 +169,67 @@ namespace Phoenix.Tests.Common
             counts(2, 5);
             Assert.True(animator.GetBool("PackPurchased"));
         }
+    
+        [Fact]
+        public void APlayersHealthShowsWhatTheServerLastSent()
+        {
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            var attributes = new MutableAttributes();
+            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<int?>(PhoenixAttributes.Health.Key, 20, 20, null) });
+            var go = new GameObject("health");
+            go.AddComponent<SubscriptionProvider>().Data = new DataComposition(new CardStatsData(attributes));
+            var renderer = go.AddComponent<PlayerHealthRenderer>();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.Equal("20", go.GetComponent<FreeTypePluginTextArea>().Text);
+
+            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<int?>(PhoenixAttributes.Health.Key, 17, 20, null) });
+            EngineLoop.Frame();
+            Assert.Equal("17", go.GetComponent<FreeTypePluginTextArea>().Text);
+        }
+
+        [Fact]
+        public void AScrollListStartsWhereItIsToldForItsFirstFramesThenFollowsThePlayer()
+        {
+            var go = new GameObject("list");
+            go.SetActive(false);
+            var scroll = go.AddComponent<ScrollRect>();
+            var force = go.AddComponent<ForceScrollRectStartPosition>();
+            set(force, "forceNormYPos", 1f);
+            set(force, "numFramesToForce", 3);
+            go.SetActive(true);
+            EngineLoop.Frame();
+            Assert.Equal(1f, scroll.verticalNormalizedPosition);
+            scroll.verticalNormalizedPosition = 0.5f;
+            EngineLoop.Frame();
+            Assert.Equal(1f, scroll.verticalNormalizedPosition);
+            for (int i = 0; i < 3; i++)
+            {
+                scroll.verticalNormalizedPosition = 0.25f;
+                EngineLoop.Frame();
+                Assert.Equal(0.25f, scroll.verticalNormalizedPosition);
+            }
+        }
+
+        [Fact]
+        public void DamageTextPlaysTheAnimationOfTheSideThatWasHit()
+        {
+            var go = new GameObject("damage");
+            go.SetActive(false);
+            var animator = go.AddComponent<Animator>();
+            var text = go.AddComponent<FreeTypePluginTextArea>();
+            var effect = go.AddComponent<DamageTextEffect>();
+            set(effect, "TextArea", text);
+            effect.IsP1EntityDamaged = false;
+            go.SetActive(true);
+            effect.Text = "-3";
+            EngineLoop.Frame();
+            Assert.True(animator.GetBool("IsP2EntityDamaged"));
+            Assert.False(animator.GetBool("IsP1EntityDamaged"));
+            Assert.Equal("-3", text.Text);
+            Assert.False(effect.Complete);
+        }
     }
 }
+
 
