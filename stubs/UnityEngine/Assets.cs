@@ -9,14 +9,68 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
+    public enum TextureFormat
+    {
+        RGBA32 = 4,
+        ARGB32 = 5
+    }
+
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) {}
+
+        /// Copies the active render target's pixels: nothing is drawn, so the texture stays blank.
+        public void ReadPixels(Rect source, int destX, int destY) {}
+
+        /// The texture as a PNG file: its size, every pixel blank (transparent black).
+        public byte[] EncodeToPNG()
+        {
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            var header = new byte[13];
+            writeInt(header, 0, width);
+            writeInt(header, 4, height);
+            header[8] = 8; // 8 bits a channel
+            header[9] = 6; // RGBA
+            chunk(png, "IHDR", header);
+            var rows = new byte[height * (1 + 4 * width)]; // each row: filter "none", then its blank pixels
+            var data = new System.IO.MemoryStream();
+            using (var zlib = new System.IO.Compression.ZLibStream(data, System.IO.Compression.CompressionLevel.Optimal, true)) zlib.Write(rows, 0, rows.Length);
+            chunk(png, "IDAT", data.ToArray());
+            chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void writeInt(byte[] buffer, int at, int value)
+        {
+            buffer[at] = (byte)(value >> 24); buffer[at + 1] = (byte)(value >> 16); buffer[at + 2] = (byte)(value >> 8); buffer[at + 3] = (byte)value;
+        }
+
+        static void chunk(System.IO.Stream png, string type, byte[] data)
+        {
+            var bytes = new byte[12 + data.Length];
+            writeInt(bytes, 0, data.Length);
+            System.Text.Encoding.ASCII.GetBytes(type, 0, 4, bytes, 4);
+            data.CopyTo(bytes, 8);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < 8 + data.Length; i++)
+            {
+                crc ^= bytes[i];
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            writeInt(bytes, 8 + data.Length, (int)~crc);
+            png.Write(bytes, 0, bytes.Length);
+        }
     }
 
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+
+        /// The render target that ReadPixels reads.
+        public static RenderTexture active { get; set; }
     }
 
     public class Sprite : Object

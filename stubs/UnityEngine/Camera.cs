@@ -13,6 +13,12 @@ namespace UnityEngine
             get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
         }
 
+        /// The texture the camera renders into instead of the screen, or null.
+        public RenderTexture targetTexture { get; set; }
+
+        /// Renders the camera's view now: no art is drawn by the stand-in.
+        public void Render() {}
+
         public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         public int pixelWidth { get { return Screen.width; } }

@@ -1,0 +1,17 @@
+using solnerex.core.archetypes;
+using phoenix.data.Cards;
+using phoenix.enums;
+
+namespace phoenix.util
+{
+    /// What an archetype is, from its data.
+    public static class ArchetypeUtil
+    {
+        /// Whether the archetype is a card: it has a card type.
+        public static bool IsCard(this ArchetypeComponent archetype)
+        {
+            var type = archetype.TryGetOne<CardTypeData>();
+            return type != null && type.CardType.HasValue && type.CardType.Value != CardTypes.Invalid;
+        }
+    }
+}
