@@ -9,9 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using System.Collections.Generic;
 using phoenix.attributes;
-using solnerex.core.match;
 using phoenix.advancedCampaign;
 
 namespace phoenix
