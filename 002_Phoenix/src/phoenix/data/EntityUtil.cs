@@ -10,5 +10,11 @@ namespace phoenix.data
         {
             return entity != null && entity.OwningPlayerID != null && entity.Parent != null && entity.Parent.Parent == null;
         }
+
+        /// A card is held by a zone (or attached to a card held by one): below the playmat, a player and a zone.
+        public static bool IsCard(this EntityComponent entity)
+        {
+            return entity != null && entity.Parent != null && entity.Parent.Parent != null && entity.Parent.Parent.Parent != null;
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace solnerex.core.match.selection
         }
 
         /// The entities that have acted, with their targets declared.
-        public IList<EntityID> PreviousSelections { get { return previousSelections; } }
+        public IList<EntityID> PreviousSelections { get { return previousSelections.ToList(); } }
 
         public ISelectionRoot Root { get { return this; } }
 

@@ -1,57 +1,47 @@
-using phoenix.commerce;
-using phoenix.enums;
 using solnerex.core;
+using solnerex.core.archetypes;
 using solnerex.core.collection;
 using solnerex.core.data.composition;
+using phoenix.enums;
 
 namespace phoenix.data.Shop
 {
-    /// How many packs the player owns and has not opened: the collection's count of each pack product.
-    public class UnopenedPackCount : VersionedDataComponent
+    /// The packs the player owns and has not opened yet: the copies in the collection of the archetypes that are packs.
+    public sealed class UnopenedPackCount : DataComponent, IVersionedModel
     {
         private Collection collection;
-        private ProductProvider products;
 
-        private bool find()
+        public ulong Version
         {
-            if (collection == null)
-            {
-                Finder.TryFind(out collection);
-            }
-            if (products == null)
-            {
-                Finder.TryFind(out products);
-            }
-            return collection != null && products != null;
+            get { return find() ? collection.Version : 0; }
         }
 
         public int GetCount()
         {
-            if (!find() || !products.Initialized)
+            if (!find() || !collection.Initialized)
             {
                 return 0;
             }
+            var archetypes = Archetypes.Find();
             int count = 0;
-            foreach (var product in products.All)
+            foreach (var owned in collection.CardCounts)
             {
-                if (product.ProductType == ProductTypes.Packs)
+                ArchetypeComponent archetype;
+                if (archetypes.All.TryGetValue(owned.Key, out archetype))
                 {
-                    count += collection.GetTotalCount(product.ArchetypeID);
+                    var product = archetype.TryGetOne<ProductData>();
+                    if (product != null && product.ProductType == ProductTypes.Packs)
+                    {
+                        count += owned.Value.Total;
+                    }
                 }
             }
             return count;
         }
 
-        public override ulong Version
+        private bool find()
         {
-            get
-            {
-                if (!find())
-                {
-                    return base.Version;
-                }
-                return base.Version + collection.Version + (products.Initialized ? 1UL : 0UL);
-            }
+            return collection != null || Finder.TryFind(out collection);
         }
     }
 }

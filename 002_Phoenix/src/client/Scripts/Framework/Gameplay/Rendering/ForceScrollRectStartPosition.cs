@@ -9,10 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using System.Collections.Generic;
 using phoenix.attributes;
-using solnerex.core.match;
-using solnerex.common;
 using phoenix.advancedCampaign;
 
 namespace phoenix
