@@ -1,4 +1,3 @@
-using System;
 using phoenix.data;
 using solnerex.core;
 using solnerex.core.match;
@@ -30,15 +29,10 @@ namespace phoenix
             get { return match.IsObserving; }
         }
 
-        /// The entity of the local player (of player 1 when observing): the playmat holds the players' entities
-        /// first, in the order of the game state's player accounts.
+        /// The entity of the local player (of player 1 when observing).
         public EntityComponent SelfPlayerEntity
         {
-            get
-            {
-                var seat = Array.IndexOf(match.GameState.PlayerAccounts, match.Player1AccountID);
-                return match.AnimationEntities.Playmat.Children[seat];
-            }
+            get { return match.AnimationEntities.Player1.Player; }
         }
     }
 }

@@ -58,7 +58,7 @@ namespace Phoenix.Tests.UI
             EngineLoop.Frame();
             EngineLoop.Frame();
             match.GameInitialized(JsonFx.Json.JsonReader.Deserialize<SerializedGameState>(
-                "{\"gameID\":\"g1\",\"playerAccounts\":[\"2002\",\"1001\"],\"entities\":[{\"entityID\":1},{\"entityID\":7,\"parentID\":1},{\"entityID\":8,\"parentID\":1},{\"entityID\":30,\"parentID\":8}]}"));
+                "{\"gameID\":\"g1\",\"playerAccounts\":[\"2002\",\"1001\"],\"entities\":[{\"entityID\":1},{\"entityID\":7,\"parentID\":1,\"owningPlayerID\":\"2002\"},{\"entityID\":8,\"parentID\":1,\"owningPlayerID\":\"1001\"},{\"entityID\":30,\"parentID\":8}]}"));
         }
 
         PlayerInteractionReporter reporter()

@@ -10,11 +10,17 @@ using phoenix.UI.reportUsername;
 using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.commands;
+using solnerex.core.data.composition;
 using solnerex.core.hockeyapp.feedback;
+using solnerex.core.match;
+using solnerex.core.match.data;
+using solnerex.core.match.messages;
+using solnerex.core.match.selection;
 using solnerex.core.session;
 using solnerex.core.ui.prompt.behaviours;
 using solnerex.core.wargServer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Phoenix.Tests.UI
@@ -23,6 +29,7 @@ namespace Phoenix.Tests.UI
     public class ReportUserTests : UiTest
     {
         readonly FeedbackService hockey = new FeedbackService();
+        readonly AsyncWargSession warg = new AsyncWargSession();
 
         public ReportUserTests()
         {
@@ -33,7 +40,6 @@ namespace Phoenix.Tests.UI
             var account = Create<AccountProvider>();
             account.SetFactory(new PhoenixAccount());
             account.SetSource(new WargAccountSource(account, session));
-            var warg = new AsyncWargSession();
             session.Initialize(warg);
             EngineLoop.Frame();
             warg.Receive("{\"type\":\"AccountInfo\",\"account\":{\"accountID\":\"1001\",\"username\":\"ada@example.com\",\"attributes\":[" +
@@ -106,6 +112,99 @@ namespace Phoenix.Tests.UI
             Assert.False(report.Completed);
             Shown(prompter).GetComponent<DismissablePromptBehaviour>().Event_Dismiss();
             Assert.True(EngineLoop.RunUntil(() => report.Completed));
+        }
+
+        // ---- reporting the opponent from a match: the current match, as the session sets it up, and the report button
+
+        CurrentMatch versusMatch(string participants)
+        {
+            Create<CommandExecutor>();
+            Create<Selection>();
+            Create<EntitiesProvider>();
+            Create<CommandParser>();
+            var match = Create<CurrentMatch>();
+            EngineLoop.Frame();
+            warg.Receive("{\"type\":\"MatchFound\",\"gameID\":\"g1\",\"gameOptions\":{\"gameHandler\":\"PhoenixVersus\"" + participants + "}}");
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            match.GameInitialized(JsonFx.Json.JsonReader.Deserialize<SerializedGameState>(
+                "{\"gameID\":\"g1\",\"playerAccounts\":[\"2002\",\"1001\"],\"entities\":[{\"entityID\":1}," +
+                "{\"entityID\":7,\"parentID\":1,\"owningPlayerID\":\"2002\"},{\"entityID\":8,\"parentID\":1,\"owningPlayerID\":\"1001\"}]}"));
+            return match;
+        }
+
+        ReportMatchOpponentUsernameOnSelect reportButton()
+        {
+            var go = new GameObject("ReportOpponent");
+            go.SetActive(false);
+            var button = go.AddComponent<Button>();
+            var report = go.AddComponent<ReportMatchOpponentUsernameOnSelect>();
+            Set(report, "buttonAnimator", go.AddComponent<Animator>());
+            Set(report, "selectable", button);
+            Set(report, "feedbackToken", "thread-9");
+            go.SetActive(true);
+            EngineLoop.Frame();
+            return report;
+        }
+
+        [Fact]
+        public void TheOpponentIsReportedFromAMatchOnceConfirmedAndOnlyOnce()
+        {
+            versusMatch(",\"participantData\":" + Newtonsoft.Json.JsonConvert.ToString(
+                "[{\"accountID\":\"1001\",\"username\":\"Ada\"},{\"accountID\":\"2002\",\"username\":\"Mallory\"}]"));
+            var confirm = View("BinaryPrompt");
+            confirm.AddComponent<BinaryPromptBehaviour>();
+            var ok = View("OkPrompt");
+            ok.AddComponent<DismissablePromptBehaviour>();
+            var prompter = Prompter(new[] { PhoenixModalScope.LoggedInSession }, confirm, ok);
+            var report = reportButton();
+            Assert.True(report.GetComponent<Button>().interactable);
+
+            report.Event_SendReport();
+            Assert.True(EngineLoop.RunUntil(() => prompter.IsPrompting));
+            Assert.IsType<phoenix.UI.prompt.prompts.BinaryPrompt>(prompter.CurrentPrompt);
+            Assert.Empty(hockey.Received);
+            Shown(prompter).GetComponent<BinaryPromptBehaviour>().Event_Resolve(true);
+            Assert.True(EngineLoop.RunUntil(() => prompter.CurrentPrompt is phoenix.UI.prompt.prompts.OkPrompt));
+
+            var feedback = Assert.Single(hockey.Received);
+            Assert.Equal("thread-9", feedback.Token);
+            Assert.Equal("Username Report", feedback.Fields["subject"]);
+            Assert.StartsWith("Username Reported: Mallory\nAccountID Reported: 2002\n", feedback.Fields["text"]);
+            Assert.Contains("Reported by Ada+4242", feedback.Fields["text"]);
+            Assert.True(report.ReportedUserThisSession);
+            Shown(prompter).GetComponent<DismissablePromptBehaviour>().Event_Dismiss();
+            Frames(2);
+
+            report.gameObject.SetActive(false);
+            report.gameObject.SetActive(true);
+            Assert.False(report.GetComponent<Button>().interactable);
+            Assert.True(report.GetComponent<Animator>().GetBool("Disabled"));
+        }
+
+        [Fact]
+        public void WithoutTheOpponentsNameFromTheServerTheOpponentsPlayerEntityNamesThem()
+        {
+            var match = versusMatch("");
+            match.AnimationEntities.All[new EntityID(7)].Composition.Add(new BasicName("Mallory"));
+            match.AnimationEntities.All[new EntityID(8)].Composition.Add(new BasicName("Ada"));
+            var confirm = View("BinaryPrompt");
+            confirm.AddComponent<BinaryPromptBehaviour>();
+            var prompter = Prompter(new[] { PhoenixModalScope.LoggedInSession }, confirm);
+            var report = reportButton();
+
+            report.Event_SendReport();
+            Assert.True(EngineLoop.RunUntil(() => prompter.IsPrompting));
+            Shown(prompter).GetComponent<BinaryPromptBehaviour>().Event_Resolve(false);
+            Frames(3);
+            Assert.Empty(hockey.Received);
+            Assert.False(report.ReportedUserThisSession);
+
+            report.Event_SendReport();
+            Assert.True(EngineLoop.RunUntil(() => prompter.IsPrompting));
+            Shown(prompter).GetComponent<BinaryPromptBehaviour>().Event_Resolve(true);
+            Assert.True(EngineLoop.RunUntil(() => hockey.Received.Count == 1));
+            Assert.StartsWith("Username Reported: Mallory\nAccountID Reported: 2002\n", hockey.Received[0].Fields["text"]);
         }
     }
 }

@@ -28,6 +28,7 @@ namespace solnerex.core.match
                     entity = new DataComposition().Add(new EntityComponent(serialized.EntityID));
                 }
                 if (serialized.Attributes != null) entity.Attributes.Update(serialized.Attributes);
+                entity.OwningPlayerID = serialized.OwningPlayerID;
                 kept[serialized.EntityID] = entity;
                 parents[serialized.EntityID] = serialized.ParentID;
             }

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 
@@ -20,6 +21,9 @@ namespace solnerex.core.match
         public EntityID EntityID { get; private set; }
 
         public EntityComponent Parent { get; private set; }
+
+        /// The player the entity belongs to, if any.
+        public AccountID OwningPlayerID { get; set; }
 
         /// The entity's attributes, as the server last sent them.
         public MutableAttributes Attributes { get; } = new MutableAttributes();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using phoenix.match;
 using solnerex.core.account;
 
 namespace solnerex.core.match
@@ -6,11 +7,42 @@ namespace solnerex.core.match
     /// The entities of a Phoenix game, built for its two players (player 1 is the local player, unless observing).
     public class PhoenixEntities : Entities
     {
+        private AccountID player1;
+        private AccountID player2;
+
         public static PhoenixEntities Create(AccountID player1, AccountID player2, IEnumerable<SerializedEntity> entities)
         {
-            var created = new PhoenixEntities();
+            var created = new PhoenixEntities { player1 = player1, player2 = player2 };
             created.Reinitialize(entities);
             return created;
+        }
+
+        public PlayerEntities Player1
+        {
+            get { return playerEntities(player1); }
+        }
+
+        public PlayerEntities Player2
+        {
+            get { return playerEntities(player2); }
+        }
+
+        /// A player's entities: the playmat's child the player owns.
+        private PlayerEntities playerEntities(AccountID account)
+        {
+            var entities = new MutablePlayerEntities();
+            if (Playmat != null)
+            {
+                foreach (var child in Playmat.Children)
+                {
+                    if (child.OwningPlayerID == account)
+                    {
+                        entities.Player = child;
+                        break;
+                    }
+                }
+            }
+            return new PlayerEntities(entities);
         }
     }
 }

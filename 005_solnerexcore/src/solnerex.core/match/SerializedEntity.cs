@@ -1,4 +1,5 @@
 using JsonFx.Json;
+using solnerex.core.account;
 using solnerex.core.attributes;
 
 namespace solnerex.core.match
@@ -11,6 +12,10 @@ namespace solnerex.core.match
 
         [JsonName("parentID")]
         public EntityID ParentID;
+
+        /// The player the entity belongs to (a player's own entity, zones and cards).
+        [JsonName("owningPlayerID")]
+        public AccountID OwningPlayerID;
 
         [JsonName("attributes")]
         public ReadOnlyAttributes Attributes;

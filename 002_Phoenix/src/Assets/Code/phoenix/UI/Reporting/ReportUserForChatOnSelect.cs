@@ -2,7 +2,6 @@ using System.Text;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.ui.prompt.prompters;
-using phoenix.Prompter;
 using phoenix.data;
 using phoenix.UI.reportUsername;
 using UnityEngine;

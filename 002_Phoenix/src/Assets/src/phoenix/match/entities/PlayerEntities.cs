@@ -1,9 +1,5 @@
 using solnerex.core.ids;
 using solnerex.core.match;
-using phoenix.serverResources;
-using phoenix.serverResources.cardBacks;
-using phoenix.serverResources.currencies;
-using phoenix.serverResources.quests;
 using UnityEngine;
 
 namespace phoenix.match
