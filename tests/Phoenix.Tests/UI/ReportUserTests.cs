@@ -1,14 +1,19 @@
 using System;
 using HockeyApp;
+using phoenix.chat;
 using phoenix.data;
 using phoenix.data.social;
+using phoenix.data.social.subscribers;
+using phoenix.UI;
 using phoenix.projects.phoenix.data.social;
 using phoenix.attributes;
 using phoenix.UI.prompt;
 using phoenix.UI.prompt.behaviours;
 using phoenix.UI.reportUsername;
+using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.attributes;
+using solnerex.core.chat.messages.outgoing;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.hockeyapp.feedback;
@@ -205,6 +210,69 @@ namespace Phoenix.Tests.UI
             Shown(prompter).GetComponent<BinaryPromptBehaviour>().Event_Resolve(true);
             Assert.True(EngineLoop.RunUntil(() => hockey.Received.Count == 1));
             Assert.StartsWith("Username Reported: Mallory\nAccountID Reported: 2002\n", hockey.Received[0].Fields["text"]);
+        }
+
+        // ---- reporting from chat: the social panel (SocialObject) with a friend's toggle and the report button
+
+        [Fact]
+        public void AFriendCanBeReportedFromChatOnlyOnceTheFriendHasWritten()
+        {
+            Create<PhoenixSocialProvider>();
+            var chat = Create<PhoenixChatProvider>();
+            EngineLoop.Frame();
+            warg.Receive("{\"type\":\"FriendPresences\",\"friends\":[{\"accountId\":\"2002\",\"username\":\"Mallory\",\"presence\":\"Online\"}," +
+                "{\"accountId\":\"3003\",\"username\":\"Bo\",\"presence\":\"Online\"}]}");
+            Assert.True(EngineLoop.RunUntil(() => chat.Initialized, 1f));
+
+            var panel = new GameObject("Social");
+            panel.AddComponent<SocialObject>();
+            var friend = new GameObject("Mallory");
+            friend.transform.SetParent(panel.transform, false);
+            friend.AddComponent<SubscriptionProvider>().Data = Finder.FindOrThrow<PhoenixSocialProvider>().GetFriendByAccountID(new AccountID("2002")).Composition;
+            var toggle = friend.AddComponent<Toggle>();
+            friend.AddComponent<SelectFriendOnToggle>();
+            var buttonObject = new GameObject("Report");
+            buttonObject.SetActive(false);
+            buttonObject.transform.SetParent(panel.transform, false);
+            var button = buttonObject.AddComponent<Button>();
+            var report = buttonObject.AddComponent<ReportUserForChatOnSelect>();
+            Set(report, "buttonAnimator", buttonObject.AddComponent<Animator>());
+            Set(report, "button", button);
+            Set(report, "feedbackToken", "thread-3");
+            buttonObject.SetActive(true);
+            Frames(3);
+
+            toggle.isOn = true;
+            friend.GetComponent<SelectFriendOnToggle>().SelectFriend();
+            Frames(2);
+            Assert.False(button.interactable);
+
+            chat.Send(new PrivateChat(new AccountID("2002"), "hi there", "Chat"));
+            warg.Receive("{\"type\":\"PrivateChat\",\"accountID\":\"3003\",\"message\":\"hello from Bo\",\"purpose\":\"Chat\"}");
+            Frames(3);
+            Assert.False(button.interactable);
+            Assert.True(buttonObject.GetComponent<Animator>().GetBool("Disabled"));
+
+            warg.Receive("{\"type\":\"PrivateChat\",\"accountID\":\"2002\",\"message\":\"something rude\",\"purpose\":\"Chat\"}");
+            Frames(3);
+            Assert.True(button.interactable);
+            Assert.False(buttonObject.GetComponent<Animator>().GetBool("Disabled"));
+
+            var confirm = View("BinaryPrompt");
+            confirm.AddComponent<BinaryPromptBehaviour>();
+            var ok = View("OkPrompt");
+            ok.AddComponent<DismissablePromptBehaviour>();
+            var prompter = Prompter(new[] { PhoenixModalScope.LoggedInSession }, confirm, ok);
+            report.Event_SendReport();
+            Assert.False(button.interactable);
+            Assert.True(EngineLoop.RunUntil(() => prompter.IsPrompting));
+            Shown(prompter).GetComponent<BinaryPromptBehaviour>().Event_Resolve(true);
+            Assert.True(EngineLoop.RunUntil(() => prompter.CurrentPrompt is phoenix.UI.prompt.prompts.OkPrompt));
+
+            var feedback = Assert.Single(hockey.Received);
+            Assert.Equal("thread-3", feedback.Token);
+            Assert.Contains("Username Reported: Mallory\nAccountID Reported: 2002", feedback.Fields["text"]);
+            Assert.EndsWith("Chat Log Begins Here:\nada@example.com: hi there\nMallory: something rude\n", feedback.Fields["text"]);
         }
     }
 }

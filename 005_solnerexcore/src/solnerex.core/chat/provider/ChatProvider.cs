@@ -9,7 +9,8 @@ using UnityEngine;
 
 namespace solnerex.core.chat.provider
 {
-    /// The player's private chats: initializes once the account is known, sends chat lines through the session.
+    /// The player's private chats: initializes once the account is known, sends chat lines through the session and hears
+    /// the lines other players send.
     public class ChatProvider : MonoBehaviour
     {
         protected SessionProvider session;
@@ -19,6 +20,9 @@ namespace solnerex.core.chat.provider
 
         /// A chat line the player sent.
         public event Action<PrivateChatMessage> PrivateMessageSent;
+
+        /// A chat line another player sent to the player.
+        public event Action<PrivateChatMessage> PrivateMessageReceived;
 
         private void Start()
         {
@@ -36,6 +40,7 @@ namespace solnerex.core.chat.provider
             session = Finder.FindOrThrow<SessionProvider>();
             account = Finder.FindOrThrow<AccountProvider>();
             yield return new While(() => !account.Initialized);
+            session.AddListener<PrivateChat>(onPrivateChat);
         }
 
         private void OnDestroy()
@@ -45,6 +50,21 @@ namespace solnerex.core.chat.provider
 
         protected virtual void onDestroy()
         {
+            if (session != null)
+            {
+                session.RemoveListener<PrivateChat>(onPrivateChat);
+            }
+        }
+
+        private void onPrivateChat(PrivateChat chat)
+        {
+            var self = account.Account;
+            var message = new PrivateChatMessage(chat.AccountID, chat.AccountID.ToString(), self.AccountID, self.Username,
+                chat.Message, true, chat.Purpose, true);
+            if (PrivateMessageReceived != null)
+            {
+                PrivateMessageReceived(message);
+            }
         }
 
         public void Send(PrivateChat chat)

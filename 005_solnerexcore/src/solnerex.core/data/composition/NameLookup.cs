@@ -9,5 +9,11 @@ namespace solnerex.core.data.composition
         {
             get { return name(); }
         }
+
+        /// The name, as text formats show the component (a chat log's sender...).
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 }

@@ -16,7 +16,7 @@ using UnityEngine;
 namespace phoenix.projects.phoenix.data.social
 {
 	/// The player's friends with their presence (from the game server) and friend requests (from the platform's roster).
-	public class PhoenixSocialProvider : MonoBehaviour
+	public class PhoenixSocialProvider : MonoBehaviour, IFriendFactory
 	{
 		[SerializeField] int maxRosterLimit = 100;
 		[SerializeField] string socialFeature = "Social";

@@ -4,6 +4,7 @@ using phoenix.chat;
 using phoenix.social;
 using phoenix.data.social;
 
+using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.chat.data;
 using solnerex.core.ids;
