@@ -2,6 +2,7 @@ using System.Threading;
 using phoenix;
 using phoenix.attributes;
 using phoenix.command;
+using phoenix.collection;
 using phoenix.commerce;
 using phoenix.data;
 using phoenix.data.Shop;
@@ -114,6 +115,67 @@ namespace Phoenix.Tests.UI
                          "{\"deckID\":\"" + Second + "\",\"name\":\"Tides\",\"piles\":{},\"attributes\":[]}]}");
             Frames(2);
             Assert.Equal(new[] { "Embers", "Tides" }, System.Linq.Enumerable.Select(list.AllDecks, d => d.Name));
+        }
+
+        [Fact]
+        public void TheJoinQueueButtonFollowsTheSelectedDecksValidity()
+        {
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            DeckListModel list;
+            var warg = deckSelect(out list);
+            Object.FindObjectOfType<SessionProvider>().gameObject.AddComponent<SessionOptions>();
+            var archetypes = Create<Archetypes>();
+            System.Func<CardTypes, ArchetypeID> card = type =>
+            {
+                var attributes = new MutableAttributes();
+                attributes.Update(new IAttribute[] { new ReadOnlyAttribute<CardTypes?>(PhoenixAttributes.CardType.Key, type, type, null) });
+                var id = new ArchetypeID(System.Guid.NewGuid());
+                archetypes.Set(new[] { PhoenixArchetypes.CreateArchetype(id, attributes) });
+                return id;
+            };
+            var power = card(CardTypes.Power);
+            var units = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Range(0, 12), i => card(CardTypes.Unit)));
+            var collection = Create<Collection>();
+            collection.SetSource(new WaryWargCollectionSource(Object.FindObjectOfType<SessionProvider>()));
+            warg.Receive("{\"type\":\"CollectionCountFound\",\"collectionCountList\":[" + string.Join(",",
+                System.Linq.Enumerable.Select(System.Linq.Enumerable.Concat(units, new[] { power }), id => "{\"archetypeID\":\"" + id + "\",\"tradable\":0,\"nontradable\":40}")) + "]}");
+            Frames(1);
+            var full = new System.Collections.Generic.List<ArchetypeID>(System.Linq.Enumerable.Repeat(power, 30));
+            foreach (var unit in units) full.AddRange(System.Linq.Enumerable.Repeat(unit, 4));
+            System.Func<System.Collections.Generic.IEnumerable<ArchetypeID>, DeckComponent> deck = cards => PhoenixDecks.Create(new SerializableDeck
+            {
+                DeckID = new DeckID(System.Guid.NewGuid()),
+                Name = "Embers",
+                Attributes = new MutableAttributes(),
+                Piles = new System.Collections.Generic.Dictionary<string, ArchetypeID[]> { { "GeneralPile", System.Linq.Enumerable.ToArray(cards) } },
+            });
+
+            var selector = list.GetComponentInChildren<GameDeckSelector>();
+            var join = new GameObject("JoinQueue");
+            join.SetActive(false);
+            join.transform.SetParent(selector.transform, false);
+            var controller = join.AddComponent<phoenix.data.ui.JoinQueueButtonStateController>();
+            controller.Effect = new GameObject("Glow");
+            join.SetActive(true);
+            Frames(2);
+            var button = join.GetComponent<Button>();
+            Assert.False(button.interactable);
+            Assert.False(controller.Effect.activeSelf);
+
+            var model = selector.GetComponent<SubscriptionProvider>().Data.GetOne<deckbuilder.DeckSelectorModel>();
+            model.SelectedDeck = deck(full);
+            Frames(1);
+            Assert.True(button.interactable);
+            Assert.True(controller.Effect.activeSelf);
+
+            model.SelectedDeck = deck(System.Linq.Enumerable.Skip(full, 4));
+            Frames(1);
+            Assert.False(button.interactable);
+            Assert.False(controller.Effect.activeSelf);
+
+            model.SelectedDeck = null;
+            Frames(1);
+            Assert.False(button.interactable);
         }
 
         [Fact]
