@@ -1,4 +1,5 @@
 using phoenix.data;
+using phoenix.match.targeting.stack;
 using solnerex.core;
 using solnerex.core.match;
 using UnityEngine;
@@ -28,6 +29,15 @@ namespace phoenix
         {
             get { return match.IsObserving; }
         }
+
+        /// The match's entities as the animations show them.
+        public PhoenixEntities Entities
+        {
+            get { return match.AnimationEntities; }
+        }
+
+        /// The abilities on the stack as the animations show them.
+        public StackEffects StackEffects { get; } = new StackEffects();
 
         /// The entity of the local player (of player 1 when observing).
         public EntityComponent SelfPlayerEntity

@@ -87,6 +87,9 @@ namespace UnityEngine
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { set(id, AnimatorControllerParameterType.Trigger, false); }
 
+        /// Steps the animator by the time given (no clips: only the parameters, which it keeps).
+        public void Update(float deltaTime) { }
+
         public void Play(string stateName, int layer = 0) { states[layer] = StringToHash(stateName); }
         public void Play(int stateNameHash, int layer = 0) { states[layer] = stateNameHash; }
 

@@ -45,6 +45,29 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
+        public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(lossyScale, v); }
+
+        public Vector3 InverseTransformVector(Vector3 v)
+        {
+            var s = lossyScale;
+            var local = Quaternion.Inverse(rotation) * v;
+            return new Vector3(s.x != 0 ? local.x / s.x : 0, s.y != 0 ? local.y / s.y : 0, s.z != 0 ? local.z / s.z : 0);
+        }
+
+        public Matrix4x4 localToWorldMatrix
+        {
+            get { return new Matrix4x4(TransformVector(Vector3.right), TransformVector(Vector3.up), TransformVector(Vector3.forward), TransformPoint(Vector3.zero)); }
+        }
+
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                return new Matrix4x4(InverseTransformVector(Vector3.right), InverseTransformVector(Vector3.up), InverseTransformVector(Vector3.forward),
+                    InverseTransformPoint(Vector3.zero));
+            }
+        }
+
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var s = lossyScale;

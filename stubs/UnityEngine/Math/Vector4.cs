@@ -12,6 +12,8 @@ namespace UnityEngine
 
         public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
 
+        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z + w * w); } }
+
         public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }
         public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w); }
         public static Vector4 operator *(Vector4 a, float d) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }

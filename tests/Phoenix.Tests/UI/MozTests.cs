@@ -22,6 +22,7 @@ using phoenix.data;
 using solnerex.core.account;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
+using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
@@ -133,6 +134,8 @@ namespace Phoenix.Tests.UI
         DataComposition listed;
         PhoenixMozContentController controller;
         PhoenixMozContent zoomedCard;
+        Keywords[] keywords = new Keywords[0];
+        GameObject content;
 
         void zoomScene(MOZType type, params DataComponent[] extra)
         {
@@ -143,8 +146,9 @@ namespace Phoenix.Tests.UI
             Create<EventSystem>().gameObject.AddComponent<InputDetector>();
 
             var attributes = new MutableAttributes();
-            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<CardTypes?>(PhoenixAttributes.CardType.Key, CardTypes.Unit, CardTypes.Unit, null) });
-            listed = new DataComposition(PhoenixArchetypes.CreateArchetype(new ArchetypeID(Guid.NewGuid()), attributes));
+            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<CardTypes?>(PhoenixAttributes.CardType.Key, CardTypes.Unit, CardTypes.Unit, null),
+                new ReadOnlyAttribute<Keywords[]>(PhoenixAttributes.KeywordList.Key, keywords, keywords, null) });
+            listed = PhoenixArchetypes.CreateArchetype(new ArchetypeID(Guid.NewGuid()), attributes).Composition;
             foreach (var component in extra) listed.Add(component);
             var list = new GameObject("collection");
             list.AddComponent<ItemList>();
@@ -167,7 +171,7 @@ namespace Phoenix.Tests.UI
             controller = moz.AddComponent<PhoenixMozContentController>();
             moz.AddComponent<MozWatcherBridge>();
             var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
-            var content = new GameObject("Content");
+            content = new GameObject("Content");
             content.transform.SetParent(canvas.transform, false);
             var aggregated = content.AddComponent<BaseMozContentAggregated>();
             zoomedCard = new GameObject("ZoomedCard").AddComponent<PhoenixMozContent>();
@@ -258,6 +262,68 @@ namespace Phoenix.Tests.UI
             pointAt(900, 600);
             Assert.True(EngineLoop.RunUntil(() => deckTiles.CurrentSource == null, 1f));
             Assert.False(deckTiles.gameObject.activeSelf);
+        }
+
+        // ---- the hangers: keyword explanations beside the zoomed card, in the zoom's content as the scene holds it
+
+        PhoenixMozHangersContent hangersContent;
+        LayoutItemPositioner leftHangers, rightHangers;
+        Transform hangersCard;
+
+        void hangersScene()
+        {
+            Create<SessionProvider>().gameObject.AddComponent<SessionOptions>();
+            Create<CurrentMatch>();
+            Create<Archetypes>();
+            keywords = new[] { Keywords.Deadly, Keywords.Flying };
+            zoomScene(MOZType.HangersOnly);
+            var view = new GameObject("Hangers");
+            view.SetActive(false);
+            view.transform.SetParent(content.transform, false);
+            hangersContent = view.AddComponent<PhoenixMozHangersContent>();
+            var hangers = view.GetComponent<phoenix.cards.hangers.Hangers>();
+            LayoutItemPositioner place(string name, float x)
+            {
+                var positioner = UiTest.Child<LayoutItemPositioner>(view, name);
+                positioner.transform.localPosition = new Vector3(x, 0, 0);
+                return positioner;
+            }
+            rightHangers = place("RightHangers", 150);
+            leftHangers = place("LeftHangers", -150);
+            Set(hangers, "RightHangers", rightHangers);
+            Set(hangers, "LeftHangers", leftHangers);
+            Set(hangers, "StackHangers", place("StackHangers", 0));
+            hangersCard = new GameObject("Card").transform;
+            hangersCard.SetParent(view.transform, false);
+            hangers.MOZCard = hangersCard;
+            var simple = new GameObject("SimpleHanger");
+            simple.AddComponent<MonoBounds>();
+            var hanger = simple.AddComponent<phoenix.cards.hangers.Hanger>();
+            Set(hanger, "description", UiTest.Child<UnityEngine.UI.Text>(simple));
+            Set(hangers, "hangerTypes", new phoenix.cards.hangers.HangerTypes { SimpleHanger = hanger });
+        }
+
+        static string[] descriptions(LayoutItemPositioner hangers)
+        {
+            return hangers.Items.Select(h => h.GetComponent<phoenix.cards.hangers.Hanger>().Description).ToArray();
+        }
+
+        [Fact]
+        public void AHoveredCardWithKeywordsShowsTheirHangersBesideIt()
+        {
+            hangersScene();
+            pointAt(210, 310);
+            Assert.True(EngineLoop.RunUntil(() => hangersContent.Active, 2f));
+            Frames(2);
+            Assert.True(hangersContent.gameObject.activeSelf);
+            Assert.Empty(leftHangers.Items);
+            Assert.Equal(new[] { L.LT("hanger.gameterms.Flying.description"), L.LT("hanger.gameterms.Deadly.description") }, descriptions(rightHangers));
+            Assert.True(rightHangers.Items[1].transform.position.y < rightHangers.Items[0].transform.position.y);
+            Assert.True(rightHangers.Items[0].transform.position.x > hangersCard.position.x);
+
+            pointAt(900, 600);
+            Assert.True(EngineLoop.RunUntil(() => !hangersContent.Active, 1f));
+            Assert.False(hangersContent.gameObject.activeSelf);
         }
     }
 }

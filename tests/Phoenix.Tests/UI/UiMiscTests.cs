@@ -117,8 +117,28 @@ namespace Phoenix.Tests.UI
             Assert.Equal(new[] { "Embers", "Tides" }, System.Linq.Enumerable.Select(list.AllDecks, d => d.Name));
         }
 
+        /// The deck rules keep the basic mana they find in the archetypes once, as the game loads them once.
+        static void forgetBasicMana()
+        {
+            typeof(phoenix.data.deck.validation.DeckValidationFactory).GetField("_basicMana",
+                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        }
+
         [Fact]
         public void TheJoinQueueButtonFollowsTheSelectedDecksValidity()
+        {
+            forgetBasicMana();
+            try
+            {
+                joinQueueButtonFollowsTheSelectedDecksValidity();
+            }
+            finally
+            {
+                forgetBasicMana();
+            }
+        }
+
+        void joinQueueButtonFollowsTheSelectedDecksValidity()
         {
             AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
             DeckListModel list;

@@ -12,6 +12,8 @@ namespace solnerex.core.match
 
         public int Count { get { return all.Count; } }
 
+        public EntityComponent this[EntityID entityID] { get { return all[entityID]; } }
+
         /// The entity with no parent, which holds the others.
         public EntityComponent Playmat { get; private set; }
 
@@ -27,8 +29,8 @@ namespace solnerex.core.match
                 {
                     entity = new DataComposition().Add(new EntityComponent(serialized.EntityID));
                 }
-                if (serialized.Attributes != null) entity.Attributes.Update(serialized.Attributes);
                 entity.OwningPlayerID = serialized.OwningPlayerID;
+                if (serialized.Attributes != null) entity.Attributes.Update(serialized.Attributes);
                 kept[serialized.EntityID] = entity;
                 parents[serialized.EntityID] = serialized.ParentID;
             }

@@ -22,11 +22,19 @@ namespace solnerex.core.match
 
         public EntityComponent Parent { get; private set; }
 
-        /// The player the entity belongs to, if any.
-        public AccountID OwningPlayerID { get; set; }
+        /// The name the server introduced the entity by, or null before it is introduced.
+        public string EntityName { get; internal set; }
+
+        /// The player the entity belongs to, or null for shared ones (the playmat, the stack...).
+        public AccountID OwningPlayerID { get; internal set; }
 
         /// The entity's attributes, as the server last sent them.
         public MutableAttributes Attributes { get; } = new MutableAttributes();
+
+        public void ModifyAttribute(IAttribute attribute)
+        {
+            Attributes.Update(new[] { attribute });
+        }
 
         public ReadOnlyAttribute<T> GetAttribute<T>(AttributeDefinition<T> definition)
         {

@@ -10,13 +10,6 @@ namespace solnerex.core.match
         private AccountID player1;
         private AccountID player2;
 
-        public static PhoenixEntities Create(AccountID player1, AccountID player2, IEnumerable<SerializedEntity> entities)
-        {
-            var created = new PhoenixEntities { player1 = player1, player2 = player2 };
-            created.Reinitialize(entities);
-            return created;
-        }
-
         public PlayerEntities Player1
         {
             get { return playerEntities(player1); }
@@ -43,6 +36,15 @@ namespace solnerex.core.match
                 }
             }
             return new PlayerEntities(entities);
+        }
+
+        public static PhoenixEntities Create(AccountID player1, AccountID player2, IEnumerable<SerializedEntity> entities)
+        {
+            var created = new PhoenixEntities();
+            created.player1 = player1;
+            created.player2 = player2;
+            created.Reinitialize(entities);
+            return created;
         }
     }
 }

@@ -13,7 +13,6 @@ namespace solnerex.core.match
         [JsonName("parentID")]
         public EntityID ParentID;
 
-        /// The player the entity belongs to (a player's own entity, zones and cards).
         [JsonName("owningPlayerID")]
         public AccountID OwningPlayerID;
 

@@ -5,12 +5,9 @@ using phoenix.data;
 using phoenix.deckEditor;
 using phoenix.renderer.configData;
 using solnerex.core.rendererManagement.configData;
-using phoenix.pipeline;
 using solnerex.core.data.composition;
 using solnerex.core.ui.moz.canvasspace;
 using solnerex.core.rendererManagement;
-using solnerex.core.deltaAnimation;
-using solnerex.core.data.driven;
 using solnerex.core.util;
 using phoenix.cards.hangers;
 
