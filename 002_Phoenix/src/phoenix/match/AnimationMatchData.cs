@@ -1,5 +1,5 @@
-using System;
 using phoenix.data;
+using phoenix.match.targeting.stack;
 using solnerex.core;
 using solnerex.core.match;
 using UnityEngine;
@@ -17,18 +17,16 @@ public class AnimationMatchData : MonoBehaviour
 
     public bool Initialized { get { return Entities != null; } }
 
+    /// The abilities on the stack as the animations show them.
+    public StackEffects StackEffects { get; } = new StackEffects();
+
     /// Whether the local player only watches the game.
     public bool Observing { get { return match.IsObserving; } }
 
-    /// The entity of the local player (of player 1 when observing): the playmat holds the players' entities first, in
-    /// the order of the game state's player accounts.
+    /// The entity of the local player (of player 1 when observing).
     public EntityComponent SelfPlayerEntity
     {
-        get
-        {
-            var seat = Array.IndexOf(match.GameState.PlayerAccounts, match.Player1AccountID);
-            return Entities.Playmat.Children[seat];
-        }
+        get { return Entities.Player1.Player; }
     }
 
     private CurrentMatch match { get { return CurrentMatch.Find(); } }

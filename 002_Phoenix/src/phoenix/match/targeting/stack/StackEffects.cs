@@ -82,6 +82,18 @@ namespace phoenix.match.targeting.stack
             return other.entries.Select(e => PushStack(e.Key, e.Source, e.Targets, e.Effects, e.SoundEffects)).ToList();
         }
 
+        /// Adds the source of each ability on the stack that targets the entity.
+        public void GetTargetingEntities(EntityID entity, List<EntityID> targetingEntities)
+        {
+            foreach (var entry in entries)
+            {
+                if (entry.Targets != null && entry.Targets.Any(targets => targets != null && targets.Contains(entity)))
+                {
+                    targetingEntities.Add(entry.Source);
+                }
+            }
+        }
+
         public void RemoveAll()
         {
             entries.Clear();
