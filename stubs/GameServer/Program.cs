@@ -28,6 +28,7 @@ namespace GameServer
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
             Leagues.Answer(gateway);
+            Store.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }

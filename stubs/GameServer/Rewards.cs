@@ -1,5 +1,5 @@
 // Stand-in for the game server's pending notifications (the rewards of finished games, completed quests...) and the
-// player's account with its current daily quests (attribute 135, CurrentDailyQuests). The data come from the "gateway"
+// player's account with its current daily quests (attribute 135, CurrentDailyQuests) and whether it is a guest's (158, GuestAccount). The data come from the "gateway"
 // section of data.json ("notifications" and "dailyQuests", by account id); an acknowledged notification is gone for good.
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +10,7 @@ namespace GameServer
     public static class Rewards
     {
         const int CurrentDailyQuests = 135;
+        const int GuestAccount = 158;
 
         public static void Answer(Gateway gateway)
         {
@@ -47,7 +48,7 @@ namespace GameServer
                     {
                         ["name"] = CurrentDailyQuests,
                         ["value"] = data["dailyQuests"]?[client.Account.AccountId]?.DeepClone() ?? new JsonArray(),
-                    }),
+                    }, new JsonObject { ["name"] = GuestAccount, ["value"] = client.Account.Guest }),
                 },
             }));
         }
