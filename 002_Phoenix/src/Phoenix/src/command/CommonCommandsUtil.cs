@@ -1,5 +1,4 @@
 using UnityEngine;
-using core.command;
 using solnerex.core.commands;
 using phoenix.Draft.command;
 using phoenix.UI.prompt;
@@ -8,18 +7,14 @@ using System.Collections;
 using solnerex.core.match.messages.incoming;
 using solnerex.core.matchmaking;
 using phoenix.data.basic;
-using phoenix.data.common.commands;
 using phoenix.data.events;
 using phoenix.data.survival;
-using phoenix.gameboard.cutscene;
-using phoenix.level.command;
 using phoenix.match.commands;
 using phoenix.matchmaking;
 using phoenix.time;
 using phoenix.enums;
 using phoenix.play;
 using phoenix.play.commands;
-using phoenix.UI.command;
 using phoenix.UI.globalNav;
 
 namespace phoenix.command {

@@ -1,8 +1,6 @@
 using solnerex.core.matchmaking;
 using solnerex.core.match;
-using solnerex.core.context;
 using solnerex.core.data.composition;
-using phoenix.data.composition;
 using phoenix.enums;
 using phoenix.matchmaking;
 using phoenix.matchmaking.messages.outgoing;

@@ -1,8 +1,6 @@
 using solnerex.core.data.JSON;
 using solnerex.core.matchmaking;
-using phoenix.ai;
 using phoenix.enums;
-using phoenix.matchmaking.messages.business.data;
 using UnityEngine;
 
 namespace phoenix.matchmaking.messages.outgoing {
