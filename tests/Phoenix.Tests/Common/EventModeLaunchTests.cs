@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using phoenix;
+using phoenix.command;
+using phoenix.commerce;
+using phoenix.data;
+using phoenix.data.context;
+using phoenix.data.events;
+using phoenix.enums;
+using phoenix.matchmaking;
+using phoenix.play.commands;
+using phoenix.platform;
+using phoenix.scenes;
+using solnerex.core.platform.util;
+using solnerex.core.account;
+using solnerex.core.archetypes;
+using solnerex.core.attributes;
+using solnerex.core.commands;
+using solnerex.core.deck;
+using solnerex.core.match;
+using solnerex.core.matchmaking;
+using solnerex.core.session;
+using solnerex.core.wargServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Phoenix.Tests.Common
+{
+    /// Launching an event mode from its buy-in button: CommonCommandsUtil picks the command from the mode and the player's state in it.
+    public class EventModeLaunchTests : TestEngine
+    {
+        const string DeckGuid = "de000000-0000-4000-8000-000000000009";
+        const string TotemGuid = "70000000-0000-4000-8000-000000000004";
+
+        readonly AsyncWargSession session = new AsyncWargSession();
+
+        /// The player's state in a mode, as the mode's provider keeps it from the server.
+        class ModeState : EventState
+        {
+            public ModeState(EventStatus status) { State = status; }
+            public override int TotalLives { get { return 3; } }
+            public override void AddListeners(SessionProvider session) {}
+            public override void RemoveListeners(SessionProvider session) {}
+        }
+
+        public EventModeLaunchTests()
+        {
+            ContextObjectUtil.RemoveAllContexts();
+            PlatformUtil.ProjectPlatform = new PhoenixPlatformUtil();
+            var provider = Create<SessionProvider>();
+            provider.gameObject.AddComponent<SessionOptions>();
+            provider.Initialize(session);
+            Create<CommandExecutor>();
+            var accounts = Create<AccountProvider>();
+            accounts.SetFactory(new PhoenixAccount());
+            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            Create<MatchmakingProvider>().SetSource(new PhoenixMatchmaking(provider));
+            Create<CurrentMatch>();
+            Create<TransactionMutex>();
+            foreach (var kept in Object.FindObjectsOfType<MonoBehaviour>()) Object.DontDestroyOnLoad(kept.gameObject);
+            Object.DontDestroyOnLoad(Create<TransitionMutex>().gameObject);
+            SceneManager.LoadScene("Landing");
+            EngineLoop.Frame();
+        }
+
+        public override void Dispose()
+        {
+            ContextObjectUtil.RemoveAllContexts();
+            PlatformUtil.ProjectPlatform = null;
+            base.Dispose();
+        }
+
+        static void launch(GameModes mode, EventState.EventStatus status)
+        {
+            CommandUtil.Execute(CommonCommandsUtil.GenerateCommandForLaunchingGameMode(mode, new ModeState(status)));
+        }
+
+        [Fact]
+        public void ADraftInProgressOfPicksGoesToTheDraftScene()
+        {
+            launch(GameModes.Draft, EventState.EventStatus.Drafting);
+
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Draft, 5f));
+            Assert.Equal(GameModes.Draft, ContextObjectUtil.GetContextObjectByComponent<GameMode>("DraftContext").Mode);
+        }
+
+        [Theory]
+        [InlineData(GameModes.Draft, EventState.EventStatus.Initial)]
+        [InlineData(GameModes.Forge, EventState.EventStatus.InProgress)]
+        [InlineData(GameModes.Gauntlet, EventState.EventStatus.InProgress)]
+        [InlineData(GameModes.Event, EventState.EventStatus.Available)]
+        public void OtherwiseTheModeOpensOnTheEventsScene(GameModes mode, EventState.EventStatus status)
+        {
+            launch(mode, status);
+
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Events, 5f));
+            Assert.Equal(mode, ContextObjectUtil.GetContextObjectByComponent<GameMode>(GoToEvents.ContextName).Mode);
+        }
+
+        [Fact]
+        public void AModeThatIsNoEventHasNoLaunchCommand()
+        {
+            Assert.Null(CommonCommandsUtil.GenerateCommandForLaunchingGameMode(GameModes.Ranked, new ModeState(EventState.EventStatus.Initial)));
+        }
+
+        [Fact]
+        public void AGauntletBeingJoinedAsksForADeckThenStartsTheRunWithIt()
+        {
+            launch(GameModes.Gauntlet, EventState.EventStatus.Registering);
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.GameDeckSelect, 5f));
+            Assert.Equal(GameModes.Gauntlet, ContextObjectUtil.GetContextObjectByComponent<GameMode>(SelectDeck.ContextName).Mode);
+
+            // the deck select screen's part: the player's pick
+            ContextObjectUtil.GetContextObjectByComponent<SelectedTotem>(SelectDeck.ContextName).Totem = new ArchetypeID(TotemGuid);
+            var selected = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
+            selected.Deck = new DeckComponent(new DeckID(DeckGuid), "Embers", new Dictionary<string, Pile>(), null, new MutableAttributes());
+            selected.SelectionMade = true;
+
+            string json = null;
+            Assert.True(EngineLoop.RunUntil(() => session.TryTakeOutgoing(out json), 5f));
+            var sent = JObject.Parse(json);
+            Assert.Equal("SurvivalModeStart", (string)sent["type"]);
+            Assert.Equal(DeckGuid, (string)sent["deck"]);
+            Assert.Equal(TotemGuid, (string)sent["totemID"]);
+        }
+    }
+}
