@@ -91,6 +91,16 @@ namespace Phoenix.Tests.Login
         }
 
         [Fact]
+        public void APlayerStillInAGameIsSentToReconnect()
+        {
+            var screen = GameObject.Find("LoginUI");
+            EngineLoop.Frame();
+            Player.LoginScreen.LogIn(screen, "dave", "diver");
+            Assert.True(leftTheLoginScreen());
+            Assert.Equal(PhxScenes.Reconnect.GetSceneNameForPhxScene(), SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
         public void AWrongPasswordShowsTheServersReasonAndAnEmptyFieldDoesNothing()
         {
             var screen = GameObject.Find("LoginUI");
