@@ -137,5 +137,32 @@ namespace Phoenix.Tests.Start
             Assert.False(bux.activeSelf);
             Assert.Null(Get(image, "renderedReward"));
         }
+
+        [Fact]
+        public void EachCompletedAchievementOfAGameIsToastedOneAfterTheOther()
+        {
+            session.Initialize(wargSession);
+            wargSession.Receive(List);
+            EngineLoop.Frame();
+            var toastView = new GameObject("AchievementToastView");
+            toastView.AddComponent<SubscriptionProvider>();
+            toastView.SetActive(false);
+            var toaster = new GameObject("AchievementToast");
+            var instantiator = toaster.AddComponent<core.util.instantiation.StaggeredInstantiator>();
+            Set(instantiator, "prefab", toastView);
+            toaster.AddComponent<AchievementToast>();
+
+            Run(new phoenix.rewards.commands.ShowAchievementToast(new System.Collections.Generic.List<phoenix.achievements.messages.AchievementDelta>
+            {
+                new phoenix.achievements.messages.AchievementDelta { achievementID = new AchievementID("a.first"), name = "AchievementComplete" },
+                new phoenix.achievements.messages.AchievementDelta { achievementID = new AchievementID("a.quest"), name = "DailyQuestProgressed" },
+                new phoenix.achievements.messages.AchievementDelta { achievementID = new AchievementID("a.collector"), name = "AchievementComplete" },
+            }));
+            EngineLoop.Frame();
+            Assert.Equal(1, toaster.transform.childCount);
+            Assert.Equal("a.first.name", toaster.transform.GetChild(0).GetComponent<SubscriptionProvider>().Data.GetOne<AchievementComponent>().Name.ID);
+            EngineLoop.RunUntil(() => toaster.transform.childCount == 2, 2f);
+            Assert.Equal("a.collector.name", toaster.transform.GetChild(1).GetComponent<SubscriptionProvider>().Data.GetOne<AchievementComponent>().Name.ID);
+        }
     }
 }

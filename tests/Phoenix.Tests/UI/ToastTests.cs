@@ -71,5 +71,43 @@ namespace Phoenix.Tests.UI
             Assert.True(EngineLoop.RunUntil(() => toast.Completed));
             Assert.Equal(0, parent.childCount);
         }
+
+        [Fact]
+        public void AWinStreakToastShowsTheStreaksChestsAndChecksTheWinsSoFar()
+        {
+            var assets = new GameObject("assets");
+            assets.SetActive(false);
+            var prefab = new GameObject("StreakToast");
+            prefab.transform.SetParent(assets.transform, false);
+            var provider = prefab.AddComponent<SubscriptionProvider>();
+            var renderer = prefab.AddComponent<phoenix.StreakRenderer>();
+            var chests = new SubscriptionProvider[3];
+            var checks = new Animator[3];
+            for (int i = 0; i < 3; i++)
+            {
+                chests[i] = Child<SubscriptionProvider>(prefab, "Chest" + i);
+                checks[i] = Child<Animator>(prefab, "Check" + i);
+            }
+            Set(renderer, "winRenderers", chests);
+            Set(renderer, "checkAnimator", checks);
+            var streaks = Create<phoenix.StreakToaster>();
+            Set(streaks, "prefab", provider);
+
+            streaks.Show(new phoenix.match.notifications.PhoenixGameCompleted
+            {
+                GameType = "Versus",
+                StreakData = new phoenix.match.messages.RankedModeStreakData { CurrentProgress = 2, StreakConfiguration = new System.Collections.Generic.List<string> { "Bronze", "Silver", "PhoenixBux" } },
+            });
+            Frames(2);
+
+            var toast = streaks.transform.GetChild(0);
+            Assert.Equal(new solnerex.core.localization.LocalizableText("toaster.rankedwin.title").DisplayText, toast.GetComponent<SubscriptionProvider>().Data.GetOne<LocalizedDescription>().Description);
+            var shown = toast.GetComponentsInChildren<SubscriptionProvider>().Skip(1).Select(c => c.Data.GetOne<BasicImage>().ImageName).ToArray();
+            Assert.Equal(new[] { "reward-chest-bronze", "reward-chest-silver", "reward-chest-entitlement" }, shown);
+            var marks = toast.GetComponentsInChildren<Animator>();
+            Assert.False(marks[0].GetBool("CheckMarkOn"));
+            Assert.True(marks[1].GetBool("CheckMarkOn"));
+            Assert.False(marks[2].GetBool("CheckMarkOn"));
+        }
     }
 }
