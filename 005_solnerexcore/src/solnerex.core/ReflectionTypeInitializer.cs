@@ -43,8 +43,10 @@ namespace solnerex.core
                             var messageType = constructor.GetParameters()[0].ParameterType;
                             if (!messages.ContainsKey(messageType) || message.IsOverride) messages[messageType] = constructor;
                         }
-                        var sequence = constructor.GetCustomAttribute<SequenceCommandConstructorAttribute>();
-                        if (sequence != null) sequences[sequence.Name] = constructor;
+                        foreach (var sequence in constructor.GetCustomAttributes<SequenceCommandConstructorAttribute>())
+                        {
+                            sequences[sequence.Name] = constructor;
+                        }
                     }
                 }
                 messageCommands = messages;

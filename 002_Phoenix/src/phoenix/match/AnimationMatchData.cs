@@ -1,4 +1,5 @@
 using phoenix.data;
+using phoenix.match;
 using phoenix.match.targeting.stack;
 using solnerex.core;
 using solnerex.core.match;
@@ -10,6 +11,7 @@ public class AnimationMatchData : MonoBehaviour
 {
     private GameID gameID;
     private PhoenixEntities entities;
+    private AttackEffects attackEffects;
 
     public GameID GameID { get { return gameID ?? match.GameID; } }
 
@@ -19,6 +21,12 @@ public class AnimationMatchData : MonoBehaviour
 
     /// The abilities on the stack as the animations show them.
     public StackEffects StackEffects { get; } = new StackEffects();
+
+    /// The attacks and blocks as the animations show them, over the entities shown.
+    public AttackEffects AttackEffects
+    {
+        get { return attackEffects ?? (attackEffects = new AttackEffects(Entities)); }
+    }
 
     /// Whether the local player only watches the game.
     public bool Observing { get { return match.IsObserving; } }
@@ -40,5 +48,6 @@ public class AnimationMatchData : MonoBehaviour
     {
         this.gameID = gameID;
         this.entities = entities;
+        attackEffects = null;
     }
 }

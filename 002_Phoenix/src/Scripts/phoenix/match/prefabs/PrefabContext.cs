@@ -19,6 +19,13 @@ namespace phoenix.match.prefabs
 
         public IEnumerable<string> PrefabTags { get; private set; }
 
+        public ICollection<string> Tags { get { return (List<string>)PrefabTags; } }
+
+        public PrefabContext WithTags(params string[] tags)
+        {
+            return new PrefabContext(PrefabTags.Concat(tags));
+        }
+
         public PrefabContext WithPlatformContext()
         {
             return new PrefabContext(PrefabTags.Concat(new[] { Application.platform.ToString() }));

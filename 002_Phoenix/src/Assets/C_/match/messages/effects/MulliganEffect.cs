@@ -1,5 +1,4 @@
 using solnerex.core.match;
-using solnerex.core.messages;
 using JsonFx.Json;
 
 namespace phoenix.match.messages.effects

@@ -1,7 +1,6 @@
 using phoenix.match.messages.effects;
 using System.Collections;
 using System.Collections.Generic;
-using solnerex.core.logging.messages;
 
 namespace phoenix.match.commands.message.effects
 {

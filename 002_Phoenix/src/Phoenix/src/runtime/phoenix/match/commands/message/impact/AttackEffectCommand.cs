@@ -3,10 +3,7 @@ using solnerex.core.match;
 using solnerex.core.match.commands;
 using System.Collections;
 using UnityEngine;
-using phoenix.match.commands.logic;
 using solnerex.core.commands;
-using solnerex.core.match.abilityAction;
-using solnerex.core.effect;
 using phoenix.match.messages.effects;
 using solnerex.core.match.effects;
 

@@ -1,6 +1,5 @@
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.effect;
 using solnerex.core.match;
 using solnerex.core.match.commands;
 using solnerex.core.match.effects;
