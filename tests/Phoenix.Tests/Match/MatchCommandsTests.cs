@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using phoenix.attributes;
+using phoenix.data;
+using phoenix.match;
+using phoenix.match.delorean;
+using phoenix.match.prefabs;
+using solnerex.core;
+using solnerex.core.account;
+using solnerex.core.attributes;
+using solnerex.core.commands;
+using solnerex.core.match;
+using solnerex.core.match.data;
+using solnerex.core.match.messages;
+using solnerex.core.match.selection;
+using solnerex.core.match.sequence;
+using solnerex.core.session;
+using solnerex.core.wargServer;
+using UnityEngine;
+using Xunit;
+
+namespace Phoenix.Tests.Match
+{
+    /// Server game messages received by the session become the commands their [MessageCommandConstructor]s (and the
+    /// server's named sequences) build, which change the match as the animations show it.
+    public class MatchCommandsTests : TestEngine
+    {
+        readonly AsyncWargSession session = new AsyncWargSession();
+        readonly MatchQueues queues;
+        readonly AnimationMatchData animated;
+        static readonly GameID g1 = new GameID("g1");
+
+        const string state = ",\"playerAccounts\":[\"2002\",\"1001\"],\"entities\":[{\"entityID\":1,\"attributes\":[{\"name\":190,\"value\":\"MainPhase\"}]}," +
+                             "{\"entityID\":2,\"parentID\":1,\"owningPlayerID\":\"1001\"},{\"entityID\":3,\"parentID\":1,\"owningPlayerID\":\"2002\"}," +
+                             "{\"entityID\":4,\"parentID\":2,\"owningPlayerID\":\"1001\"},{\"entityID\":5,\"parentID\":3,\"owningPlayerID\":\"2002\"}," +
+                             "{\"entityID\":6,\"parentID\":2,\"owningPlayerID\":\"1001\"}]";
+
+        public MatchCommandsTests()
+        {
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            var provider = Create<SessionProvider>();
+            provider.gameObject.AddComponent<SessionOptions>();
+            provider.Initialize(session);
+            Create<CommandExecutor>();
+            var accounts = Create<AccountProvider>();
+            accounts.SetFactory(new PhoenixAccount());
+            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            Create<Selection>();
+            Create<EntitiesProvider>();
+            Create<CommandParser>();
+            Create<CurrentMatch>();
+            queues = Create<MatchQueues>();
+            animated = Create<AnimationMatchData>();
+            EngineLoop.Frame();
+
+            receive("MatchFound", ",\"gameOptions\":{\"gameHandler\":\"PhoenixVersus\"}");
+            EngineLoop.Frame();
+            receive("SerializedGameState", state);
+            var timeline = queues.GetSelectionTimeline();
+            timeline.Initialize((SerializedGameState)next());
+            animated.Initialize(g1, timeline.Entities);
+        }
+
+        void receive(string type, string fields)
+        {
+            session.Receive("{\"type\":\"" + type + "\",\"gameID\":\"g1\"" + fields + "}");
+            EngineLoop.Frame();
+        }
+
+        IGameMessage next()
+        {
+            IGameMessage message;
+            Assert.True(queues.Dequeue(g1, out message));
+            return message;
+        }
+
+        /// The command built from the effect the server played next.
+        Command effectPlayed(string effect)
+        {
+            receive("EffectPlayed", ",\"effectMessage\":" + effect);
+            var command = ReflectionTypeInitializer.CreateMessageCommand(((EffectPlayed)next()).EffectMessage);
+            Assert.NotNull(command);
+            return command;
+        }
+
+        static EntityID id(int value) { return new EntityID(value); }
+
+        [Fact]
+        public void AttacksAreShownSwappedAndClearedAsTheServerPlaysThem()
+        {
+            Run(effectPlayed("{\"type\":\"AttackEffect\",\"attackerID\":4,\"defenderID\":5}"));
+            Assert.True(animated.AttackEffects.IsAttacking(id(4)));
+            Assert.Equal(id(5), animated.AttackEffects.GetFirstDefenderByAttacker(id(4)));
+
+            Run(effectPlayed("{\"type\":\"SwapAttackerEffect\",\"oldAttackerID\":4,\"newAttackerID\":6}"));
+            Assert.False(animated.AttackEffects.IsAttacking(id(4)));
+            Assert.Equal(id(5), animated.AttackEffects.GetFirstDefenderByAttacker(id(6)));
+
+            Run(effectPlayed("{\"type\":\"ClearAttackEffect\",\"attackerID\":6,\"defenderID\":5}"));
+            Assert.True(EngineLoop.RunUntil(() => !animated.AttackEffects.HasAttackers(), 1f));
+        }
+
+        [Fact]
+        public void AHealSequenceRunsItsDelayUnlessReplayed()
+        {
+            var delay = effectPlayed("{\"type\":\"AnimationDelayEffect\",\"duration\":0.5}");
+            var heal = ReflectionTypeInitializer.CreateSequenceCommand("Heal", new SequenceID("s1"), "Heal", new List<Command> { delay });
+            var started = Time.time;
+            Run(heal);
+            Assert.True(delay.Completed);
+            Assert.True(Time.time - started >= 0.5f);
+
+            var replayed = effectPlayed("{\"type\":\"AnimationDelayEffect\",\"duration\":5}");
+            var lifesteal = (IObserveContext)ReflectionTypeInitializer.CreateSequenceCommand("LifestealSequence", new SequenceID("s2"), "LifestealSequence", new List<Command> { replayed });
+            lifesteal.SetContext(new PrefabContext("Replay"));
+            started = Time.time;
+            Run((Command)lifesteal);
+            Assert.True(replayed.Completed);
+            Assert.True(Time.time - started < 0.5f);
+        }
+    }
+}
