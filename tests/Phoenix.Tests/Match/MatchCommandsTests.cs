@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using phoenix.attributes;
 using phoenix.data;
 using phoenix.match;
+using phoenix.match.data;
 using phoenix.match.delorean;
+using phoenix.match.delorean.tardis;
 using phoenix.match.prefabs;
 using solnerex.core;
 using solnerex.core.account;
@@ -12,6 +14,7 @@ using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
 using solnerex.core.match.selection;
+using solnerex.core.match.selection.messages;
 using solnerex.core.match.sequence;
 using solnerex.core.session;
 using solnerex.core.wargServer;
@@ -117,5 +120,29 @@ namespace Phoenix.Tests.Match
             Assert.True(replayed.Completed);
             Assert.True(Time.time - started < 0.5f);
         }
+    
+        [Fact]
+        public void TheServersOfferStandsUntilItsSelectionFinishedAndCancelsAReplay()
+        {
+            var selection = Selection.Get();
+            var replay = Create<ReplayState>();
+            replay.Replaying = true;
+
+            receive("PhoenixSideboardSelectionRequired", ",\"counter\":3");
+            var offer = (SelectionMessage)next();
+            Run(SelectionFactory.Instance.GetCommand(offer));
+            Assert.Same(offer, selection.OfferMessage);
+            replay.SelectionMessage = offer;
+
+            receive("SelectionFinished", "");
+            selection.CurrentOffer = new SideboardOffer();
+            Run(SelectionFactory.Instance.GetCommand((SelectionFinished)next()));
+            Assert.Null(selection.OfferMessage);
+            Assert.Null(selection.CurrentOffer);
+            Assert.True(replay.Canceled);
+            Assert.Null(replay.SelectionMessage);
+        }
+
+        class SideboardOffer : ISelectionRoot { public void Advance() {} }
     }
 }

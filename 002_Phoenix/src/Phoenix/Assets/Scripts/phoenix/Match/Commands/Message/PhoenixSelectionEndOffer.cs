@@ -1,7 +1,9 @@
+using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.ids;
 using solnerex.core.match.selection;
+using solnerex.core.match.selection.messages;
 using phoenix.data;
 using phoenix.match.data;
 using System.Collections;
