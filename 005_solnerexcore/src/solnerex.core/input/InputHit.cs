@@ -7,5 +7,11 @@ namespace solnerex.core.input
     public struct InputHit
     {
         public IList<Transform> Transforms;
+
+        /// Whether the pointer is over the transform's bounds.
+        public bool Contains(Transform transform)
+        {
+            return Transforms != null && Transforms.Contains(transform);
+        }
     }
 }

@@ -81,6 +81,12 @@ namespace solnerex.core.input
             }
         }
 
+        /// Whether the mouse pointer is over the transform's bounds (never on a touch screen).
+        public bool IsMouseOver(Transform transform)
+        {
+            return Cursor.HasValue && Cursor.Value.Hit.HasValue && Cursor.Value.Hit.Value.Contains(transform);
+        }
+
         public static InputManager Find()
         {
             return Finder.FindOrThrow<InputManager>();

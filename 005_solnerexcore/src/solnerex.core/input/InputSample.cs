@@ -8,5 +8,8 @@ namespace solnerex.core.input
         public Vector2 Position;
 
         public InputHit? Hit;
+
+        /// When it was sampled, in Time.unscaledTime.
+        public float UnscaledTime;
     }
 }

@@ -14,7 +14,7 @@ namespace solnerex.core.input
                 .OrderBy(b => b.Bounds.center.z)
                 .Select(b => b.transform)
                 .ToList();
-            return new InputSample { Position = position, Hit = hits.Count > 0 ? new InputHit { Transforms = hits } : (InputHit?)null };
+            return new InputSample { Position = position, UnscaledTime = Time.unscaledTime, Hit = hits.Count > 0 ? new InputHit { Transforms = hits } : (InputHit?)null };
         }
     }
 }

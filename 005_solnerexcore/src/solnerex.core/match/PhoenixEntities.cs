@@ -47,10 +47,11 @@ namespace solnerex.core.match
             return created;
         }
 
-        /// The playmat holds the state of the turn.
+        /// The playmat holds the state of the turn; the other entities, who controls them.
         protected override void composed(EntityComponent entity, EntityID parentID)
         {
             if (parentID == null) entity.Composition.Add(new phoenix.match.data.PlaymatData());
+            else entity.Composition.Add(new phoenix.data.Cards.EntityInPlayData());
         }
     }
 }

@@ -6,6 +6,7 @@ using solnerex.core.input.drag;
 using phoenix.layout;
 using phoenix.packs;
 using phoenix.util;
+using InputUtil = phoenix.util.InputUtil;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using solnerex.core.input;
+using solnerex.core.video;
 
 namespace phoenix.util
 {

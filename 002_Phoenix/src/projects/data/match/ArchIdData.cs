@@ -2,7 +2,6 @@ using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using phoenix.attributes;
-using phoenix.messaging;
 
 namespace phoenix.match
 {

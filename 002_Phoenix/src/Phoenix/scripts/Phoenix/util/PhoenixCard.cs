@@ -4,6 +4,7 @@ using solnerex.core.data.composition;
 using solnerex.core.match;
 using phoenix.data.Cards;
 using phoenix.match;
+using CommerceData = phoenix.commerce.commands.SingleCommerceData;
 using UnityEngine;
 
 namespace phoenix.util

@@ -2,6 +2,7 @@ using UnityEngine;
 using phoenix.match.clickanddrag;
 using phoenix.match.selection.input.states;
 using solnerex.core;
+using solnerex.core.video;
 
 
 namespace phoenix.match.selection.input

@@ -4,6 +4,7 @@ using solnerex.core.input;
 using solnerex.core.input.compositeModule;
 using solnerex.core.input.drag;
 using phoenix.util;
+using InputUtil = phoenix.util.InputUtil;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

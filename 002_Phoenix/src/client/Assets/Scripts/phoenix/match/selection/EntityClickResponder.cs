@@ -14,6 +14,7 @@ namespace phoenix.match.selection
     using solnerex.core.eventTriggers.clientTriggers;
     using solnerex.core.ids;
     using solnerex.core.input;
+    using solnerex.core.video;
     using solnerex.core.input.click;
     using solnerex.core.match;
     using solnerex.core.match.selection;
