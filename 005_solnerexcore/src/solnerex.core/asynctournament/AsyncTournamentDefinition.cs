@@ -28,6 +28,9 @@ namespace solnerex.core.asynctournament
         [JsonName("cancelled")]
         public bool Cancelled;
 
+        [JsonName("run")]
+        public AsyncTournamentRun Run = new AsyncTournamentRun();
+
         [JsonIgnore]
         public WargTime PreviewTime { get { return WargTime.FromMilliseconds(PreviewMillis); } }
 

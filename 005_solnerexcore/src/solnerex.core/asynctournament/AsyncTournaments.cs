@@ -10,5 +10,9 @@ namespace solnerex.core.asynctournament
     {
         [JsonName("tournaments")]
         public List<AsyncTournamentDefinition> Tournaments = new List<AsyncTournamentDefinition>();
+
+        /// The player's progress in the tournaments entered.
+        [JsonName("progress")]
+        public List<AsyncTournamentProgress> Progress = new List<AsyncTournamentProgress>();
     }
 }

@@ -9,6 +9,7 @@ namespace solnerex.core.asynctournament
     public class AsyncTournamentsProvider : MonoBehaviour
     {
         private readonly Dictionary<TournamentID, AsyncTournamentDefinition> definitions = new Dictionary<TournamentID, AsyncTournamentDefinition>();
+        private readonly Dictionary<TournamentID, AsyncTournamentProgress> progress = new Dictionary<TournamentID, AsyncTournamentProgress>();
         private SessionProvider session;
 
         private void Start()
@@ -36,12 +37,31 @@ namespace solnerex.core.asynctournament
             return definition.StateAt(session.Session.ServerTimeNow());
         }
 
+        /// The player's progress in the tournament, or null if the server sent none.
+        public AsyncTournamentProgress GetTournamentProgress(TournamentID id)
+        {
+            AsyncTournamentProgress found;
+            return id != null && progress.TryGetValue(id, out found) ? found : null;
+        }
+
+        /// Whether the player has entered the tournament.
+        public bool IsParticipating(TournamentID id)
+        {
+            var found = GetTournamentProgress(id);
+            return found != null && found.EntryID != null;
+        }
+
         private void received(AsyncTournaments message)
         {
             definitions.Clear();
             foreach (var definition in message.Tournaments)
             {
                 definitions[definition.ID] = definition;
+            }
+            progress.Clear();
+            foreach (var entry in message.Progress)
+            {
+                progress[entry.TournamentID] = entry;
             }
         }
     }

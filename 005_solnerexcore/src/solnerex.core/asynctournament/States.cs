@@ -8,6 +8,14 @@ namespace solnerex.core.asynctournament
         Open,
         EntryClosed,
         Resolved,
-        Cancelled
+        Cancelled,
+
+        // The names the older tournament screens give the same states.
+        PENDING = Hidden,
+        ACTIVE = Preview,
+        RUNOPEN = Open,
+        RESOLUTION = EntryClosed,
+        DISAPPEARING = Resolved,
+        ENDED = Cancelled
     }
 }
