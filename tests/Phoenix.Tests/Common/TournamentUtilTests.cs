@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using phoenix.tournament.data;
 using phoenix.util;
 using solnerex.core.asynctournament;
 using solnerex.core.session;
@@ -77,6 +78,19 @@ namespace Phoenix.Tests.Common
             Assert.True(PhoenixTournamentUtil.AreRunPrizesAvailable(open, entered));
             Assert.False(PhoenixTournamentUtil.AreRunPrizesAvailable(open, tournaments.GetTournamentProgress(new TournamentID("u"))));
             Assert.False(PhoenixTournamentUtil.AreRunPrizesAvailable(open, null));
+        }
+
+        [Fact]
+        public void LeaderboardRewardsAreAvailableForAnUnclaimedRankInTheTable()
+        {
+            var tournament = JsonFx.Json.JsonReader.Deserialize<AsyncTournamentDefinition>(
+                "{\"id\":\"t\",\"leaderboard\":{\"winValue\":3,\"prizeTable\":[{\"start\":1,\"end\":10},{\"start\":50,\"end\":-1}]}}");
+
+            Assert.True(new TournamentLeaderboardData(tournament, 4).HaveLeaderboardRewardsAvailable);
+            Assert.False(new TournamentLeaderboardData(tournament, 20).HaveLeaderboardRewardsAvailable);
+            Assert.True(new TournamentLeaderboardData(tournament, 500).HaveLeaderboardRewardsAvailable);
+            Assert.False(new TournamentLeaderboardData(tournament, 4, true).HaveLeaderboardRewardsAvailable);
+            Assert.False(new TournamentLeaderboardData(tournament).HaveLeaderboardRewardsAvailable);
         }
     }
 }

@@ -31,6 +31,13 @@ namespace solnerex.core.asynctournament
         [JsonName("run")]
         public AsyncTournamentRun Run = new AsyncTournamentRun();
 
+        [JsonName("leaderboard")]
+        public AsyncTournamentLeaderboard Leaderboard = new AsyncTournamentLeaderboard();
+
+        /// How many runs a player may make; -1 for no limit.
+        [JsonName("maxRuns")]
+        public int MaxRuns = -1;
+
         [JsonIgnore]
         public WargTime PreviewTime { get { return WargTime.FromMilliseconds(PreviewMillis); } }
 
