@@ -61,7 +61,6 @@ namespace phoenix.advancedCampaign
         void setupContentStateDisplay()
         {
             var provider = Finder.FindOrThrow<AdvancedCampaignProvider>();
-            var advCampaign = model.GetOne<AdvancedCampaignData>();
             var advCampaignVisuals = model.GetOne<CampaignData>();
             var product = model.GetOne<ProductData>();
             var nodeData = model.GetOne<AdvancedCampaignNodeData>();

@@ -60,7 +60,7 @@ namespace phoenix.campaign
 
         public override string ToString()
         {
-            return string.Format("CampaignNodesData - Nodes \n({0})\n]", StringUtil.JoinString(Nodes[SelectedNodesColor], "\n"));
+            return string.Format("CampaignNodesData - Nodes \n({0})\n]", solnerex.core.util.StringUtil.JoinString(Nodes[SelectedNodesColor], "\n"));
         }
     }
 }

@@ -9,8 +9,12 @@ namespace solnerex.core.data.providers
     {
         protected readonly Dictionary<TKey, TValue> writableAll = new Dictionary<TKey, TValue>();
         private bool initialized;
+        private ReadOnlyVersionedMap<TKey, TValue> all;
 
-        public IDictionary<TKey, TValue> All { get { return writableAll; } }
+        public ReadOnlyVersionedMap<TKey, TValue> All
+        {
+            get { return all ?? (all = new ReadOnlyVersionedMap<TKey, TValue>(writableAll, this)); }
+        }
 
         public ulong Version { get; private set; }
 
