@@ -48,7 +48,7 @@ namespace Phoenix.Tests.Campaign
             var campaigns = Create<AdvancedCampaignProvider>();
             foreach (var kept in Object.FindObjectsOfType<MonoBehaviour>()) Object.DontDestroyOnLoad(kept.gameObject);
             EngineLoop.Frame();
-            campaigns.All[Campaign] = new DataComposition(nodes);
+            MapProviders.Put(campaigns, Campaign, new DataComposition(nodes));
         }
 
         /// A node as the server's MicroCampaignStatus tells it; it replaces the older copy, as the provider does.

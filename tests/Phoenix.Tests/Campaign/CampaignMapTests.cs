@@ -1,0 +1,186 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using phoenix.advancedCampaign;
+using phoenix.advancedCampaign.command;
+using phoenix.advancedCampaign.data;
+using phoenix.advancedCampaign.messages;
+using phoenix.advancedCampaign.subscribers;
+using phoenix.attributes;
+using phoenix.campaign;
+using phoenix.campaign.data;
+using phoenix.command;
+using phoenix.data;
+using phoenix.data.context;
+using phoenix.matchmaking;
+using phoenix.notifications;
+using Phoenix.Tests.UI;
+using solnerex.core.account;
+using solnerex.core.archetypes;
+using solnerex.core.attributes;
+using solnerex.core.commands;
+using solnerex.core.data;
+using solnerex.core.data.composition;
+using solnerex.core.match;
+using solnerex.core.match.data;
+using solnerex.core.match.selection;
+using solnerex.core.matchmaking;
+using solnerex.core.session;
+using solnerex.core.ui;
+using solnerex.core.wargServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Phoenix.Tests.Campaign
+{
+    /// The campaign map: the node instantiator (one node view a visible node of the selected chapter), the play button
+    /// (a node's game asked of the server), and the validators that follow the intro campaigns' progress.
+    public class CampaignMapTests : UiTest
+    {
+        static readonly CampaignID Tutorial = new CampaignID("cb52ce9a-86f2-4840-a82a-35444d73bd23");
+        const string N1 = "7d1e0000-0000-4000-8000-000000000001", N2 = "7d1e0000-0000-4000-8000-000000000002",
+            N3 = "7d1e0000-0000-4000-8000-000000000003", N4 = "7d1e0000-0000-4000-8000-000000000004";
+
+        readonly AsyncWargSession session = new AsyncWargSession();
+        readonly AdvancedCampaignNodeData nodes = new AdvancedCampaignNodeData();
+        readonly AdvancedCampaignProvider campaigns;
+
+        public CampaignMapTests()
+        {
+            ContextObjectUtil.RemoveAllContexts();
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            var provider = Create<SessionProvider>();
+            provider.gameObject.AddComponent<SessionOptions>();
+            provider.Initialize(session);
+            Create<CommandExecutor>();
+            var accounts = Create<AccountProvider>();
+            accounts.SetFactory(new PhoenixAccount());
+            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            Create<Archetypes>();
+            Create<PhoenixNotificationProvider>();
+            Create<MatchmakingProvider>().SetSource(new PhoenixMatchmaking(provider));
+            Create<Selection>();
+            Create<EntitiesProvider>();
+            Create<CommandParser>();
+            Create<CurrentMatch>();
+            campaigns = Create<AdvancedCampaignProvider>();
+            foreach (var kept in Object.FindObjectsOfType<MonoBehaviour>()) Object.DontDestroyOnLoad(kept.gameObject);
+            EngineLoop.Frame();
+            MapProviders.Put(campaigns, Tutorial, new DataComposition(nodes));
+            while (session.TryTakeOutgoing(out _)) { }
+        }
+
+        void status(string id, string status, int chapter, int index, bool invisible = false)
+        {
+            var node = JsonFx.Json.JsonReader.Deserialize<MicroCampaignDisplayNodeData>(
+                "{\"id\":\"" + id + "\",\"status\":\"" + status + "\",\"attributes\":[{\"name\":230,\"value\":\"" + Tutorial +
+                "\"},{\"name\":179,\"value\":" + chapter + "},{\"name\":181,\"value\":" + index + "},{\"name\":167,\"value\":" +
+                (invisible ? "true" : "false") + "}]}");
+            nodes.RemoveMatchingNode(node);
+            nodes.AddNode(node);
+        }
+
+        DataComposition find(int chapter, string id)
+        {
+            return nodes.GetNodesForChapter(chapter).First(n => n.GetOne<NodeData>().Node == new CampaignID(id));
+        }
+
+        /// The campaign screen's data, as CurrentCampaignStateProvider builds it: the campaign, its chapter and node selection.
+        DataComposition map(int chapter, DataComposition node)
+        {
+            var data = new DataComposition(nodes);
+            data.Add(new SelectedData<int>(chapter));
+            data.Add(new SelectedData(node));
+            return data;
+        }
+
+        JObject sent(string type)
+        {
+            string json;
+            while (session.TryTakeOutgoing(out json))
+            {
+                var msg = JObject.Parse(json);
+                if ((string)msg["type"] == type) return msg;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void TheMapShowsAViewForEachVisibleNodeOfTheSelectedChapter()
+        {
+            status(N1, "Complete", 0, 1);
+            status(N2, "Available", 0, 2);
+            status(N4, "Hidden", 0, 3, invisible: true);
+            status(N3, "Locked", 1, 1);
+            var data = map(0, find(0, N2));
+
+            var prefab = new GameObject("node").AddComponent<SubscriptionProvider>();
+            var screen = Create<SubscriptionProvider>("map");
+            Set(screen.gameObject.AddComponent<AdvancedCampaignNodeInstantiator>(), "defaultNodePrefab", prefab);
+            screen.Data = data;
+            EngineLoop.Frame();
+
+            var shown = screen.GetComponentsInChildren<SubscriptionProvider>().Where(p => p != screen).ToList();
+            Assert.Equal(new[] { find(0, N1), find(0, N2) }, shown.Select(p => p.Data));
+            Assert.True(find(0, N2).Has<SeenCampaignNodesData>());
+
+            data.GetOne<SelectedData<int>>().Selected = 1;
+            EngineLoop.Frame();
+            shown = screen.GetComponentsInChildren<SubscriptionProvider>().Where(p => p != screen).ToList();
+            Assert.Equal(new[] { find(1, N3) }, shown.Select(p => p.Data));
+        }
+
+        [Fact]
+        public void ANodesPlayButtonAsksTheServerForItsGameAndWaitsWhileMatchmaking()
+        {
+            status(N1, "Complete", 0, 1);
+            status(N2, "Available", 0, 2);
+            SceneManager.LoadScene("AdvancedCampaign");
+            EngineLoop.Frame();
+            CommandUtil.Execute(new CreateAdvancedCampaignContext(Tutorial));
+            EngineLoop.Frame();
+            var context = ContextObjectUtil.GetContextObjectByComponent<AdvancedCampaignContext>("AdvancedCampaignContext");
+
+            var screen = Create<SubscriptionProvider>("map");
+            var button = screen.gameObject.AddComponent<AdvancedCampaignPlayButton>();
+            var gameLabel = new GameObject("game");
+            var movieLabel = new GameObject("movie");
+            Set(button, "playGameLabel", gameLabel);
+            Set(button, "playCinematicLabel", movieLabel);
+            screen.Data = map(0, find(0, N2));
+            EngineLoop.Frame();
+            Assert.True(gameLabel.activeSelf);
+            Assert.False(movieLabel.activeSelf);
+            Assert.True(((ISelectableValidator)button).Validate());
+
+            button.PlayGame();
+            Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<MatchmakingProvider>().Current != null, 2f));
+            var request = sent("MicroCampaignPlayGame");
+            Assert.NotNull(request);
+            Assert.Equal(Tutorial.ToString(), (string)request["campaignID"]);
+            Assert.Equal(N2, (string)request["gameToPlay"]);
+            Assert.Equal(0, context.LastPlayedChapter);
+            Assert.Same(find(0, N2), context.LastPlayedNode);
+            Assert.False(((ISelectableValidator)button).Validate());
+        }
+
+        [Fact]
+        public void ButtonsGatedOnTheIntroCampaignsFollowTheirProgress()
+        {
+            status(N1, "Complete", 0, 1);
+            status(N2, "Available", 0, 2);
+            var during = new GameObject("during").AddComponent<SetStatusFromInCampaign>();
+            Set(during, "statusToSet", true);
+            Set(during, "defaultState", false);
+            EngineLoop.Frame();
+            Assert.True(((ISelectableValidator)during).Validate());
+
+            status(N2, "Complete", 0, 2);
+            var after = new GameObject("after").AddComponent<SetStatusFromInCampaign>();
+            Set(after, "statusToSet", true);
+            Set(after, "defaultState", false);
+            EngineLoop.Frame();
+            Assert.False(((ISelectableValidator)after).Validate());
+        }
+    }
+}
