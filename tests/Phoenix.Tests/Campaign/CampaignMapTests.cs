@@ -11,6 +11,7 @@ using phoenix.campaign.data;
 using phoenix.command;
 using phoenix.data;
 using phoenix.data.context;
+using phoenix.enums;
 using phoenix.matchmaking;
 using phoenix.notifications;
 using Phoenix.Tests.UI;
@@ -181,6 +182,38 @@ namespace Phoenix.Tests.Campaign
             Set(after, "defaultState", false);
             EngineLoop.Frame();
             Assert.False(((ISelectableValidator)after).Validate());
+        }
+        [Fact]
+        public void ACampaignItemIsLockedUntilItsPrerequisiteIsCompleteThenPlayableThenShowsItsCompletion()
+        {
+            var second = new CampaignID("c0000000-0000-4000-8000-000000000002");
+            var attributes = new MutableAttributes();
+            attributes.Update(new IAttribute[]
+            {
+                new ReadOnlyAttribute<CampaignID>(PhoenixAttributes.MicroCampaignParent.Key, second, second, null),
+                new ReadOnlyAttribute<CampaignID>(PhoenixAttributes.PlayableWhenCampaignCompleted.Key, Tutorial, Tutorial, null),
+            });
+            var tutorialProgress = new AdvancedCampaignProgressData(CampaignProgressStatus.InProgress);
+            campaigns.All[Tutorial].Add(tutorialProgress);
+            var progress = new AdvancedCampaignProgressData(CampaignProgressStatus.InProgress);
+            var completion = new AdvancedCampaignAnimateCompletionData(second.ToString());
+            var item = Create<SubscriptionProvider>("item");
+            var animator = item.gameObject.AddComponent<Animator>();
+            item.gameObject.AddComponent<SetupAdvancedCampaignItemAnimator>();
+            item.Data = new DataComposition(new CampaignData(attributes), new ProductData(attributes, new ArchetypeID(second.ToString())),
+                new AdvancedCampaignNodeData(), progress, completion);
+            EngineLoop.Frame();
+            Assert.True(animator.GetBool("ContentState_Locked"));
+            Assert.False(animator.GetBool("ContentState_Play"));
+            Assert.True(animator.GetBool("CompletedState_Incomplete"));
+
+            tutorialProgress.Status = CampaignProgressStatus.Completed;
+            completion.AnimateCompletion = true;
+            progress.Status = CampaignProgressStatus.Completed;
+            EngineLoop.Frame();
+            Assert.True(animator.GetBool("ContentState_Play"));
+            Assert.True(animator.GetBool("CompletedState_Completing"));
+            Assert.False(animator.GetBool("CompletedState_Complete"));
         }
     }
 }
