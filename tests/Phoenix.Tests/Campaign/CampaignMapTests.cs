@@ -215,5 +215,34 @@ namespace Phoenix.Tests.Campaign
             Assert.True(animator.GetBool("CompletedState_Completing"));
             Assert.False(animator.GetBool("CompletedState_Complete"));
         }
+        [Fact]
+        public void TheSelectedNodesVoiceLinePlaysOnceAfterAShortDelay()
+        {
+            var node = JsonFx.Json.JsonReader.Deserialize<MicroCampaignDisplayNodeData>(
+                "{\"id\":\"" + N1 + "\",\"status\":\"Complete\",\"attributes\":[{\"name\":230,\"value\":\"" + Tutorial +
+                "\"},{\"name\":179,\"value\":0},{\"name\":181,\"value\":1},{\"name\":108,\"value\":\"vo.intro\"}]}");
+            nodes.AddNode(node);
+            status(N2, "Available", 0, 2);
+            SceneManager.LoadScene("AdvancedCampaign");
+            EngineLoop.Frame();
+            CommandUtil.Execute(new CreateAdvancedCampaignContext(Tutorial));
+            EngineLoop.Frame();
+
+            var data = map(0, find(0, N1));
+            var screen = Create<SubscriptionProvider>("map");
+            screen.gameObject.AddComponent<PlayAudioForCurrentCampaignNodeSelection>();
+            screen.Data = data;
+            System.Func<int> played = () => AudioController.Instance.GetComponentsInChildren<AudioSource>().Count(a => a.name == "vo.intro");
+            EngineLoop.Frame();
+            Assert.Equal(0, played());
+            Assert.True(EngineLoop.RunUntil(() => played() == 1, 2f));
+
+            // a node without a voice line, then the first again: already heard, not replayed
+            data.GetOne<SelectedData>().Selected = find(0, N2);
+            EngineLoop.Frame();
+            data.GetOne<SelectedData>().Selected = find(0, N1);
+            for (int i = 0; i < 30; i++) EngineLoop.Frame();
+            Assert.Equal(1, played());
+        }
     }
 }
