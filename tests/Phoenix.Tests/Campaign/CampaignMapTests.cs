@@ -30,6 +30,7 @@ using solnerex.core.ui;
 using solnerex.core.wargServer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Phoenix.Tests.Campaign
@@ -243,6 +244,46 @@ namespace Phoenix.Tests.Campaign
             data.GetOne<SelectedData>().Selected = find(0, N1);
             for (int i = 0; i < 30; i++) EngineLoop.Frame();
             Assert.Equal(1, played());
+        }
+        [Fact]
+        public void TheCampaignSelectListsCampaignsAPageAtATimeWithTheCompletedOnesLast()
+        {
+            var done = new CampaignID("c0000000-0000-4000-8000-00000000000d");
+            var fresh = new CampaignID("c0000000-0000-4000-8000-00000000000f");
+            System.Func<CampaignID, CampaignProgressStatus, DataComposition> campaign = (id, progress) => new DataComposition(
+                new ProductData(new MutableAttributes(), new ArchetypeID(id.ToString())), new AdvancedCampaignNodeData(),
+                new AdvancedCampaignProgressData(progress), new AdvancedCampaignAnimateCompletionData(id.ToString()));
+            MapProviders.Put(campaigns, done, campaign(done, CampaignProgressStatus.Completed));
+            MapProviders.Put(campaigns, Tutorial, campaign(Tutorial, CampaignProgressStatus.InProgress));
+            MapProviders.Put(campaigns, fresh, campaign(fresh, CampaignProgressStatus.Unstarted));
+            campaigns.HaveNewCampaignAvailable = true;
+
+            var prefab = new GameObject("item", typeof(RectTransform));
+            prefab.SetActive(false);
+            ((RectTransform)prefab.transform).sizeDelta = new Vector2(100, 100);
+            var setup = prefab.AddComponent<SetupCampaignItemRendererData>();
+            Set(setup, "canvas", prefab.AddComponent<Canvas>());
+            Set(setup, "provider", prefab.AddComponent<SubscriptionProvider>());
+            var screen = new GameObject("screen", typeof(RectTransform));
+            ((RectTransform)screen.transform).sizeDelta = new Vector2(250, 100);
+            var list = new GameObject("list", typeof(RectTransform));
+            list.transform.SetParent(screen.transform, false);
+            list.AddComponent<HorizontalLayoutGroup>();
+            var items = list.AddComponent<InstantiateCampaignItems>();
+            Set(items, "itemPrefab", prefab);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+
+            System.Func<CampaignID[]> shown = () => list.GetComponentsInChildren<SubscriptionProvider>()
+                .Select(p => new CampaignID(p.Data.GetOne<ProductData>().ArchetypeID.ToString())).ToArray();
+            Assert.Equal(new[] { Tutorial, fresh }, shown());
+            Assert.Equal(2, items.PagesLength);
+            items.Event_IncrementDisplay();
+            EngineLoop.Frame();
+            Assert.Equal(new[] { done }, shown());
+
+            Assert.False(campaigns.HaveNewCampaignAvailable);
+            Assert.Equal(3, phoenix.preferences.Prefs.Instance.SeenCampaigns.Get().Get().Split('|').Length);
         }
     }
 }
