@@ -1,0 +1,11 @@
+using JsonFx.Json;
+
+namespace solnerex.core.deck
+{
+    /// The server's verdict on a saved deck: whether it is valid for its format.
+    public class DeckValidationResult
+    {
+        [JsonName("valid")]
+        public bool Valid;
+    }
+}
