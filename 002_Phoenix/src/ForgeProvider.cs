@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
-using solnerex.core.draft.idea;
-using solnerex.core.draft.messages.outgoing;
 using solnerex.core.draft.serialization;
 using solnerex.core.session;
 
@@ -11,10 +9,8 @@ using phoenix.data;
 using phoenix.data.basic;
 using phoenix.data.draft;
 using phoenix.data.draft.messages;
-using phoenix.data.draft.serialization;
 using phoenix.deckeditor.data;
 using phoenix.enums;
-using phoenix.packs.data;
 
 namespace phoenix.Draft.forge
 {

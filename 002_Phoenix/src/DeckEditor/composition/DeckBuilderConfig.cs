@@ -12,6 +12,7 @@ namespace phoenix.DeckEditor.composition
         {
             Collection,
             Draft,
+            Forge,
             Sidedeck
         }
 
@@ -48,6 +49,7 @@ namespace phoenix.DeckEditor.composition
                     return new EditDeckFromCollection();
 
                 case Mode.Draft:
+                case Mode.Forge:
                     return new EditDeckFromDraft();
 
                 case Mode.Sidedeck:
@@ -71,6 +73,7 @@ namespace phoenix.DeckEditor.composition
                     return DeckValidationFactory.GetConstructedInProgressValidator(ownershipData);
 
                 case Mode.Draft:
+                case Mode.Forge:
                     return DeckValidationFactory.GetInProgressDraftValidator();
 
                 case Mode.Sidedeck:
@@ -94,6 +97,7 @@ namespace phoenix.DeckEditor.composition
                     return DeckValidationFactory.GetConstructedValidator();
 
                 case Mode.Draft:
+                case Mode.Forge:
                     return DeckValidationFactory.GetDraftValidator();
 
                 case Mode.Sidedeck:

@@ -36,7 +36,7 @@ namespace phoenix.deckEditor{
     private readonly ReadOnlyDictionary<ArchetypeID,int> _Counts;
 
     private readonly Dictionary<ArchetypeID,ArchetypeStack> stackMap;
-    private readonly HashSet<ArchetypeStack> stackList;
+    private readonly List<ArchetypeStack> stackList;
     private readonly Dictionary<ArchetypeID,PhoenixCardArchetype> cardsByArchetypeIDMap;
     private readonly ReadOnlyDictionary<ArchetypeID,PhoenixCardArchetype> _CardsByArchID;
 
@@ -57,7 +57,7 @@ namespace phoenix.deckEditor{
       counts = new VersionedMap<ArchetypeID,int>();
       _Counts = new ReadOnlyDictionary<ArchetypeID,int>(counts);
       stackMap = new Dictionary<ArchetypeID,ArchetypeStack>();
-      stackList = new HashSet<ArchetypeStack>();
+      stackList = new List<ArchetypeStack>();
       cardsByArchetypeIDMap = new Dictionary<ArchetypeID,PhoenixCardArchetype>();
       _CardsByArchID = new ReadOnlyDictionary<ArchetypeID,PhoenixCardArchetype>(cardsByArchetypeIDMap);
     }
@@ -67,12 +67,13 @@ namespace phoenix.deckEditor{
       get{return _Counts;}
     }
 
-    public IEnumerable<ArchetypeStack> Stacks {
+    public IList<ArchetypeStack> Stacks {
       get {
         updateStacks();
         return stackList;
       }
     }
+    IEnumerable<ArchetypeStack> IArchetypeStacks.Stacks { get { return Stacks; } }
     public ReadOnlyDictionary<ArchetypeID,ArchetypeStack> StacksByArchID{
       get{
         updateStacks();

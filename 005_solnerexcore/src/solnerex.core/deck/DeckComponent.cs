@@ -9,6 +9,7 @@ namespace solnerex.core.deck
     public class DeckComponent : DataComponent, IHasAttributes, IVersionedModel, IEnumerable<IAttribute>
     {
         readonly MutableAttributes attributes;
+        ulong updates;
 
         public DeckComponent(DeckID deckID, string name, IDictionary<string, Pile> piles, bool? deckLocked, MutableAttributes attributes)
         {
@@ -31,7 +32,7 @@ namespace solnerex.core.deck
         {
             get
             {
-                ulong version = 0;
+                ulong version = updates;
                 foreach (var attribute in attributes) version += attribute.Version;
                 return version;
             }
@@ -45,6 +46,15 @@ namespace solnerex.core.deck
         IAttribute<T> IHasAttributes.GetAttribute<T>(AttributeDefinition<T> definition)
         {
             return GetAttribute(definition);
+        }
+
+        /// Takes up the server's newer copy of the deck: its name, piles and lock.
+        public void UpdateWith(SerializableDeck deck)
+        {
+            Name = deck.Name;
+            Piles = Pile.GetPiles(deck);
+            DeckLocked = deck.DeckLocked;
+            updates++;
         }
 
         /// The deck as the server takes it back.

@@ -19,7 +19,7 @@ namespace phoenix.common
 
             GameModes mode = model.GetOne<GameModeData>().Mode;
             bool draftMode = mode == GameModes.Draft;
-            DeckBuilderConfig.Mode innerMode = draftMode ? DeckBuilderConfig.Mode.DRAFT : DeckBuilderConfig.Mode.EVENT;
+            DeckBuilderConfig.Mode innerMode = draftMode ? DeckBuilderConfig.Mode.Draft : DeckBuilderConfig.Mode.Collection;
             DeckBuilderConfig conf = new DeckBuilderConfig(innerMode, deckComp);
             CommandUtil.Execute(new EditDeck(conf, new SceneTransition(getSceneToGoTo())));
         }

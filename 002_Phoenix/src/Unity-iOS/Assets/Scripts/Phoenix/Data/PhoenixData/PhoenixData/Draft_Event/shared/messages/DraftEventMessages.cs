@@ -1,4 +1,3 @@
-using core.id;
 using System.Collections.Generic;
 using solnerex.core.ids;
 using solnerex.core.archetypes;

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using phoenix.data.draft.forge;
+using phoenix.data.draft.messages;
+using phoenix.Draft.traditional;
+using phoenix.enums;
+using solnerex.core;
+using solnerex.core.session;
+using UnityEngine;
+
+namespace phoenix.data.events
+{
+    /// Keeps the player's state in each event mode (draft, forge) from the session's messages, and asks for the drafts in progress.
+    public class GameModeProvider : MonoBehaviour
+    {
+        private readonly Dictionary<GameModes, EventState> states = new Dictionary<GameModes, EventState>
+        {
+            { GameModes.Draft, new DraftEventState() },
+            { GameModes.Forge, new ForgeEventState() }
+        };
+
+        private SessionProvider session;
+
+        private void Awake()
+        {
+            session = Finder.FindOrThrow<SessionProvider>();
+            foreach (var state in states.Values)
+            {
+                state.AddListeners(session);
+            }
+        }
+
+        private void Start()
+        {
+            session.Write(Outgoing.GetActiveDrafts());
+        }
+
+        /// The player's state in that mode, or null for a mode that keeps none.
+        public EventState GetStateForMode(GameModes mode)
+        {
+            EventState state;
+            return states.TryGetValue(mode, out state) ? state : null;
+        }
+
+        private void OnDestroy()
+        {
+            if (session == null) return;
+            foreach (var state in states.Values)
+            {
+                state.RemoveListeners(session);
+            }
+        }
+    }
+}
