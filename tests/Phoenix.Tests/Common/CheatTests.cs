@@ -179,3 +179,114 @@ namespace Phoenix.Tests.Common
         }
     }
 }
+
+namespace Phoenix.Tests.Common
+{
+    using phoenix.animation.effects;
+    using phoenix.cards;
+    using phoenix.command;
+    using phoenix.data.context;
+    using phoenix.data.draft;
+    using phoenix.data.events;
+    using phoenix.data.league;
+    using phoenix.rank;
+    using phoenix.UI.MOZ;
+    using solnerex.core.commands;
+    using solnerex.core.deck;
+    using solnerex.core.rendererManagement;
+    using phoenix.notifications;
+    using solnerex.core.input;
+    using solnerex.core.input.compositeModule.inputDetection;
+    using solnerex.core.tips.behaviours;
+    using UnityEngine.EventSystems;
+
+    /// The auto-draft cheat in a draft scene fed by the session.
+    public class AutoDraftCheatTests : Phoenix.Tests.Login.SessionTest
+    {
+        static readonly string[] Cards =
+        {
+            "7b2d4f10-1c3e-4a5b-8d9e-0f1a2b3c4d01", "7b2d4f10-1c3e-4a5b-8d9e-0f1a2b3c4d02",
+            "7b2d4f10-1c3e-4a5b-8d9e-0f1a2b3c4d03", "7b2d4f10-1c3e-4a5b-8d9e-0f1a2b3c4d04"
+        };
+        const string Deck = "5e0c1a2b-3c4d-4e5f-8a9b-0c1d2e3f4a5b";
+
+        readonly DraftModeProvider draft;
+        readonly RunCheatFromInputFieldText runner;
+        readonly InputField input;
+
+        public AutoDraftCheatTests()
+        {
+            LogIn("Ada");
+            Create<CommandExecutor>();
+            Create<Archetypes>().Set(Cards.Select(card).ToArray());
+            Create<Decks>().SetSource(new WargDecksSource(Provider, new PhoenixDecks(), null));
+            Create<TipProvider>();
+            Create<PveStarsProvider>();
+            Create<PhoenixNotificationProvider>();
+            Create<LeagueProvider>();
+            Create<RendererManager>();
+            Create<InputManager>();
+            Create<EventSystem>().gameObject.AddComponent<InputDetector>();
+            var effect = Create<ArchetypeSelectEffect>();
+            Set(effect, "watcher", new GameObject("Moz").AddComponent<PhoenixMozWatcher>());
+            Set(effect, "selectEffect", new GameObject("Sparks").AddComponent<DestroyAfter>());
+            Create<GameModeProvider>();
+            ContextObjectUtil.CreateContextObject("DraftContext").Add(new GameMode { Mode = GameModes.Draft });
+            EngineLoop.Frame();
+            Sent();
+            receive(picking(2, new[] { Cards[0], Cards[1] }));
+            draft = Create<DraftModeProvider>();
+
+            var panel = new GameObject("CheatPanel");
+            panel.AddComponent<PhoenixCheatDefinitionSource>();
+            var cheats = panel.AddComponent<Cheats>();
+            input = panel.AddComponent<InputField>();
+            runner = panel.AddComponent<RunCheatFromInputFieldText>();
+            Set(runner, "input", input);
+            Set(runner, "cheats", cheats);
+            EngineLoop.Frame();
+        }
+
+        static ArchetypeComponent card(string id)
+        {
+            var attributes = new MutableAttributes();
+            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<CardTypes?>(PhoenixAttributes.CardType.Key, CardTypes.Unit, CardTypes.Unit, null) });
+            return PhoenixArchetypes.CreateArchetype(new ArchetypeID(id), attributes);
+        }
+
+        void receive(string subState, params string[] picked)
+        {
+            Session.Receive("{\"type\":\"DraftStateUpdated\",\"instanceID\":\"draft-1\",\"state\":{\"type\":\"PhoenixUserDraftState\",\"mode\":\"PhoenixPvEDraft\"," +
+                "\"subState\":" + subState + ",\"modeInfo\":{\"currentDeck\":{\"deckID\":\"" + Deck + "\",\"name\":\"Draft\",\"isValid\":true," +
+                "\"piles\":{\"GeneralPile\":[" + string.Join(",", picked.Select(id => "\"" + id + "\"")) + "],\"SideboardPile\":[]}}}}}");
+            EngineLoop.Frame();
+        }
+
+        static string picking(int remaining, string[] offer)
+        {
+            return "{\"type\":\"Picking\",\"remainingPicks\":" + remaining + ",\"selectionInfo\":{\"type\":\"PhoenixDraftSelectionInfo\",\"packNum\":1," +
+                "\"packSize\":2,\"packs\":1,\"choices\":[\"" + string.Join("\",\"", offer) + "\"]}}";
+        }
+
+        [Fact]
+        public void AutoDraftPicksACardOfEachOfferUntilTheDraftIsDone()
+        {
+            input.text = "autodraft";
+            runner.Event_RunCheatFromInput();
+
+            var first = AwaitSent("DraftSelectionWithDeck");
+            Assert.Equal("draft-1", (string)first["instanceID"]);
+            Assert.Equal(new[] { Cards[0] }, first["choices"].Select(c => (string)c));
+            Assert.Equal(new[] { Cards[0] }, first["deck"]["piles"]["GeneralPile"].Select(c => (string)c));
+
+            receive(picking(1, new[] { Cards[2], Cards[3] }), Cards[0]);
+            var second = AwaitSent("DraftSelectionWithDeck");
+            Assert.Equal(new[] { Cards[2] }, second["choices"].Select(c => (string)c));
+
+            receive("{\"type\":\"Playing\",\"record\":{\"wins\":0,\"losses\":0}}", Cards[0], Cards[2]);
+            EngineLoop.Frame();
+            Assert.Equal(0, draft.DraftData.RemainingPicks);
+            Assert.DoesNotContain(Sent(), m => (string)m["type"] == "DraftSelectionWithDeck");
+        }
+    }
+}

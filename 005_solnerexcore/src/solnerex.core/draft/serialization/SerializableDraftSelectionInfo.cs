@@ -4,7 +4,8 @@ using solnerex.core.archetypes;
 
 namespace solnerex.core.draft.serialization
 {
-    /// The offer a player picks from: its cards and the pack it comes from.
+    /// The offer a player picks from: its cards and the pack it comes from; a game's own offer is read as the subclass its "type" names.
+    [Newtonsoft.Json.JsonConverter(typeof(SubclassReader))]
     public class SerializableDraftSelectionInfo
     {
         [JsonName("choices")]

@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 
 namespace solnerex.core.draft.serialization
 {
-    /// Reads a draft state or sub-state as the concrete subclass its "type" names.
+    /// Reads a draft state, sub-state or offer as the subclass its "type" names (a concrete class without one is read as itself).
     public sealed class SubclassReader : JsonConverter
     {
         public override bool CanWrite { get { return false; } }
@@ -17,7 +17,8 @@ namespace solnerex.core.draft.serialization
             if (reader.TokenType == JsonToken.Null) return null;
             var json = JObject.Load(reader);
             var name = (string)json["type"];
-            var type = objectType.Assembly.GetTypes().FirstOrDefault(t => t.Name == name && objectType.IsAssignableFrom(t) && !t.IsAbstract);
+            var type = name == null && !objectType.IsAbstract ? objectType
+                : objectType.Assembly.GetTypes().FirstOrDefault(t => t.Name == name && objectType.IsAssignableFrom(t) && !t.IsAbstract);
             if (type == null)
             {
                 throw new JsonSerializationException(string.Format("No {0} is named {1}", objectType.Name, name));
