@@ -117,6 +117,34 @@ namespace Phoenix.Tests.UI
             Assert.Equal(new[] { "Embers", "Tides" }, System.Linq.Enumerable.Select(list.AllDecks, d => d.Name));
         }
 
+        [Fact]
+        public void TheDeckListButtonsMoveTheSelectedDeckAlongTheList()
+        {
+            DeckListModel list;
+            var warg = deckSelect(out list);
+            warg.Receive("{\"type\":\"DeckList\",\"decks\":[{\"deckID\":\"" + First + "\",\"name\":\"Embers\",\"piles\":{},\"attributes\":[]}," +
+                         "{\"deckID\":\"" + Second + "\",\"name\":\"Tides\",\"piles\":{},\"attributes\":[]}]}");
+            Frames(2);
+            var view = new GameObject("DeckSelectView");
+            view.transform.SetParent(list.transform.Find("Selector"), false);
+            var select = view.AddComponent<DeckSelectView>();
+            var next = view.AddComponent<ChangeDeckListIndexButton>();
+            next.IsIncrementButton = true;
+            next.SelectView = select;
+            var previous = view.AddComponent<ChangeDeckListIndexButton>();
+            previous.SelectView = select;
+            Frames(1);
+
+            next.clicked();
+            Assert.Same(list.AllDecks[0], select.Model.SelectedDeck);
+            next.clicked();
+            Assert.Same(list.AllDecks[1], select.Model.SelectedDeck);
+            next.clicked();
+            Assert.Same(list.AllDecks[1], select.Model.SelectedDeck);
+            previous.clicked();
+            Assert.Same(list.AllDecks[0], select.Model.SelectedDeck);
+        }
+
         /// The deck rules keep the basic mana they find in the archetypes once, as the game loads them once.
         static void forgetBasicMana()
         {
