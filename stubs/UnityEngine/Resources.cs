@@ -42,6 +42,13 @@ namespace UnityEngine
             return file == null ? null : load<T>(file, Path.GetFileName(path));
         }
 
+        /// Untyped: a prefab loads as its GameObject, another file as a TextAsset.
+        public static Object Load(string path)
+        {
+            var prefab = Load<GameObject>(path);
+            return prefab != null ? prefab : (Object)Load<TextAsset>(path);
+        }
+
         public static T[] LoadAll<T>(string path) where T : Object
         {
             var dir = folder(path);

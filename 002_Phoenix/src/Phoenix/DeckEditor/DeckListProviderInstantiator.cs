@@ -1,6 +1,5 @@
 using phoenix.data;
 using phoenix.data.deck;
-using phoenix.data.list;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

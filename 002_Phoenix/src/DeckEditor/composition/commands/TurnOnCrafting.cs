@@ -6,7 +6,6 @@ using solnerex.core.commands;
 using solnerex.core.settings.serverSettings.definitions;
 using deckeditor.data;
 using phoenix.DeckEditor.composition.renderer;
-using phoenix.preferences.Server;
 using phoenix.ui;
 using solnerex.core.tips.behaviours;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data;
+using solnerex.core.util;
 using deckeditor.data;
 using phoenix.enums;
 

@@ -1,7 +1,6 @@
 using solnerex.core.settings;
 using solnerex.core.settings.serverSettings.definitions;
 using phoenix.preferences;
-using phoenix.preferences.Server;
 using UnityEngine;
 
 namespace phoenix.DeckEditor.composition.renderer {

@@ -85,24 +85,24 @@ namespace phoenix.deckEditor
             }
         }
 
-        public bool MoveToDeck(ArchetypeID card, int count = 1)
+        public void MoveToDeck(ArchetypeID card)
         {
-            return moved(moveToDeck(card, count));
+            moved(moveToDeck(card, 1));
         }
 
-        public bool MoveFromDeck(ArchetypeID card, int count = 1)
+        public void MoveFromDeck(ArchetypeID card)
         {
-            return moved(moveFromDeck(card, count));
+            moved(moveFromDeck(card, 1));
         }
 
-        public bool MoveToSideboard(ArchetypeID card, int count = 1)
+        public void MoveToSideboard(ArchetypeID card)
         {
-            return moved(moveToSideboard(card, count));
+            moved(moveToSideboard(card, 1));
         }
 
-        public bool MoveFromSideboard(ArchetypeID card, int count = 1)
+        public void MoveFromSideboard(ArchetypeID card)
         {
-            return moved(moveFromSideboard(card, count));
+            moved(moveFromSideboard(card, 1));
         }
 
         private bool moved(bool modified)

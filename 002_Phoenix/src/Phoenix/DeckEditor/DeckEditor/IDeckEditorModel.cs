@@ -25,13 +25,13 @@ namespace phoenix.deckEditor
 
         void Load(DeckComponent deck);
 
-        bool MoveToDeck(ArchetypeID card, int count = 1);
+        void MoveToDeck(ArchetypeID card);
 
-        bool MoveFromDeck(ArchetypeID card, int count = 1);
+        void MoveFromDeck(ArchetypeID card);
 
-        bool MoveToSideboard(ArchetypeID card, int count = 1);
+        void MoveToSideboard(ArchetypeID card);
 
-        bool MoveFromSideboard(ArchetypeID card, int count = 1);
+        void MoveFromSideboard(ArchetypeID card);
 
         void SelectAvatar(ArchetypeID card, bool initialLoad);
 

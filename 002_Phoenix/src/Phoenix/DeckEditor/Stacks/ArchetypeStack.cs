@@ -40,6 +40,22 @@ namespace phoenix.deckEditor
             return CommonArchetype.ArchetypeID.IdEquals(id) || (PremiumArchetype != null && PremiumArchetype.ArchetypeID.IdEquals(id));
         }
 
+        /// The card a + takes from the remaining counts of the source: the common while any is left, else the premium.
+        public ArchetypeID GetIDToAdd(ReadOnlyDictionary<ArchetypeID, int> remaining)
+        {
+            if (PremiumArchetype != null && countOf(remaining, CommonArchetype) == 0 && countOf(remaining, PremiumArchetype) > 0)
+            {
+                return PremiumArchetype.ArchetypeID;
+            }
+            return CommonArchetype.ArchetypeID;
+        }
+
+        /// The card a - takes off this stack: the common while the stack holds one, else the premium.
+        public ArchetypeID GetIDToSubtract()
+        {
+            return PremiumArchetype != null && CommonCount == 0 && PremiumCount > 0 ? PremiumArchetype.ArchetypeID : CommonArchetype.ArchetypeID;
+        }
+
         /// How gray the stack is drawn where unowned cards are grayed: fully when its source holds none of it.
         public float GetGrayscale()
         {

@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.audio;
 using solnerex.core.session;
 using phoenix.commerce;
-using phoenix.commerce.messages.sell;
 using phoenix.context;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,6 +7,7 @@ using phoenix.attributes;
 using phoenix.command;
 using phoenix.data.context;
 using phoenix.enums;
+using phoenix.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -11,7 +11,6 @@ using phoenix.data.context;
 using deckeditor.data;
 using phoenix.data.deck;
 using phoenix.data.events;
-using phoenix.data.networked;
 using phoenix.DeckEditor.exitFlow;
 using phoenix.DeckEditor.exitFlow.dialogs;
 using phoenix.enums;

@@ -3,7 +3,6 @@ using solnerex.core.archetypes;
 using solnerex.core.events;
 using solnerex.core.input.click;
 using phoenix.UI.itemlist;
-using phoenix.zoom;
 using UnityEngine;
 
 namespace phoenix.DeckEditor.render
@@ -38,7 +37,7 @@ namespace phoenix.DeckEditor.render
             DeckEditScene deckEditScene;
             if (Finder.TryFind<DeckEditScene>(out deckEditScene))
             {
-                var currentSource = deckEditScene.Model.Composition.GetOne<deckeditor.data.DeckAndSideboardCards>().ArchetypeSource;
+                var currentSource = deckEditScene.Model.Composition.GetOne<global::deckeditor.data.DeckAndSideboardCards>().ArchetypeSource;
 
                 System.Action<ArchetypeID> moveCardCommand = null;
                 var archID = model.GetIDToSubtract();

@@ -1,10 +1,8 @@
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 using solnerex.core.data;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
-using solnerex.core.data.correlation;
 using phoenix.data;
 using phoenix.preferences;
 using phoenix.enums;

@@ -11,8 +11,6 @@ using phoenix.animation;
 using phoenix.data;
 using phoenix.DeckEditor.commands;
 using phoenix.DeckEditor.composition.components;
-using phoenix.DeckEditor.composition.flags;
-using phoenix.DeckEditor.view.components;
 using phoenix.input.commands;
 using UnityEngine;
 using deckeditor.data;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using solnerex.core.render;
 using solnerex.core.input;
 using phoenix.commerce.data;
 

@@ -1,4 +1,3 @@
-using solnerex.core.subscribers;
 using phoenix.data.Cards;
 using UnityEngine;
 

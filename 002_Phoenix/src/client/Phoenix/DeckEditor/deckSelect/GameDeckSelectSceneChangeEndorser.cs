@@ -1,6 +1,5 @@
 using System.Collections;
 using solnerex.core.commands;
-using solnerex.core.network.serverConnection;
 using solnerex.core;
 using solnerex.core.matchmaking;
 

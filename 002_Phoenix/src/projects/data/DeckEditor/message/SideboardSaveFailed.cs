@@ -1,7 +1,6 @@
 using solnerex.core.data.JSON;
 using solnerex.core.deck;
 using solnerex.core.match;
-using solnerex.core.messages;
 using JsonFx.Json;
 
 namespace phoenix.data.DeckEditor.message

@@ -1,5 +1,4 @@
 using solnerex.core;
-using solnerex.core.data.player;
 using phoenix.command;
 using phoenix.data.deckEditor;
 using phoenix.DeckEditor;

@@ -1,6 +1,5 @@
 using solnerex.core;
 using solnerex.core.data;
-using solnerex.core.data.events;
 using solnerex.core.deck;
 using solnerex.core.matchmaking;
 using solnerex.core.matchmaking.messages.incoming;
@@ -8,7 +7,6 @@ using solnerex.core.session;
 using solnerex.core.settings.playerPrefs.definitions;
 using phoenix.data.deck;
 using phoenix.data.events;
-using phoenix.data.staticdata;
 using phoenix.data.survival.messages;
 using phoenix.UI.prompt;
 using phoenix.UI.prompt.commands;

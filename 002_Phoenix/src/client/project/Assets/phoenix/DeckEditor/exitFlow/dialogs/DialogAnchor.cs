@@ -1,4 +1,3 @@
-using phoenix.command.ui;
 using solnerex.core.commands;
 using phoenix.UI;
 using UnityEngine;
