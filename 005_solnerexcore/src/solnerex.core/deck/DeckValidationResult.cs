@@ -7,5 +7,9 @@ namespace solnerex.core.deck
     {
         [JsonName("valid")]
         public bool Valid;
+
+        /// What broke the format's rules, one detail each.
+        [JsonName("results")]
+        public DeckValidationDetail[] Results = new DeckValidationDetail[0];
     }
 }

@@ -50,6 +50,19 @@ namespace solnerex.core.deck
             Version++;
         }
 
+        /// Takes a deck the server saved, in place of the one of its id.
+        public void Put(DeckComponent deck)
+        {
+            all[deck.DeckID] = deck;
+            Version++;
+        }
+
+        /// Forgets a deck the server deleted.
+        public void Remove(DeckID deckID)
+        {
+            if (all.Remove(deckID)) Version++;
+        }
+
         public void Clear()
         {
             all.Clear();

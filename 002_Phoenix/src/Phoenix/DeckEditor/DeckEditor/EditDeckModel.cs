@@ -37,6 +37,11 @@ namespace phoenix.deckEditor
 
         public DataComposition Composition { get; private set; }
 
+        public DeckID DeckID
+        {
+            get { return sourceDeck == null || sourceDeck.DeckID == null ? new DeckID(System.Guid.Empty) : sourceDeck.DeckID; }
+        }
+
         public ICardSource Deck { get { return deck; } }
 
         public ICardSource Sideboard { get { return sideboard; } }

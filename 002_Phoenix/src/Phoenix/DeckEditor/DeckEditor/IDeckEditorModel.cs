@@ -11,6 +11,9 @@ namespace phoenix.deckEditor
     {
         DataComposition Composition { get; }
 
+        /// The id of the deck being edited; an empty id for a deck not yet saved.
+        DeckID DeckID { get; }
+
         ICardSource Deck { get; }
 
         ICardSource Sideboard { get; }

@@ -89,7 +89,7 @@ namespace phoenix.DeckEditor.exitFlow {
 
     private readonly DeckValidationResult[] results;
     private readonly bool allowCancel;
-    public ShowDeckWarnings(DeckValidationResult[] results, bool allowCancel) {
+    public ShowDeckWarnings(DeckValidationResult[] results, bool allowCancel = false) {
       if (results == null) {
         throw new ArgumentNullException("results");
       }

@@ -97,12 +97,12 @@ public sealed class SaveDeckButton : VersionedSubscriber<DeckSave>
 		//check if we even need to save
 		if (model.UnsavedChanges)
 		{
-			CommandUtil.Execute(new SaveDeck().Then(save => save.Validation != null, save => new ShowDeckWarnings(save.Validation)).Then(()=>deckEditContext.Complete(success:true)));
+			CommandUtil.Execute(new SaveDeck().Then(save => save.Validation != null, save => new ShowDeckWarnings(save.Validation)).Then(()=>deckEditContext.Complete(true)));
 		}
 		else
         {
 			//close the window right away, we don't need to save if no changes
-			deckEditContext.Complete(success: true);
+			deckEditContext.Complete(true);
 		}
 
     }
