@@ -1,5 +1,5 @@
 // Stand-in for the game server's answers about a player's decks, achievements (with the player's progress), the game's
-// abilities, and matchmaking: the data come from the "gateway" section of data.json; two players waiting in the same
+// abilities, and matchmaking (decks saved and deleted are kept while it runs): the data come from the "gateway" section of data.json; two players waiting in the same
 // queue are matched with each other.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -12,6 +12,25 @@ namespace GameServer
         {
             var data = gateway.Data;
             gateway.On("GetDecks", (client, msg) => client.Send("DeckList", new JsonObject { ["decks"] = ofAccount(data["decks"], client) }));
+            gateway.On("SaveDeck", (client, msg) =>
+            {
+                var deck = msg["deck"]?.DeepClone() as JsonObject;
+                if (deck == null)
+                {
+                    client.Send("DeckSaveFailed", new JsonObject());
+                    return;
+                }
+                var id = (string)deck["deckID"];
+                if (string.IsNullOrEmpty(id) || id == System.Guid.Empty.ToString()) deck["deckID"] = id = System.Guid.NewGuid().ToString();
+                lock (data) deckList(data, client, id).Add(deck.DeepClone());
+                client.Send("DeckSaved", new JsonObject { ["deck"] = deck, ["validationResults"] = new JsonArray() });
+            });
+            gateway.On("DeleteDeck", (client, msg) =>
+            {
+                var id = (string)msg["deckID"];
+                lock (data) deckList(data, client, id);
+                client.Send("DeckDeleted", new JsonObject { ["deckID"] = id });
+            });
             gateway.On("GetAbilities", (client, msg) => client.Send("AbilityList", new JsonObject { ["abilities"] = copy(data["abilities"]) }));
             gateway.On("GetAchievements", (client, msg) => client.Send("AchievementList", new JsonObject
             {
@@ -51,6 +70,20 @@ namespace GameServer
                 }
                 client.Send("MatchRequestCancelled", new JsonObject());
             });
+        }
+
+        /// The account's decks, without the one of that id.
+        static JsonArray deckList(JsonNode data, Gateway.Client client, string id)
+        {
+            var byAccount = data["decks"] as JsonObject;
+            if (byAccount == null) data["decks"] = byAccount = new JsonObject();
+            var decks = byAccount[client.Account.AccountId] as JsonArray;
+            if (decks == null) byAccount[client.Account.AccountId] = decks = new JsonArray();
+            for (int i = decks.Count - 1; i >= 0; i--)
+            {
+                if ((string)decks[i]?["deckID"] == id) decks.RemoveAt(i);
+            }
+            return decks;
         }
 
         static JsonNode ofAccount(JsonNode byAccount, Gateway.Client client)
