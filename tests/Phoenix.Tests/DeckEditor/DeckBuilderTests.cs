@@ -97,6 +97,43 @@ namespace Phoenix.Tests.DeckEditor
         }
 
         [Fact]
+        public void TheTypeChartFillsEachBarWithItsShareOfTheDeck()
+        {
+            scene.Model.MoveToDeck(Scout);
+            scene.Model.MoveToDeck(Scout);
+            scene.Model.MoveToDeck(Scout);
+            scene.Model.MoveToDeck(Sigil);
+            var chart = new GameObject("chart");
+            chart.transform.SetParent(scene.transform, false);
+            chart.SetActive(false);
+            var display = chart.AddComponent<phoenix.DeckEditor.dialogs.SetupDeckTypeBarChartDisplay>();
+            System.Func<VisualCardTypes, phoenix.DeckEditor.dialogs.DeckStatBarItem> bar = type =>
+            {
+                var item = new GameObject(type.ToString()).AddComponent<phoenix.DeckEditor.dialogs.DeckStatBarItem>();
+                item.VisualType = type;
+                item.Image = item.gameObject.AddComponent<UnityEngine.UI.Image>();
+                item.Label = new GameObject("label").AddComponent<UnityEngine.UI.Text>();
+                return item;
+            };
+            var units = bar(VisualCardTypes.Unit);
+            var powers = bar(VisualCardTypes.Power);
+            var spells = bar(VisualCardTypes.Spell);
+            typeof(phoenix.DeckEditor.dialogs.SetupDeckTypeBarChartDisplay).GetField("barItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(display, new[] { units, powers, spells });
+            chart.SetActive(true);
+            EngineLoop.Frame();
+
+            Assert.Equal(0.75f, units.Image.fillAmount, 3);
+            Assert.Equal(0.25f, powers.Image.fillAmount, 3);
+            Assert.Equal(0f, spells.Image.fillAmount);
+
+            scene.Model.MoveFromDeck(Sigil);
+            EngineLoop.Frame();
+            Assert.Equal(1f, units.Image.fillAmount, 3);
+            Assert.Equal(0f, powers.Image.fillAmount);
+        }
+
+        [Fact]
         public void SavingTheDeckSendsItAndTakesTheServersCopy()
         {
             scene.Model.MoveToDeck(Scout);

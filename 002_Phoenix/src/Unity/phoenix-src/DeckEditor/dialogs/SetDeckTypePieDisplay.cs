@@ -1,5 +1,4 @@
 using solnerex.core;
-using placeholder;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
