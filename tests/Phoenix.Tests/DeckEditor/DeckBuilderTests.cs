@@ -97,6 +97,25 @@ namespace Phoenix.Tests.DeckEditor
         }
 
         [Fact]
+        public void TheTilesPlusAddsACopyFromTheCollectionUntilNoneRemain()
+        {
+            scene.Model.MoveToDeck(Scout);
+            var stack = scene.Model.Deck.Items.Single(s => s.HasArchetype(Scout));
+            var tile = new GameObject("tile");
+            tile.AddComponent<SubscriptionProvider>().Data = new solnerex.core.data.composition.DataComposition(stack);
+            var plus = tile.AddComponent<phoenix.DeckEditor.render.AddToStack>();
+            EngineLoop.Frame();
+
+            plus.AddOne();
+            Assert.Equal(2, inDeck(Scout));
+            plus.AddOne();
+            plus.AddOne();
+            plus.AddOne();
+            Assert.Equal(4, inDeck(Scout));
+            Assert.Equal(0, scene.Model.GetAvailableCount(Archetypes.Find().All[Scout]));
+        }
+
+        [Fact]
         public void TheTypeChartFillsEachBarWithItsShareOfTheDeck()
         {
             scene.Model.MoveToDeck(Scout);
