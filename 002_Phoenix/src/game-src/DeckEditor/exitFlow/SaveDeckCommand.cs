@@ -11,7 +11,6 @@ using phoenix.data.context;
 using deckeditor.data;
 using phoenix.data.deck;
 using phoenix.data.events;
-using phoenix.data.networked;
 using phoenix.DeckEditor.exitFlow;
 using phoenix.DeckEditor.exitFlow.dialogs;
 using phoenix.enums;
@@ -90,7 +89,7 @@ namespace phoenix.DeckEditor.exitFlow {
 
     private readonly DeckValidationResult[] results;
     private readonly bool allowCancel;
-    public ShowDeckWarnings(DeckValidationResult[] results, bool allowCancel) {
+    public ShowDeckWarnings(DeckValidationResult[] results, bool allowCancel = false) {
       if (results == null) {
         throw new ArgumentNullException("results");
       }
