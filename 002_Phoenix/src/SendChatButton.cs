@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using solnerex.core;
-using solnerex.core.errors;
-using phoenix.commands;
 using phoenix.social.commands;
 using phoenix.data.social;
 

@@ -1,5 +1,4 @@
 using solnerex.core;
-using phoenix.internet;
 using phoenix.ui;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,11 +1,9 @@
 using UnityEngine;
 using phoenix.data;
-using solnerex.core.Cloning;
 using phoenix.UI.prompt.prompts;
 using phoenix.data.social;
 using phoenix.enums;
 using solnerex.core.commands;
-using phoenix.tips.data.triggers;
 using solnerex.core;
 using phoenix.chat;
 using solnerex.core.tips.behaviours;

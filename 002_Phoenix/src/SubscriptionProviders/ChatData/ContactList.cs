@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using phoenix.data;
 using phoenix.data.social;
-using solnerex.core.Cloning;
 using phoenix.UI.prompt.prompts;
 using solnerex.core.commands;
 using solnerex.core;
@@ -12,23 +11,15 @@ using solnerex.core.data;
 using solnerex.core.localization;
 using deckbuilder.commands;
 using phoenix.data.social.commands;
-using phoenix.data.tournament;
 using solnerex.core.deck;
-using phoenix.messages;
-using deckeditor.data.commands;
 using phoenix.UI.prompt.commands;
 using UnityEngine.EventSystems;
-using phoenix.drafting;
 using phoenix.attributes;
 using solnerex.core.account;
-using solnerex.core.deck.validation;
 using phoenix.data.deck.validation;
 using phoenix.DeckEditor.composition;
-using phoenix.DeckEditor.composition.sidedeck;
 using phoenix.enums;
-using phoenix.internet.notification;
 using phoenix.projects.phoenix.data.social;
-using solnerex.core.util.impatient;
 
 namespace phoenix.social.ui {
 	internal class AcceptFriendButton:Subscriber<phoenix.data.social.Friend> {

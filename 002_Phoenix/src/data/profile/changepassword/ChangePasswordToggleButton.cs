@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using phoenix.json;
 
 namespace phoenix.data.profile.changepassword
 {

@@ -5,7 +5,6 @@ using solnerex.core.ui;
 using phoenix.UI.prompt;
 using phoenix.UI.prompt.commands;
 using phoenix.UI.prompt.prompts;
-using phoenix.UI.SelectableTags;
 using phoenix.projects.phoenix.data.social;
 
 namespace phoenix.social.referral

@@ -1,7 +1,6 @@
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.session;
-using phoenix.navigation;
 using phoenix.rewards.commands;
 using phoenix.social.data;
 using phoenix.social.messages;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using core.data.diffing;
 using solnerex.core.attributes;
 using phoenix.attributes;
 using phoenix.data.common;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using core.data.diffing;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.data.composition;

@@ -1,10 +1,4 @@
 using phoenix.network;
-using phoenix.network.generated;
-using phoenix.network.messages;
-using phoenix.Reference;
-using phoenix.apiservices.OCAPIConnection;
-using phoenix.network.apiconnection.contract;
-using phoenix.serverconfig;
 using phoenix.data;
 using System.Collections.Generic;
 

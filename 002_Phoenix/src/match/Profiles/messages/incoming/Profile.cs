@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using solnerex.core.attributes;
 using solnerex.core.account;
 using JsonFx.Json;
-using phoenix.archetype.attributes;
 
 namespace phoenix.profile.messages.incoming
 {

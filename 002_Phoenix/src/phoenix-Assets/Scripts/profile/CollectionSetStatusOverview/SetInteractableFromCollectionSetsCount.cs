@@ -1,4 +1,3 @@
-using solnerex.core.models;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,12 +1,10 @@
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.data.matchmaking;
 using solnerex.core.deck;
 using phoenix.data;
 using phoenix.play.commands;
 using solnerex.core.matchmaking;
 using solnerex.core.account;
-using solnerex.core.debug;
 using phoenix;
 using phoenix.data.context;
 using solnerex.core.data.composition;

@@ -1,5 +1,4 @@
 using System;
-using JsonFx.Linq;
 using phoenix.chat;
 using phoenix.data.social;
 using phoenix.util;

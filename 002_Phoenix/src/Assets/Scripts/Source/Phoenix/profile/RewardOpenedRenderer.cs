@@ -1,6 +1,5 @@
 using solnerex.core.data;
 using phoenix.enums;
-using phoenix.services;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,12 +1,8 @@
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.localization;
-using solnerex.core.Modal;
-using solnerex.secrecy.requests.changepass;
 using UnityEngine;
 using solnerex.core.session;
-using phoenix.command.commerce;
-using solnerex.core.command.modal;
 using UnityEngine.UI;
 using phoenix.util;
 

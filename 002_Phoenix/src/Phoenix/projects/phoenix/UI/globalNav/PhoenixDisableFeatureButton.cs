@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using solnerex.core.switchboard;
-using phoenix.servertime;
 using solnerex.core.matchmaking;
 using phoenix.notifications;
 

@@ -5,7 +5,6 @@ using System.Collections;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
-using solnerex.core.data.matchmaking;
 using solnerex.core.session;
 using phoenix.enums;
 using phoenix.UI.globalNav;

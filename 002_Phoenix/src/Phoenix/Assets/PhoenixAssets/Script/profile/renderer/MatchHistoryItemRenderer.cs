@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
-using solnerex.core.Modal;
 using UnityEngine;
 using UnityEngine.UI;
 

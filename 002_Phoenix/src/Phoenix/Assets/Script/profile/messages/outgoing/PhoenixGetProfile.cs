@@ -1,8 +1,6 @@
 using solnerex.core.data.JSON;
 using solnerex.core.data.composition;
 using JsonFx.Json;
-using phoenix.data.hero;
-using phoenix.inventory;
 
 namespace phoenix.profile.messages.outgoing
 {

@@ -2,7 +2,6 @@ using phoenix.advancedCampaign;
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.switchboard;
-using phoenix.social.switchboard;
 
 namespace phoenix.social.referral
 {
