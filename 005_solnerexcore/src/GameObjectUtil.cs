@@ -16,6 +16,15 @@ public static class GameObjectUtil
         return Object.Instantiate(prefab, parent, false);
     }
 
+    /// A copy of the prefab under the parent, holding the data for its subscribers.
+    public static SubscriptionProvider InstantiateWithDataComposition(this SubscriptionProvider prefab, Transform parent,
+        solnerex.core.data.composition.DataComposition data)
+    {
+        var instance = Instantiate(prefab, parent);
+        instance.Data = data;
+        return instance;
+    }
+
     public static T GetComponentForced<T>(Component component) where T : Component
     {
         return GetComponentForced<T>(component.gameObject);

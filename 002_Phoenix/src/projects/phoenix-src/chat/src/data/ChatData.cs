@@ -17,7 +17,11 @@ namespace phoenix.chat.data
         private readonly SelectedData selectedData;
         private readonly Dictionary<AccountID, List<PhoenixChatMessage>> messages = new Dictionary<AccountID, List<PhoenixChatMessage>>();
         private static readonly List<PhoenixChatMessage> none = new List<PhoenixChatMessage>();
+        private readonly Queue<PhoenixChatMessage> previews = new Queue<PhoenixChatMessage>();
+        private PhoenixChatMessage notification;
+        private Friend lastActiveChatFriend;
         private bool away;
+        private bool showFriends;
 
         public ChatData(PhoenixSocialProvider socialProvider, PhoenixChatProvider chatProvider, SelectedData selectedData)
         {
@@ -37,12 +41,7 @@ namespace phoenix.chat.data
         /// The lines exchanged with the friend whose chat is open, oldest first.
         public IList<PhoenixChatMessage> ActiveChatMessages
         {
-            get
-            {
-                List<PhoenixChatMessage> lines;
-                var friend = ActiveChatFriend;
-                return friend != null && messages.TryGetValue(friend.AccountID, out lines) ? lines.AsReadOnly() : none.AsReadOnly();
-            }
+            get { return GetAllMessagesByFriend(ActiveChatFriend); }
         }
 
         private void add(PrivateChatMessage message)
@@ -54,7 +53,94 @@ namespace phoenix.chat.data
                 messages[line.Friend.AccountID] = lines = new List<PhoenixChatMessage>();
             }
             lines.Add(line);
+            if (!line.Outgoing && !(ChatShown && ActiveChatFriend.AccountID == line.Friend.AccountID))
+            {
+                previews.Enqueue(line);
+                notification = line;
+            }
             markDirty();
+        }
+
+        /// Whether a friend's chat window is open.
+        public bool ChatShown
+        {
+            get { return ActiveChatFriend != null; }
+        }
+
+        /// Closes the open chat window.
+        public void HideChat()
+        {
+            selectedData.Selected = null;
+            markDirty();
+        }
+
+        /// The friend whose chat was open last (the open one, if any).
+        public Friend LastActiveChatFriend
+        {
+            get
+            {
+                var friend = ActiveChatFriend;
+                if (friend != null) lastActiveChatFriend = friend;
+                return lastActiveChatFriend;
+            }
+        }
+
+        /// The line typed but not yet sent in the chat window.
+        public string SavedMessageInput { get; set; }
+
+        /// Whether the friends list is shown.
+        public bool ShowFriends
+        {
+            get { return showFriends; }
+            set
+            {
+                if (showFriends == value) return;
+                showFriends = value;
+                markDirty();
+            }
+        }
+
+        /// The lines exchanged with the friend, oldest first.
+        public IList<PhoenixChatMessage> GetAllMessagesByFriend(Friend friend)
+        {
+            List<PhoenixChatMessage> lines;
+            return friend != null && messages.TryGetValue(friend.AccountID, out lines) ? lines.AsReadOnly() : none.AsReadOnly();
+        }
+
+        /// Marks the lines the player received from that account as read.
+        public void MarkReadFromUser(AccountID accountID)
+        {
+            List<PhoenixChatMessage> lines;
+            if (!messages.TryGetValue(accountID, out lines)) return;
+            var changed = false;
+            foreach (var line in lines)
+            {
+                if (line.Outgoing || !line.Unread) continue;
+                line.Unread = false;
+                changed = true;
+            }
+            if (notification != null && notification.Friend.AccountID == accountID) notification = null;
+            if (changed) markDirty();
+        }
+
+        /// The next received line not yet previewed while its chat was closed, or null.
+        public PhoenixChatMessage NextPreview()
+        {
+            return previews.Count > 0 ? previews.Dequeue() : null;
+        }
+
+        /// Whether a received line waits to be announced.
+        public bool HasChatNotification
+        {
+            get { return notification != null; }
+        }
+
+        /// The composition of the line to announce, taken once.
+        public DataComposition GetChatNotification()
+        {
+            var line = notification;
+            notification = null;
+            return line == null ? null : line.Composition;
         }
 
         public override ulong Version
