@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using phoenix.chat;
 using phoenix.data.social;
 using phoenix.util;
