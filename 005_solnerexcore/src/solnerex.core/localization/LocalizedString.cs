@@ -12,6 +12,9 @@ namespace solnerex.core.localization
             this.args = args;
         }
 
+        /// The key of the text.
+        public string Key { get { return key; } }
+
         public virtual string DisplayText { get { return L.LT(key, args); } }
 
         public override string ToString()
