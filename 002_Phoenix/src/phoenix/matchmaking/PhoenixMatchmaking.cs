@@ -19,6 +19,7 @@ namespace phoenix.matchmaking
             session.AddListener<MatchQueueEntered>(entered);
             session.AddListener<MatchQueueJoinFailed>(failed);
             session.AddListener<MatchRequestCancelled>(cancelled);
+            session.AddListener<MatchRequestRejected>(rejected);
             session.AddListener<MatchFound>(found);
             session.AddListener<SessionProvider.Disconnected>(disconnected);
         }
@@ -68,6 +69,14 @@ namespace phoenix.matchmaking
         void cancelled(MatchRequestCancelled message)
         {
             if (Current == null || !Current.IsActive) return;
+            Current.Status = Statuses.Cancelled;
+            Current = null;
+        }
+
+        void rejected(MatchRequestRejected message)
+        {
+            if (Current == null || !Current.IsActive) return;
+            Current.Rejected = true;
             Current.Status = Statuses.Cancelled;
             Current = null;
         }

@@ -15,6 +15,9 @@ namespace solnerex.core.matchmaking
 
         public ErrorInfo Error { get; set; }
 
+        /// The player challenged turned the request down.
+        public bool Rejected { get; set; }
+
         /// Still waiting for a match.
         public bool IsActive
         {

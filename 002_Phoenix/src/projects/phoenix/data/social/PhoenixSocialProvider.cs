@@ -5,11 +5,15 @@ using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.data.composition;
 using solnerex.core.Model;
+using solnerex.core.commands;
+using solnerex.core.matchmaking;
+using solnerex.core.matchmaking.messages.incoming;
 using solnerex.core.platform.providers;
 using solnerex.core.platform.websocket.incoming;
 using solnerex.core.session;
 using solnerex.core.switchboard;
 using phoenix.data.social;
+using phoenix.data.social.commands;
 using phoenix.data.social.messages;
 using UnityEngine;
 
@@ -92,10 +96,22 @@ namespace phoenix.projects.phoenix.data.social
 			if (findPlatform()) platform.RemoveFriend(friend.AccountID.ToString());
 		}
 
+		/// The player's answer to the current challenge: take it up (choose a deck, then play) or turn it down.
+		public void ChallengeAccepted(bool accepted)
+		{
+			var challenge = currentChallenge.Reference;
+			if (challenge == null) return;
+			currentChallenge.Reference = null;
+			if (accepted) CommandUtil.Execute(new AcceptMatchWithClient(challenge.Path, challenge.OpponentID));
+			else session.Write(MatchmakingCommands.RejectMatchWithSpecificClient(challenge.Path, challenge.OpponentID));
+		}
+
 		void Start()
 		{
 			session = SessionProvider.Find();
 			session.AddListener<FriendPresences>(handlePresences);
+			session.AddListener<SpecificClientMatchRequested>(handleChallenge);
+			session.AddListener<MatchRequestCancelled>(handleChallengeCancelled);
 			session.AddListener<SessionProvider.Disconnected>(handleDisconnected);
 			if (findPlatform())
 			{
@@ -109,6 +125,8 @@ namespace phoenix.projects.phoenix.data.social
 			if (session != null)
 			{
 				session.RemoveListener<FriendPresences>(handlePresences);
+				session.RemoveListener<SpecificClientMatchRequested>(handleChallenge);
+				session.RemoveListener<MatchRequestCancelled>(handleChallengeCancelled);
 				session.RemoveListener<SessionProvider.Disconnected>(handleDisconnected);
 			}
 			if (platform != null)
@@ -143,6 +161,23 @@ namespace phoenix.projects.phoenix.data.social
 				else addFriend(new Friend(entry.Username, entry.AccountID, entry.Presence));
 			}
 			Initialized = true;
+		}
+
+		/// A friend's challenge waits for the player's answer; one from a stranger is turned down.
+		void handleChallenge(SpecificClientMatchRequested message)
+		{
+			if (GetFriendByAccountID(message.AccountID) == null || currentChallenge.Reference != null)
+			{
+				session.Write(MatchmakingCommands.RejectMatchWithSpecificClient(message.Path, message.AccountID));
+				return;
+			}
+			currentChallenge.Reference = new FriendChallenge(message.AccountID, message.Path);
+		}
+
+		/// The challenger called the challenge off before the player answered.
+		void handleChallengeCancelled(MatchRequestCancelled message)
+		{
+			if (currentChallenge.Reference != null) currentChallenge.Reference = null;
 		}
 
 		/// The platform's roster decides who is a friend and who asks to be one.
@@ -188,6 +223,7 @@ namespace phoenix.projects.phoenix.data.social
 				if (OnFriendRemoved != null) OnFriendRemoved(friend);
 			}
 			Self = null;
+			if (currentChallenge.Reference != null) currentChallenge.Reference = null;
 			requested = false;
 			Initialized = false;
 		}

@@ -17,6 +17,7 @@ using phoenix.matchmaking;
 using phoenix.projects.phoenix.data.social;
 using UnityEngine;
 using solnerex.core.localization;
+using solnerex.core.matchmaking;
 using solnerex.core.matchmaking.messages.incoming;
 using Object = UnityEngine.Object;
 

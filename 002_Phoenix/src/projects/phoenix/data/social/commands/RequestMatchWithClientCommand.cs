@@ -13,6 +13,7 @@ using solnerex.core.ids;
 using solnerex.core.localization;
 using phoenix.avatarChoice.commands;
 using phoenix.match.commands;
+using phoenix.enums;
 using phoenix.matchmaking;
 using phoenix.projects.phoenix.data.social;
 
