@@ -8,6 +8,7 @@ namespace phoenix.profile.messages.incoming
     /// <summary>
     /// Profile message received from Server
     /// </summary>
+    [solnerex.core.data.JSON.SolnerexJsonMessage(false)]
     public class Profile : NetworkMessageEvent
     {
         /// <summary>

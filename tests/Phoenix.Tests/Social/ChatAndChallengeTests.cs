@@ -1,0 +1,175 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using phoenix.attributes;
+using phoenix.chat;
+using phoenix.data;
+using phoenix.data.social;
+using phoenix.data.social.ui;
+using phoenix.profile.history;
+using phoenix.profile.renderer;
+using phoenix.projects.phoenix.data.social;
+using Phoenix.Tests.UI;
+using solnerex.core.account;
+using solnerex.core.attributes;
+using solnerex.core.data;
+using solnerex.core.session;
+using solnerex.core.wargServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Phoenix.Tests.Social
+{
+    /// The friends' chat, friend challenges and the profile's match history, as the session feeds them.
+    public class ChatAndChallengeTests : UiTest
+    {
+        readonly SessionProvider session;
+        readonly AsyncWargSession wargSession = new AsyncWargSession();
+        readonly PhoenixSocialProvider social;
+        readonly PhoenixChatProvider chat;
+
+        public ChatAndChallengeTests()
+        {
+            AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
+            session = Create<SessionProvider>();
+            session.gameObject.AddComponent<SessionOptions>();
+            var account = Create<AccountProvider>();
+            account.SetFactory(new PhoenixAccount());
+            account.SetSource(new WargAccountSource(account, session));
+            social = Create<PhoenixSocialProvider>();
+            chat = Create<PhoenixChatProvider>();
+        }
+
+        JObject[] sent()
+        {
+            var messages = new System.Collections.Generic.List<JObject>();
+            string json;
+            while (wargSession.TryTakeOutgoing(out json)) messages.Add(JObject.Parse(json));
+            return messages.ToArray();
+        }
+
+        static void frames(int count = 3)
+        {
+            for (int i = 0; i < count; i++) EngineLoop.Frame();
+        }
+
+        /// Alice logs in; bob is her friend and online.
+        Friend logInWithBob()
+        {
+            session.Initialize(wargSession);
+            EngineLoop.Frame();
+            wargSession.Receive("{\"type\":\"AccountInfo\",\"account\":{\"accountID\":\"1001\",\"username\":\"alice\",\"attributes\":[]}}");
+            frames(2);
+            wargSession.Receive("{\"type\":\"FriendPresences\",\"friends\":[{\"accountId\":\"1002\",\"username\":\"bob\",\"presence\":\"Online\"}]}");
+            Assert.True(EngineLoop.RunUntil(() => chat.Initialized, 5f));
+            sent();
+            return social.GetFriendByAccountID(new AccountID("1002"));
+        }
+
+        [Fact]
+        public void ALineFromAFriendIsAnnouncedUntilHisChatIsOpenedThenReadAndTheWindowCloses()
+        {
+            var bob = logInWithBob();
+            var panel = Create<SubscriptionProvider>("social");
+            panel.Data = chat.ChatData.Composition;
+
+            var alertObject = new GameObject("alert");
+            alertObject.SetActive(false);
+            alertObject.transform.SetParent(panel.transform);
+            var animator = alertObject.AddComponent<Animator>();
+            var alert = alertObject.AddComponent<ChatAlertRenderer>();
+            alert.Alert = Child<SubscriptionProvider>(alertObject, "preview");
+            alertObject.SetActive(true);
+
+            var window = new GameObject("window");
+            window.SetActive(false);
+            Set(panel.gameObject.AddComponent<ChatRenderer>(), "windowRoot", window);
+            var player = Child<SubscriptionProvider>(panel.gameObject, "player");
+            panel.gameObject.AddComponent<ChatPlayerRenderer>().Player = player;
+
+            var row = Create<SubscriptionProvider>("bob");
+            row.Data = bob.Composition;
+            var status = row.gameObject.AddComponent<FriendStatusRenderer>();
+            status.Icons = new StatusGameObject[0];
+            status.UnreadChatsIcon = new GameObject("unread");
+            frames();
+
+            wargSession.Receive("{\"type\":\"PrivateChat\",\"accountID\":\"1002\",\"message\":\"<b>hi</b> alice\",\"purpose\":\"chat\"}");
+            frames();
+            Assert.True(animator.GetBool("Show"));
+            Assert.Equal("hi alice", alert.Alert.Data.GetOne<PhoenixChatMessage>().Message);
+            Assert.True(status.UnreadChatsIcon.activeSelf);
+            Assert.False(window.activeSelf);
+
+            // The friend's row selected: his chat opens and his lines are read.
+            chat.ChatData.GetOne<SelectedData>().Selected = bob.Composition;
+            frames();
+            Assert.True(window.activeSelf);
+            Assert.Same(bob.Composition, player.Data);
+            Assert.False(status.UnreadChatsIcon.activeSelf);
+            Assert.Equal(new[] { "hi alice" }, chat.ChatData.ActiveChatMessages.Select(m => m.Message));
+
+            Create<ToggleChat>().ToggleOff();
+            frames();
+            Assert.False(window.activeSelf);
+            Assert.False(chat.ChatData.HasChatNotification);
+        }
+
+        [Fact]
+        public void AFriendsChallengeIsShownAndTurnedDownAStrangersIsRefusedAtOnce()
+        {
+            var bob = logInWithBob();
+            var dialogObject = new GameObject("challenge");
+            dialogObject.SetActive(false);
+            var dialog = dialogObject.AddComponent<ChallengeDialogRenderer>();
+            Set(Create<ChallengeResponder>(), "challengeDialog", dialog);
+            frames();
+
+            wargSession.Receive("{\"type\":\"SpecificClientMatchRequested\",\"accountID\":\"1002\",\"path\":\"challenge/7\"}");
+            frames();
+            Assert.True(dialogObject.activeSelf);
+            Assert.Same(bob.Composition, dialogObject.GetComponent<SubscriptionProvider>().Data);
+
+            dialog.Confirm(false);
+            var answer = sent().Single();
+            Assert.Equal("RejectSpecificClientMatch", (string)answer["type"]);
+            Assert.Equal("challenge/7", (string)answer["path"]);
+            Assert.Equal("1002", (string)answer["opponentID"]);
+            Assert.Null(social.CurrentChallenge.Reference);
+            Assert.False(dialogObject.activeSelf);
+
+            wargSession.Receive("{\"type\":\"SpecificClientMatchRequested\",\"accountID\":\"1009\",\"path\":\"challenge/8\"}");
+            frames();
+            Assert.Equal("challenge/8", (string)sent().Single(m => (string)m["type"] == "RejectSpecificClientMatch")["path"]);
+            Assert.False(dialogObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheProfileAsksForThePlayersProfileAndListsHerMatches()
+        {
+            logInWithBob();
+            var prefab = new GameObject("historyRow").AddComponent<SubscriptionProvider>();
+            var renderer = prefab.gameObject.AddComponent<MatchHistoryItemRenderer>();
+            Set(renderer, "opponentName", Child<Text>(prefab.gameObject, "opponent"));
+            Set(renderer, "modeLabel", Child<Text>(prefab.gameObject, "mode"));
+            Set(renderer, "win", Child<Transform>(prefab.gameObject, "win").gameObject);
+            Set(renderer, "loss", Child<Transform>(prefab.gameObject, "loss").gameObject);
+            var view = Create<MatchHistoryView>();
+            Set(view, "historyRenderer", prefab);
+            frames();
+            var request = sent().Single(m => (string)m["type"] == "PhoenixGetProfile");
+            Assert.Equal("alice", (string)request["name"]);
+
+            wargSession.Receive("{\"type\":\"Profile\",\"accountID\":\"1001\",\"matchHistory\":["
+                + "{\"matchType\":\"Ranked\",\"opponent\":\"bob\",\"outcome\":\"Win\",\"timestamp\":1},"
+                + "{\"matchType\":\"Friend\",\"opponent\":\"carol\",\"outcome\":\"Loss\",\"timestamp\":2}]}");
+            frames();
+            var rows = view.GetComponentsInChildren<MatchHistoryItemRenderer>();
+            Assert.Equal(2, rows.Length);
+            Assert.Equal(new[] { "bob", "carol" }, rows.Select(r => ((Text)Get(r, "opponentName")).text));
+            Assert.True(((GameObject)Get(rows[0], "win")).activeSelf);
+            Assert.False(((GameObject)Get(rows[1], "win")).activeSelf);
+            Assert.True(((GameObject)Get(rows[1], "loss")).activeSelf);
+        }
+    }
+}
