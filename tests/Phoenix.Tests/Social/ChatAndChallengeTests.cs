@@ -12,7 +12,11 @@ using Phoenix.Tests.UI;
 using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.data;
+using solnerex.core.matchmaking;
 using solnerex.core.session;
+using solnerex.core.switchboard;
+using phoenix.matchmaking;
+using phoenix.projects.phoenix.UI.globalNav;
 using solnerex.core.wargServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -142,6 +146,35 @@ namespace Phoenix.Tests.Social
             frames();
             Assert.Equal("challenge/8", (string)sent().Single(m => (string)m["type"] == "RejectSpecificClientMatch")["path"]);
             Assert.False(dialogObject.activeSelf);
+        }
+
+        [Fact]
+        public void ANavButtonIsUsableOnlyWhileItsFeatureIsOpenAndNoMatchIsRequested()
+        {
+            logInWithBob();
+            var switchboard = Create<FeatureSwitchboard>();
+            var matchmaking = Create<MatchmakingProvider>();
+            matchmaking.SetSource(new PhoenixMatchmaking(session));
+            var button = Create<PhoenixDisableFeatureButton>("play");
+            Set(button, "feature", "Play");
+            switchboard.Request();
+            wargSession.Receive("{\"type\":\"FeatureStatuses\",\"features\":{\"Play\":false}}");
+            frames();
+            Assert.False(button.GetComponent<Button>().interactable);
+
+            wargSession.Receive("{\"type\":\"FeatureStatuses\",\"features\":{\"Play\":true}}");
+            frames();
+            Assert.True(button.GetComponent<Button>().interactable);
+
+            matchmaking.RequestMatch(new MatchmakingCommands.RequestMatchWithSpecificClient(new AccountID("1002"), null, null));
+            frames();
+            Assert.False(button.GetComponent<Button>().interactable);
+            Assert.Contains(sent(), m => (string)m["type"] == "RequestMatchWithSpecificClient" && (string)m["opponentID"] == "1002");
+
+            // bob turns the challenge down: the request ends and the button comes back.
+            wargSession.Receive("{\"type\":\"MatchRequestRejected\"}");
+            frames();
+            Assert.True(button.GetComponent<Button>().interactable);
         }
 
         [Fact]
