@@ -14,6 +14,12 @@ using solnerex.core.attributes;
 using solnerex.core.data;
 using solnerex.core.matchmaking;
 using solnerex.core.session;
+using solnerex.core.data.composition;
+using phoenix.preferences;
+using phoenix.social.referral;
+using phoenix.social.components;
+using phoenix.social.data;
+using phoenix.social.messages;
 using solnerex.core.switchboard;
 using phoenix.matchmaking;
 using phoenix.projects.phoenix.UI.globalNav;
@@ -58,11 +64,11 @@ namespace Phoenix.Tests.Social
         }
 
         /// Alice logs in; bob is her friend and online.
-        Friend logInWithBob()
+        Friend logInWithBob(string attributes = "")
         {
             session.Initialize(wargSession);
             EngineLoop.Frame();
-            wargSession.Receive("{\"type\":\"AccountInfo\",\"account\":{\"accountID\":\"1001\",\"username\":\"alice\",\"attributes\":[]}}");
+            wargSession.Receive("{\"type\":\"AccountInfo\",\"account\":{\"accountID\":\"1001\",\"username\":\"alice\",\"attributes\":[" + attributes + "]}}");
             frames(2);
             wargSession.Receive("{\"type\":\"FriendPresences\",\"friends\":[{\"accountId\":\"1002\",\"username\":\"bob\",\"presence\":\"Online\"}]}");
             Assert.True(EngineLoop.RunUntil(() => chat.Initialized, 5f));
@@ -175,6 +181,34 @@ namespace Phoenix.Tests.Social
             wargSession.Receive("{\"type\":\"MatchRequestRejected\"}");
             frames();
             Assert.True(button.GetComponent<Button>().interactable);
+        }
+
+        [Fact]
+        public void TheReferralTiersShowWhichRewardsThePlayersReferredFriendsUnlocked()
+        {
+            logInWithBob("{\"name\":" + PhoenixAttributes.ReferredCount.Key + ",\"value\":2}");
+            var prefab = new GameObject("tier").AddComponent<SubscriptionProvider>();
+            var status = prefab.gameObject.AddComponent<FriendReferralRewardStatus>();
+            Set(status, "objLocked", Child<Transform>(prefab.gameObject, "locked").gameObject);
+            Set(status, "objUnlocked", Child<Transform>(prefab.gameObject, "unlocked").gameObject);
+            Set(status, "animator", prefab.gameObject.AddComponent<Animator>());
+            var panel = Create<SubscriptionProvider>("referral");
+            var list = panel.gameObject.AddComponent<InstantiateFriendReferralRewardList>();
+            Set(list, "rewardPrefab", prefab);
+            Set(list, "parentTransform", panel.transform);
+            var rewards = new[] { 5, 1, 2 }.Select(required => new FriendReferralReward
+            {
+                RequiredFriends = required, Description = "tier" + required, RewardDefs = new solnerex.core.products.RewardDefinition[0]
+            }).ToList();
+            panel.Data = new DataComposition { new FriendReferralRewardConfigurationData(rewards) };
+            frames();
+
+            var tiers = panel.GetComponentsInChildren<FriendReferralRewardStatus>().Where(t => t != status).ToArray();
+            Assert.Equal(new[] { 1, 2, 5 }, tiers.Select(t => t.GetComponent<SubscriptionProvider>().Data.GetOne<FriendReferralRewardData>().RequiredFriends));
+            Assert.Equal(new[] { true, true, false }, tiers.Select(t => ((GameObject)Get(t, "objUnlocked")).activeSelf));
+            Assert.True(((GameObject)Get(tiers[2], "objLocked")).activeSelf);
+            Assert.True(((Animator)Get(tiers[0], "animator")).GetBool("ReceivedIntro"));
+            Assert.Equal(2, (int)Prefs.Instance.UnlockedReferralRewards);
         }
 
         [Fact]
