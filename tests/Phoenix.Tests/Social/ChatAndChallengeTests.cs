@@ -14,6 +14,7 @@ using solnerex.core.attributes;
 using solnerex.core.data;
 using solnerex.core.matchmaking;
 using solnerex.core.session;
+using solnerex.core.platform.providers;
 using solnerex.core.data.composition;
 using phoenix.preferences;
 using phoenix.social.referral;
@@ -209,6 +210,33 @@ namespace Phoenix.Tests.Social
             Assert.True(((GameObject)Get(tiers[2], "objLocked")).activeSelf);
             Assert.True(((Animator)Get(tiers[0], "animator")).GetBool("ReceivedIntro"));
             Assert.Equal(2, (int)Prefs.Instance.UnlockedReferralRewards);
+        }
+
+        [Fact]
+        public void TheAddFriendButtonWantsANameThatIsNotThePlayersOwn()
+        {
+            logInWithBob("{\"name\":" + PhoenixAttributes.ScreenName.Key + ",\"value\":\"Alice\"},{\"name\":"
+                + PhoenixAttributes.ScreenNameID.Key + ",\"value\":\"1234\"}");
+            var username = PlatformProvider.Token.Username;
+            PlatformProvider.Token.Username = "alice@example.com";
+            try
+            {
+                var input = Create<InputField>("friendName");
+                var button = Create<Button>("send");
+                button.gameObject.AddComponent<SetSendFriendSelectableFromInput>().inputField = input;
+                frames();
+                Assert.False(button.interactable);
+                input.text = "bob+5678";
+                Assert.True(button.interactable);
+                input.text = "Alice+1234";
+                Assert.False(button.interactable);
+                input.text = "alice@example.com";
+                Assert.False(button.interactable);
+            }
+            finally
+            {
+                PlatformProvider.Token.Username = username;
+            }
         }
 
         [Fact]
