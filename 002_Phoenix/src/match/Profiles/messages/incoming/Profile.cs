@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using solnerex.core.attributes;
 using solnerex.core.account;
 using JsonFx.Json;
-using phoenix.archetype.attributes;
 
 namespace phoenix.profile.messages.incoming
 {
     /// <summary>
     /// Profile message received from Server
     /// </summary>
+    [solnerex.core.data.JSON.SolnerexJsonMessage(false)]
     public class Profile : NetworkMessageEvent
     {
         /// <summary>

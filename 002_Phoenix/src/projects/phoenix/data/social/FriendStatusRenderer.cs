@@ -1,5 +1,5 @@
 using System;
-using JsonFx.Linq;
+using System.Linq;
 using phoenix.chat;
 using phoenix.data.social;
 using phoenix.util;

@@ -5,7 +5,6 @@ using System.Collections;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
-using solnerex.core.data.matchmaking;
 using solnerex.core.session;
 using phoenix.enums;
 using phoenix.UI.globalNav;
@@ -18,6 +17,7 @@ using phoenix.matchmaking;
 using phoenix.projects.phoenix.data.social;
 using UnityEngine;
 using solnerex.core.localization;
+using solnerex.core.matchmaking;
 using solnerex.core.matchmaking.messages.incoming;
 using Object = UnityEngine.Object;
 
