@@ -137,6 +137,10 @@ namespace Phoenix.Tests.Common
         class NotACombatChoice : ISelectionRoot
         {
             public void Advance() { }
+            public void Cancel() { }
+            public ISelectionNode Current => this;
+            public ISelectionNode Parent => null;
+            public bool MayCancel => false;
         }
 
         static ArchetypeComponent archetype(string id, string name, CardTypes type, bool premium = false)

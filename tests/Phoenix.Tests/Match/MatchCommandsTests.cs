@@ -143,6 +143,6 @@ namespace Phoenix.Tests.Match
             Assert.Null(replay.SelectionMessage);
         }
 
-        class SideboardOffer : ISelectionRoot { public void Advance() {} }
+        class SideboardOffer : ISelectionRoot { public void Advance() {} public void Cancel() {} public ISelectionNode Current => this; public ISelectionNode Parent => null; public bool MayCancel => false; }
     }
 }

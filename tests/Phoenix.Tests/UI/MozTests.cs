@@ -126,7 +126,7 @@ namespace Phoenix.Tests.UI
             Assert.Null(sent());
         }
 
-        class Reveal : IRevealChoice {}
+        class Reveal : IRevealChoice { public ISelectionNode Parent => null; public bool MayCancel => false; }
 
         // ---- card hover-zoom: a deck editor list's card, the pointer over it, and the zoom the scene holds
 

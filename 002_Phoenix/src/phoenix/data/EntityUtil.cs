@@ -6,7 +6,7 @@ namespace phoenix.data
     public static class EntityUtil
     {
         /// A player's entity is one of a player that the playmat holds directly (the player's zones hang under it).
-        public static bool IsPlayer(EntityComponent entity)
+        public static bool IsPlayer(this EntityComponent entity)
         {
             return entity != null && entity.OwningPlayerID != null && entity.Parent != null && entity.Parent.Parent == null;
         }
@@ -15,6 +15,27 @@ namespace phoenix.data
         public static bool IsCard(this EntityComponent entity)
         {
             return entity != null && entity.Parent != null && entity.Parent.Parent != null && entity.Parent.Parent.Parent != null;
+        }
+
+        public static bool IsHand(this EntityComponent entity)
+        {
+            return IsZone(entity, "Hand");
+        }
+
+        public static bool IsField(this EntityComponent entity)
+        {
+            return IsZone(entity, "Field");
+        }
+
+        public static bool IsDeck(this EntityComponent entity)
+        {
+            return IsZone(entity, "Deck");
+        }
+
+        /// A zone is a child of a player's entity, introduced by the server under the zone's name.
+        private static bool IsZone(EntityComponent entity, string zone)
+        {
+            return entity != null && entity.EntityName == zone && IsPlayer(entity.Parent);
         }
     }
 }

@@ -8,6 +8,9 @@ namespace proto.match.enums
         NEGATIVE = 2,
         LOW_STRENGTH = 3,
         POSITIVE = 4,
-        STRENGTH = 5
+        STRENGTH = 5,
+
+        /// No hint: an ordinary target.
+        Normal = NONE
     }
 }

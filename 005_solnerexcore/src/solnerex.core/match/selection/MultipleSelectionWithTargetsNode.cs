@@ -12,11 +12,13 @@ namespace solnerex.core.match.selection
         private readonly Action<EntityID, EntityID> declare;
         private readonly List<EntityID> previousSelections = new List<EntityID>();
         private EntityID pending;
+        private ISelectionNode current;
 
         public MultipleSelectionWithTargetsNode(IDictionary<EntityID, IList<EntityID>> targetMap, Action<EntityID, EntityID> declare)
         {
             this.targetMap = targetMap;
             this.declare = declare;
+            current = this;
         }
 
         public IList<EntityID> AvailableSelections
@@ -28,6 +30,16 @@ namespace solnerex.core.match.selection
         public IList<EntityID> PreviousSelections { get { return previousSelections.ToList(); } }
 
         public ISelectionRoot Root { get { return this; } }
+
+        public ISelectionNode Parent { get { return null; } }
+
+        /// The player may declare no entity at all.
+        public int MinToSelect { get { return 0; } }
+
+        /// The offer itself is answered, not taken back.
+        public bool MayCancel { get { return false; } }
+
+        public ISelectionNode Current { get { return current; } }
 
         public void Select(EntityID entity)
         {
@@ -45,16 +57,24 @@ namespace solnerex.core.match.selection
         /// With an entity picked, the choice goes on to its target; with its target picked, back to the next entity.
         public void Advance()
         {
-            var selection = Selection.Get();
             if (pending != null)
             {
-                selection.CurrentChoice = new TargetChoice(this, pending);
+                current = new TargetChoice(this, pending);
                 pending = null;
             }
             else
             {
-                selection.CurrentChoice = this;
+                current = this;
             }
+            Selection.Get().CurrentChoice = current;
+        }
+
+        /// From an entity's target choice, back to picking an entity (the entity is not declared).
+        public void Cancel()
+        {
+            pending = null;
+            current = this;
+            Selection.Get().CurrentChoice = current;
         }
 
         private sealed class TargetChoice : IEntityListSelection
@@ -71,6 +91,15 @@ namespace solnerex.core.match.selection
             public IList<EntityID> AvailableSelections { get { return root.targetMap[source]; } }
 
             public ISelectionRoot Root { get { return root; } }
+
+            public ISelectionNode Parent { get { return root; } }
+
+            /// The entity's one target, once picked, is declared at once.
+            public IList<EntityID> PreviousSelections { get { return new List<EntityID>(); } }
+
+            public int MinToSelect { get { return 1; } }
+
+            public bool MayCancel { get { return true; } }
 
             public void Select(EntityID entity)
             {

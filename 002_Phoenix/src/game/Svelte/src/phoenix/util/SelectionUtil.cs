@@ -105,6 +105,10 @@ namespace phoenix.util {
             return hint;
         }
 
+        private static bool IsAttackAction(SelectableAction choice) {
+            return choice.ActionID == SelectionConstants.AttackAbility;
+        }
+
         public static TargetStrength HintStrength(EntityID entity, ISelectionNode currentChoice, HashSet<EntityID> available) {
             TargetStrength strength;
             var hinter = currentChoice as IHintedEntitySelection;
