@@ -32,6 +32,12 @@ namespace phoenix.data
             return IsZone(entity, "Deck");
         }
 
+        /// The stack is a shared zone: a child of the playmat that no player owns, introduced as "Stack".
+        public static bool IsStack(this EntityComponent entity)
+        {
+            return entity != null && entity.EntityName == "Stack" && entity.OwningPlayerID == null && entity.Parent != null && entity.Parent.Parent == null;
+        }
+
         /// A zone is a child of a player's entity, introduced by the server under the zone's name.
         private static bool IsZone(EntityComponent entity, string zone)
         {

@@ -20,7 +20,7 @@ namespace solnerex.core.match
             get { return playerEntities(player2); }
         }
 
-        /// A player's entities: the playmat's child the player owns.
+        /// A player's entities: the playmat's child the player owns, and its zones.
         private PlayerEntities playerEntities(AccountID account)
         {
             var entities = new MutablePlayerEntities();
@@ -31,11 +31,28 @@ namespace solnerex.core.match
                     if (child.OwningPlayerID == account)
                     {
                         entities.Player = child;
+                        fillZones(entities, child);
                         break;
                     }
                 }
             }
             return new PlayerEntities(entities);
+        }
+
+        /// The player's zones, the children of the player's entity, by the names the server introduced them under.
+        private static void fillZones(MutablePlayerEntities entities, EntityComponent player)
+        {
+            foreach (var zone in player.Children)
+            {
+                switch (zone.EntityName)
+                {
+                    case "Deck": entities.Deck = zone; break;
+                    case "Discard": entities.Discard = zone; break;
+                    case "Hand": entities.Hand = zone; break;
+                    case "Field": entities.Field = zone; break;
+                    case "ManaPile": entities.ManaPile = zone; break;
+                }
+            }
         }
 
         public static PhoenixEntities Create(AccountID player1, AccountID player2, IEnumerable<SerializedEntity> entities)

@@ -94,6 +94,36 @@ namespace phoenix.match.targeting.stack
             }
         }
 
+        /// Adds the sources of the abilities targeting the entity, then those targeting these sources, and so on.
+        public void GetTargetingEntitiesRecursive(EntityID entity, List<EntityID> targetingEntities)
+        {
+            var start = targetingEntities.Count;
+            GetTargetingEntities(entity, targetingEntities);
+            for (var i = start; i < targetingEntities.Count; i++)
+            {
+                foreach (var entry in entries)
+                {
+                    if (entry.Targets != null && !targetingEntities.Contains(entry.Source)
+                        && entry.Targets.Any(targets => targets != null && targets.Contains(targetingEntities[i])))
+                    {
+                        targetingEntities.Add(entry.Source);
+                    }
+                }
+            }
+        }
+
+        /// Adds the source of each ability on the stack that targets nothing.
+        public void GetTargetlessStackEntries(List<EntityID> targetless)
+        {
+            foreach (var entry in entries)
+            {
+                if (entry.Targets == null || entry.Targets.All(targets => targets == null || targets.Length == 0))
+                {
+                    targetless.Add(entry.Source);
+                }
+            }
+        }
+
         public void RemoveAll()
         {
             entries.Clear();
