@@ -15,6 +15,9 @@ namespace Phoenix.Tests
         protected TestEngine()
         {
             EngineLoop.Reset(Path.Combine(Path.GetTempPath(), "phoenix-test-" + Guid.NewGuid().ToString("N")));
+            // the deck rules keep the basic mana they find in the archetypes once, as the game loads them once
+            typeof(phoenix.data.deck.validation.DeckValidationFactory).GetField("_basicMana",
+                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         }
 
         public virtual void Dispose()

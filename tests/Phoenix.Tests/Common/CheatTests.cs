@@ -254,16 +254,9 @@ namespace Phoenix.Tests.Common
         public override void Dispose()
         {
             ContextObjectUtil.RemoveAllContexts();
-            forgetBasicMana();
             base.Dispose();
         }
 
-        /// The deck rules keep the basic mana they find in the archetypes once; the next test's archetypes are others.
-        static void forgetBasicMana()
-        {
-            typeof(phoenix.data.deck.validation.DeckValidationFactory).GetField("_basicMana",
-                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        }
 
         static ArchetypeComponent card(string id)
         {

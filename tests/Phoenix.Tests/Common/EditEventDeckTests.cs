@@ -57,16 +57,9 @@ namespace Phoenix.Tests.Common
         {
             ContextObjectUtil.RemoveAllContexts();
             PlatformUtil.ProjectPlatform = null;
-            forgetBasicMana();
             base.Dispose();
         }
 
-        /// The deck rules keep the basic mana they find in the archetypes once; the next test's archetypes are others.
-        static void forgetBasicMana()
-        {
-            typeof(phoenix.data.deck.validation.DeckValidationFactory).GetField("_basicMana",
-                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        }
 
         void edit(GameModes mode)
         {

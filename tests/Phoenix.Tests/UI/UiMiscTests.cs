@@ -145,28 +145,8 @@ namespace Phoenix.Tests.UI
             Assert.Same(list.AllDecks[0], select.Model.SelectedDeck);
         }
 
-        /// The deck rules keep the basic mana they find in the archetypes once, as the game loads them once.
-        static void forgetBasicMana()
-        {
-            typeof(phoenix.data.deck.validation.DeckValidationFactory).GetField("_basicMana",
-                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        }
-
         [Fact]
         public void TheJoinQueueButtonFollowsTheSelectedDecksValidity()
-        {
-            forgetBasicMana();
-            try
-            {
-                joinQueueButtonFollowsTheSelectedDecksValidity();
-            }
-            finally
-            {
-                forgetBasicMana();
-            }
-        }
-
-        void joinQueueButtonFollowsTheSelectedDecksValidity()
         {
             AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
             DeckListModel list;
