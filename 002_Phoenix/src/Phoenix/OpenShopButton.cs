@@ -1,4 +1,3 @@
-using solnerex.core.images;
 using solnerex.core.commands;
 using phoenix.UI.globalNav;
 using phoenix.commerce.external;

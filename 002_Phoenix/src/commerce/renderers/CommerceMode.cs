@@ -1,8 +1,6 @@
 using solnerex.core;
 using solnerex.core.collection;
-using solnerex.core.config;
 using phoenix.commerce.commands;
-using phoenix.DeckEditor.composition.logic;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using solnerex.core.data.providers;
 using solnerex.core.session;
 using phoenix.attributes;
-using phoenix.data.sessionEvents;
 using UnityEngine;
 using solnerex.core.ids;
 using solnerex.core.data.async;

@@ -2,8 +2,6 @@ using System.Collections;
 using solnerex.core;
 using solnerex.core.commands;
 using phoenix.store;
-using phoenix.store.buy;
-using phoenix.store.names;
 using phoenix.UI.globalNav;
 
 namespace phoenix

@@ -1,12 +1,10 @@
 using System.Linq;
 using solnerex.core;
-using solnerex.core.archetypes.providers;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using phoenix.commerce.renderers;
 using phoenix.data.DeckEditor.dialogs;
-using phoenix.rewards.chest;
 using UnityEngine;
 
 namespace phoenix.commerce

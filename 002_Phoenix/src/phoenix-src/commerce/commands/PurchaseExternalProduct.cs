@@ -2,7 +2,6 @@ using UnityEngine;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.session;
-using deckbuilder.UI.prompt.prompts;
 using phoenix.UI.prompt;
 using phoenix.UI;
 using phoenix.UI.prompt.commands;

@@ -3,7 +3,6 @@ using UnityEngine.UI;          // ui components
 using solnerex.core.data.composition;
 using phoenix.localization;
 using phoenix.data.basic;
-using solnerex.core.commerce.external;
 
 namespace phoenix.commerce.external {
     [RequireComponent(typeof(Text))]

@@ -1,15 +1,10 @@
 using solnerex.core.data.composition;
-using solnerex.core.magicNumbers;
 using System;
 using System.Collections.Generic;
-using phoenix.UI.components.solnerex;
 using phoenix.store;
 using phoenix.UI.prompt;
 using UnityEngine;
-using solnerex.core.commerce.external;
 using phoenix.commerce.messages;
-using phoenix.store.commands;
-using phoenix.store.data;
 using phoenix.UI.prompt.prompts;
 using phoenix.UI.prompt.commands;
 using solnerex.core;

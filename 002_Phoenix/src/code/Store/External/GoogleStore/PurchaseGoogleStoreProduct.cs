@@ -7,7 +7,6 @@ using solnerex.core.account;
 using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
-using solnerex.core.interfaces;
 using UnityEngine;
 
 namespace phoenix.commerce.external.googleStore {

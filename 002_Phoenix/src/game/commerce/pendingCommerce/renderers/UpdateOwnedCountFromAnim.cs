@@ -1,9 +1,6 @@
 using solnerex.core;
 using solnerex.core.archetypes;
-using solnerex.core.archetypes.providers;
 using solnerex.core.collection;
-using solnerex.core.collection.events;
-using solnerex.core.collection.providers;
 using UnityEngine;
 using UnityEngine.UI;
 

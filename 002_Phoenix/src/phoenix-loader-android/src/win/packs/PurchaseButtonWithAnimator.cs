@@ -1,6 +1,3 @@
-using phoenix.command.events;
-using solnerex.core.meta;
-using solnerex.core.meta.messages;
 using UnityEngine;
 using UnityEngine.Events;
 using phoenix.data.Shop;

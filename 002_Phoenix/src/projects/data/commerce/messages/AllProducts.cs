@@ -1,5 +1,4 @@
 using solnerex.core.data.JSON;
-using solnerex.core.messages;
 using JsonFx.Json;
 using System.Collections.Generic;
 

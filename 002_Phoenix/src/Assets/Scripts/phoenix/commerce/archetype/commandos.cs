@@ -1,10 +1,7 @@
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.commerce;
-using solnerex.core.commerce.requests;
 using solnerex.core.session;
-using solnerex.core.store;
-using solnerex.core.store.items;
 using phoenix.commerce.commands;
 
 namespace phoenix.commerce

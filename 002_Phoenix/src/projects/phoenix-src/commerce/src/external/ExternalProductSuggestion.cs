@@ -10,7 +10,6 @@ using solnerex.core.commands;
 using solnerex.core.commerce;
 using solnerex.core.data.composition;
 using solnerex.core.input.compositeModule;
-using solnerex.core.types;
 
 namespace phoenix.commerce.external
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using solnerex.cardgame.Archetypes;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.collection;

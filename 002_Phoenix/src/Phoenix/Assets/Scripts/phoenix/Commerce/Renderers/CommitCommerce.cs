@@ -1,7 +1,6 @@
 using UnityEngine;
 using JsonFx.Json;
 using solnerex.core.archetypes;
-using solnerex.rest.server.info;
 
 namespace phoenix.commerce
 {

@@ -2,7 +2,6 @@ using System.Linq;
 using solnerex.core.data.JSON;
 using solnerex.core.archetypes;
 using solnerex.core.ids;
-using Ids = solnerex.core.ids.Ids;
 using JsonName = JsonFx.Json.JsonNameAttribute;
 
 namespace phoenix.commerce.messages

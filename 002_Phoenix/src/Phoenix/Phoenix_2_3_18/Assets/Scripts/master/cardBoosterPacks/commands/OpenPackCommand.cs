@@ -7,7 +7,6 @@ using solnerex.core.commands;
 using solnerex.core.commerce;
 using solnerex.core.data.composition;
 using phoenix.cards;
-using phoenix.cards.commands;
 using phoenix.commerce.data;
 using phoenix.commerce.commands;
 using phoenix.data.Cards;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using solnerex.InAppPurchasing.GooglePlay;
 using solnerex.core.commands;
 using solnerex.core.commerce;
-using solnerex.core.commerce.products;
-using solnerex.core.logging;
 using phoenix.commerce.external;
 using phoenix.commerce.external.appStore;
 
