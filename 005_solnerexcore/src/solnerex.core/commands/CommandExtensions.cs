@@ -137,6 +137,18 @@ namespace solnerex.core.commands
             return warnAfter(routine, seconds, warning).AsCommand();
         }
 
+        /// Runs the routine, logging the warning once it has run the seconds, and again each further such span when repeat is set.
+        public static Command WarningAfter(this IEnumerator routine, float seconds, string warning, bool repeat)
+        {
+            return warnAfter(routine, seconds, warning, repeat).AsCommand();
+        }
+
+        /// Runs the routine, catching what it throws as its failure instead of letting it escape.
+        public static ExceptionHandlingCommand WithExceptionHandling(this IEnumerator routine)
+        {
+            return new ExceptionHandlingCommand(routine);
+        }
+
         static IEnumerator sequence<T>(T first, Func<T, bool> condition, Func<T, IEnumerator> next) where T : IEnumerator
         {
             yield return first;
@@ -151,7 +163,7 @@ namespace solnerex.core.commands
             return null;
         }
 
-        static IEnumerator warnAfter(IEnumerator routine, float seconds, string warning)
+        static IEnumerator warnAfter(IEnumerator routine, float seconds, string warning, bool repeat = false)
         {
             float deadline = Time.time + seconds;
             bool warned = false;
@@ -160,7 +172,8 @@ namespace solnerex.core.commands
             {
                 if (!warned && Time.time >= deadline)
                 {
-                    warned = true;
+                    warned = !repeat;
+                    deadline = Time.time + seconds;
                     Debug.LogWarning(warning);
                 }
                 yield return steps.Current;
