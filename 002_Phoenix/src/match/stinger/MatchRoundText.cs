@@ -1,6 +1,4 @@
 using solnerex.core;
-using solnerex.core.logging;
-using solnerex.core.logging.metrics.gameLogger;
 using phoenix.data;
 using UnityEngine;
 

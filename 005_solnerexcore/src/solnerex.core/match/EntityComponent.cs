@@ -7,7 +7,7 @@ using solnerex.core.data.composition;
 namespace solnerex.core.match
 {
     /// The part of an entity's composition that names it in the game and places it, in order, among its parent's children.
-    public class EntityComponent : DataComponent, IEnumerable<IAttribute>
+    public class EntityComponent : DataComponent, IEnumerable<IAttribute>, IVersionedModel
     {
         private readonly VersionedList<EntityComponent> children = new VersionedList<EntityComponent>();
         private readonly ReadOnlyVersionedList<EntityComponent> readOnlyChildren;
@@ -58,6 +58,17 @@ namespace solnerex.core.match
         }
 
         public ReadOnlyVersionedList<EntityComponent> Children { get { return readOnlyChildren; } }
+
+        /// Rises when the entity's attributes or children change or when it is introduced.
+        public ulong Version
+        {
+            get
+            {
+                ulong version = children.Version + (Introduced ? 1UL : 0UL);
+                foreach (var attribute in Attributes) version += attribute.Version + 1;
+                return version;
+            }
+        }
 
         /// Moves the child under this entity, last among its children, taking it from its old parent.
         public void AddChild(EntityComponent child)
