@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using solnerex.core.data.composition;
 using solnerex.core.layout;
-using solnerex.unity;
 using phoenix.match.layout;
 using phoenix.renderer.configData;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using solnerex.core.data.composition;
 using phoenix.data;
 using solnerex.core.account;
-using phoenix.data.context.basic;
 
 namespace phoenix.match.sidedeck
 {

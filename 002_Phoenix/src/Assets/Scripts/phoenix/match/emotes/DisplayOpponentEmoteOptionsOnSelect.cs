@@ -1,6 +1,5 @@
 using solnerex.core;
 using solnerex.core.animation;
-using solnerex.core.logging;
 using phoenix.data;
 using UnityEngine;
 

@@ -1,13 +1,11 @@
 using solnerex.core;
 using solnerex.core.data.composition;
-using solnerex.core.i18n;
 using solnerex.core.match;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using JetBrains.Annotations;
 using phoenix.data;
 using phoenix.data.Cards;
-using phoenix.i18n;
 using phoenix.match.persistedEffects.conditions;
 using phoenix.renderer.configData;
 using System;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using phoenix.renderer;
-using solnerex.core.animation.paths;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;

@@ -1,7 +1,5 @@
 using phoenix.renderer.configData;
-using SOLNEREX.Visualization;
 using solnerex.core.rendererManagement.configData;
-using SOLNEREX.Equations;
 using solnerex.core.rendererManagement;
 using solnerex.core.data.composition;
 using System.Collections.Generic;
