@@ -17,6 +17,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(System.Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+        public void GetComponents<T>(System.Collections.Generic.List<T> results) { results.Clear(); results.AddRange(owner.GetComponents<T>()); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }

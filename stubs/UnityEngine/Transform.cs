@@ -20,21 +20,23 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
-        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
+        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; hasChanged = true; } }
+        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; hasChanged = true; } }
+        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; hasChanged = true; } }
+        /// Set when the transform moves, turns, scales or changes parent; whoever reads it clears it.
+        public bool hasChanged { get; set; } = true;
+        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
             get { return parent != null ? parent.TransformPoint(m_LocalPosition) : m_LocalPosition; }
-            set { m_LocalPosition = parent != null ? parent.InverseTransformPoint(value) : value; }
+            set { localPosition = parent != null ? parent.InverseTransformPoint(value) : value; }
         }
 
         public Quaternion rotation
         {
             get { return parent != null ? parent.rotation * m_LocalRotation : m_LocalRotation; }
-            set { m_LocalRotation = parent != null ? Quaternion.Inverse(parent.rotation) * value : value; }
+            set { localRotation = parent != null ? Quaternion.Inverse(parent.rotation) * value : value; }
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
@@ -86,6 +88,7 @@ namespace UnityEngine
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
             parentTransform?.children.Add(this);
+            hasChanged = true;
             if (worldPositionStays)
             {
                 position = worldPosition;

@@ -38,6 +38,59 @@ namespace phoenix.data
             return entity != null && entity.EntityName == "Stack" && entity.OwningPlayerID == null && entity.Parent != null && entity.Parent.Parent == null;
         }
 
+        public static bool IsDiscard(this EntityComponent entity)
+        {
+            return IsZone(entity, "Discard");
+        }
+
+        public static bool IsManaPile(this EntityComponent entity)
+        {
+            return IsZone(entity, "ManaPile");
+        }
+
+        /// The playmat is the root of the game's entities, marked with PlaymatData when it is built.
+        public static bool IsPlaymat(this EntityComponent entity)
+        {
+            return entity != null && entity.Parent == null && entity.Has<phoenix.match.data.PlaymatData>();
+        }
+
+        /// Whether the player entity named controls the entity: it is that player, sits under it, or (off the players'
+        /// zones, as on the stack) belongs to that player's account.
+        public static bool ControlledBy(this EntityComponent entity, EntityID player)
+        {
+            var controller = controllingPlayer(entity);
+            return controller != null && player != null && controller.EntityID == player;
+        }
+
+        public static bool ControlledBy(this EntityComponent entity, EntityComponent player)
+        {
+            return player != null && ControlledBy(entity, player.EntityID);
+        }
+
+        public static bool ControlledByPlayer1(this EntityComponent entity, AnimationMatchData match)
+        {
+            return ControlledBy(entity, match.Player1Entity);
+        }
+
+        public static bool ControlledByPlayer2(this EntityComponent entity, AnimationMatchData match)
+        {
+            return ControlledBy(entity, match.Player2Entity);
+        }
+
+        private static EntityComponent controllingPlayer(EntityComponent entity)
+        {
+            var current = entity;
+            while (current != null && !IsPlayer(current)) current = current.Parent;
+            if (current != null || entity == null || entity.OwningPlayerID == null) return current;
+            var root = entity;
+            while (root.Parent != null) root = root.Parent;
+            foreach (var child in root.Children)
+            {
+                if (IsPlayer(child) && child.OwningPlayerID == entity.OwningPlayerID) return child;
+            }
+            return null;
+        }
+
         /// A zone is a child of a player's entity, introduced by the server under the zone's name.
         private static bool IsZone(EntityComponent entity, string zone)
         {

@@ -2,6 +2,7 @@ using phoenix.data;
 using phoenix.match;
 using phoenix.match.targeting.stack;
 using solnerex.core;
+using solnerex.core.account;
 using solnerex.core.match;
 using UnityEngine;
 
@@ -37,6 +38,14 @@ public class AnimationMatchData : MonoBehaviour
         get { return Entities.Player1.Player; }
     }
 
+    /// The entity of player 1 (the local player, unless observing) and of player 2.
+    public EntityComponent Player1Entity { get { return Entities.Player1.Player; } }
+
+    public EntityComponent Player2Entity { get { return Entities.Player2.Player; } }
+
+    /// The account whose turn the animations have shown last, or null before the first turn.
+    public AccountID ActivePlayer { get; set; }
+
     private CurrentMatch match { get { return CurrentMatch.Find(); } }
 
     public static AnimationMatchData Find()
@@ -49,5 +58,6 @@ public class AnimationMatchData : MonoBehaviour
         this.gameID = gameID;
         this.entities = entities;
         attackEffects = null;
+        ActivePlayer = null;
     }
 }
