@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Resources: loads what the game ships in its Resources folder (Application.dataPath/Resources);
 // what is not there loads as null, as in the engine. Text files load as TextAssets (a movie is a text file giving its
 // length in seconds); a `.prefab` file, asked for as a component, loads as a blank placeholder prefab holding that
-// component, and asked for as a GameObject, as a blank placeholder prefab. Art is not written.
+// component (or the concrete component its text names), and asked for as a GameObject, as a blank placeholder prefab. Art is not written.
 using System.IO;
 using System.Linq;
 
@@ -15,12 +15,17 @@ namespace UnityEngine
         {
             if (typeof(T).IsAssignableFrom(typeof(TextAsset))) return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = name };
             if (typeof(T) == typeof(MovieTexture)) return (T)(Object)new MovieTexture { name = name, duration = float.Parse(File.ReadAllText(file).Trim(), System.Globalization.CultureInfo.InvariantCulture) };
-            if (typeof(Component).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract && Path.GetExtension(file) == ".prefab")
+            if (typeof(Component).IsAssignableFrom(typeof(T)) && Path.GetExtension(file) == ".prefab")
             {
-                // A prefab file stands for a blank placeholder prefab holding the asked component (inactive, as an asset).
+                // A prefab file stands for a blank placeholder prefab holding the asked component (inactive, as an asset);
+                // the file's text may name the component's concrete type (the prefab's script), as for an abstract one.
+                var script = File.ReadAllText(file).Trim();
+                var type = script.Length == 0 ? null : System.AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null && typeof(T).IsAssignableFrom(t));
+                type = type ?? typeof(T);
+                if (type.IsAbstract) return null;
                 var prefab = new GameObject(name);
                 prefab.SetActive(false);
-                return (T)(Object)prefab.AddComponent(typeof(T));
+                return (T)(Object)prefab.AddComponent(type);
             }
             if (typeof(T) == typeof(GameObject) && Path.GetExtension(file) == ".prefab")
             {
