@@ -4,7 +4,6 @@ using solnerex.core.data.composition;
 using solnerex.core.util;
 using phoenix.data.events;
 using phoenix.enums;
-using phoenix.events.buttons;
 using phoenix.events.data;
 using phoenix.events.prompts;
 using phoenix.match;

@@ -10,6 +10,7 @@ using solnerex.core.session;
 using phoenix;
 using phoenix.enums;
 using phoenix.data.league;
+using phoenix.data.league.messages;
 using phoenix.data.social;
 using phoenix.leaderboards.composition;
 using phoenix.projects.phoenix.data.social;

@@ -3,10 +3,7 @@ using solnerex.core;
 using solnerex.core.commands;
 using phoenix.analytics;
 using phoenix.command;
-using phoenix.FSM;
-using phoenix.global;
 using phoenix.leaderboards.render;
-using phoenix.scene;
 
 namespace phoenix.leaderboards.commands
 {

@@ -5,7 +5,6 @@ using solnerex.core.asynctournament;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.data.leaderboards;
-using solnerex.core.http.conduits.communicator;
 using solnerex.core.session;
 using phoenix.data.league;
 using phoenix.data.league.messages;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using solnerex.core.commands;
 using solnerex.core.data.leaderboards;
 using phoenix.league;
-using phoenix.leaderboards.LaunchArguments;
 using phoenix.leaderboards.messages.outgoing;
 using solnerex.core.session;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using solnerex.core.data.composition;
-using solnerex.core.models;
 using System.Linq;
 using System.Text;
 using phoenix.enums;

@@ -5,7 +5,6 @@ using solnerex.core.ui.ugui.tooltips;
 using phoenix.Draft;
 using phoenix.Draft.datacomponents;
 using phoenix.UI.tootips;
-using phoenix.summary.data;
 using UnityEngine;
 
 namespace phoenix.rank

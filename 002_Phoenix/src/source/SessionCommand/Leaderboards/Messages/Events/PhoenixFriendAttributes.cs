@@ -4,7 +4,6 @@ using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.data.JSON;
 using solnerex.core.session;
-using mojo.uae;
 
 namespace phoenix.leaderboards.messages.incoming
 {

@@ -11,7 +11,6 @@ using phoenix.events.data;
 using phoenix.input;
 using phoenix.match.commands;
 using phoenix.matchmaking;
-using phoenix.matchmaking.social;
 using phoenix.play;
 using phoenix.play.commands;
 using UnityEngine;
@@ -22,8 +21,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using Command = solnerex.core.commands.Command;
 using Object = UnityEngine.Object;
-using phoenix.data.challenges;
-using phoenix.native.Notifications;
 
 namespace phoenix.data.events.renderer
 {

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Linq;
 using solnerex.core;
 using phoenix.command;
-using phoenix.command.Events;
 using phoenix.data.context;
 using phoenix.enums;
 using UnityEngine;

@@ -5,7 +5,6 @@ using solnerex.core.notifications.messages.incoming;
 using UnityEngine;
 using UnityEngine.UI;
 using phoenix.command;
-using phoenix.services;
 using phoenix.data.context;
 
 namespace phoenix.data.league

@@ -1,9 +1,6 @@
 using solnerex.core;
-using solnerex.core.Networking;
 using solnerex.core.session;
 using phoenix.data.events;
-using phoenix.socket;
-using phoenix.socket.events;
 using UnityEngine;
 
 namespace phoenix.data.events.renderer
