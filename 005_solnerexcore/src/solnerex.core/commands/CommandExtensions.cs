@@ -19,6 +19,12 @@ namespace solnerex.core.commands
             return sequence(first, _ => true, _ => next).AsCommand();
         }
 
+        /// Runs the routine, then the others side by side, ending when all have ended.
+        public static Command ThenParallel(this IEnumerator first, params IEnumerator[] next)
+        {
+            return first.Then(new ExecuteParallel(next));
+        }
+
         /// Runs the routine, then the action.
         public static Command Then(this IEnumerator first, Action next)
         {
