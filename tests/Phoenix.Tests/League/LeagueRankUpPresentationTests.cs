@@ -79,5 +79,43 @@ namespace Phoenix.Tests.League
             Assert.Equal("rank-1", (string)AwaitSent("AcknowledgeNotification")["id"]);
             Assert.Single(notifications.All);
         }
+
+        [Fact]
+        public void TheLeagueScreensExitButtonAcknowledgesTheResetShownAndEndsItsPresentation()
+        {
+            var notifications = Create<Notifications>();
+            Object.DontDestroyOnLoad(notifications.gameObject);
+            notifications.SetSource(new WargNotificationsSource(Provider, null));
+            Session.Receive("{\"type\":\"PendingNotifications\",\"notifications\":[{\"id\":\"reset-1\",\"payload\":{\"type\":\"LeagueSeasonReset\"," +
+                "\"league\":\"Constructed\",\"leagueInfo\":{\"newScore\":650,\"oldScore\":900}}}]}");
+            EngineLoop.RunUntil(() => notifications.Initialized);
+            Object.DontDestroyOnLoad(Create<PhoenixNotificationProvider>().gameObject);
+            var leagues = Create<LeagueProvider>();
+            Object.DontDestroyOnLoad(leagues.gameObject);
+            EngineLoop.Frame();
+            leagues.Request();
+            Session.Receive("{\"type\":\"LeagueRanks\",\"leaguesInfo\":{\"Constructed\":{\"newScore\":650}},\"leaguesData\":{\"Constructed\":" +
+                "[{\"Item1\":\"Gold3\",\"Item2\":600},{\"Item1\":\"Gold2\",\"Item2\":700}]}}");
+            EngineLoop.RunUntil(() => leagues.Initialized);
+
+            var present = new PresentAnyPendingLeagueRankUpToPlayer();
+            CommandUtil.Execute(present);
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "League"), "the league scene did not load");
+            var screen = new GameObject("LeagueScreen");
+            var resetContext = screen.AddComponent<LeagueResetContextData>();
+            screen.AddComponent<UnityEngine.UI.Button>();
+            var exit = Set(screen.AddComponent<ExitLeagueButton>(), "leagueResetContext", resetContext);
+            Assert.True(EngineLoop.RunUntil(() => resetContext.Initialized));
+            Assert.True(resetContext.HaveContext);
+            Assert.Equal(phoenix.enums.League.Gold, resetContext.Tier.League);
+            Assert.Equal("3", resetContext.TierNumber);
+            Assert.False(present.Completed);
+
+            exit.Clicked();
+            Assert.False(screen.GetComponent<UnityEngine.UI.Selectable>().interactable);
+            Assert.Equal("reset-1", (string)AwaitSent("AcknowledgeNotification")["id"]);
+            Assert.True(EngineLoop.RunUntil(() => present.Completed));
+            Assert.Null(ContextObjectUtil.GetContextObject(PresentLeagueResetToPlayer.ContextName));
+        }
     }
 }

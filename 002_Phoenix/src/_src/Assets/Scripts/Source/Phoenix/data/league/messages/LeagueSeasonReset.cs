@@ -1,3 +1,5 @@
+using System;
+using JsonFx.Json;
 using solnerex.core.data.JSON;
 
 namespace phoenix.data.league.messages
@@ -6,5 +8,14 @@ namespace phoenix.data.league.messages
     [SolnerexJsonMessage(false)]
     public class LeagueSeasonReset : NetworkMessageEvent
     {
+        [JsonName("league")]
+        public string LeagueName;
+        [JsonName("leagueInfo")]
+        public LeagueInfo LeagueInfo;
+
+        public PhoenixLeagues GetLeague()
+        {
+            return (PhoenixLeagues)Enum.Parse(typeof(PhoenixLeagues), LeagueName);
+        }
     }
 }
