@@ -229,6 +229,35 @@ namespace Phoenix.Tests.Common
             Assert.Equal("-3", text.Text);
             Assert.False(effect.Complete);
         }
+
+        [Fact]
+        public void AFeatureListButtonIsLockedUntilTheServerOpensOneOfItsFeatures()
+        {
+            var session = new AsyncWargSession();
+            var provider = Create<SessionProvider>();
+            provider.Initialize(session);
+            var switchboard = Create<solnerex.core.switchboard.FeatureSwitchboard>();
+            switchboard.Request();
+            var button = new GameObject("StoreButton");
+            button.AddComponent<Button>();
+            var lockout = new GameObject("Lockout");
+            lockout.transform.SetParent(button.transform, false);
+            var gate = button.AddComponent<phoenix.switchboard.DisableFeatureListBehavior>();
+            set(gate, "Features", new[] { "Store", "Shop" });
+            set(gate, "lockout", lockout);
+
+            session.Receive("{\"type\":\"FeatureStatuses\",\"features\":{\"Store\":false,\"Shop\":false}}");
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.False(button.GetComponent<Button>().interactable);
+            Assert.True(lockout.activeSelf);
+
+            session.Receive("{\"type\":\"FeatureStatuses\",\"features\":{\"Shop\":true}}");
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(button.GetComponent<Button>().interactable);
+            Assert.False(lockout.activeSelf);
+        }
     }
 }
 
