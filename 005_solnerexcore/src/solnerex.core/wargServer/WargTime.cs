@@ -42,6 +42,16 @@ namespace solnerex.core.wargServer
             return new WargTime(time.Milliseconds + (long)span.TotalMilliseconds);
         }
 
+        public static bool operator >(WargTime a, WargTime b)
+        {
+            return a.Milliseconds > b.Milliseconds;
+        }
+
+        public static bool operator <(WargTime a, WargTime b)
+        {
+            return a.Milliseconds < b.Milliseconds;
+        }
+
         public static bool operator >=(WargTime a, WargTime b)
         {
             return a.Milliseconds >= b.Milliseconds;

@@ -1,4 +1,3 @@
-using solnerex.core.quest;
 using UnityEngine;
 using UnityEngine.UI;
 

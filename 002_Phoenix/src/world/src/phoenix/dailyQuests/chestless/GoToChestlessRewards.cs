@@ -1,6 +1,5 @@
 using System.Collections;
 using solnerex.core.commands;
-using solnerex.core.scene;
 using phoenix.login.commands;
 
 namespace phoenix.dailyQuests.chestless

@@ -1,4 +1,5 @@
 using System;
+using solnerex.core;
 using solnerex.core.data.composition;
 using phoenix.campaign;
 using phoenix.data.basic;
