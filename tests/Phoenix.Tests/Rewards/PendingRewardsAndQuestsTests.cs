@@ -88,6 +88,13 @@ namespace Phoenix.Tests.Rewards
                 Assert.Equal(CurrencyTypes.PhoenixBux, questReward.rewardCurrency);
                 Assert.Equal(250, questReward.RewardAmount);
 
+                // The quest list's provider turns each daily quest into what its renderer shows.
+                var provider = Create<AccountQuests>();
+                var shown = Assert.Single(provider.Get());
+                Assert.Equal(quest.Key, shown.Value.GetOne<QuestData>().ID);
+                Assert.False(shown.Value.GetOne<phoenix.achievements.data.DeckRewardData>().HasThemeDeckReward);
+                Assert.NotSame(quest.Value.Achievement.Composition, shown.Value);
+
                 var game = Assert.IsType<PhoenixGameCompleted>(Assert.Single(notifications.All).Payload);
                 var gold = Assert.IsType<PhoenixCurrencyReward>(Assert.Single(game.Rewards));
                 Assert.Equal(50, gold.RewardAmount);
@@ -99,6 +106,15 @@ namespace Phoenix.Tests.Rewards
                 platform.Stop().Wait();
                 PlatformProvider.ClearToken();
                 Prefs.Reset();
+            }
+        }
+
+        /// A quest list's provider over the account's daily quests.
+        class AccountQuests : phoenix.dailyQuests.questProviders.DefaultQuestProvider
+        {
+            protected override IDictionary<AchievementID, AchievementStatus> getStatuses()
+            {
+                return solnerex.core.Finder.FindOrThrow<AccountProvider>().Account.GetOne<DailyQuests>().All;
             }
         }
     }
