@@ -3,7 +3,6 @@ using System.Linq;
 using phoenix.data;
 using phoenix.bundles;
 using phoenix.data.Cards;
-using phoenix.player;
 using UnityEngine;
 
 namespace phoenix.cards.renderComponents

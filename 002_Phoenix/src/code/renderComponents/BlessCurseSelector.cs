@@ -1,9 +1,7 @@
 using phoenix.data.Cards;
 using phoenix.enums;
-using phoenix.utils;
 using solnerex.core;
 using solnerex.core.data.composition;
-using solnerex.core.dataStructures;
 using UnityEngine;
 
 namespace phoenix.cards.renderComponents

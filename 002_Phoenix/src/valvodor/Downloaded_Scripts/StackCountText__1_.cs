@@ -1,5 +1,4 @@
 using UnityEngine;
-using solnerex.core.phast.text;
 using phoenix.deckEditor;
 
 namespace phoenix.cards.renderComponents

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using solnerex.core;
 using phoenix.match;
-using phoenix.match.events;
 using UnityEngine;
 using solnerex.core.data.composition;
 

@@ -1,5 +1,3 @@
-using phoenix.data.cards.keyword;
-using phoenix.data.cards.text;
 using phoenix.deckEditor;
 using System;
 using System.Collections.Generic;
