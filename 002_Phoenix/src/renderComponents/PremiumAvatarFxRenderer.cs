@@ -1,5 +1,4 @@
 using System.Linq;
-using phoenix.data.player;
 using phoenix.match.data.player;
 using UnityEngine;
 

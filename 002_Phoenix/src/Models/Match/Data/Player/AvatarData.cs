@@ -10,17 +10,25 @@ namespace phoenix.match.data.player
     {
         private readonly IAttribute<LocalizableText> name;
         private readonly IAttribute<LocalizableText> gameText;
+        private readonly IAttribute<string> image;
+        private readonly IAttribute<bool?> premium;
 
         public AvatarData(ReadOnlyAttributes attributes)
         {
             name = attributes.GetAttribute<LocalizableText>(PhoenixAttributes.Name);
             gameText = attributes.GetAttribute<LocalizableText>(PhoenixAttributes.GameText);
+            image = attributes.GetAttribute<string>(PhoenixAttributes.CardImage);
+            premium = attributes.GetAttribute<bool?>(PhoenixAttributes.IsPremium);
         }
 
         public string AvatarName { get { return name.Value; } }
 
         public string AvatarGameText { get { return gameText.Value; } }
 
-        public override ulong Version { get { return base.Version + name.Version + gameText.Version; } }
+        public string AvatarImage { get { return image.Value; } }
+
+        public bool AvatarIsPremium { get { return premium.Value ?? false; } }
+
+        public override ulong Version { get { return base.Version + name.Version + gameText.Version + image.Version + premium.Version; } }
     }
 }
