@@ -6,6 +6,9 @@ public class FreeTypePluginTextArea : MonoBehaviour
     [SerializeField]
     private string text = string.Empty;
 
+    /// The colour the glyphs are drawn in.
+    public Color InitialColor = Color.white;
+
     public string Text
     {
         get { return text; }
