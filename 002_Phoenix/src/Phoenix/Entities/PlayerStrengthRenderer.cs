@@ -1,5 +1,5 @@
 using solnerex.core.match;
-using phoenix.components;
+using solnerex.core.data.composition;
 using phoenix.data.Cards;
 using phoenix.enums;
 using UnityEngine;

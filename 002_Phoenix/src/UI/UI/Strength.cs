@@ -57,9 +57,9 @@ public class StrengthRenderer : TextRenderer<phoenix.data.Cards.CardStatsData>
     private void colorText() {
         // Color text when strength is modified up or down.
         if (model.Composition.Has<solnerex.core.match.EntityComponent>()) {
-            if (model.StrengthModifiedState == solnerex.core.attributes.AttributeColorer.State.MODIFIED_UP) {
+            if (model.StrengthModifiedState == solnerex.core.attributes.AttributeColorer.State.Buffed) {
                 this.setColor(this.modUpColor);
-            } else if (model.StrengthModifiedState == solnerex.core.attributes.AttributeColorer.State.MODIFIED_DOWN) {
+            } else if (model.StrengthModifiedState == solnerex.core.attributes.AttributeColorer.State.Debuffed) {
                 this.setColor(this.modDownColor);
             } else {
                 this.setColor(this.normalColor);

@@ -18,13 +18,13 @@ namespace phoenix.data.Cards
             armor = attributes.GetAttribute(PhoenixAttributes.Armor);
         }
 
-        public int Strength { get { return strength.Value ?? 0; } }
+        public int? Strength { get { return strength.Value; } }
 
-        public int Health { get { return health.Value ?? 0; } }
+        public int? Health { get { return health.Value; } }
 
-        public int MaxHealth { get { return health.OriginalValue ?? Health; } }
+        public int? MaxHealth { get { return health.OriginalValue ?? health.Value; } }
 
-        public int Armor { get { return armor.Value ?? 0; } }
+        public int? Armor { get { return armor.Value; } }
 
         public bool HasHealthBonus { get { return (health.ModValue ?? 0) > 0; } }
 
