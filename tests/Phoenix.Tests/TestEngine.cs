@@ -26,6 +26,19 @@ namespace Phoenix.Tests
             EngineLoop.Reset();
         }
 
+        /// The scene's session of a logged-in player (account 1001, ada@example.com), with the command executor.
+        protected static solnerex.core.session.SessionProvider StartSession(solnerex.core.wargServer.AsyncWargSession session)
+        {
+            var provider = Create<solnerex.core.session.SessionProvider>();
+            provider.gameObject.AddComponent<SessionOptions>();
+            provider.Initialize(session);
+            Create<solnerex.core.commands.CommandExecutor>();
+            var accounts = Create<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new phoenix.data.PhoenixAccount());
+            accounts.Set(new solnerex.core.account.SerializableAccount { AccountID = new solnerex.core.account.AccountID("1001"), Username = "ada@example.com" });
+            return provider;
+        }
+
         protected static T Create<T>(string name = null) where T : Component
         {
             return new GameObject(name ?? typeof(T).Name).AddComponent<T>();

@@ -51,13 +51,7 @@ namespace Phoenix.Tests.Campaign
         {
             ContextObjectUtil.RemoveAllContexts();
             AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
-            var provider = Create<SessionProvider>();
-            provider.gameObject.AddComponent<SessionOptions>();
-            provider.Initialize(session);
-            Create<CommandExecutor>();
-            var accounts = Create<AccountProvider>();
-            accounts.SetFactory(new PhoenixAccount());
-            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            var provider = StartSession(session);
             Create<Archetypes>();
             Create<PhoenixNotificationProvider>();
             Create<MatchmakingProvider>().SetSource(new PhoenixMatchmaking(provider));

@@ -24,13 +24,7 @@ namespace Phoenix.Tests.Common
 
         public CurrentMatchTests()
         {
-            var provider = Create<SessionProvider>();
-            provider.gameObject.AddComponent<SessionOptions>();
-            provider.Initialize(session);
-            Create<CommandExecutor>();
-            var accounts = Create<AccountProvider>();
-            accounts.SetFactory(new PhoenixAccount());
-            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            StartSession(session);
             selection = Create<Selection>();
             entities = Create<EntitiesProvider>();
             Create<CommandParser>();

@@ -48,13 +48,7 @@ namespace Phoenix.Tests.Common
         {
             ContextObjectUtil.RemoveAllContexts();
             PlatformUtil.ProjectPlatform = new PhoenixPlatformUtil();
-            var provider = Create<SessionProvider>();
-            provider.gameObject.AddComponent<SessionOptions>();
-            provider.Initialize(session);
-            Create<CommandExecutor>();
-            var accounts = Create<AccountProvider>();
-            accounts.SetFactory(new PhoenixAccount());
-            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            var provider = StartSession(session);
             Create<MatchmakingProvider>().SetSource(new PhoenixMatchmaking(provider));
             Create<CurrentMatch>();
             Create<TransactionMutex>();

@@ -40,13 +40,7 @@ namespace Phoenix.Tests.Match
         public MatchCommandsTests()
         {
             AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
-            var provider = Create<SessionProvider>();
-            provider.gameObject.AddComponent<SessionOptions>();
-            provider.Initialize(session);
-            Create<CommandExecutor>();
-            var accounts = Create<AccountProvider>();
-            accounts.SetFactory(new PhoenixAccount());
-            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            StartSession(session);
             Create<Selection>();
             Create<EntitiesProvider>();
             Create<CommandParser>();

@@ -30,13 +30,7 @@ namespace Phoenix.Tests.Match
         public MatchQueuesTests()
         {
             AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
-            var provider = Create<SessionProvider>();
-            provider.gameObject.AddComponent<SessionOptions>();
-            provider.Initialize(session);
-            Create<CommandExecutor>();
-            var accounts = Create<AccountProvider>();
-            accounts.SetFactory(new PhoenixAccount());
-            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            StartSession(session);
             selection = Create<Selection>();
             Create<EntitiesProvider>();
             Create<CommandParser>();

@@ -42,13 +42,7 @@ namespace Phoenix.Tests.UI
 
         void startMatch(string handler)
         {
-            var provider = Create<SessionProvider>();
-            provider.gameObject.AddComponent<SessionOptions>();
-            provider.Initialize(session);
-            Create<CommandExecutor>();
-            var accounts = Create<AccountProvider>();
-            accounts.SetFactory(new PhoenixAccount());
-            accounts.Set(new SerializableAccount { AccountID = new AccountID("1001"), Username = "ada@example.com" });
+            StartSession(session);
             selection = Create<Selection>();
             Create<EntitiesProvider>();
             Create<CommandParser>();
