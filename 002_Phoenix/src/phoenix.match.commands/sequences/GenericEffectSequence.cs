@@ -5,8 +5,6 @@ using solnerex.core.commands;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
 
-using phoenix.command.view.sequence;
-using phoenix.match.view.sequencers;
 
 namespace phoenix.match.commands.sequences
 {

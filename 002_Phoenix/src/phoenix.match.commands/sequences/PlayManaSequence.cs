@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
-using phoenix.command.view.sequence;
-using phoenix.match.view.sequencers;
-using phoenix.match.view.sequencers.casting;
 
 namespace phoenix.match.commands.sequences
 {

@@ -1,14 +1,13 @@
 using System.Collections;
 
-using solnerex.core.Animation;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
-using solnerex.core.data.value;
 using solnerex.core.match;
 using solnerex.core.match.commands;
 
 using phoenix.match.animation.effects;
 using phoenix.match.messages.effects;
+using phoenix.match.commands.sequences;
 
 namespace phoenix.match.commands.message.effects
 {

@@ -7,7 +7,6 @@ using solnerex.core.match.data;
 using solnerex.core.match.sequence;
 using phoenix.attributes;
 using phoenix.match.animation;
-using phoenix.match.view.dueling;
 
 namespace phoenix.match.commands.message.entities
 {

@@ -1,4 +1,3 @@
-using core.prediction;
 using UnityEngine;
 
 namespace phoenix.match.prediction

@@ -2,12 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.client;
 using solnerex.core.commands;
-using solnerex.core.commands.utility;
-using solnerex.core.Log;
 using solnerex.core.match;
 using solnerex.core.match.sequence;
-using solnerex.core.wargServer.match;
-using phoenix.data.match;
+using solnerex.core.match.commands;
  
 namespace phoenix.match.commands {
   // this command abstraction only handles serial sequence command execution order

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
-using solnerex.core.extensions;
 using phoenix;
 using solnerex.core.animation.paths;
 using solnerex.core.match;

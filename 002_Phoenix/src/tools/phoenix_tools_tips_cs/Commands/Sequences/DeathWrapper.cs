@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.commands;
-using solnerex.core.extensions.UnityGameObjectEx;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.messages.entities;
 using solnerex.core.rendererManagement;
 using phoenix.match.commands.message;
 

@@ -1,7 +1,6 @@
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match;
-using solnerex.core.match.zoom.commands;
 using phoenix.eventTriggers.clientActions;
 using phoenix.eventTriggers.commands;
 using System.Linq;

@@ -82,8 +82,8 @@ namespace phoenix.match.commands.message
 
                 Debug.LogErrorFormat("Player2 has cards stuck in present when active player set to {0}. PresentOne: {1}, PresentTwo: {2}",
                     activePlayerString,
-                    StringUtil.JoinString(player.PresentOne.Children, ", "),
-                    StringUtil.JoinString(player.PresentTwo.Children, ", "));
+                    solnerex.core.util.StringUtil.JoinString(player.PresentOne.Children, ", "),
+                    solnerex.core.util.StringUtil.JoinString(player.PresentTwo.Children, ", "));
             }
         }
     }

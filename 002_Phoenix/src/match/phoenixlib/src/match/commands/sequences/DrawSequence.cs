@@ -1,13 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using solnerex.core.audio.sound;
 using solnerex.core.commands;
-using solnerex.core.extensions;
 using solnerex.core.ids;
 using solnerex.core.match.commands;
 using solnerex.core.match.data;
 using solnerex.core.match.sequence;
-using phoenix.audio.voiceover;
 using phoenix.match.commands.message.entities;
 using phoenix.match.data;
 using UnityEngine;

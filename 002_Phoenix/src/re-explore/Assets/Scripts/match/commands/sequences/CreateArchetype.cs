@@ -3,20 +3,12 @@ using solnerex.core.match.sequence;
 using System.Collections;
 using System.Collections.Generic;
 using phoenix.enums;
-using phoenix.match.entity;
-using phoenix.match.function;
-using phoenix.match.commands.select;
 using solnerex.core.match.commands;
-using solnerex.core.match.entity;
-using solnerex.core.match.targeting;
 using solnerex.core.util;
 
 using phoenix.match;
 using solnerex.core.archetypes;
 using phoenix.data;
-using solnerex.core.random;
-using solnerex.core.logging;
-using phoenix.player;
 using phoenix.match.commands.message;
 
 namespace phoenix.match.commands.sequences

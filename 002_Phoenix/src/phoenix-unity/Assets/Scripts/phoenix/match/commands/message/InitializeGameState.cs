@@ -5,7 +5,6 @@ using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.match.commands;
 using solnerex.core.match.selection;
-using solnerex.core.match.selection.preemptiveAttack;
 using solnerex.core.util;
 using phoenix.animation;
 using phoenix.data;

@@ -12,10 +12,7 @@ namespace phoenix.match.messages
   using solnerex.core.match.messages;
   using phoenix.data;
   using phoenix.enums;
-  using phoenix.renderer.match;
-  using phoenix.match.board.renderer;
   using phoenix.match.data;
-  using Socket;
 
   public class PlayerDisconnected : Command {
 

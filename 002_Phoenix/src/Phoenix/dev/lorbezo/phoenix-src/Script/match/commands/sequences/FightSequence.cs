@@ -11,16 +11,12 @@ using solnerex.core.match;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
 using solnerex.core.match.selection;
-using solnerex.core.match.timeline;
 using phoenix.match;
 using phoenix.match.animation;
-using phoenix.match.commands.message.state;
 using phoenix.enums;
 using phoenix.animation;
-using phoenix.audio.voiceover;
 using phoenix.data;
 using phoenix.data.Cards;
-using phoenix.match.commands.message.phase;
 using phoenix.match.delorean;
 
 namespace phoenix.match.commands.sequences

@@ -4,13 +4,9 @@ namespace phoenix.match.commands.sequences
   using solnerex.core;
   using solnerex.core.commands;
   using solnerex.core.archetypes;
-  using solnerex.core.data.motion;
   using solnerex.core.match;
   using solnerex.core.match.commands;
-  using solnerex.core.data.motion.state;
-  using solnerex.core.geometry;
   using solnerex.core.data.composition;
-  using solnerex.core.board.messages;
   using phoenix;
   using phoenix.enums;
   using phoenix.match.commands;

@@ -7,16 +7,10 @@ using solnerex.core.data.composition;
 using solnerex.core.match.commands;
 using solnerex.core.match.messages;
 using phoenix.UI.prompt;
-using phoenix.assets.loader;
 using phoenix.data;
-using play;
-using phoenix.utils;
 using phoenix.animation;
 using phoenix.match.data;
 using phoenix.match.timer;
-using phoenix.firebase.commands;
-using phoenix.events.records;
-using phoenix.signals;
 
 namespace phoenix.match.commands.message
 {

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace phoenix.match
+{
+    /// Marks where a RenderAnimator shows one of its cards.
+    public class RenderRoot : MonoBehaviour
+    {
+    }
+}
