@@ -45,7 +45,7 @@ namespace Phoenix.Tests.Match
         {
             session.Receive("{\"type\":\"AttributeModified\",\"gameID\":\"g1\",\"entityID\":" + entityID + ",\"attribute\":{\"name\":" + attribute + ",\"value\":" + value + "}}");
             EngineLoop.Frame();
-            EngineLoop.Frame();
+            Run(ReflectionTypeInitializer.CreateMessageCommand(received[received.Count - 1]));
         }
 
         [Fact]

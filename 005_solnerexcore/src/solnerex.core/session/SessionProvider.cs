@@ -95,6 +95,8 @@ namespace solnerex.core.session
                 Session = null;
             }
             listeners.Dispatch(message);
+            // A game's messages are the match's: its queues take them, and its delorean runs their commands in order.
+            if (message is match.IGameMessage && !(message is match.messages.incoming.PlayerStillInGame)) return;
             Command command;
             try
             {
