@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using phoenix.attributes;
 using phoenix.data;
+using phoenix.animation;
 using phoenix.match;
+using phoenix.match.animation.effects;
 using phoenix.match.data;
 using phoenix.match.delorean;
 using phoenix.match.delorean.tardis;
@@ -94,6 +96,27 @@ namespace Phoenix.Tests.Match
 
             Run(effectPlayed("{\"type\":\"ClearAttackEffect\",\"attackerID\":6,\"defenderID\":5}"));
             Assert.True(EngineLoop.RunUntil(() => !animated.AttackEffects.HasAttackers(), 1f));
+        }
+
+        [Fact]
+        public void AStackEntryShowsItsEffectUntilItFizzles()
+        {
+            var effects = Create<EffectManager>().transform;
+            Create<StackEffectManager>();
+            var key = new phoenix.ids.StackID("s1");
+            const string fx = ",\"stackEffects\":[{\"sourceEffect\":\"stackFX_trigger_Entomb\"}]}";
+            Run(effectPlayed("{\"type\":\"PhoenixPushStackDisplay\",\"key\":\"s1\",\"entityID\":4,\"targets\":[{\"entityList\":[5]}]" + fx));
+            Assert.Equal(id(4), animated.StackEffects.GetStackEntry(key).Source);
+            Assert.Equal(1, effects.childCount);
+
+            Run(effectPlayed("{\"type\":\"PhoenixModifyStackDisplay\",\"key\":\"s1\",\"entityID\":4,\"targets\":[{\"entityList\":[6]}]" + fx));
+            EngineLoop.Frame();
+            Assert.Equal(1, effects.childCount);
+
+            Run(effectPlayed("{\"type\":\"PhoenixRemoveStackDisplay\",\"key\":\"s1\",\"fizzle\":true}"));
+            EngineLoop.Frame();
+            Assert.False(animated.StackEffects.HasStackEntry(key));
+            Assert.Equal(0, effects.childCount);
         }
 
         [Fact]
