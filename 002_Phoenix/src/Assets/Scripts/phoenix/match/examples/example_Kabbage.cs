@@ -6,7 +6,6 @@ using solnerex.core.match;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using phoenix.eventTriggers.clientActions;
-using phoenix.eventTriggers.commands;
 using phoenix.match;
 using phoenix.renderer;
 using phoenix.renderer.configData;
