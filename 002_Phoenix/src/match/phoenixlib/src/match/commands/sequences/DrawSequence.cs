@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.commands;
 using solnerex.core.ids;
+using solnerex.core.match;
 using solnerex.core.match.commands;
 using solnerex.core.match.data;
 using solnerex.core.match.sequence;
