@@ -14,5 +14,11 @@ namespace solnerex.core.match.messages
 
         [JsonName("effectMessage"), JsonConverter(typeof(TypedMessageConverter))]
         public EffectMessage EffectMessage;
+
+        [System.Runtime.Serialization.OnDeserialized]
+        void played(System.Runtime.Serialization.StreamingContext context)
+        {
+            if (EffectMessage != null && EffectMessage.GameID == null) EffectMessage.GameID = GameID;
+        }
     }
 }
