@@ -120,6 +120,24 @@ namespace Phoenix.Tests.Match
         }
 
         [Fact]
+        public void AUnitWhoseDeathWasShownEarlyIsRevivedWhenItLosesItsDeathInfo()
+        {
+            EntitiesProvider.Find().Initialize(animated.Entities);
+            var predictor = Create<phoenix.match.animation.DeathPredictor>();
+            var unit = animated.Entities[id(4)];
+            receive("AttributeModified", ",\"entityID\":4,\"attribute\":{\"name\":" + PhoenixAttributes.DeathInfoAttr.Key + ",\"value\":\"slain\"}");
+            Run(ReflectionTypeInitializer.CreateMessageCommand(next()));
+            Assert.Equal("slain", unit.GetAttribute(PhoenixAttributes.DeathInfoAttr).Value);
+            predictor.PredictDeath(unit);
+
+            receive("AttributeRemoved", ",\"entityID\":4,\"attributeName\":" + PhoenixAttributes.DeathInfoAttr.Key);
+            Run(ReflectionTypeInitializer.CreateMessageCommand(next()));
+
+            Assert.Null(unit.GetAttribute(PhoenixAttributes.DeathInfoAttr).Value);
+            Assert.False(predictor.IsWaitingForReconcile(unit));
+        }
+
+        [Fact]
         public void AHealSequenceRunsItsDelayUnlessReplayed()
         {
             var delay = effectPlayed("{\"type\":\"AnimationDelayEffect\",\"duration\":0.5}");

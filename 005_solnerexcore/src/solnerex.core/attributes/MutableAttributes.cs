@@ -26,6 +26,16 @@ namespace solnerex.core.attributes
             foreach (var attribute in attributes.Values) attribute.ResetToOriginal();
         }
 
+        /// The attribute is gone: its holders see it empty.
+        public void Remove(IAttributeDefinition definition)
+        {
+            ReadOnlyAttribute held;
+            if (attributes.TryGetValue(definition.Key, out held))
+            {
+                held.SetFrom(AttributeValues.Create(typeof(ReadOnlyAttribute<>), definition.Key, typeof(object), null, null, null));
+            }
+        }
+
         public void Update(IEnumerable<IAttribute> changed)
         {
             foreach (var attribute in changed) set(attribute);

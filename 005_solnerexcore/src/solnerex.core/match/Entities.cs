@@ -94,6 +94,13 @@ namespace solnerex.core.match
             if (attributes != null) entity.Attributes.Update(attributes);
         }
 
+        /// The entity loses the attribute.
+        public void RemoveAttribute(EntityID entityID, IAttributeDefinition definition)
+        {
+            EntityComponent entity;
+            if (all.TryGetValue(entityID, out entity)) entity.Attributes.Remove(definition);
+        }
+
         /// The entity's attributes take their original values again.
         public void ResetAttributes(EntityID entityID)
         {

@@ -36,11 +36,11 @@ namespace phoenix.match.commands.message.entities
 
 		private static void raiseFromTheDead(EntityComponent soul)
 		{
-			var river = Finder.FindOrThrow<RiverStyx>();
+			var river = Finder.FindOrThrow<DeathPredictor>();
 
-			if (river.IsWaitingForFerryman(soul))
+			if (river.IsWaitingForReconcile(soul))
 			{
-				river.PayCharon(soul);
+				river.Reconcile(soul);
 			}
 		}
 	}
