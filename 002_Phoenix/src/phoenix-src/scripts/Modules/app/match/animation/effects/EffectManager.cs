@@ -40,6 +40,15 @@ namespace phoenix.match.animation.effects
             return effect;
         }
 
+        /// The effects playing on the entity.
+        public IEnumerable<EffectObject> EffectsOn(DataComposition entity)
+        {
+            foreach (var instance in effects)
+            {
+                if (instance.Target == entity && !instance.Effect.Complete) yield return instance.Effect;
+            }
+        }
+
         protected override void updateCards(IDictionary<DataComposition, VisibilityConfiguration> cards)
         {
             for (int i = effects.Count - 1; i >= 0; i--)
