@@ -8,7 +8,7 @@ using UnityEngine;
 
 /// The game as the animations have shown it so far: its id and its entities, once its state has been initialized (until
 /// then, those of the current match), and the local player's seat in it.
-public class AnimationMatchData : MonoBehaviour
+public class AnimationMatchData : MonoBehaviour, solnerex.core.match.delorean.IMatchData
 {
     private GameID gameID;
     private PhoenixEntities entities;

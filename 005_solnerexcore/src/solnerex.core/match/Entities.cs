@@ -55,6 +55,27 @@ namespace solnerex.core.match
             }
         }
 
+        /// Makes the entities those of another model's tree (the playmat given and all under it), names included.
+        public void Reinitialize(EntityComponent playmat)
+        {
+            var tree = new List<EntityComponent>();
+            collect(playmat, tree);
+            Reinitialize(tree.ConvertAll(entity => new SerializedEntity
+            {
+                EntityID = entity.EntityID,
+                ParentID = entity.Parent != null ? entity.Parent.EntityID : null,
+                OwningPlayerID = entity.OwningPlayerID,
+                Attributes = new ReadOnlyAttributes(entity.Attributes)
+            }));
+            foreach (var entity in tree) all[entity.EntityID].EntityName = entity.EntityName;
+        }
+
+        static void collect(EntityComponent entity, List<EntityComponent> tree)
+        {
+            tree.Add(entity);
+            foreach (var child in entity.Children) collect(child, tree);
+        }
+
         /// A new entity of a player joins the game, last under its parent.
         public EntityComponent Add(EntityID entityID, AccountID owningPlayerID, EntityID parentID)
         {
