@@ -23,6 +23,18 @@ namespace solnerex.core
             return code == 0 ? NONE : new ErrorInfo { Code = code, Exception = new Exception("Error code " + code) };
         }
 
+        /// The error of an operation's own error code (an enum value numbered from 1).
+        public static implicit operator ErrorInfo(Enum code)
+        {
+            return (ErrorInfo)Convert.ToInt32(code);
+        }
+
+        /// The error an exception tells.
+        public static implicit operator ErrorInfo(Exception exception)
+        {
+            return new ErrorInfo { Code = -1, Exception = exception };
+        }
+
         public override string ToString() { return Succeeded ? "NONE" : Code + ": " + (Exception != null ? Exception.Message : string.Empty); }
     }
 }

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace solnerex.core
 {
-    /// Finds by reflection, once, the game's message, effect and client action classes by their JSON type name,
+    /// Finds by reflection, once, the game's message, effect, client action and target information classes by their JSON type name,
     /// the commands built from a message type and the commands of the server's named sequences.
     public static class ReflectionTypeInitializer
     {
@@ -29,7 +29,8 @@ namespace solnerex.core
                 foreach (var type in typeof(ReflectionTypeInitializer).Assembly.GetTypes())
                 {
                     if (type.IsDefined(typeof(SolnerexJsonMessageAttribute), false) || type.IsDefined(typeof(SolnerexJsonEffectAttribute), false)
-                        || (typeof(eventTriggers.clientActions.ClientAction).IsAssignableFrom(type) && !type.IsAbstract))
+                        || (typeof(eventTriggers.clientActions.ClientAction).IsAssignableFrom(type) && !type.IsAbstract)
+                        || (typeof(match.selection.TargetInformation).IsAssignableFrom(type) && !type.IsAbstract))
                     {
                         if (types.ContainsKey(type.Name)) Debug.LogWarningFormat("Two JSON types are named {0}: {1} and {2}; keeping the first.", type.Name, types[type.Name], type);
                         else types.Add(type.Name, type);

@@ -19,6 +19,9 @@ namespace Phoenix.Tests.Match
             public IList<SelectableAction> AvailableAbilities { get; set; }
             public ISelectionNode Parent => null;
             public bool MayCancel => true;
+            public AbilityID SelectedAbility => null;
+            public void Select(AbilityID ability) {}
+            public void Unselect() {}
         }
 
         [Fact]

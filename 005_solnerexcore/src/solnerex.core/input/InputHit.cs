@@ -8,6 +8,9 @@ namespace solnerex.core.input
     {
         public IList<Transform> Transforms;
 
+        /// Where the pointer meets the front-most of them.
+        public RaycastHit Hit;
+
         /// Whether the pointer is over the transform's bounds.
         public bool Contains(Transform transform)
         {

@@ -33,7 +33,12 @@ namespace solnerex.core.input
             if (Input.GetMouseButtonDown(0))
             {
                 var down = InputUtil.GetSample(Input.mousePosition);
-                presses.Add(new Press { Down = down, Current = down });
+                var press = new Press { Down = down, Current = down };
+                presses.Add(press);
+                if (down.Hit.HasValue && down.Hit.Value.Transforms.Count > 0 && down.Hit.Value.Transforms[0] != null)
+                {
+                    down.Hit.Value.Transforms[0].DispatchEvent(new DownEvent(press));
+                }
             }
             foreach (var press in presses)
             {

@@ -9,12 +9,13 @@ namespace solnerex.core.input
         /// The pointer at that screen position, over the enabled bounds it falls in, nearest the camera first.
         public static InputSample GetSample(Vector2 position)
         {
-            var hits = Object.FindObjectsOfType<MonoBounds>()
+            var bounds = Object.FindObjectsOfType<MonoBounds>()
                 .Where(b => b.isActiveAndEnabled && RayUtil.GetScreenRect(b).Contains(position))
                 .OrderBy(b => b.Bounds.center.z)
-                .Select(b => b.transform)
                 .ToList();
-            return new InputSample { Position = position, UnscaledTime = Time.unscaledTime, Hit = hits.Count > 0 ? new InputHit { Transforms = hits } : (InputHit?)null };
+            var hits = bounds.Select(b => b.transform).ToList();
+            return new InputSample { Position = position, UnscaledTime = Time.unscaledTime, Hit = hits.Count > 0 ?
+                new InputHit { Transforms = hits, Hit = new RaycastHit { point = bounds[0].Bounds.center, collider = bounds[0].GetComponent<Collider>() } } : (InputHit?)null };
         }
     }
 }

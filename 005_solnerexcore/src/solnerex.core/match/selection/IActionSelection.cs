@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using solnerex.core.abilities;
 
 namespace solnerex.core.match.selection
 {
@@ -6,5 +7,12 @@ namespace solnerex.core.match.selection
     public interface IActionSelection : ISelectionNode
     {
         IList<SelectableAction> AvailableAbilities { get; }
+
+        /// The action chosen, or null.
+        AbilityID SelectedAbility { get; }
+
+        void Select(AbilityID ability);
+
+        void Unselect();
     }
 }

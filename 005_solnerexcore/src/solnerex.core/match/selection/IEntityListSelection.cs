@@ -14,9 +14,14 @@ namespace solnerex.core.match.selection
         /// How many entities the player must choose before the choice may end.
         int MinToSelect { get; }
 
+        /// How many entities the player may choose at most.
+        int MaxToSelect { get; }
+
         void Select(EntityID entity);
 
-        /// The offer this choice belongs to.
-        ISelectionRoot Root { get; }
+        void Unselect(EntityID entity);
+
+        /// The node choosing the entity would lead to (its action or target choice), without choosing it; null if none.
+        ISelectionNode PeekNode(EntityID entity);
     }
 }

@@ -8,5 +8,14 @@ namespace solnerex.core.match.selection
 
         /// Whether the player may step back from this node to its parent.
         bool MayCancel { get; }
+
+        /// The offer this node belongs to: the first node up its parents.
+        ISelectionRoot Root { get { return Parent == null ? this as ISelectionRoot : Parent.Root; } }
+
+        /// Whether the player's choices at this node so far let the offer move on.
+        bool MayAdvance { get { return true; } }
+
+        /// The node the offer moves on to from this one, or null when advancing answers the offer.
+        ISelectionNode NodeToAdvanceTo() { return null; }
     }
 }

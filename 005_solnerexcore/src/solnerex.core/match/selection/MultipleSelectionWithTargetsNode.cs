@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using solnerex.core.match.selection.messages;
 
 namespace solnerex.core.match.selection
 {
@@ -10,7 +11,9 @@ namespace solnerex.core.match.selection
     {
         private readonly IDictionary<EntityID, IList<EntityID>> targetMap;
         private readonly Action<EntityID, EntityID> declare;
-        private readonly List<EntityID> previousSelections = new List<EntityID>();
+        private readonly IDictionary<EntityID, MultipleTargetInformation> infoMap;
+        private readonly ISelectionNodeFactory factory;
+        private readonly List<KeyValuePair<EntityID, IEntityListSelection>> children = new List<KeyValuePair<EntityID, IEntityListSelection>>();
         private EntityID pending;
         private ISelectionNode current;
 
@@ -21,13 +24,25 @@ namespace solnerex.core.match.selection
             current = this;
         }
 
+        /// The offer of the server's message: each combatant's target is chosen at the node the factory builds for it.
+        public MultipleSelectionWithTargetsNode(MultipleSelectionWithTargetsRequired message, ISelectionNodeFactory factory)
+        {
+            infoMap = message.TargetMap;
+            this.factory = factory;
+            targetMap = infoMap.ToDictionary(p => p.Key, p => (IList<EntityID>)p.Value.Targets.OfType<ExternalAttackersBlockersTargetInfo>().Select(t => t.Entity).ToList());
+            current = this;
+        }
+
         public IList<EntityID> AvailableSelections
         {
-            get { return targetMap.Keys.Where(source => !previousSelections.Contains(source)).ToList(); }
+            get { return targetMap.Keys.Where(source => !PreviousSelections.Contains(source)).ToList(); }
         }
 
         /// The entities that have acted, with their targets declared.
-        public IList<EntityID> PreviousSelections { get { return previousSelections.ToList(); } }
+        public IList<EntityID> PreviousSelections
+        {
+            get { return children.Where(c => c.Value.PreviousSelections.Count > 0).Select(c => c.Key).ToList(); }
+        }
 
         public ISelectionRoot Root { get { return this; } }
 
@@ -35,6 +50,8 @@ namespace solnerex.core.match.selection
 
         /// The player may declare no entity at all.
         public int MinToSelect { get { return 0; } }
+
+        public int MaxToSelect { get { return targetMap.Count; } }
 
         /// The offer itself is answered, not taken back.
         public bool MayCancel { get { return false; } }
@@ -49,9 +66,27 @@ namespace solnerex.core.match.selection
             }
         }
 
+        /// Takes back the entity's declaration.
         public void Unselect(EntityID entity)
         {
-            previousSelections.Remove(entity);
+            foreach (var child in children.Where(c => c.Key == entity).ToList())
+            {
+                foreach (var target in child.Value.PreviousSelections)
+                {
+                    child.Value.Unselect(target);
+                }
+                children.Remove(child);
+            }
+        }
+
+        public ISelectionNode PeekNode(EntityID entity)
+        {
+            return null;
+        }
+
+        public ISelectionNode NodeToAdvanceTo()
+        {
+            return pending != null ? childFor(pending) : null;
         }
 
         /// With an entity picked, the choice goes on to its target; with its target picked, back to the next entity.
@@ -59,7 +94,10 @@ namespace solnerex.core.match.selection
         {
             if (pending != null)
             {
-                current = new TargetChoice(this, pending);
+                children.RemoveAll(c => c.Key == pending);
+                var child = childFor(pending);
+                children.Add(new KeyValuePair<EntityID, IEntityListSelection>(pending, child));
+                current = child;
                 pending = null;
             }
             else
@@ -77,10 +115,16 @@ namespace solnerex.core.match.selection
             Selection.Get().CurrentChoice = current;
         }
 
+        private IEntityListSelection childFor(EntityID source)
+        {
+            return factory != null ? (IEntityListSelection)factory.GetSelection(infoMap[source], source, this, this) : new TargetChoice(this, source);
+        }
+
         private sealed class TargetChoice : IEntityListSelection
         {
             private readonly MultipleSelectionWithTargetsNode root;
             private readonly EntityID source;
+            private EntityID target;
 
             public TargetChoice(MultipleSelectionWithTargetsNode root, EntityID source)
             {
@@ -88,26 +132,41 @@ namespace solnerex.core.match.selection
                 this.source = source;
             }
 
-            public IList<EntityID> AvailableSelections { get { return root.targetMap[source]; } }
+            public IList<EntityID> AvailableSelections { get { return target == null ? root.targetMap[source] : new List<EntityID>(); } }
 
             public ISelectionRoot Root { get { return root; } }
 
             public ISelectionNode Parent { get { return root; } }
 
-            /// The entity's one target, once picked, is declared at once.
-            public IList<EntityID> PreviousSelections { get { return new List<EntityID>(); } }
+            /// The entity's one target, once picked (and declared at once).
+            public IList<EntityID> PreviousSelections { get { return target == null ? new List<EntityID>() : new List<EntityID> { target }; } }
 
             public int MinToSelect { get { return 1; } }
+
+            public int MaxToSelect { get { return 1; } }
 
             public bool MayCancel { get { return true; } }
 
             public void Select(EntityID entity)
             {
-                if (AvailableSelections.Contains(entity) && !root.previousSelections.Contains(source))
+                if (AvailableSelections.Contains(entity))
                 {
-                    root.previousSelections.Add(source);
+                    target = entity;
                     root.declare(source, entity);
                 }
+            }
+
+            public void Unselect(EntityID entity)
+            {
+                if (target == entity)
+                {
+                    target = null;
+                }
+            }
+
+            public ISelectionNode PeekNode(EntityID entity)
+            {
+                return null;
             }
         }
     }

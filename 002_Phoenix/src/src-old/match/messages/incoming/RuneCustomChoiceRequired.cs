@@ -1,4 +1,5 @@
 using solnerex.core.data.JSON;
+using solnerex.core.match.selection.messages;
 
 /// <summary>
 /// A serialized representation of a RuneCustomChoice.

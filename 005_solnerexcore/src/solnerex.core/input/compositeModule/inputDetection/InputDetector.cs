@@ -7,6 +7,9 @@ namespace solnerex.core.input.compositeModule.inputDetection
     {
         public bool HotkeysEnabled { get; set; } = true;
 
+        /// Whether the player may play with a gamepad (as the game's options say).
+        public bool GamepadInputEnabled { get; set; }
+
         /// Whether the button bound to the action is held.
         public bool ButtonIsDown(string actionId)
         {

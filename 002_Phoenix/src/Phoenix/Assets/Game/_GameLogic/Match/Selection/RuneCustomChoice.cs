@@ -1,8 +1,6 @@
-using solnerex.core.entityHolding;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.rendererManagement;
-using solnerex.core.serialization;
 using UnityEngine;
 using JsonFx.Json;
 using phoenix.UI.globalNav;

@@ -1,0 +1,8 @@
+namespace phoenix.match.selection
+{
+    /// The label a selection button shows.
+    public enum SelectionLabels
+    {
+        NONE
+    }
+}
