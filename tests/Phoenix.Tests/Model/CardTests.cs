@@ -14,6 +14,7 @@ using phoenix.localization.commands;
 using phoenix.login.commands;
 using phoenix.preferences;
 using solnerex.core.abilities;
+using solnerex.core.match;
 using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.collection;

@@ -7,6 +7,7 @@ using solnerex.core.ids;
 using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.products;
+using solnerex.core.timers;
 using solnerex.core.wargServer;
 using phoenix.campaign.data;
 using phoenix.commerce;
@@ -147,6 +148,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<Dictionary<string, int>> SteamPrice = new AttributeDefinition<Dictionary<string, int>>(222, "SteamPrice");
         public static readonly AttributeDefinition<Subtypes[]> SubtypeList = new AttributeDefinition<Subtypes[]>(223, "SubtypeList");
         public static readonly AttributeDefinition<Supertypes[]> SupertypeList = new AttributeDefinition<Supertypes[]>(224, "SupertypeList");
+        public static readonly AttributeDefinition<NamedTimer[]> Timers = new AttributeDefinition<NamedTimer[]>(260, "Timers");
         public static readonly AttributeDefinition<Colors[]> UnlockedRunesList = new AttributeDefinition<Colors[]>(225, "UnlockedRunesList");
         public static readonly AttributeDefinition<ArchetypeID[]> UnlockedSigilsIDs = new AttributeDefinition<ArchetypeID[]>(226, "UnlockedSigilsIDs");
         public static readonly AttributeDefinition<string[]> VfxTags = new AttributeDefinition<string[]>(227, "VfxTags");
@@ -292,6 +294,7 @@ namespace phoenix.attributes
             SteamPrice,
             SubtypeList,
             SupertypeList,
+            Timers,
             UnlockedRunesList,
             UnlockedSigilsIDs,
             VfxTags,

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using solnerex.core.data.async;
 using solnerex.core.data.composition;
 using UnityEngine;
+using solnerex.core.match;
 
 namespace solnerex.core.abilities
 {

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
+using solnerex.core.match;
 
 namespace solnerex.core.abilities
 {

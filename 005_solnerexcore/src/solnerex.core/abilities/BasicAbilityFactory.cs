@@ -1,5 +1,6 @@
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
+using solnerex.core.match;
 
 namespace solnerex.core.abilities
 {

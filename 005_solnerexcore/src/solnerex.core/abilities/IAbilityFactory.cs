@@ -1,4 +1,5 @@
 using solnerex.core.attributes;
+using solnerex.core.match;
 
 namespace solnerex.core.abilities
 {

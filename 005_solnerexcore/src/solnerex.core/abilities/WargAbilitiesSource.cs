@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using solnerex.core.abilities.messages.incoming;
 using solnerex.core.session;
+using solnerex.core.match;
 
 namespace solnerex.core.abilities
 {

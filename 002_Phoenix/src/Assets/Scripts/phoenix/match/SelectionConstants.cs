@@ -1,4 +1,4 @@
-using solnerex.core.abilities;
+using solnerex.core.match;
 
 namespace phoenix.match
 {

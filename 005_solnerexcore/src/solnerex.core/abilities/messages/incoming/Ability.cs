@@ -1,5 +1,6 @@
 using JsonFx.Json;
 using solnerex.core.attributes;
+using solnerex.core.match;
 
 namespace solnerex.core.abilities.messages.incoming
 {

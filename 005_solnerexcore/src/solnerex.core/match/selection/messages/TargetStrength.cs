@@ -1,4 +1,4 @@
-namespace proto.match.enums
+namespace solnerex.core.match.selection.messages
 {
     // How good a target the server hints an entity to be, from a weak harmful one to a strong one.
     public enum TargetStrength
@@ -11,6 +11,7 @@ namespace proto.match.enums
         STRENGTH = 5,
 
         /// No hint: an ordinary target.
-        Normal = NONE
+        Normal = NONE,
+        None = NONE
     }
 }

@@ -1,4 +1,4 @@
-namespace solnerex.core.abilities
+namespace solnerex.core.match
 {
     /// The id of an ability.
     public class AbilityID
