@@ -1,4 +1,5 @@
 using phoenix.login;
+using platformCore.authentication;
 using phoenix.networking;
 using phoenix.platform.providers;
 using phoenix.preferences;
@@ -22,8 +23,9 @@ namespace Phoenix.Tests.Login
             var monitor = new GameObject("SessionMonitor").AddComponent<SessionMonitor>();
             monitor.transform.SetParent(app.transform);
             var landing = new GameObject("Landing");
-            PlatformProvider.Token.Username = "ada";
-            PlatformProvider.Token.Value = "token";
+            var server = StartPlatform();
+            Run(platform.GetToken(server.Url + "/account/v1/phoenix/token", "alice", "wonderland", (s, e) => {}));
+            Run(new ConnectPlatformSocket(server.Url.Replace("http", "ws") + "/socket", "phoenix"));
             Frames(1);
 
             Session.Lost(WargSession.DisconnectReasons.DUPLICATE_SESSION);
@@ -34,6 +36,8 @@ namespace Phoenix.Tests.Login
             Assert.True(app != null && monitor != null);
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
             Assert.Null(PlatformProvider.TokenString);
+            Assert.False(platform.Connected);
+            server.Stop().Wait();
 
             monitor.Reset();
             Assert.Equal(string.Empty, SessionMonitor.DisconnectError);

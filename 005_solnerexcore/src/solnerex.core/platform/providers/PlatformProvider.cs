@@ -90,6 +90,7 @@ namespace solnerex.core.platform.providers
         {
             if (socket != null) socket.Abort();
             socket = null;
+            opened = false;
             if (clearToken) ClearToken();
         }
 
