@@ -295,6 +295,7 @@ namespace GameServer
                 List<WebSocket> open;
                 lock (sockets) open = sockets.TryGetValue(id, out var list) ? list.ToList() : new List<WebSocket>();
                 var roster = this.roster(id);
+                if (type == "GetInvitations") Console.WriteLine("Platform: roster sent to {0}: {1}", me.Username, string.Join(", ", roster["entries"].AsArray().Select(e => e["username"] + " (" + e["status"] + ")")));
                 foreach (var s in open) await send(s, "Roster", roster);
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GameServer;
 using phoenix;
 using phoenix.login.data;
@@ -81,6 +82,9 @@ namespace Phoenix.Tests.Login
             Assert.Equal(3, Finder.FindOrThrow<Collection>().GetTotalCount(new solnerex.core.archetypes.ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01")));
             Assert.True(Finder.FindOrThrow<WalletProvider>().Initialized);
             Assert.Equal("alice", Prefs.Instance.RememberedUser.Get().Get());
+            var social = Finder.FindOrThrow<phoenix.projects.phoenix.data.social.PhoenixSocialProvider>();
+            Assert.True(EngineLoop.RunUntil(() => social.IncomingFriendInvites.Count == 2, 10f), "the platform's roster never came");
+            Assert.Equal(new[] { "carol", "dave" }, social.IncomingFriendInvites.Select(i => i.Inviter.Screenname).OrderBy(n => n));
 
             // the session ends: the game starts again, and its login screen logs the remembered player in
             SessionProvider.Find().Terminate(solnerex.core.wargServer.WargSession.DisconnectReasons.SERVER_SHUTDOWN);

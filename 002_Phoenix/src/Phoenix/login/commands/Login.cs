@@ -28,6 +28,7 @@ using phoenix.preferences;
 using phoenix.UI.prompt;
 using phoenix.UI.prompt.commands;
 using phoenix.UI.prompt.prompts;
+using platformCore.authentication;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -129,6 +130,7 @@ namespace phoenix.login.commands
 			
 
 			sessionProvider.Initialize( connection.Session );
+			CommandUtil.Execute(new ConnectPlatformSocket(Prefs.Instance.SocialService, "phoenix"));
 			Prefs.Instance.AutoLoginGuest.Set( authCommand is AuthenticateAsGuest );
 			if (authCommand is AuthenticateWithGAS)
 			{
