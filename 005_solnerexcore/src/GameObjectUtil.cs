@@ -25,6 +25,15 @@ public static class GameObjectUtil
         return instance;
     }
 
+    /// Puts the object under the parent at its origin, unrotated and unscaled.
+    public static void ParentToAndZero(this GameObject gameObject, Transform parent)
+    {
+        gameObject.transform.SetParent(parent, false);
+        gameObject.transform.localPosition = Vector3.zero;
+        gameObject.transform.localRotation = Quaternion.identity;
+        gameObject.transform.localScale = Vector3.one;
+    }
+
     public static T GetComponentForced<T>(Component component) where T : Component
     {
         return GetComponentForced<T>(component.gameObject);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using core.renderer.configData;
 using solnerex.core.archetypes;
 using solnerex.core.collection;
 using solnerex.core.collection.messages.incoming;
@@ -14,7 +13,6 @@ using phoenix.attributes;
 using phoenix.UI;
 using UnityEngine;
 using phoenix.renderer.configData;
-using phoenix.renderer.builder;
 using phoenix.data;
 using phoenix;
 

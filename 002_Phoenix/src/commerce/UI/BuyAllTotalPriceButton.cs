@@ -6,7 +6,6 @@ using phoenix.commerce;
 using phoenix.attributes;
 
 using System.Collections.Generic;
-using phoenix.cards.archetypes;
 using solnerex.core.archetypes;
 using UnityEngine;
 using phoenix.commerce.commands;

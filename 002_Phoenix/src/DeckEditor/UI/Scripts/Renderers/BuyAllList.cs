@@ -1,5 +1,4 @@
 using phoenix.data.DeckEditor.composition.components;
-using phoenix.data.list;
 using phoenix.UI.itemlist;
 using System.Linq;
 using System.Collections.Generic;
@@ -14,7 +13,7 @@ namespace phoenix.deckEditor.composition.renderer
 
         void Awake()
         {
-            this.GetComponent<ProviderInstantiator>().Model = items;
+            this.GetComponent<phoenix.DeckEditor.DeckListProviderInstantiator>().Model = items;
         }
 
         public IList<PhoenixCardArchetype> SelectableListData

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using deckeditor.data;
-using solnerex.core.matchController;
-using solnerex.core.unity_extention;
 using phoenix.animation;
 using phoenix.attributes;
 using phoenix.enums;

@@ -1,7 +1,6 @@
 using deckeditor.data;
 using phoenix.enums;
 using solnerex.core.archetypes;
-using solnerex.core.match.entity;
 
 namespace deckeditor.data
 {

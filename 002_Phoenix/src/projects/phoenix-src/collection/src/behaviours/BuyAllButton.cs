@@ -5,15 +5,9 @@ using phoenix.commerce;
 using phoenix.UI.prompt;
 using phoenix.UI.prompt.commands;
 using solnerex.core.data;
-using solnerex.core.resource;
-using phoenix.UI.cards;
-using phoenix.data.cards;
-using phoenix.inventory;
 using solnerex.core.commerce;
-using phoenix.UI.behaviours;
 using phoenix.commerce.external;
 using solnerex.core.archetypes;
-using solnerex.core.utils;
 using solnerex.core.collection;
 
 namespace phoenix.collection.behaviours

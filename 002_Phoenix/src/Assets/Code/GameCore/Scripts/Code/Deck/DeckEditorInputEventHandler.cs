@@ -10,12 +10,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using phoenix.UI.stateTransitions;
-using phoenix.UI.stateTransitions.dataActions;
-using phoenix.UI.stateTransitions.stateActions;
-using solnerex.core.pager;
 using phoenix.data;
-using phoenix.dataBinding;
 using solnerex.core.collection;
 
 namespace phoenix

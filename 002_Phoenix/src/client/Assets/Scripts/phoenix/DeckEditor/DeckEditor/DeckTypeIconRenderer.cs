@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using solnerex.core.tools;
 using phoenix.enums;
 using UnityEngine;
 

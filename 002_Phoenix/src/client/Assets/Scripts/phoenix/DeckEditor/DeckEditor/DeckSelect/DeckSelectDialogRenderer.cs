@@ -1,11 +1,9 @@
 using solnerex.core;
 using solnerex.core.data;
-using solnerex.core.data.events;
 using solnerex.core.deck;
 using solnerex.core.deck.messages;
 using solnerex.core.matchmaking.messages.incoming;
 using solnerex.core.session;
-using phoenix.data.staticdata;
 using UnityEngine;
 using UnityEngine.UI;
 

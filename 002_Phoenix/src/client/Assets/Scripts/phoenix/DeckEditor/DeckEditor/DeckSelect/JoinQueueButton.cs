@@ -37,7 +37,7 @@ namespace phoenix
 
     private void handleInvalidDeckForQueue(DeckNotValidForQueue msg)
     {
-      var failureText = msg.Reason.Results.First().Explanation.DisplayText;
+      var failureText = msg.Reason.Results.First().Explanation;
     }
 
     public void Error(SurvivalModeError msg)

@@ -1,6 +1,5 @@
 using solnerex.core;
 using phoenix.data;
-using phoenix.data.preconstructed;
 using phoenix.localization;
 using phoenix.enums;
 using phoenix.commerce;
