@@ -37,6 +37,16 @@ public static class GameObjectUtil
     }
 
     /// The first component of the transform's object that implements the interface, or null.
+    /// Puts the object and everything under it on the layer.
+    public static void SetLayerRecursively(this GameObject gameObject, int layer)
+    {
+        gameObject.layer = layer;
+        foreach (Transform child in gameObject.transform)
+        {
+            SetLayerRecursively(child.gameObject, layer);
+        }
+    }
+
     public static T GetMonoInterface<T>(Transform transform) where T : class
     {
         return transform.GetComponent(typeof(T)) as T;

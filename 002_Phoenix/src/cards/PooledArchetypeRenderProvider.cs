@@ -224,7 +224,7 @@ namespace phoenix.cards {
                             prefab = this.prefabForArchData(archTypeData, config);
                             break;
                         case DisplayMode.Simple:
-                            prefab = archTypeData != null && archTypeData.CardType == CardTypes.Mana ? ManaTileCardRenderer.Prefab : TileCardRenderer.Prefab;
+                            prefab = archTypeData != null && archTypeData.CardType == CardTypes.Power ? ManaTileCardRenderer.Prefab : TileCardRenderer.Prefab;
                             break;
                         case DisplayMode.Advanced:
                             prefab = this.LargeTileCardRenderer.Prefab;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using phoenix.util;
-using phoenix.graphics;
 using phoenix.cards.renderComponents;
 using phoenix.data.Cards;
 using solnerex.core;

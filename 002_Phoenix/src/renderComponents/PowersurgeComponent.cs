@@ -3,7 +3,6 @@ using phoenix.data;
 using phoenix.bundles;
 using UnityEngine;
 using phoenix.enums;
-using phoenix.match.widgets;
 using phoenix.match;
 using phoenix.cards.renderComponents;
 using solnerex.core.match;

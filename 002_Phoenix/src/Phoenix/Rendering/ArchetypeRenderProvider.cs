@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.archetypes;
-using solnerex.core.collections;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using solnerex.core.rendererManagement;
@@ -24,9 +23,7 @@ using System.Collections.Generic;
 using solnerex.core.deck;
 using solnerex.core.data;
 using phoenix.rewards;
-using phoenix.data.dictionary;
 
-using solnerex.core.util.enumerators;
 
 namespace phoenix.cards
 {
@@ -175,7 +172,7 @@ namespace phoenix.cards
                             break;
                         case DisplayMode.Simple:
                             provider = cardTypeData != null && cardTypeData.CardType.HasValue &&
-                                        cardTypeData.CardType.Value == CardTypes.Mana
+                                        cardTypeData.CardType.Value == CardTypes.Power
                                              ? ManaTileCardRenderer
                                              : TileCardRenderer;
                             break;

@@ -2,8 +2,6 @@ using phoenix.advancedCampaign;
 using phoenix.campaign;
 using phoenix.campaign.data;
 using phoenix.data;
-using phoenix.dataBased.enums.providers;
-using phoenix.dataBased.sorting;
 using phoenix.enums;
 using System.Linq;
 using solnerex.core;

@@ -1,15 +1,11 @@
 using phoenix.campaign;
 using phoenix.campaign.data;
-using phoenix.dataBased.enums.providers;
-using phoenix.dataBased.sorting;
-using phoenix.UI.DialogUtils;
 using System;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.achievements;
 using solnerex.core.data.providers;
 using UnityEngine;
-using phoenix.campaign.chapter;
 
 
 namespace phoenix.dailyQuests

@@ -8,7 +8,6 @@ using phoenix.attributes;
 using phoenix.command;
 using phoenix.dailyQuests;
 using phoenix.dailyQuests.weeklyQuests;
-using phoenix.totems.status;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

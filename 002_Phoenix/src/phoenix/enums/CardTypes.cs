@@ -9,7 +9,6 @@ namespace phoenix.enums
         Spell,
         Item,
         Avatar,
-        DeckImage,
-        Mana
+        DeckImage
     }
 }

@@ -15,7 +15,11 @@ namespace solnerex.core.commands
 
         public bool Completed { get { return completed; } }
 
-        protected abstract IEnumerator execute();
+        /// The command's work; a command that has none completes at once.
+        protected virtual IEnumerator execute()
+        {
+            yield break;
+        }
 
         public bool MoveNext()
         {

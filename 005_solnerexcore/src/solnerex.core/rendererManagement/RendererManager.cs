@@ -7,7 +7,8 @@ using UnityEngine;
 namespace solnerex.core.rendererManagement
 {
     /// Each frame, asks the registered requesters, lowest layer first, where the card compositions are shown;
-    /// a later layer overrides an earlier one. The configurations come from the IConfigurationFactory beside it.
+    /// a later layer overrides an earlier one. The configurations come from the IConfigurationFactory beside it; the
+    /// RenderProvider shows the result.
     public class RendererManager : MonoBehaviour
     {
         readonly List<IRenderRequester> requesters = new List<IRenderRequester>();
@@ -16,6 +17,17 @@ namespace solnerex.core.rendererManagement
         public IConfigurationFactory ConfigFactory
         {
             get { return GetComponent(typeof(IConfigurationFactory)) as IConfigurationFactory; }
+        }
+
+        /// What shows the pass's cards: the RenderProvider beside the manager, else the scene's.
+        public RenderProvider PrefabProvider
+        {
+            get
+            {
+                var provider = GetComponent<RenderProvider>();
+                if (provider == null) Finder.TryFind(out provider);
+                return provider;
+            }
         }
 
         public void Register(IRenderRequester requester)
@@ -52,6 +64,9 @@ namespace solnerex.core.rendererManagement
                 foreach (var requester in group) requester.UpdateCards(cards);
                 snapshots.Add(new KeyValuePair<int, Dictionary<DataComposition, VisibilityConfiguration>>(group.Key, cards.ToDictionary(kvp => kvp.Key, kvp => copy(kvp.Value))));
             }
+
+            var provider = PrefabProvider;
+            if (provider != null) provider.Render(cards);
         }
 
         static bool isActive(IRenderRequester requester)

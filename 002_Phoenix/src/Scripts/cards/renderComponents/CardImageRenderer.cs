@@ -1,8 +1,6 @@
 using UnityEngine;
-using PHANTOM;
 using phoenix.cards.renderComponents;
 using phoenix.data.Cards;
-using SOLNEREX.Vectrosity;
 
 [RequireComponent(typeof(CardFrameMaterial))]
 public sealed class CardImageRenderer : VersionedSubscriber<ImageLookup>

@@ -3,7 +3,6 @@ using phoenix.data.Cards;
 using phoenix.enums;
 using solnerex.core;
 using phoenix.data;
-using phoenix.common.collections;
 using UnityEngine;
 
 public class AvatarStatusController : Subscriber<EntityComponent>

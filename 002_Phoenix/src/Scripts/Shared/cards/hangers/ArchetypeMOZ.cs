@@ -1,5 +1,4 @@
 using solnerex.core.attributes;
-using solnerex.core.camera;
 using solnerex.core.data.composition;
 using solnerex.core.input;
 using solnerex.core.rendererManagement;

@@ -1,16 +1,12 @@
 using UnityEngine;
-using SOLNEREX;
 using solnerex.core;
 using solnerex.core.archetypes;
 using phoenix.commerce;
 using phoenix.data;
 using phoenix.data.Shop;
 using phoenix.deckEditor;
-using phoenix.fx;
-using phoenix.wallet;
 using UnityEngine.Events;
 using solnerex.core.collection;
-using solnerex.core.tlys;
 
 namespace phoenix
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using solnerex.core.layout.itemList;
+using solnerex.core.layout.itemlist;
 
 using phoenix.enums;
 

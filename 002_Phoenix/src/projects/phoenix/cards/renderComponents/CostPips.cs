@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using solnerex.core.layout.itemList;
+using solnerex.core.layout.itemlist;
 
 using phoenix.data.Cards;
 

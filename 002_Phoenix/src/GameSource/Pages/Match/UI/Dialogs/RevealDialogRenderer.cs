@@ -12,7 +12,6 @@ using solnerex.core.match.selection;
 using phoenix.data.Cards;
 using phoenix.localization;
 using phoenix.match.selection.input;
-using phoenix.match.selection.node;
 using UnityEngine;
 using UnityEngine.UI;
 

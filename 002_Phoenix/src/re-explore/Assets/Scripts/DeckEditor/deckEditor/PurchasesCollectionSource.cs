@@ -1,17 +1,10 @@
 using solnerex.core.archetypes;
-using solnerex.core.match.entity;
-using solnerex.core.match.targeting;
-using solnerex.core.random;
 using solnerex.core.util;
 using phoenix;
 using phoenix.data;
-using phoenix.data.entity.locations;
 using phoenix.deckEditor;
 using phoenix.enums;
-using phoenix.function.modifier.effect;
 using phoenix.match;
-using phoenix.match.entity;
-using phoenix.match.entity.locations;
 using deckeditor;
 using deckeditor.data;
 

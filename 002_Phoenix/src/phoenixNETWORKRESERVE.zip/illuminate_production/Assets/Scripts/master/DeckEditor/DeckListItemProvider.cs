@@ -3,7 +3,6 @@ using UnityEngine;
 using solnerex.core;
 using solnerex.core.deck;
 using solnerex.core.layout;
-using solnerex.core.layout.decklist;
 using solnerex.core.layout.itemlist;
 using solnerex.core.rendererManagement;
 using solnerex.core.data.composition;
