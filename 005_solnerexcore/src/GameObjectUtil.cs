@@ -61,6 +61,12 @@ public static class GameObjectUtil
     }
 
     /// The object's T component; throws when it has none.
+    /// The first behaviour of the object that implements the interface.
+    public static T GetMonoInterface<T>(this Component component) where T : class
+    {
+        return GetMonoInterface<T>(component.transform);
+    }
+
     public static T GetComponentOrThrow<T>(GameObject gameObject)
     {
         var component = gameObject.GetComponent<T>();

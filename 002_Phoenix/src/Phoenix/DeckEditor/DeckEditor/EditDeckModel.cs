@@ -24,7 +24,7 @@ namespace phoenix.deckEditor
         protected readonly Archetypes archetypes = Archetypes.Find();
         protected readonly ICardSource deck;
         protected readonly ICardSource sideboard;
-        protected IArchetypeStacks remainingStacks;
+        protected RemainingStacks remainingStacks;
         protected DeckComponent sourceDeck;
         protected DeckName deckName;
         protected DeckSave deckSave;
@@ -46,7 +46,7 @@ namespace phoenix.deckEditor
 
         public ICardSource Sideboard { get { return sideboard; } }
 
-        public IArchetypeStacks RemainingStacks { get { return remainingStacks; } }
+        public RemainingStacks RemainingStacks { get { return remainingStacks; } }
 
         public IDictionary<string, IDictionary<ArchetypeID, int>> InProgressPiles
         {

@@ -18,7 +18,7 @@ namespace phoenix.deckEditor
 
         ICardSource Sideboard { get; }
 
-        IArchetypeStacks RemainingStacks { get; }
+        RemainingStacks RemainingStacks { get; }
 
         IDictionary<string, IDictionary<ArchetypeID, int>> InProgressPiles { get; }
 
