@@ -6,6 +6,7 @@ using solnerex.core.data.JSON;
 using solnerex.core.archetypes;
 using solnerex.core.localization;
 using phoenix.data.events;
+using phoenix.data.events.UI.opponent;
 using phoenix.data.survival.messages;
 using phoenix.enums;
 using JsonFx.Json;
