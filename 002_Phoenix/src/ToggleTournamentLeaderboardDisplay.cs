@@ -1,7 +1,6 @@
 using phoenix.commerce.renderers;
 using phoenix.data.basic;
 using phoenix.tournament.data;
-using phoenix.tournament.data.vo;
 using phoenix.ui;
 using UnityEngine;
 using UnityEngine.UI;

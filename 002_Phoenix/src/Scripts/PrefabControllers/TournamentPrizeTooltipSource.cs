@@ -1,6 +1,5 @@
 using solnerex.core;
 using solnerex.core.archetypes;
-using solnerex.core.archetypes.tags;
 using solnerex.core.ui.ugui.tooltips;
 using phoenix.commerce.renderers;
 using phoenix.data.rewards;

@@ -2,7 +2,6 @@ using solnerex.core;
 using UnityEngine;
 using UnityEngine.UI;
 using solnerex.core.commands;
-using solnerex.core.ui.modal;
 using solnerex.core.localization;
 using phoenix.ui;
 using phoenix.UI.prompt;

@@ -3,7 +3,6 @@ using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
 using solnerex.core.products;
-using phoenix.archetypes;
 using phoenix.attributes;
 using phoenix.commerce;
 using phoenix.data;

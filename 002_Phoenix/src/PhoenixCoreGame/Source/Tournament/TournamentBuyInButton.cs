@@ -16,8 +16,6 @@ using UnityEngine.UI;
 using phoenix.matchmaking;
 using phoenix.avatarChoice.commands;
 using phoenix.commerce.external;
-using phoenix.outpostBase.data;
-using solnerex.core.postmaster;
 using phoenix.UI.prompt.commands;
 using phoenix.UI.prompt;
 using phoenix.UI.prompt.prompts;

@@ -6,7 +6,7 @@ using phoenix.commerce;
 namespace phoenix.tournament
 {
 	[Serializable]
-	public struct TournamentArchetypeRewardSprite
+	public struct ArchetypeRewardSprite
 	{
 		public string HumanReadableName;
 		public string ArchetypeID;
@@ -14,7 +14,7 @@ namespace phoenix.tournament
 	}
 
 	[Serializable]
-	public struct TournamentBinRewardSprite
+	public struct BinRewardSprite
 	{
 		public Rarities Rarity;
 		public Sprite Sprite;
@@ -22,7 +22,7 @@ namespace phoenix.tournament
 	}
 
 	[Serializable]
-	public struct TournamentCurrencyRewardSprite
+	public struct CurrencyRewardSprite
 	{
 		public CurrencyTypes CurrencyType;
 		public Sprite Sprite;

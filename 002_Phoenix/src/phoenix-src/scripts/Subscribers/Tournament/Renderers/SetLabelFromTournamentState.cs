@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using solnerex.core;
 using solnerex.core.asynctournament;
-using solnerex.core.collections;
 using solnerex.core.localization;
 using solnerex.core.ui;
 

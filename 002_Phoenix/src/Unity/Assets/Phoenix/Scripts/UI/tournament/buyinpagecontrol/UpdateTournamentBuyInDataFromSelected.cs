@@ -12,7 +12,6 @@ using phoenix.data.basic;
 using phoenix.data.context;
 
 using phoenix.tournament.command;
-using phoenix.tournament.context;
 using phoenix.tournament.data;
 using phoenix.tournament.subscribers;
 

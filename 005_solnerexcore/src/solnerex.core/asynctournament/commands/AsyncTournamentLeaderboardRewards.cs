@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using JsonFx.Json;
+using solnerex.core.data.JSON;
+using solnerex.core.products;
+using solnerex.core.tournament;
+
+namespace solnerex.core.asynctournament.commands
+{
+    /// The server's answer to a claim: the prizes of the player's rank on a tournament's leaderboard.
+    [SolnerexJsonMessage(false)]
+    public class AsyncTournamentLeaderboardRewards : NetworkMessageEvent, IHasRewards
+    {
+        [JsonName("tournamentID")]
+        public TournamentID TournamentID;
+
+        [JsonName("rewards")]
+        public List<RewardDefinition> RewardsList = new List<RewardDefinition>();
+
+        public IList<RewardDefinition> Rewards
+        {
+            get { return RewardsList; }
+        }
+    }
+}
