@@ -1,4 +1,6 @@
 using phoenix.data.Cards;
+using phoenix.util;
+using solnerex.core.archetypes;
 using solnerex.core.match;
 
 namespace phoenix
@@ -10,6 +12,12 @@ namespace phoenix
         public static bool IsCard(EntityComponent entity)
         {
             return entity != null && entity.Composition != null && entity.Composition.Has<CardTypeData>();
+        }
+
+        /// An archetype is a card when it has a card type.
+        public static bool IsCard(ArchetypeComponent archetype)
+        {
+            return archetype.IsCard();
         }
     }
 }

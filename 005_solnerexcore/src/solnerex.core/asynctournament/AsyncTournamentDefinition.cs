@@ -1,4 +1,5 @@
 using JsonFx.Json;
+using solnerex.core.localization;
 using solnerex.core.tournament;
 using solnerex.core.wargServer;
 
@@ -9,6 +10,23 @@ namespace solnerex.core.asynctournament
     {
         [JsonName("id")]
         public TournamentID ID;
+
+        [JsonName("title")]
+        public LocalizableText Title;
+
+        [JsonName("description")]
+        public LocalizableText Description;
+
+        /// The tournament's picture and its screen's background (names of sprites).
+        [JsonName("img")]
+        public string Img;
+
+        [JsonName("background")]
+        public string Background;
+
+        /// The tournament's web page, if it has one.
+        [JsonName("url")]
+        public string URL;
 
         [JsonName("previewTime")]
         public long PreviewMillis;
@@ -58,8 +76,9 @@ namespace solnerex.core.asynctournament
         {
             if (Cancelled) return States.Cancelled;
             long t = now.Milliseconds;
-            if (t < PreviewMillis || t >= DisappearMillis) return States.Hidden;
-            if (t < StartMillis) return States.Preview;
+            if (t >= DisappearMillis) return States.Hidden;
+            if (t < PreviewMillis) return States.PENDING;
+            if (t < StartMillis) return States.ACTIVE;
             if (t < EntryClosingMillis) return States.Open;
             if (t < ResolutionMillis) return States.EntryClosed;
             return States.Resolved;

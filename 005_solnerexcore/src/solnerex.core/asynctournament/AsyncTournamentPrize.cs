@@ -1,4 +1,5 @@
 using JsonFx.Json;
+using solnerex.core.products;
 
 namespace solnerex.core.asynctournament
 {
@@ -10,5 +11,8 @@ namespace solnerex.core.asynctournament
 
         [JsonName("end")]
         public int End;
+
+        [JsonName("rewards")]
+        public RewardDefinition[] Rewards;
     }
 }

@@ -19,6 +19,10 @@ namespace solnerex.core.asynctournament
         [JsonName("losses")]
         public int Losses;
 
+        /// Whether the player has claimed the prizes of its rank on the tournament's leaderboard.
+        [JsonName("leaderboardRewardsClaimed")]
+        public bool LeaderboardRewardsClaimed;
+
         [JsonName("deck")]
         public SerializableDeck Deck;
     }

@@ -16,6 +16,10 @@ namespace solnerex.core.products
         [JsonName("rewardAmount")]
         public int RewardAmount;
 
+        /// The server's note of what kind of reward of its type this is.
+        [JsonName("flavor")]
+        public string Flavor;
+
         public override string ToString()
         {
             return string.Format("[{0}: {1} x{2}]", GetType().Name, RewardType, RewardAmount);

@@ -12,6 +12,7 @@ using phoenix.data.basic;
 using phoenix.data.context;
 
 using phoenix.tournament.command;
+using solnerex.core.commands;
 using phoenix.tournament.data;
 using phoenix.tournament.subscribers;
 
