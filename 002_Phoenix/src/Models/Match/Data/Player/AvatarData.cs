@@ -13,7 +13,7 @@ namespace phoenix.match.data.player
         private readonly IAttribute<string> image;
         private readonly IAttribute<bool?> premium;
 
-        public AvatarData(ReadOnlyAttributes attributes)
+        public AvatarData(IHasAttributes attributes)
         {
             name = attributes.GetAttribute<LocalizableText>(PhoenixAttributes.Name);
             gameText = attributes.GetAttribute<LocalizableText>(PhoenixAttributes.GameText);

@@ -25,7 +25,7 @@ namespace phoenix.profile.renderer
             {
                 leagueString += tierRank.ToString();
             }
-            var tier = new data.league.LeagueTier(new System.Tuple<string, int>(leagueString, tierRank));
+            var tier = new phoenix.data.league.LeagueTier(new System.Tuple<string, int>(leagueString, tierRank));
             provider.RunAnimators(tier);
         }
     }
