@@ -159,6 +159,9 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<CampaignID[]> CompletedMicroCampaigns = new AttributeDefinition<CampaignID[]>(234, "CompletedMicroCampaigns");
         public static readonly AttributeDefinition<SolitaireID> SoliID = new AttributeDefinition<SolitaireID>(235, "SoliID");
         public static readonly AttributeDefinition<bool?> GuestRegistrationRequired = new AttributeDefinition<bool?>(236, "GuestRegistrationRequired");
+        public static readonly AttributeDefinition<bool?> IsMicroSet = new AttributeDefinition<bool?>(240, "IsMicroSet");
+        public static readonly AttributeDefinition<ArchetypeID[]> PurchaseIDs = new AttributeDefinition<ArchetypeID[]>(241, "PurchaseIDs");
+        public static readonly AttributeDefinition<int[]> SetNumbers = new AttributeDefinition<int[]>(242, "SetNumbers");
 
         public static readonly IAttributeDefinition[] Definitions =
         {
@@ -303,6 +306,9 @@ namespace phoenix.attributes
             CompletedMicroCampaigns,
             SoliID,
             GuestRegistrationRequired,
+            IsMicroSet,
+            PurchaseIDs,
+            SetNumbers,
             Rewards
         };
     }

@@ -43,6 +43,7 @@ namespace phoenix.login.commands
             Finder.FindOrThrow<phoenix.commerce.ProductProvider>(),
             Finder.FindOrThrow<phoenix.data.league.LeagueProvider>(),
             Finder.FindOrThrow<phoenix.advancedCampaign.AdvancedCampaignProvider>(),
+            Finder.FindOrThrow<phoenix.data.sets.SetFiltersProvider>(),
          });
       }
    }
