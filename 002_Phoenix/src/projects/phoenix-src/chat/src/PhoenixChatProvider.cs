@@ -56,6 +56,7 @@ namespace phoenix.chat
 				, selectedData
 				, this.ChatData
 				, new SocialNotificationCountData(this.socialProvider, this)
+				, new OnlineFriendsData(this.friendsData)
 				, new LastPlayedOpponent(this.account.Account)
 			});
 
