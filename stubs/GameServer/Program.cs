@@ -22,6 +22,14 @@ namespace GameServer
             var platform = new Platform(accounts);
             platform.Start(platformUrl).Wait();
             var gateway = new Gateway(accounts, data);
+            Answer(gateway);
+            gateway.Start(gatewayPort);
+            platform.WaitForShutdown();
+        }
+
+        /// Registers every answer of the game server's stand-in on the gateway.
+        public static void Answer(Gateway gateway)
+        {
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
@@ -30,8 +38,6 @@ namespace GameServer
             Leagues.Answer(gateway);
             Store.Answer(gateway);
             Sets.Answer(gateway);
-            gateway.Start(gatewayPort);
-            platform.WaitForShutdown();
         }
     }
 }

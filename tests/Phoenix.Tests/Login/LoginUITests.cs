@@ -35,12 +35,7 @@ namespace Phoenix.Tests.Login
             Prefs.Reset();
             platform.Start(Prefs.Instance.PlatformAuthURL.Value).Wait(); // where phoenix.cfg points the game, as the game reloads it
             gateway = new Gateway(accounts, data);
-            PlayerData.Answer(gateway);
-            AccountAnswers.Answer(gateway);
-            GameServer.Rewards.Answer(gateway);
-            Campaigns.Answer(gateway);
-            Leagues.Answer(gateway);
-            Store.Answer(gateway);
+            GameServer.Program.Answer(gateway); // every answer, as ./run.sh starts it
             gateway.Start(Prefs.Instance.GatewayPort.Value);
 
             PlatformProvider.ClearToken();
