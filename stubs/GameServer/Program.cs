@@ -22,6 +22,14 @@ namespace GameServer
             var platform = new Platform(accounts);
             platform.Start(platformUrl).Wait();
             var gateway = new Gateway(accounts, data);
+            Answer(gateway);
+            gateway.Start(gatewayPort);
+            platform.WaitForShutdown();
+        }
+
+        /// Registers every answer of the game server's stand-in on the gateway.
+        public static void Answer(Gateway gateway)
+        {
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
@@ -29,8 +37,7 @@ namespace GameServer
             Campaigns.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
-            gateway.Start(gatewayPort);
-            platform.WaitForShutdown();
+            Sets.Answer(gateway);
         }
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using phoenix.match;
 using phoenix.util;
-using proto.match.enums;
+using solnerex.core.match.selection.messages;
 using solnerex.core.abilities;
 using solnerex.core.match;
 using solnerex.core.match.ability;
@@ -19,6 +19,9 @@ namespace Phoenix.Tests.Match
             public IList<SelectableAction> AvailableAbilities { get; set; }
             public ISelectionNode Parent => null;
             public bool MayCancel => true;
+            public AbilityID SelectedAbility => null;
+            public void Select(AbilityID ability) {}
+            public void Unselect() {}
         }
 
         [Fact]
