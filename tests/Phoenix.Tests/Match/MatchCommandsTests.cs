@@ -137,6 +137,43 @@ namespace Phoenix.Tests.Match
             Assert.False(predictor.IsWaitingForReconcile(unit));
         }
 
+        /// The command built from the game message the server sent next.
+        Command received(string type, string fields)
+        {
+            receive(type, fields);
+            return ReflectionTypeInitializer.CreateMessageCommand(next());
+        }
+
+        [Fact]
+        public void DamageShowsItsNumberAndADyingUnitBurnsOutBeforeTheServerKillsIt()
+        {
+            var number = new GameObject("DamageNumber");
+            new GameObject("text").AddComponent<UnityEngine.UI.Text>().transform.SetParent(number.transform);
+            typeof(DamageEffects).GetField("DamagePrefab", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Create<DamageEffects>(), number);
+            var effects = Create<EffectManager>().transform;
+            Create<EffectLookup>();
+            Create<CardEffectRegistrar>();
+            Create<solnerex.core.rendererManagement.RendererManager>();
+            var predictor = Create<phoenix.match.animation.DeathPredictor>();
+            var camera = Create<Camera>("Main Camera");
+            camera.tag = "MainCamera";
+            camera.gameObject.AddComponent<phoenix.projects.phoenix.animation.CameraShakeAnim>();
+            Run(received("EntityAdded", ",\"entityID\":7,\"owningPlayerID\":\"2002\",\"parentEntityID\":5"));
+            var unit = animated.Entities[id(7)];
+
+            var damage = ReflectionTypeInitializer.CreateSequenceCommand("Damage", new SequenceID("d1"), "Damage", new List<Command>
+            {
+                effectPlayed("{\"type\":\"DamageEffect\",\"entityID\":7,\"damageSource\":4,\"damageDealt\":3}"),
+                received("AttributeModified", ",\"entityID\":7,\"attribute\":{\"name\":" + PhoenixAttributes.Health.Key + ",\"value\":0}"),
+                received("AttributeModified", ",\"entityID\":7,\"attribute\":{\"name\":" + PhoenixAttributes.DeathInfoAttr.Key + ",\"value\":\"slain\"}")
+            });
+            Run(damage);
+
+            Assert.Equal("-3", effects.GetComponentInChildren<UnityEngine.UI.Text>(true).text);
+            Assert.Equal(0, unit.GetAttribute(PhoenixAttributes.Health).Value);
+            Assert.True(predictor.IsWaitingForReconcile(unit));
+        }
+
         [Fact]
         public void AHealSequenceRunsItsDelayUnlessReplayed()
         {

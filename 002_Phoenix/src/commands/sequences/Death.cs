@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using phoenix.animation;
 using phoenix.match.animation;
 using phoenix.match.animation.effects;
 using phoenix.match.commands.message.entities;

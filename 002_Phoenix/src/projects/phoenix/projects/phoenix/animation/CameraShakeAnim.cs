@@ -30,6 +30,18 @@ namespace phoenix.projects.phoenix.animation
       shake(strength * magnitudePerStrength, genericDuration);
     }
 
+    /// A player's avatar took the damage: the shake grows with it.
+    public void PerformAvatarDamagedShake(int damage)
+    {
+      shake(damage * magnitudePerStrength, genericDuration);
+    }
+
+    /// A unit took the damage: half the shake an avatar's would be.
+    public void PerformNonAvatarEntityDamagedShake(int damage)
+    {
+      shake(damage * magnitudePerStrength * 0.5f, genericDuration);
+    }
+
     public void PerformNamedShake(string name)
     {
       var named = Array.Find(namedShakes, s => s.Name == name);

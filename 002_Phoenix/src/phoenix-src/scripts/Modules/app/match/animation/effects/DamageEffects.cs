@@ -29,9 +29,13 @@ namespace phoenix.match.animation.effects
         private static void show(EntityComponent entity, GameObject prefab, string amount)
         {
             VisibilityConfiguration configuration;
-            if (prefab == null || !Finder.FindOrThrow<RendererManager>().GetCards(96).TryGetValue(entity, out configuration))
+            if (prefab == null)
             {
                 return;
+            }
+            if (!Finder.FindOrThrow<RendererManager>().GetCards(96).TryGetValue(entity, out configuration))
+            {
+                configuration = new VisibilityConfiguration();
             }
             var effect = EffectManager.Get().CreateEffect(entity, prefab, configuration, true);
             var text = effect.gameObject.GetComponentInChildren<Text>(true);

@@ -18,6 +18,7 @@ using phoenix.match.commands.sequences.effects;
 using phoenix.util;
 using phoenix.animation;
 using phoenix.data;
+using phoenix.projects.phoenix.animation;
 namespace phoenix.match.commands.sequences
 {
 	public sealed class DamageSequence : ContextSequenceCommand, ISuppressableCommand
@@ -124,7 +125,7 @@ namespace phoenix.match.commands.sequences
 				{
 					suppressableCommand.Suppressed = this.Suppressed;
 				}
-				if (command is DamageSequence || command is Death || command is HealingSequence || command is LifeStealEffectCommand)
+				if (command is DamageSequence || command is Death || command is HealingSequence)
 				{
 					CommandUtil.Execute(command);
 				}

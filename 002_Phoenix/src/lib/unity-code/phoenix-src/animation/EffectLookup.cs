@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
 using phoenix.data;
+using phoenix.match;
+using phoenix.match.animation.effects;
 using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using solnerex.core.rendererManagement.configData;
 using UnityEngine;
 
-namespace phoenix.match.animation.effects
+namespace phoenix.animation
 {
     /// The playmat's effects by name (damage, deaths, combat loops), as the scene sets them.
     public class EffectLookup : MonoBehaviour
