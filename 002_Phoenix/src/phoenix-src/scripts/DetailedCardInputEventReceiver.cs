@@ -1,11 +1,8 @@
 using solnerex.core;
-using solnerex.core.SideEffects;
 using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.events;
 using solnerex.core.match;
-using solnerex.core.round.commands;
-using solnerex.core.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,8 +1,6 @@
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match;
-using solnerex.core.round.commands;
-using solnerex.core.UI;
 using UnityEngine.EventSystems;
 
 namespace phoenix.input {

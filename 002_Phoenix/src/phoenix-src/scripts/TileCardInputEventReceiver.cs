@@ -1,7 +1,5 @@
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.round.commands;
-using solnerex.core.UI;
 using UnityEngine.EventSystems;
 using solnerex.core.archetypes;
 
