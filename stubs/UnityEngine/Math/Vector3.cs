@@ -28,6 +28,7 @@ namespace UnityEngine
         public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public Vector3 normalized { get { var m = magnitude; return m > 1E-05f ? this / m : zero; } }
+        public void Normalize() { this = normalized; }
 
         public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
 
