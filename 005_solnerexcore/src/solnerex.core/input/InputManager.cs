@@ -35,6 +35,7 @@ namespace solnerex.core.input
                 var down = InputUtil.GetSample(Input.mousePosition);
                 var press = new Press { Down = down, Current = down };
                 presses.Add(press);
+                transform.DispatchEvent(new PressStartedEvent(press));
                 if (down.Hit.HasValue && down.Hit.Value.Transforms.Count > 0 && down.Hit.Value.Transforms[0] != null)
                 {
                     down.Hit.Value.Transforms[0].DispatchEvent(new DownEvent(press));
@@ -84,6 +85,17 @@ namespace solnerex.core.input
                 lastClickTime = Time.unscaledTime;
                 pressed.DispatchEvent(new ClickedEvent(press, consecutiveClicks));
             }
+        }
+
+        /// Hears the presses the manager reads, wherever they are (PressStartedEvent).
+        public void AddListener<T>(System.Action<T> handler) where T : BubbleEvent
+        {
+            transform.AddListener(handler);
+        }
+
+        public void RemoveListener<T>(System.Action<T> handler) where T : BubbleEvent
+        {
+            transform.RemoveListener(handler);
         }
 
         /// Whether the mouse pointer is over the transform's bounds (never on a touch screen).

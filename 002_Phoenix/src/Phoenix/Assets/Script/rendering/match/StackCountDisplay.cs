@@ -1,14 +1,9 @@
-using phoenix.rendering;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using System.Collections.Generic;
 using UnityEngine;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.phoenix.match;
-using solnerex.core.match.collections;
-using solnerex.core.match.attributes;
-using phoenix.archetype.attributes;
 using solnerex.core.match.selection;
 using phoenix.selection.node;
 
