@@ -125,6 +125,27 @@ namespace Phoenix.Tests.Match
         }
 
         [Fact]
+        public void AttackingWithAllAnswersTheOfferOfPriorityWithTheUnitsAttackOnTheOpponent()
+        {
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[" +
+                  "{\"entityID\":6,\"actionID\":\"ability.attack\",\"targets\":[{\"type\":\"EntityListTargetInformation\",\"entityList\":[3,4],\"minToSelect\":1,\"maxToSelect\":1}]}," +
+                  "{\"entityID\":6,\"actionID\":\"ability.bolt\",\"targets\":[{\"type\":\"EntityListTargetInformation\",\"entityList\":[3],\"minToSelect\":1,\"maxToSelect\":1}]}," +
+                  "{\"entityID\":4,\"actionID\":\"ability.bolt\"}]");
+            var attack = new SelectAllAttackers();
+            CommandUtil.Execute(attack);
+            EngineLoop.Frame();
+
+            Assert.True(JToken.DeepEquals(JObject.Parse("{\"type\":\"SelectionWithTargetsAndActionsMade\",\"gameID\":\"g1\",\"counter\":4,\"entityID\":6," +
+                                                        "\"actionID\":\"ability.attack\",\"targets\":[{\"entityList\":[3]}]}"), sent()));
+            string more;
+            Assert.False(session.TryTakeOutgoing(out more));
+            session.Receive("{\"type\":\"SelectionFinished\",\"gameID\":\"g1\"}");
+            Run(SelectionFactory.Instance.GetCommand((SelectionFinished)next()));
+            EngineLoop.Frame();
+            Assert.True(attack.Completed);
+        }
+
+        [Fact]
         public void ARuneChoiceIsOfferedAsPhoenixsNodeAndAnsweredWithTheOptionChosen()
         {
             offer("RuneCustomChoiceRequired", ",\"choices\":[\"rune.fire\",\"rune.frost\"]");

@@ -16,6 +16,7 @@ namespace solnerex.core.match.selection
         public SelectionNodeFactory()
         {
             SelectionMap.Add(typeof(MultipleSelectionWithTargetsRequired), message => new MultipleSelectionWithTargetsNode((MultipleSelectionWithTargetsRequired)message, this));
+            SelectionMap.Add(typeof(SelectionWithTargetsAndActionsRequired), message => new SelectionWithTargetsAndActionsNode((SelectionWithTargetsAndActionsRequired)message, this));
             SelectionMap.Add(typeof(CustomChoiceRequired), message => new CustomChoiceNode((CustomChoiceRequired)message, this));
             InfoMap.Add(typeof(EntityListTargetInformation), (info, mayCancel, root, parent, subsequent) =>
                 new EntityListTargetNode(this, (EntityListTargetInformation)info, mayCancel, root, parent, subsequent));

@@ -397,7 +397,7 @@ namespace phoenix.match.selection.input.states {
                     if (node != null && node.AvailableAbilities.Count() == 1) {
                         if (node.AvailableAbilities.All(a => a.ActionID == SelectionConstants.AttackAbility)) {
                             CommandUtil.Execute(new PreemptiveAttack(this.entity.EntityID));
-                            this.playmatInput.EnterNewState(new AwaitPress(pressedOnUI: false));
+                            this.playmatInput.EnterNewState(new AwaitPress(waitForCurrentPressToEndFirst: false));
                             yield break;
                         }
                     }

@@ -78,7 +78,7 @@ namespace phoenix.match.selection.input
 			this.currentState = state;
 		}
 
-		public void AwaitNextPress( bool clearDrag )
+		public void AwaitNextPress( bool clearDrag = true )
 		{
 			if( clearDrag )
 			{

@@ -8,7 +8,6 @@ using UnityEngine;
 
 using phoenix.attributes;
 using solnerex.core.match;
-using solnerex.common;
 using phoenix.advancedCampaign;
 
 namespace phoenix

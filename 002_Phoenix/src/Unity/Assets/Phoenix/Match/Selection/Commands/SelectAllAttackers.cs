@@ -3,7 +3,6 @@ using System.Linq;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match;
-using solnerex.core.match.abilities;
 using solnerex.core.match.selection;
 using phoenix.match.selection.preemptiveAttack;
 
