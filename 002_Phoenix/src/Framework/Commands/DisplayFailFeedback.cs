@@ -5,7 +5,6 @@ using solnerex.core.eventTriggers.clientActions;
 using solnerex.core.data.composition;
 using solnerex.core;
 using solnerex.core.localization;
-using solnerex.core.utils;
 using phoenix.command;
 using phoenix.data.context;
 
