@@ -31,6 +31,15 @@ public static class GameObjectUtil
         return instance;
     }
 
+    /// Puts the object under the parent at its origin, unrotated and unscaled.
+    public static void ParentToAndZero(this GameObject gameObject, Transform parent)
+    {
+        gameObject.transform.SetParent(parent, false);
+        gameObject.transform.localPosition = Vector3.zero;
+        gameObject.transform.localRotation = Quaternion.identity;
+        gameObject.transform.localScale = Vector3.one;
+    }
+
     public static T GetComponentForced<T>(Component component) where T : Component
     {
         return GetComponentForced<T>(component.gameObject);
@@ -43,6 +52,16 @@ public static class GameObjectUtil
     }
 
     /// The first component of the transform's object that implements the interface, or null.
+    /// Puts the object and everything under it on the layer.
+    public static void SetLayerRecursively(this GameObject gameObject, int layer)
+    {
+        gameObject.layer = layer;
+        foreach (Transform child in gameObject.transform)
+        {
+            SetLayerRecursively(child.gameObject, layer);
+        }
+    }
+
     public static T GetMonoInterface<T>(Transform transform) where T : class
     {
         return transform.GetComponent(typeof(T)) as T;
@@ -57,6 +76,12 @@ public static class GameObjectUtil
     }
 
     /// The object's T component; throws when it has none.
+    /// The first behaviour of the object that implements the interface.
+    public static T GetMonoInterface<T>(this Component component) where T : class
+    {
+        return GetMonoInterface<T>(component.transform);
+    }
+
     public static T GetComponentOrThrow<T>(GameObject gameObject)
     {
         var component = gameObject.GetComponent<T>();

@@ -1,6 +1,6 @@
 using System.Linq;
 using JsonFx.Json;
-using proto.match.enums;
+using solnerex.core.match.selection.messages;
 using solnerex.core.abilities;
 using solnerex.core.match.ability;
 using JsonProperty = Newtonsoft.Json.JsonPropertyAttribute;

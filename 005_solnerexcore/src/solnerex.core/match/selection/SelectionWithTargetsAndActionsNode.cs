@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using proto.match.enums;
 using solnerex.core.match.selection.messages;
 using solnerex.core.session;
 
