@@ -10,6 +10,12 @@ public static class GameObjectUtil
         return component != null ? component : gameObject.AddComponent<T>();
     }
 
+    /// A copy of the prefab at the scene's root.
+    public static T Instantiate<T>(T prefab) where T : Object
+    {
+        return Object.Instantiate(prefab);
+    }
+
     /// A copy of the prefab under the parent, keeping its local placement.
     public static T Instantiate<T>(T prefab, Transform parent) where T : Object
     {

@@ -1,4 +1,5 @@
 using solnerex.core;
+using solnerex.core.util;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using phoenix.data;

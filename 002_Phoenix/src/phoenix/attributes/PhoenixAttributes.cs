@@ -147,6 +147,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<int?> SteamItemID = new AttributeDefinition<int?>(221, "SteamItemID");
         public static readonly AttributeDefinition<Dictionary<string, int>> SteamPrice = new AttributeDefinition<Dictionary<string, int>>(222, "SteamPrice");
         public static readonly AttributeDefinition<Subtypes[]> SubtypeList = new AttributeDefinition<Subtypes[]>(223, "SubtypeList");
+        public static readonly AttributeDefinition<SuppressEffects[]> SuppressEffectList = new AttributeDefinition<SuppressEffects[]>(261, "SuppressEffectList");
         public static readonly AttributeDefinition<Supertypes[]> SupertypeList = new AttributeDefinition<Supertypes[]>(224, "SupertypeList");
         public static readonly AttributeDefinition<NamedTimer[]> Timers = new AttributeDefinition<NamedTimer[]>(260, "Timers");
         public static readonly AttributeDefinition<Colors[]> UnlockedRunesList = new AttributeDefinition<Colors[]>(225, "UnlockedRunesList");
@@ -293,6 +294,7 @@ namespace phoenix.attributes
             SteamItemID,
             SteamPrice,
             SubtypeList,
+            SuppressEffectList,
             SupertypeList,
             Timers,
             UnlockedRunesList,

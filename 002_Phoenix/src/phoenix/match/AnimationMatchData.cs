@@ -1,5 +1,7 @@
 using phoenix.data;
+using phoenix.enums;
 using phoenix.match;
+using phoenix.match.data;
 using phoenix.match.targeting.stack;
 using solnerex.core;
 using solnerex.core.account;
@@ -45,6 +47,16 @@ public class AnimationMatchData : MonoBehaviour
 
     /// The account whose turn the animations have shown last, or null before the first turn.
     public AccountID ActivePlayer { get; set; }
+
+    /// The phase of the turn the animations have shown last, from the playmat; UnInitialized before the server sets one.
+    public Phases CurrentPhase
+    {
+        get
+        {
+            if (Entities == null || Entities.Playmat == null) return Phases.UnInitialized;
+            return Entities.Playmat.GetOne<PlaymatData>().Phase ?? Phases.UnInitialized;
+        }
+    }
 
     private CurrentMatch match { get { return CurrentMatch.Find(); } }
 

@@ -16,12 +16,28 @@ namespace solnerex.core.events
             listeners.GetOrCreateValue(transform).Add(new KeyValuePair<Type, Delegate>(typeof(T), handler));
         }
 
+        /// A listener that needs only to know the event happened.
+        public static void AddListener<T>(this Transform transform, Action handler) where T : BubbleEvent
+        {
+            listeners.GetOrCreateValue(transform).Add(new KeyValuePair<Type, Delegate>(typeof(T), handler));
+        }
+
         public static void RemoveListener<T>(this Transform transform, Action<T> handler) where T : BubbleEvent
+        {
+            remove(transform, typeof(T), handler);
+        }
+
+        public static void RemoveListener<T>(this Transform transform, Action handler) where T : BubbleEvent
+        {
+            remove(transform, typeof(T), handler);
+        }
+
+        private static void remove(Transform transform, Type type, Delegate handler)
         {
             List<KeyValuePair<Type, Delegate>> list;
             if (listeners.TryGetValue(transform, out list))
             {
-                list.Remove(new KeyValuePair<Type, Delegate>(typeof(T), handler));
+                list.Remove(new KeyValuePair<Type, Delegate>(type, handler));
             }
         }
 
@@ -38,7 +54,9 @@ namespace solnerex.core.events
                 {
                     if (listener.Key.IsInstanceOfType(evt))
                     {
-                        listener.Value.DynamicInvoke(evt);
+                        var withoutEvent = listener.Value as Action;
+                        if (withoutEvent != null) withoutEvent();
+                        else listener.Value.DynamicInvoke(evt);
                     }
                 }
             }

@@ -9,6 +9,12 @@ namespace solnerex.core.input
 
         public InputHit? Hit;
 
+        /// Whether the pointer was over the transform's bounds.
+        public bool Contains(Transform transform)
+        {
+            return Hit.HasValue && Hit.Value.Contains(transform);
+        }
+
         /// When it was sampled, in Time.unscaledTime.
         public float UnscaledTime;
     }

@@ -13,5 +13,12 @@ namespace phoenix.selection.node
         void Ready();
 
         void Unready();
+
+        /// Whether the player may choose to go first or second in the next game, and whether the player goes first.
+        bool CanChooseOrder { get; }
+
+        bool GoingFirst { get; }
+
+        void ChooseTurnOrder(bool goFirst);
     }
 }

@@ -50,7 +50,7 @@ namespace phoenix.match.layout
 				// We want deck pile cards to reveal if we're in the gameplay loop and the deck pile card we're trying to reveal is
 				// the same as last introduced. We know it's revealing if it was the last introduced and the phase here is gameplay.
 				if(lastIntroduced != null &&
-				   match.CurrentPhase != Phases.StartGame &&
+				   match.CurrentPhase != phoenix.enums.Phases.StartGame &&
 				   lastFrameIntroduced == lastIntroduced)
 				{
 					setVisibility(cards, lastIntroduced, revealPosition, ShowCards);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using solnerex.core;
+using solnerex.core.util;
 using solnerex.core.animation;
 using phoenix.data;
 using phoenix.data.Cards;

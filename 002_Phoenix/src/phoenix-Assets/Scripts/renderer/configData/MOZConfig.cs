@@ -12,5 +12,8 @@ namespace phoenix.renderer.configData
         public float Delay;
 
         public bool NoAnimate;
+
+        /// Whether the configuration is that of the zoomed copy of a card.
+        public bool IsMoz;
     }
 }

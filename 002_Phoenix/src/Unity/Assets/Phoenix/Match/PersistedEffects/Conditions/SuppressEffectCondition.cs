@@ -2,6 +2,7 @@ using solnerex.core.match;
 using phoenix.data;
 using phoenix.data.Cards;
 using phoenix.enums;
+using solnerex.core.util;
 using phoenix.renderer.configData;
 using UnityEngine;
 
