@@ -28,12 +28,17 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
+    /// As the engine's (a CustomYieldInstruction), also a routine that runs until the time has passed.
+    public sealed class WaitForSecondsRealtime : YieldInstruction, IEnumerator
     {
         readonly float seconds;
         float until = -1;
 
         public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public void Reset() { until = -1; }
 
         internal override bool keepWaiting
         {

@@ -1,5 +1,6 @@
 using System.Collections;
 using solnerex.core;
+using solnerex.core.match;
 using phoenix.match.layout;
 using phoenix.data;
 using UnityEngine;

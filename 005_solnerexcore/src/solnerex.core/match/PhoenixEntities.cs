@@ -20,6 +20,20 @@ namespace solnerex.core.match
             get { return playerEntities(player2); }
         }
 
+        /// The stack: the playmat's child that no player owns, introduced as "Stack".
+        public EntityComponent Stack
+        {
+            get
+            {
+                if (Playmat == null) return null;
+                foreach (var child in Playmat.Children)
+                {
+                    if (child.EntityName == "Stack" && child.OwningPlayerID == null) return child;
+                }
+                return null;
+            }
+        }
+
         /// A player's entities: the playmat's child the player owns, and its zones.
         private PlayerEntities playerEntities(AccountID account)
         {

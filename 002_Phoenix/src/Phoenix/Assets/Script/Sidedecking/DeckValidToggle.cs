@@ -1,7 +1,6 @@
 using deckeditor.data;
 using UnityEngine;
 using solnerex.core.localization;
-using deckeditor.validation;
 using solnerex.core;
 using solnerex.core.data.composition;
 
