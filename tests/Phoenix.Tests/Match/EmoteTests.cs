@@ -16,6 +16,8 @@ using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.chat.messages.outgoing;
 using solnerex.core.commands;
+using solnerex.core.eventTriggers.commands;
+using solnerex.core.eventTriggers.messages.incoming;
 using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.networking.wargServer;
@@ -37,6 +39,8 @@ namespace Phoenix.Tests.Match
         readonly Gateway gateway;
         readonly AsyncWargSession erin;
         readonly List<PrivateChat> erinHeard = new List<PrivateChat>();
+        readonly GameObject bubble;
+        readonly Text text;
 
         public EmoteTests()
         {
@@ -69,11 +73,17 @@ namespace Phoenix.Tests.Match
             session.Initialize(connect("alice", "wonderland"));
             Assert.True(EngineLoop.RunUntil(() => chat.Initialized, 5f));
 
-            // the game against erin, as the server starts it
-            CurrentMatch.Find().GameInitialized(new PhoenixSerializedGameState
+            // the game against erin, as the server starts it: playmat 1, alice 2, erin 3
+            CurrentMatch.Find().GameInitialized(JsonFx.Json.JsonReader.Deserialize<PhoenixSerializedGameState>("{\"gameID\":\"g1\"," +
+                "\"playerAccounts\":[\"1005\",\"1001\"],\"entities\":[{\"entityID\":1},{\"entityID\":2,\"parentID\":1,\"owningPlayerID\":\"1001\"}," +
+                "{\"entityID\":3,\"parentID\":1,\"owningPlayerID\":\"1005\"}]}"));
+
+            bubble = new GameObject("erin's bubble");
+            bubble.SetActive(false);
+            text = Create<Text>();
+            Set(Create<PlayerSpeechCoordinator>(), "bubbles", new List<PlayerSpeechCoordinator.SpeechBubble>
             {
-                GameID = new GameID("g1"),
-                PlayerAccounts = new[] { new AccountID("1005"), new AccountID("1001") },
+                new PlayerSpeechCoordinator.SpeechBubble { Source = PlayerSpeechCoordinator.SpeechSource.Player2, Bubble = bubble, Text = text },
             });
         }
 
@@ -109,13 +119,6 @@ namespace Phoenix.Tests.Match
             Assert.Equal("hello", heard.Message);
             Assert.Equal("Emote", heard.Purpose);
 
-            var bubble = new GameObject("erin's bubble");
-            bubble.SetActive(false);
-            var text = Create<Text>();
-            Set(Create<PlayerSpeechCoordinator>(), "bubbles", new List<PlayerSpeechCoordinator.SpeechBubble>
-            {
-                new PlayerSpeechCoordinator.SpeechBubble { Source = PlayerSpeechCoordinator.SpeechSource.Player2, Bubble = bubble, Text = text },
-            });
             var muteLabel = Create<Text>();
             var processor = Create<PhoenixEmoteProcessor>();
             Set(processor, "muteText", muteLabel);
@@ -130,6 +133,19 @@ namespace Phoenix.Tests.Match
             erin.Write(new PrivateChat(new AccountID("1001"), "wow", "Emote"));
             EngineLoop.RunUntil(() => bubble.activeSelf, 1f);
             Assert.False(bubble.activeSelf);
+        }
+
+        [Fact]
+        public void AScriptedEmoteFromTheServerShowsInTheSpeakersBubbleAndHoldsTheMatchWhileBlocking()
+        {
+            var message = JsonFx.Json.JsonReader.Deserialize<RunClientAction>("{\"gameID\":\"g1\",\"clientAction\":{\"type\":\"PhoenixSpecialEmote\"," +
+                "\"value\":{\"source\":3,\"msg\":\"boss.taunt\",\"blocking\":true,\"duration\":1}}}");
+            var command = new RunClientActionCommand(message.ClientAction);
+            CommandUtil.Execute(command);
+            Assert.True(EngineLoop.RunUntil(() => bubble.activeSelf, 2f));
+            Assert.Equal("boss.taunt", text.text);
+            Assert.False(command.Completed);
+            Assert.True(EngineLoop.RunUntil(() => command.Completed && !bubble.activeSelf, 3f));
         }
     }
 }
