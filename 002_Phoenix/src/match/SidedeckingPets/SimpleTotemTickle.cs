@@ -5,7 +5,6 @@ using solnerex.core.match;
 using JsonFx.Json;
 using phoenix.match.messages;
 using phoenix.network;
-using phoenix.network.utilities;
 
 namespace phoenix.match.Totem
 {    

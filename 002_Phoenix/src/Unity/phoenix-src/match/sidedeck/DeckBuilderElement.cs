@@ -5,7 +5,6 @@ using solnerex.core;
 using UnityEngine.SceneManagement;
 using phoenix.DeckEditor;
 using phoenix.DeckEditor.composition;
-using placeholder;
 
 namespace phoenix.match.sidedeck
 {

@@ -1,4 +1,3 @@
-using phoenix.match.c2k;
 using UnityEngine;
 
 namespace phoenix.match.area {
