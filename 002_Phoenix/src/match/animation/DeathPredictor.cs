@@ -4,23 +4,29 @@ using UnityEngine;
 
 namespace phoenix.match.animation
 {
-    /// The entities the client has shown dying before the server's word on them: the stack's top card area leaves
-    /// them hidden until they are reconciled.
+    /// The entities whose death the client showed ahead of the server (their burn-out as the damage lands), waiting
+    /// until the server's own account of it reconciles them: their real death, or their revival.
     public class DeathPredictor : MonoBehaviour
     {
-        private readonly HashSet<EntityID> predicted = new HashSet<EntityID>();
+        private readonly HashSet<EntityComponent> predicted = new HashSet<EntityComponent>();
 
         public void PredictDeath(EntityComponent entity)
         {
-            predicted.Add(entity.EntityID);
+            predicted.Add(entity);
         }
 
         public bool IsWaitingForReconcile(EntityComponent entity)
         {
-            return predicted.Contains(entity.EntityID);
+            return predicted.Contains(entity);
         }
 
-        /// The server's state stands for every entity again.
+        /// The server has told what became of the entity.
+        public void Reconcile(EntityComponent entity)
+        {
+            predicted.Remove(entity);
+        }
+
+        /// The animated match was rebuilt from the true one: no prediction stands.
         public void ReconcileAll()
         {
             predicted.Clear();
