@@ -1,8 +1,6 @@
 using solnerex.core.animation;
 using solnerex.core.commands;
 using solnerex.core.match;
-using solnerex.core.scene.entity;
-using phoenix.gameplay.commands;
 using System.Collections;
 using UnityEngine;
 
