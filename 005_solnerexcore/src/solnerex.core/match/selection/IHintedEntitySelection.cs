@@ -1,4 +1,4 @@
-using solnerex.core.match.selection.messages;
+using proto.match.enums;
 
 namespace solnerex.core.match.selection
 {
