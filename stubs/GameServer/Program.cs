@@ -30,6 +30,7 @@ namespace GameServer
             Leagues.Answer(gateway);
             Store.Answer(gateway);
             PrivateChats.Answer(gateway);
+            Sets.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }

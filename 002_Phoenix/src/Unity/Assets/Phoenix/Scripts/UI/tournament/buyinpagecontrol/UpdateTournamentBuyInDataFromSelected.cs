@@ -12,7 +12,7 @@ using phoenix.data.basic;
 using phoenix.data.context;
 
 using phoenix.tournament.command;
-using phoenix.tournament.context;
+using solnerex.core.commands;
 using phoenix.tournament.data;
 using phoenix.tournament.subscribers;
 
