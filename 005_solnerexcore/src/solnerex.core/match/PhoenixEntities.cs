@@ -78,11 +78,15 @@ namespace solnerex.core.match
             return created;
         }
 
-        /// The playmat holds the state of the turn; the other entities, who controls them.
+        /// The playmat holds the state of the turn; the other entities, who controls them and (a player's) the mana.
         protected override void composed(EntityComponent entity, EntityID parentID)
         {
             if (parentID == null) entity.Composition.Add(new phoenix.match.data.PlaymatData());
-            else entity.Composition.Add(new phoenix.data.Cards.EntityInPlayData());
+            else
+            {
+                entity.Composition.Add(new phoenix.data.Cards.EntityInPlayData());
+                entity.Composition.Add(new phoenix.match.data.player.PlayerMana(entity.Attributes));
+            }
         }
     }
 }
