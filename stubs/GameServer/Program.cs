@@ -29,7 +29,7 @@ namespace GameServer
             Campaigns.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
-            PrivateChats.Answer(gateway);
+            FriendMessages.Answer(gateway);
             Sets.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();

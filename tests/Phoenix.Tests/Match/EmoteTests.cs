@@ -51,7 +51,7 @@ namespace Phoenix.Tests.Match
             platform.Start("http://127.0.0.1:0").Wait();
             gateway = new Gateway(accounts, data);
             GameServer.Rewards.Answer(gateway);
-            PrivateChats.Answer(gateway);
+            FriendMessages.Answer(gateway);
             gateway.Start(0);
             Prefs.Reset();
             Prefs.Instance.PlatformAuthURL.Get().Change(platform.Url);
