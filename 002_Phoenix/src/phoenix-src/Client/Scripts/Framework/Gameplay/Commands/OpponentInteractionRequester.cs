@@ -6,7 +6,6 @@ using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using solnerex.core.match;
 using solnerex.core.match.interaction.messages.incoming;
-using solnerex.core.networking.messages;
 using solnerex.core.session;
 using phoenix.match;
 using phoenix.renderer.configData;
@@ -79,7 +78,7 @@ namespace phoenix
             }
 
             if (suppressDuringAnimationTimelineActivity &&
-                (matchMessageConsumer.GetComponent<CommandQueue>().Active))
+                (matchMessageConsumer.GetComponent<MatchCommandQueue>().Active))
             {
                 return false;
             }
