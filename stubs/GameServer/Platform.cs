@@ -67,7 +67,12 @@ namespace GameServer
             Console.WriteLine("Platform listening at " + Url);
         }
 
-        public Task Stop() { return app.StopAsync(); }
+        /// Closes the sockets still open (a server going down does not wait for its clients), then stops.
+        public Task Stop()
+        {
+            lock (sockets) foreach (var ws in sockets.Values.SelectMany(l => l)) ws.Abort();
+            return app.StopAsync();
+        }
 
         /// Waits until the process is told to stop (Ctrl+C, SIGTERM).
         public void WaitForShutdown() { app.WaitForShutdown(); }

@@ -22,6 +22,14 @@ namespace GameServer
             var platform = new Platform(accounts);
             platform.Start(platformUrl).Wait();
             var gateway = new Gateway(accounts, data);
+            Answer(gateway);
+            gateway.Start(gatewayPort);
+            platform.WaitForShutdown();
+        }
+
+        /// Gives the gateway every answer of the stand-in.
+        public static void Answer(Gateway gateway)
+        {
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
@@ -29,8 +37,6 @@ namespace GameServer
             Campaigns.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
-            gateway.Start(gatewayPort);
-            platform.WaitForShutdown();
         }
     }
 }

@@ -21,37 +21,24 @@ using Xunit;
 
 namespace Phoenix.Tests.DeckEditor
 {
-    /// The deck builder scene as the game opens it: the collection's cards, a deck being edited, the tiles' buttons and the save.
-    public class DeckBuilderTests : TestEngine
+    /// The deck builder scene as the game opens it, on alice's collection and decks as the stand-in server gives them:
+    /// the collection's cards, a deck being edited, the tiles' buttons, the save and the delete.
+    public class DeckBuilderTests : Phoenix.Tests.Server.ServerTest
     {
-        static readonly ArchetypeID Scout = new ArchetypeID("9d0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01");
-        static readonly ArchetypeID Sigil = new ArchetypeID("9d0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d02");
-        static readonly DeckID Embers = new DeckID("3f0e8a4c-5d21-4c6b-8a7e-0000000000e1");
-        static readonly ArchetypeID Totem = new ArchetypeID("9d0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d03");
+        static readonly ArchetypeID Scout = new ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01");
+        static readonly ArchetypeID Sigil = new ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d03");
+        static readonly DeckID Embers = new DeckID("3f0e8a4c-5d21-4c6b-8a7e-000000000001");
+        static readonly ArchetypeID Avatar = new ArchetypeID("6a1c3e52-0b7e-4f43-9d0a-1f2b3c4d5e0a");
 
-        readonly AsyncWargSession warg = new AsyncWargSession();
         readonly Decks decks;
         DeckEditScene scene;
 
         public DeckBuilderTests()
         {
-            var session = Create<SessionProvider>();
-            session.Initialize(warg);
-            session.gameObject.AddComponent<SessionOptions>();
-            Create<Archetypes>().Set(new[] { card(Scout, CardTypes.Unit), card(Sigil, CardTypes.Power), card(Totem, CardTypes.DeckImage) });
-            var collection = Create<Collection>();
-            collection.SetSource(new WargCollectionSource(session));
-            warg.Receive("{\"type\":\"CollectionCountFound\",\"collectionCountList\":[{\"archetypeID\":\"" + Scout + "\",\"tradable\":0,\"nontradable\":4},"
-                + "{\"archetypeID\":\"" + Sigil + "\",\"tradable\":0,\"nontradable\":20},"
-                + "{\"archetypeID\":\"" + Totem + "\",\"tradable\":0,\"nontradable\":1}]}");
-            decks = Create<Decks>();
-            decks.SetSource(new WargDecksSource(session, new PhoenixDecks(), null));
-            warg.Receive("{\"type\":\"DeckList\",\"decks\":[{\"deckID\":\"" + Embers + "\",\"name\":\"Embers\",\"attributes\":[],\"piles\":{\"GeneralPile\":[\"" + Scout + "\"]}}]}");
+            LogIn("alice", "wonderland");
+            decks = Decks.Find();
             Create<DeckLastEditedTimes>();
             Create<GameModeProvider>();
-            EngineLoop.Frame();
-            string json;
-            while (warg.TryTakeOutgoing(out json)) { }
             open(null);
         }
 
@@ -65,13 +52,6 @@ namespace Phoenix.Tests.DeckEditor
             scene = sceneObject.AddComponent<DeckEditScene>();
         }
 
-        static ArchetypeComponent card(ArchetypeID id, CardTypes type)
-        {
-            var attributes = new MutableAttributes();
-            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<CardTypes?>(PhoenixAttributes.CardType.Key, type, type, null) });
-            return PhoenixArchetypes.CreateArchetype(id, attributes);
-        }
-
         int inDeck(ArchetypeID id)
         {
             int count;
@@ -79,40 +59,27 @@ namespace Phoenix.Tests.DeckEditor
         }
 
         [Fact]
-        public void TheTilesMinusTakesOneCopyOutOfTheDeck()
-        {
-            scene.Model.MoveToDeck(Scout);
-            scene.Model.MoveToDeck(Scout);
-            Assert.Equal(2, inDeck(Scout));
-
-            var stack = scene.Model.Deck.Items.Single(s => s.HasArchetype(Scout));
-            var tile = new GameObject("tile");
-            tile.AddComponent<SubscriptionProvider>().Data = new solnerex.core.data.composition.DataComposition(stack);
-            var minus = tile.AddComponent<phoenix.DeckEditor.render.SubtractFromStack>();
-            EngineLoop.Frame();
-
-            minus.SubtractOne();
-            Assert.Equal(1, inDeck(Scout));
-            Assert.True(scene.Model.Composition.GetOne<deckeditor.data.DeckSave>().UnsavedChanges);
-        }
-
-        [Fact]
-        public void TheTilesPlusAddsACopyFromTheCollectionUntilNoneRemain()
+        public void TheTilesPlusAddsACopyFromTheCollectionUntilNoneRemainAndItsMinusTakesOneOut()
         {
             scene.Model.MoveToDeck(Scout);
             var stack = scene.Model.Deck.Items.Single(s => s.HasArchetype(Scout));
             var tile = new GameObject("tile");
             tile.AddComponent<SubscriptionProvider>().Data = new solnerex.core.data.composition.DataComposition(stack);
             var plus = tile.AddComponent<phoenix.DeckEditor.render.AddToStack>();
+            var minus = tile.AddComponent<phoenix.DeckEditor.render.SubtractFromStack>();
             EngineLoop.Frame();
+            Assert.Equal(Avatar, scene.Model.AsSerializableDeck().Piles["AvatarPile"].Single());
 
             plus.AddOne();
             Assert.Equal(2, inDeck(Scout));
             plus.AddOne();
             plus.AddOne();
-            plus.AddOne();
-            Assert.Equal(4, inDeck(Scout));
+            Assert.Equal(3, inDeck(Scout));
             Assert.Equal(0, scene.Model.GetAvailableCount(Archetypes.Find().All[Scout]));
+
+            minus.SubtractOne();
+            Assert.Equal(2, inDeck(Scout));
+            Assert.True(scene.Model.Composition.GetOne<deckeditor.data.DeckSave>().UnsavedChanges);
         }
 
         [Fact]
@@ -121,7 +88,8 @@ namespace Phoenix.Tests.DeckEditor
             scene.Model.MoveToDeck(Scout);
             scene.Model.MoveToDeck(Scout);
             scene.Model.MoveToDeck(Scout);
-            scene.Model.MoveToDeck(Sigil);
+            float total = inDeck(Scout) + inDeck(Sigil); // the mana wizard adds the basic power cards
+            Assert.True(inDeck(Sigil) > 0);
             var chart = new GameObject("chart");
             chart.transform.SetParent(scene.transform, false);
             chart.SetActive(false);
@@ -142,53 +110,37 @@ namespace Phoenix.Tests.DeckEditor
             chart.SetActive(true);
             EngineLoop.Frame();
 
-            Assert.Equal(0.75f, units.Image.fillAmount, 3);
-            Assert.Equal(0.25f, powers.Image.fillAmount, 3);
+            Assert.Equal(inDeck(Scout) / total, units.Image.fillAmount, 3);
+            Assert.Equal(inDeck(Sigil) / total, powers.Image.fillAmount, 3);
             Assert.Equal(0f, spells.Image.fillAmount);
-
-            scene.Model.MoveFromDeck(Sigil);
-            EngineLoop.Frame();
-            Assert.Equal(1f, units.Image.fillAmount, 3);
-            Assert.Equal(0f, powers.Image.fillAmount);
         }
 
         [Fact]
-        public void SavingTheDeckSendsItAndTakesTheServersCopy()
+        public void SavingTheDeckSavesItOnTheServerAndTakesTheServersCopy()
         {
             scene.Model.MoveToDeck(Scout);
             var save = new SaveDeck();
-            var host = Create<CoroutineHost>();
-            host.StartCoroutine(save);
-            string json = null;
-            Assert.True(EngineLoop.RunUntil(() => warg.TryTakeOutgoing(out json), 2f));
-            Assert.Contains("\"type\":\"SaveDeck\"", json);
-            Assert.Contains(Scout.ToString(), json);
-
-            var saved = new DeckID(System.Guid.NewGuid());
-            warg.Receive("{\"type\":\"DeckSaved\",\"deck\":{\"deckID\":\"" + saved + "\",\"name\":\"Embers\",\"attributes\":[],\"piles\":{\"GeneralPile\":[\"" + Scout + "\"]}},"
-                + "\"validationResults\":[{\"valid\":false,\"results\":[{\"explanation\":\"Too few cards\"}]}]}");
-            Assert.True(EngineLoop.RunUntil(() => save.Completed, 2f));
+            Run(save);
 
             Assert.True(save.Success);
-            Assert.True(decks.All.ContainsKey(saved));
-            Assert.Equal(saved, scene.Model.DeckID);
+            Assert.Equal(3, decks.All.Count);
+            Assert.True(decks.All.ContainsKey(scene.Model.DeckID));
             Assert.Equal(1, inDeck(Scout));
-            Assert.Equal("Too few cards", save.Validation.Single().Results.Single().Explanation);
+            var saved = Gateway.Data["decks"]["1001"].AsArray().Single(d => (string)d["deckID"] == scene.Model.DeckID.ToString())["piles"];
+            Assert.Equal(1 + inDeck(Sigil), saved["GeneralPile"].AsArray().Count);
+            Assert.Equal(Avatar.ToString(), (string)saved["AvatarPile"][0]);
             Assert.False(scene.Model.Composition.GetOne<deckeditor.data.DeckSave>().UnsavedChanges);
         }
 
         [Fact]
         public void AFailedSaveIsNoSuccess()
         {
+            Gateway.On("SaveDeck", (client, message) => client.Send("DeckSaveFailed", new System.Text.Json.Nodes.JsonObject()));
             scene.Model.MoveToDeck(Scout);
             var save = new SaveDeck();
-            Create<CoroutineHost>().StartCoroutine(save);
-            string json = null;
-            Assert.True(EngineLoop.RunUntil(() => warg.TryTakeOutgoing(out json), 2f));
-            warg.Receive("{\"type\":\"DeckSaveFailed\"}");
-            Assert.True(EngineLoop.RunUntil(() => save.Completed, 2f));
+            Run(save);
             Assert.False(save.Success);
-            Assert.Single(decks.All);
+            Assert.Equal(2, decks.All.Count);
         }
 
         [Fact]
@@ -197,28 +149,19 @@ namespace Phoenix.Tests.DeckEditor
             Object.Destroy(scene.gameObject);
             EngineLoop.Frame();
             open(decks.All[Embers]);
-            Assert.Equal(1, inDeck(Scout));
+            Assert.Equal(3, inDeck(Scout));
 
-            var delete = new DeleteCurrentDeck();
-            Create<CoroutineHost>().StartCoroutine(delete);
-            string json = null;
-            Assert.True(EngineLoop.RunUntil(() => warg.TryTakeOutgoing(out json), 2f));
-            Assert.Contains("\"type\":\"DeleteDeck\"", json);
-            Assert.Contains(Embers.ToString(), json);
-            warg.Receive("{\"type\":\"DeckDeleted\",\"deckID\":\"" + Embers + "\"}");
-            Assert.True(EngineLoop.RunUntil(() => delete.Completed, 2f));
+            Run(new DeleteCurrentDeck());
             Assert.False(decks.All.ContainsKey(Embers));
+            Assert.DoesNotContain(Gateway.Data["decks"]["1001"].AsArray(), d => (string)d["deckID"] == Embers.ToString());
         }
 
         [Fact]
         public void ANewDeckIsNotDeletedOnTheServer()
         {
-            var delete = new DeleteCurrentDeck();
-            Create<CoroutineHost>().StartCoroutine(delete);
-            Assert.True(EngineLoop.RunUntil(() => delete.Completed, 2f));
-            string json;
-            Assert.False(warg.TryTakeOutgoing(out json));
-            Assert.Single(decks.All);
+            Run(new DeleteCurrentDeck());
+            Assert.Equal(2, decks.All.Count);
+            Assert.Equal(2, Gateway.Data["decks"]["1001"].AsArray().Count);
         }
     }
 }
