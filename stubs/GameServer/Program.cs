@@ -37,6 +37,7 @@ namespace GameServer
             Campaigns.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
+            FriendMessages.Answer(gateway);
         }
     }
 }

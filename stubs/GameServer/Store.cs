@@ -1,6 +1,11 @@
 // Stand-in for the game server's answers about what a player owns and may buy: the collection's counts, the wallet's
 // balances (currencies numbered as the game's CurrencyTypes) and the store's products (archetype ids), from the "gateway"
-// section of data.json ("collections" and "wallets" by account id, "products").
+// section of data.json ("collections" and "wallets" by account id, "products"). A product bought and opened
+// (PurchaseAndOpenProducts) is paid at its archetype's price (attribute Price) in the currency named, a pack opening into
+// cards of its set; single cards (PurchaseArchetypes) are paid in gold at the prices the client sends. The payment leaves
+// the wallet, the cards enter the collection; what the wallet can't pay is refused with the reason.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -8,23 +13,149 @@ namespace GameServer
 {
     public static class Store
     {
+        // The attributes' keys and the currencies' ids, as the game numbers them (PhoenixAttributes, CurrencyTypes).
+        const int PriceAttribute = 200, ProductTypeAttribute = 203, RarityAttribute = 206, SetNumberAttribute = 215, CardTypeAttribute = 121;
+        const int Gold = 1;
+        const int CardsInAPack = 3;
+        static readonly Dictionary<string, int> currencies = new Dictionary<string, int>
+        {
+            { "RealCurrency", 0 }, { "PhoenixBux", 1 }, { "PhoenixDraftTicket", 2 }, { "PhoenixForgeTicket", 3 }, { "PhoenixStones", 400391 },
+        };
+        static readonly Random random = new Random();
+
         public static void Answer(Gateway gateway)
         {
             var data = gateway.Data;
-            gateway.On("GetCollectionCount", (client, msg) => client.Send("CollectionCountFound", new JsonObject
+            gateway.On("GetCollectionCount", (client, msg) =>
             {
-                ["collectionCountList"] = data["collections"]?[client.Account.AccountId]?.DeepClone() ?? new JsonArray(),
-            }));
-            gateway.On("GetWallet", (client, msg) => client.Send("CurrencyBalances", new JsonObject
-            {
-                ["balances"] = data["wallets"]?[client.Account.AccountId]?.DeepClone() ?? new JsonArray(),
-            }));
+                lock (data) client.Send("CollectionCountFound", new JsonObject
+                {
+                    ["collectionCountList"] = data["collections"]?[client.Account.AccountId]?.DeepClone() ?? new JsonArray(),
+                });
+            });
+            gateway.On("GetWallet", (client, msg) => sendBalances(data, client));
             gateway.On("GetAvailableProducts", (client, msg) =>
             {
                 var asked = msg["productIDs"]?.AsArray().Select(id => (string)id).ToList();
                 var offered = data["products"].AsArray().Select(id => (string)id).Where(id => asked == null || asked.Count == 0 || asked.Contains(id));
                 client.Send("AvailableProducts", new JsonObject { ["products"] = new JsonArray(offered.Select(id => (JsonNode)id).ToArray()) });
             });
+            gateway.On("PurchaseAndOpenProducts", (client, msg) =>
+            {
+                var type = (string)msg["purchaseType"] ?? "";
+                var products = (msg["products"] as JsonArray ?? new JsonArray()).Select(id => archetype(data, (string)id)).ToList();
+                var items = new JsonArray();
+                string error = null;
+                int currency;
+                if (!currencies.TryGetValue(type, out currency)) error = "Unknown currency: " + type;
+                else if (products.Count == 0 || products.Any(p => priceOf(p, currency) == null)) error = "Not for sale in " + type;
+                lock (data)
+                {
+                    error = error ?? pay(data, client, currency, type, products.Sum(p => priceOf(p, currency).Value));
+                    if (error == null) foreach (var product in products) foreach (var card in open(data, product)) items.Add(add(data, client, card, 1));
+                }
+                if (error != null)
+                {
+                    client.Send("ProductPurchaseFailure", new JsonObject { ["error"] = error });
+                    return;
+                }
+                sendBalances(data, client);
+                client.Send("ProductsOpened", new JsonObject
+                {
+                    ["products"] = new JsonArray(products.Select(p => (JsonNode)item((string)p["archetypeID"])).ToArray()),
+                    ["items"] = items,
+                    ["decrementItemCount"] = false,
+                });
+            });
+            gateway.On("PurchaseArchetypes", (client, msg) =>
+            {
+                var counts = (msg["archetypes"] as JsonObject ?? new JsonObject()).ToDictionary(e => e.Key, e => (int)e.Value);
+                var prices = msg["prices"] as JsonObject ?? new JsonObject();
+                var items = new JsonArray();
+                string error = null;
+                if (counts.Count == 0 || counts.Any(c => c.Value <= 0 || archetype(data, c.Key) == null || prices[c.Key] == null)) error = "Not for sale";
+                lock (data)
+                {
+                    error = error ?? pay(data, client, Gold, "PhoenixBux", counts.Sum(c => c.Value * (int)prices[c.Key]));
+                    if (error == null) foreach (var c in counts) for (int i = 0; i < c.Value; i++) items.Add(add(data, client, c.Key, 1));
+                }
+                if (error != null)
+                {
+                    client.Send("ArchetypesPurchaseFailure", new JsonObject { ["error"] = error });
+                    return;
+                }
+                sendBalances(data, client);
+                client.Send("ItemsAddedToCollection", new JsonObject { ["items"] = items });
+                client.Send("ArchetypesPurchased", new JsonObject { ["archetypes"] = new JsonObject(counts.Select(c => KeyValuePair.Create(c.Key, (JsonNode)c.Value))) });
+            });
+        }
+
+        static void sendBalances(JsonNode data, Gateway.Client client)
+        {
+            lock (data) client.Send("CurrencyBalances", new JsonObject
+            {
+                ["balances"] = data["wallets"]?[client.Account.AccountId]?.DeepClone() ?? new JsonArray(),
+            });
+        }
+
+        static JsonNode archetype(JsonNode data, string id)
+        {
+            return (data["archetypes"] as JsonArray)?.FirstOrDefault(a => string.Equals((string)a["archetypeID"], id, StringComparison.OrdinalIgnoreCase));
+        }
+
+        static JsonNode attribute(JsonNode archetype, int key)
+        {
+            return (archetype?["attributes"] as JsonArray)?.FirstOrDefault(a => (int?)a["name"] == key)?["value"];
+        }
+
+        static int? priceOf(JsonNode product, int currency)
+        {
+            var price = (attribute(product, PriceAttribute) as JsonArray)?.FirstOrDefault(p => (int?)p["name"] == currency);
+            return price == null ? null : (int?)price["value"];
+        }
+
+        /// Takes the amount from the account's balance of the currency; the reason when it holds less.
+        static string pay(JsonNode data, Gateway.Client client, int currency, string name, int amount)
+        {
+            var wallets = data["wallets"] as JsonObject;
+            if (wallets == null) data["wallets"] = wallets = new JsonObject();
+            var balances = wallets[client.Account.AccountId] as JsonArray;
+            if (balances == null) wallets[client.Account.AccountId] = balances = new JsonArray();
+            var balance = balances.FirstOrDefault(b => (int)b["currency"] == currency);
+            int held = balance == null ? 0 : (int)balance["amount"];
+            if (held < amount) return string.Format("Not enough {0}: {1} needed, {2} held.", name, amount, held);
+            if (balance == null) balances.Add(balance = new JsonObject { ["currency"] = currency, ["amount"] = 0 });
+            balance["amount"] = held - amount;
+            return null;
+        }
+
+        /// The cards a product opens into: a pack, cards of its set drawn from the catalogue (not the Special ones); another product, none.
+        static IEnumerable<string> open(JsonNode data, JsonNode product)
+        {
+            if ((string)attribute(product, ProductTypeAttribute) != "Packs") return new string[0];
+            var set = (int?)attribute(product, SetNumberAttribute);
+            var cards = (data["archetypes"] as JsonArray).Where(a => attribute(a, CardTypeAttribute) != null && (int?)attribute(a, SetNumberAttribute) == set
+                && attribute(a, RarityAttribute) != null && (string)attribute(a, RarityAttribute) != "Special").Select(a => (string)a["archetypeID"]).ToList();
+            if (cards.Count == 0) return cards;
+            lock (random) return Enumerable.Range(0, CardsInAPack).Select(_ => cards[random.Next(cards.Count)]).ToList();
+        }
+
+        /// Puts copies of the card into the account's collection; the item of one copy.
+        static JsonObject add(JsonNode data, Gateway.Client client, string card, int copies)
+        {
+            var collections = data["collections"] as JsonObject;
+            if (collections == null) data["collections"] = collections = new JsonObject();
+            var counts = collections[client.Account.AccountId] as JsonArray;
+            if (counts == null) collections[client.Account.AccountId] = counts = new JsonArray();
+            var count = counts.FirstOrDefault(c => (string)c["archetypeID"] == card);
+            if (count == null) counts.Add(count = new JsonObject { ["archetypeID"] = card, ["tradable"] = 0, ["nontradable"] = 0 });
+            count["nontradable"] = (int)count["nontradable"] + copies;
+            return item(card);
+        }
+
+        static JsonObject item(string archetypeID)
+        {
+            return new JsonObject { ["archetypeID"] = archetypeID, ["tradable"] = false };
         }
     }
 }
