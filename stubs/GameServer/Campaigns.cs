@@ -1,7 +1,8 @@
 // Stand-in for the game server's micro-campaign progress: answers MicroCampaignGetStatus with MicroCampaignStatus, the
 // player's campaign nodes of data.json's "gateway"."microCampaignNodes" (each: id, status, attributes in the wire format),
 // and MicroCampaignPlayGame with the match of an available node (a solitaire game against the node's opponent, its
-// SolitaireID from the node's attribute 235), or MatchQueueJoinFailed for a node the player can't play.
+// SolitaireID from the node's attribute 235) played against the computer (Match) with the deck named, or
+// MatchQueueJoinFailed for a node the player can't play.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -29,15 +30,12 @@ namespace GameServer
                     return;
                 }
                 var soli = (node["attributes"] as JsonArray)?.FirstOrDefault(a => (int?)a["name"] == SoliID)?["value"];
-                client.Send("MatchFound", new JsonObject
+                var deck = (gateway.Data["decks"]?[client.Account.AccountId] as JsonArray)?.FirstOrDefault(d => (string)d["deckID"] == (string)msg["deckID"]);
+                Match.Start(gateway, client, deck, new JsonObject
                 {
-                    ["gameID"] = Guid.NewGuid().ToString(),
-                    ["gameOptions"] = new JsonObject
-                    {
-                        ["gameHandler"] = "PhoenixSolitaire",
-                        ["ClientGameMode"] = "MicroCampaign",
-                        ["SolitaireID"] = soli == null ? null : (string)soli,
-                    },
+                    ["gameHandler"] = "PhoenixSolitaire",
+                    ["ClientGameMode"] = "MicroCampaign",
+                    ["SolitaireID"] = soli == null ? null : (string)soli,
                 });
             });
         }

@@ -1,6 +1,6 @@
 // Stand-in for the game server's answers about a player's decks, achievements (with the player's progress), the game's
 // abilities, and matchmaking (decks saved and deleted are kept while it runs): the data come from the "gateway" section of data.json; two players waiting in the same
-// queue are matched with each other.
+// queue are matched with each other; one asking for the single-player queue plays the computer (Match).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -8,6 +8,9 @@ namespace GameServer
 {
     public static class PlayerData
     {
+        /// The queue of the games against the computer (the game's QueueName).
+        const string SinglePlayerQueue = "PhoenixSinglePlayer";
+
         public static void Answer(Gateway gateway)
         {
             var data = gateway.Data;
@@ -54,6 +57,12 @@ namespace GameServer
                     else { opponent = null; waiting[queue] = client; }
                 }
                 client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 30 });
+                if (queue == SinglePlayerQueue)
+                {
+                    lock (waiting) waiting.Remove(queue);
+                    Match.Start(gateway, client, msg["deck"], new JsonObject { ["gameHandler"] = "PhoenixSolitaire" });
+                    return;
+                }
                 if (opponent == null) return;
                 var gameID = System.Guid.NewGuid().ToString();
                 opponent.Send("MatchFound", new JsonObject { ["gameID"] = gameID });

@@ -38,6 +38,7 @@ namespace GameServer
             Leagues.Answer(gateway);
             Store.Answer(gateway);
             FriendMessages.Answer(gateway);
+            Match.Answer(gateway);
         }
     }
 }

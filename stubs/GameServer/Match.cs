@@ -1,0 +1,327 @@
+// Stand-in for the game server's match play against a computer opponent, without the game's rules: a player who asks
+// for a match in the single-player queue, or plays a campaign's game, plays the computer ("computer" in the "gateway"
+// section of data.json: its account id and deck; each player starts with its "startingHealth"). The game's state goes out built from the two decks
+// (PhoenixSerializedGameState: the playmat, each player under it with its Health, the player's zones Deck, Hand, Field,
+// ManaPile and Discard, the cards in the decks), the zones introduced by name and the cards a player may see introduced
+// with their archetype's attributes; each draws an opening hand and the player is offered the mulligan (a custom choice:
+// keep or redraw). Then each offer of priority lists the player's cards in hand (to play) and units on the field that have
+// not attacked this turn (to attack the opponent); the server applies the answer as sent: the card played moves (a power
+// to the mana pile, a unit to the field, anything else to the discard pile), the attacker hits its target for its
+// Strength, a pass ends the turn. The computer plays the first card of its hand and attacks with its units. A player at
+// no Health loses: GameEnded, then PhoenixGameCompleted with the results; resigning (ResignGame) loses too.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public static class Match
+    {
+        // The attributes' keys as the game numbers them (PhoenixAttributes).
+        const int CardTypeAttribute = 121, HealthAttribute = 161, NameAttribute = 183, PhaseAttribute = 190, StrengthAttribute = 229;
+        const int HandSize = 7;
+        public const string PlayAction = "ability.play", AttackAction = "ability.attack";
+        static readonly string[] zoneNames = { "Deck", "Hand", "Field", "ManaPile", "Discard" };
+
+        static readonly Dictionary<Gateway.Client, Game> games = new Dictionary<Gateway.Client, Game>();
+
+        public static void Answer(Gateway gateway)
+        {
+            gateway.On("CustomChoiceMade", (client, msg) => play(client, msg, game => game.Mulligan((int?)msg["choice"] == 1)));
+            gateway.On("SelectionWithTargetsAndActionsMade", (client, msg) => play(client, msg, game => game.Act(msg)));
+            gateway.On("ResignGame", (client, msg) => play(client, msg, game => game.End(game.Opponent)));
+            gateway.OnLogout(client =>
+            {
+                lock (games) games.Remove(client);
+            });
+        }
+
+        /// Starts a game of the player, with the deck it sent, against the computer; the game's options go with MatchFound.
+        public static void Start(Gateway gateway, Gateway.Client client, JsonNode deck, JsonObject gameOptions)
+        {
+            var game = new Game(gateway.Data, client, deck, gameOptions);
+            lock (games) games[client] = game;
+            lock (game) game.Begin();
+        }
+
+        static void play(Gateway.Client client, JsonObject msg, Action<Game> answer)
+        {
+            Game game;
+            lock (games) games.TryGetValue(client, out game);
+            if (game == null || (string)msg["gameID"] != game.ID) return;
+            lock (game) answer(game);
+            if (game.Over) lock (games) games.Remove(client);
+        }
+
+        class Entity
+        {
+            public int ID;
+            public Entity Parent;
+            public string Owner, Name;
+            public JsonArray Attributes = new JsonArray();
+            public bool Introduced;
+
+            public int Get(int key, int otherwise)
+            {
+                var attribute = Attributes.FirstOrDefault(a => (int)a["name"] == key);
+                return attribute == null ? otherwise : (int)attribute["value"];
+            }
+
+            public string Text(int key)
+            {
+                return (string)Attributes.FirstOrDefault(a => (int)a["name"] == key)?["value"];
+            }
+        }
+
+        class Game
+        {
+            public readonly string ID = Guid.NewGuid().ToString();
+            readonly Gateway.Client client;
+            readonly JsonObject options;
+            readonly string player;
+            public readonly string Opponent;
+            readonly List<Entity> entities = new List<Entity>();
+            readonly Dictionary<string, Entity> players = new Dictionary<string, Entity>();
+            readonly HashSet<Entity> attacked = new HashSet<Entity>();
+            readonly Random random = new Random();
+            int counter, sequences;
+            bool mulliganOffered;
+
+            public bool Over { get; private set; }
+
+            public Game(JsonObject data, Gateway.Client client, JsonNode deck, JsonObject gameOptions)
+            {
+                this.client = client;
+                options = gameOptions;
+                player = client.Account.AccountId;
+                var computer = data["computer"];
+                Opponent = (string)computer["accountId"];
+                var playmat = add(null, null, null);
+                playmat.Attributes.Add(attribute(PhaseAttribute, "StartGame"));
+                foreach (var (owner, cards) in new[] { (player, deck?["piles"]?["GeneralPile"]), (Opponent, computer["deck"]) })
+                {
+                    var entity = players[owner] = add(playmat, owner, null);
+                    entity.Attributes.Add(attribute(HealthAttribute, (int)data["startingHealth"]));
+                    foreach (var name in zoneNames) add(entity, owner, name);
+                    var ids = (cards as JsonArray ?? new JsonArray()).Select(id => (string)id).OrderBy(_ => random.Next()).ToList();
+                    foreach (var id in ids)
+                    {
+                        var archetype = (data["archetypes"] as JsonArray)?.FirstOrDefault(a => string.Equals((string)a["archetypeID"], id, StringComparison.OrdinalIgnoreCase));
+                        if (archetype == null) continue;
+                        var card = add(zone(owner, "Deck"), owner, null);
+                        card.Attributes = archetype["attributes"].DeepClone().AsArray();
+                        card.Name = card.Text(NameAttribute) ?? id;
+                    }
+                }
+            }
+
+            Entity add(Entity parent, string owner, string zone)
+            {
+                var entity = new Entity { ID = entities.Count + 1, Parent = parent, Owner = owner, Name = zone };
+                entities.Add(entity);
+                return entity;
+            }
+
+            Entity zone(string owner, string name)
+            {
+                return entities.First(e => e.Parent == players[owner] && e.Name == name);
+            }
+
+            IEnumerable<Entity> cardsIn(string owner, string name)
+            {
+                var holder = zone(owner, name);
+                return entities.Where(e => e.Parent == holder).ToList();
+            }
+
+            static JsonObject attribute(int key, JsonNode value)
+            {
+                return new JsonObject { ["name"] = key, ["value"] = value };
+            }
+
+            void send(string type, JsonObject body)
+            {
+                body["gameID"] = ID;
+                client.Send(type, body);
+            }
+
+            /// MatchFound, the state, the zones' names, the opening hands and the offer of the mulligan.
+            public void Begin()
+            {
+                client.Send("MatchFound", new JsonObject { ["gameID"] = ID, ["gameOptions"] = options.DeepClone() });
+                send("PhoenixSerializedGameState", new JsonObject
+                {
+                    ["gameOptions"] = options.DeepClone(),
+                    ["playerAccounts"] = new JsonArray(player, Opponent),
+                    ["entities"] = new JsonArray(entities.Select(e => (JsonNode)new JsonObject
+                    {
+                        ["entityID"] = e.ID,
+                        ["parentID"] = e.Parent?.ID,
+                        ["owningPlayerID"] = e.Owner,
+                        ["attributes"] = e.Parent == null || players.ContainsValue(e) ? e.Attributes.DeepClone() : new JsonArray(),
+                    }).ToArray()),
+                    ["currentAttackMap"] = new JsonObject(),
+                    ["currentStackVFX"] = new JsonObject(),
+                });
+                foreach (var zone in entities.Where(e => e.Name != null && e.Parent != null && players.ContainsValue(e.Parent) && zoneNames.Contains(e.Name))) introduce(zone, new JsonArray());
+                foreach (var owner in players.Keys) draw(owner, HandSize);
+                var id = "seq-" + ++sequences;
+                send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = "PreMulligan" });
+                inSequence(id, "EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "MulliganEffect", ["skipMulligan"] = false, ["entityID"] = players[player].ID } });
+                inSequence(id, "StopSequence", new JsonObject { ["sequenceID"] = id });
+                mulliganOffered = true;
+                offer("CustomChoiceRequired", new JsonObject { ["choices"] = new JsonArray("mulligan.keep", "mulligan.redraw"), ["mayCancel"] = false });
+            }
+
+            void inSequence(string sequenceID, string type, JsonObject msg)
+            {
+                msg["type"] = type;
+                msg["gameID"] = ID;
+                send("SequenceMessage", new JsonObject { ["sequenceID"] = sequenceID, ["msg"] = msg });
+            }
+
+            void introduce(Entity entity, JsonArray attributes)
+            {
+                entity.Introduced = true;
+                send("EntityIntroduced", new JsonObject { ["entityID"] = entity.ID, ["entityName"] = entity.Name, ["attributeMap"] = attributes });
+            }
+
+            void move(Entity card, Entity destination)
+            {
+                if (!card.Introduced && (card.Owner == player || destination.Name != "Hand" && destination.Name != "Deck")) introduce(card, card.Attributes.DeepClone().AsArray());
+                card.Parent = destination;
+                send("EntityMoved", new JsonObject { ["entityID"] = card.ID, ["destinationID"] = destination.ID });
+            }
+
+            void draw(string owner, int count)
+            {
+                foreach (var card in cardsIn(owner, "Deck").Take(count)) move(card, zone(owner, "Hand"));
+            }
+
+            void offer(string type, JsonObject body)
+            {
+                body["counter"] = ++counter;
+                send(type, body);
+            }
+
+            /// Keeps the opening hand, or puts it back and draws a new one; then the player's first turn.
+            public void Mulligan(bool redraw)
+            {
+                if (!mulliganOffered) return;
+                mulliganOffered = false;
+                send("SelectionFinished", new JsonObject());
+                if (redraw)
+                {
+                    var hand = cardsIn(player, "Hand").ToList();
+                    foreach (var card in hand) move(card, zone(player, "Deck"));
+                    entities.RemoveAll(e => hand.Contains(e));
+                    entities.AddRange(hand.OrderBy(_ => random.Next()));
+                    draw(player, HandSize);
+                }
+                startTurn(player);
+            }
+
+            void startTurn(string owner)
+            {
+                attacked.Clear();
+                send("ActivePlayerSet", new JsonObject { ["accountID"] = owner });
+                send("AttributeModified", new JsonObject { ["entityID"] = entities[0].ID, ["attribute"] = attribute(PhaseAttribute, "MainPhase") });
+                draw(owner, 1);
+                if (owner == player) offerPriority();
+                else computerTurn();
+            }
+
+            /// The cards in the player's hand to play, its units on the field to attack the opponent with.
+            void offerPriority()
+            {
+                var actions = new JsonArray();
+                foreach (var card in cardsIn(player, "Hand")) actions.Add(action(card, PlayAction, new JsonArray()));
+                foreach (var unit in cardsIn(player, "Field").Where(u => !attacked.Contains(u)))
+                {
+                    actions.Add(action(unit, AttackAction, new JsonArray(new JsonObject
+                    {
+                        ["type"] = "EntityListTargetInformation",
+                        ["entityList"] = new JsonArray(players[Opponent].ID),
+                        ["minToSelect"] = 1,
+                        ["maxToSelect"] = 1,
+                    })));
+                }
+                offer("SelectionWithTargetsAndActionsRequired", new JsonObject { ["stackEmpty"] = true, ["targetMap"] = actions });
+            }
+
+            static JsonObject action(Entity entity, string actionID, JsonArray targets)
+            {
+                return new JsonObject { ["entityID"] = entity.ID, ["actionID"] = actionID, ["triggerType"] = "ACTIVATED", ["isCancel"] = false, ["targets"] = targets };
+            }
+
+            /// The player's answer as sent: a card played, an attack, or a pass that ends the turn.
+            public void Act(JsonObject msg)
+            {
+                if (Over || mulliganOffered || (int?)msg["counter"] != counter) return;
+                send("SelectionFinished", new JsonObject());
+                var entity = entities.FirstOrDefault(e => e.ID == (int?)msg["entityID"] && e.Owner == player);
+                if (entity == null)
+                {
+                    startTurn(Opponent);
+                    return;
+                }
+                if ((string)msg["actionID"] == AttackAction)
+                {
+                    var target = (int?)msg["targets"]?[0]?["entityList"]?[0];
+                    attack(entity, entities.FirstOrDefault(e => e.ID == target && e.Owner == Opponent) ?? players[Opponent]);
+                }
+                else play(entity);
+                if (!Over) offerPriority();
+            }
+
+            void play(Entity card)
+            {
+                var type = card.Text(CardTypeAttribute);
+                move(card, zone(card.Owner, type == "Power" ? "ManaPile" : type == "Unit" ? "Field" : "Discard"));
+            }
+
+            /// The attacker hits the target for its Strength; a unit without Health left goes to its discard pile.
+            void attack(Entity attacker, Entity target)
+            {
+                attacked.Add(attacker);
+                send("EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "AttackEffect", ["attackerID"] = attacker.ID, ["defenderID"] = target.ID } });
+                var health = target.Get(HealthAttribute, 0) - attacker.Get(StrengthAttribute, 1);
+                target.Attributes = new JsonArray(target.Attributes.Where(a => (int)a["name"] != HealthAttribute).Select(a => a.DeepClone()).Append(attribute(HealthAttribute, health)).ToArray());
+                send("AttributeModified", new JsonObject { ["entityID"] = target.ID, ["attribute"] = attribute(HealthAttribute, health) });
+                send("EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "ClearAttackEffect", ["attackerID"] = attacker.ID, ["defenderID"] = target.ID } });
+                if (health > 0) return;
+                if (players.ContainsValue(target)) End(attacker.Owner);
+                else move(target, zone(target.Owner, "Discard"));
+            }
+
+            /// The computer plays the first card of its hand and attacks the player with each of its units.
+            void computerTurn()
+            {
+                var card = cardsIn(Opponent, "Hand").FirstOrDefault();
+                if (card != null) play(card);
+                foreach (var unit in cardsIn(Opponent, "Field"))
+                {
+                    if (!Over) attack(unit, players[player]);
+                }
+                if (!Over) startTurn(player);
+            }
+
+            /// The game is over: who won, then the game's results.
+            public void End(string winner)
+            {
+                if (Over) return;
+                Over = true;
+                send("GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });
+                client.Send("PhoenixGameCompleted", new JsonObject
+                {
+                    ["gameID"] = ID,
+                    ["gameType"] = (string)options["ClientGameMode"] ?? "Casual",
+                    ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                    ["rewards"] = new JsonArray(),
+                    ["achievementDeltas"] = new JsonArray(),
+                    ["gameResults"] = new JsonObject { [player] = winner == player ? "Win" : "Loss", [Opponent] = winner == Opponent ? "Win" : "Loss" },
+                });
+            }
+        }
+    }
+}
