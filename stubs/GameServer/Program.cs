@@ -39,6 +39,8 @@ namespace GameServer
             Store.Answer(gateway);
             FriendMessages.Answer(gateway);
             Sets.Answer(gateway);
+            FriendMessages.Answer(gateway);
+            Match.Answer(gateway);
         }
     }
 }
