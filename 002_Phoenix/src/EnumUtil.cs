@@ -54,7 +54,7 @@ namespace phoenix
             return string.Format("enum.{0}.{1}", typeof(T).FullName, GetName(value));
         }
 
-        public static string LocalizeValue<T>(T value) where T : struct, Enum
+        public static string LocalizeValue<T>(this T value) where T : struct, Enum
         {
             return L.LT(GetLocalizationKey(value));
         }

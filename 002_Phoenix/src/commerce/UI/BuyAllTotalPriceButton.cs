@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using solnerex.core.archetypes;
 using UnityEngine;
 using phoenix.commerce.commands;
+using solnerex.core.commands;
 
 namespace phoenix.data.DeckEditor.dialogs
 {

@@ -56,7 +56,7 @@ namespace phoenix.DeckEditor
 			var inputHit = inputSample.Hit;
 			if (inputHit != null)
 			{
-				var subProvider = inputHit.Value.Hit.transform.GetComponent<SubscriptionProvider>();
+				var subProvider = inputHit.Value.Transforms[0].GetComponent<SubscriptionProvider>();
 				if (subProvider != null)
 				{
 					ArchetypeComponent component;

@@ -151,7 +151,7 @@ public class DeckEditorMouseHandler : CardSelectMouseHandler
 
         if (archetypeProvider != null && archetypeProvider.Data != null)
         {
-            GameObject topHitObj = evt.Press.Down.Hit.Value.Transforms[0];
+            GameObject topHitObj = evt.Press.Down.Hit.Value.Transforms[0].gameObject;
 
             ArchetypeStack stack;
 

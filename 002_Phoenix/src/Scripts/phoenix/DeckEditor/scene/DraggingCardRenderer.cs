@@ -32,7 +32,7 @@ public sealed class DraggingCardRenderer : VersionedSubscriber<ArchetypeDragStat
     protected override void update()
     {
         base.update();
-        if (model != null && model.State != ArchetypeDragState.DragState.None)
+        if (model != null && model.State != ArchetypeDragState.DragStates.Off)
         {
             var mousePosition = PlatformInput.Get();
 

@@ -12,7 +12,7 @@ public sealed class ScrollBrake : VersionedSubscriber<ArchetypeDragState>
 
 	protected override void dirtyUpdate()
 	{
-		if (Model.State == ArchetypeDragState.DragState.None)
+		if (Model.State == ArchetypeDragState.DragStates.Off)
 		{
 			return;
 		}

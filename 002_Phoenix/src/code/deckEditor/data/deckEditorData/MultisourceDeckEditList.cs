@@ -37,6 +37,18 @@ namespace deckeditor.data
             return sources.Where(x => x.ArchetypeSource == source).SelectMany(x => x.Items).ToList();
         }
 
+        /// The stacks of the pile the list shows now.
+        public List<ArchetypeStack> Items
+        {
+            get { return GetSourceItems(ArchetypeSource); }
+        }
+
+        /// How many of the pile's stacks are not power cards.
+        public int SingleSourceNonManaItemCount(ArchetypeSourceData.Sources source)
+        {
+            return GetSourceItems(source).Count(x => x.Archetype.CardTypeData.CardType != phoenix.enums.CardTypes.Power);
+        }
+
         public List<ArchetypeStack> AllSourceItems
         {
             get { return sources.SelectMany(x => x.Items).ToList(); }

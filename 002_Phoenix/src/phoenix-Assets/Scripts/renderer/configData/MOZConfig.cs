@@ -12,5 +12,14 @@ namespace phoenix.renderer.configData
         public float Delay;
 
         public bool NoAnimate;
+
+        /// Takes the other configuration's values.
+        public void Copy(MOZConfig other)
+        {
+            Type = other.Type;
+            Position = other.Position;
+            Delay = other.Delay;
+            NoAnimate = other.NoAnimate;
+        }
     }
 }

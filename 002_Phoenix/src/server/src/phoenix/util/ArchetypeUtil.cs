@@ -1,4 +1,5 @@
 using solnerex.core.archetypes;
+using phoenix.attributes;
 using phoenix.data.Cards;
 using phoenix.enums;
 
@@ -12,6 +13,12 @@ namespace phoenix.util
         {
             var type = archetype.TryGetOne<CardTypeData>();
             return type != null && type.CardType.HasValue && type.CardType.Value != CardTypes.Invalid;
+        }
+
+        /// Whether the archetype is hidden from the players (its Hidden attribute is set).
+        public static bool IsHidden(ArchetypeComponent archetype)
+        {
+            return archetype.GetAttribute(PhoenixAttributes.Hidden).Value == true;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace phoenix.DeckEditor.sampleHand
 		{
 			for (int i = 0; i < Model.Archetypes.Count; i++)
 			{
-				var archetype = ((data.PhoenixArchetype)Model.Archetypes[i]).FullClone();
+				var archetype = ((data.PhoenixArchetype)Model.Archetypes[i]).FullClone().GetOne<solnerex.core.archetypes.ArchetypeComponent>();
 				
 				var card = cards[i];
 				if (card.Archetype == null || card.Archetype.ArchetypeID != archetype.ArchetypeID)

@@ -16,5 +16,16 @@ namespace phoenix.projects.phoenix.data.UI
         {
             Hovered = null;
         }
+
+        /// A drag begins: the pointer carries that card (none when null) and hovers nothing else.
+        public void StartDrag(GameObject card)
+        {
+            Hovered = card;
+        }
+
+        public void EndDrag()
+        {
+            Hovered = null;
+        }
     }
 }

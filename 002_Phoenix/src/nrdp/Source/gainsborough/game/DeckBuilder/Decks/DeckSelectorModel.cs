@@ -1,3 +1,4 @@
+using System.Linq;
 using solnerex.core.data.composition;
 using solnerex.core.deck;
 using phoenix.DeckEditor.select;
@@ -40,6 +41,18 @@ namespace deckbuilder
                     markDirty();
                 }
             }
+        }
+
+        /// Whether a listed deck may be deleted.
+        public bool HasDeleteableDecks()
+        {
+            return decks != null && decks.AllDecks.Any(d => d.GetOne<DeckPermissionsData>().AllowDelete);
+        }
+
+        /// Whether a listed deck may be cloned.
+        public bool HasCloneableDecks()
+        {
+            return decks != null && decks.AllDecks.Any(d => d.GetOne<DeckPermissionsData>().AllowClone);
         }
 
         public override ulong Version

@@ -44,7 +44,7 @@ namespace phoenix.data.DeckEditor
       if(ButtonMode == DeckSelectAction.New)
       {
 
-        DeckComponent deck = phoenix.match.Utils.GetEmptyDeck();
+        DeckComponent deck = PhoenixDecks.GetEmpty();
         var initData = new DeckBuilderConfig(DeckBuilderConfig.Mode.Collection, deck, false);
         CommandUtil.Execute(new EditDeck(initData, new GoToCards(), null, false));
       }
