@@ -123,7 +123,7 @@ public class DeckEditScene : MonoBehaviour
 	    if (config.DeckToLoad != null)
 	    {
 	        InitialDeckCount = config.DeckToLoad.Piles["GeneralPile"].Count;
-            InitialDeckColors = new HashSet<Colors>(config.DeckToLoad.GetOne<ColorsData>(), ColorsComparer.Default);
+            InitialDeckColors = new HashSet<Colors>(config.DeckToLoad.GetOne<DeckColorsData>(), ColorsComparer.Default);
 	    }
         
         var attrs = Model.Composition.GetOne<deckeditor.data.DeckAndSideboardCards>();
