@@ -16,6 +16,7 @@ namespace solnerex.core.input
         readonly List<Press> presses = new List<Press>();
         readonly HashSet<Press> dragging = new HashSet<Press>();
         Transform lastClicked;
+        Transform mouseWithin;
         float lastClickTime;
         int consecutiveClicks;
 
@@ -30,6 +31,7 @@ namespace solnerex.core.input
             dragging.RemoveWhere(p => p.Up != null);
             presses.RemoveAll(p => p.Up != null);
             Cursor = Input.mousePresent ? InputUtil.GetSample(Input.mousePosition) : (InputSample?)null;
+            tellMouseWithin();
             if (Input.GetMouseButtonDown(0))
             {
                 var down = InputUtil.GetSample(Input.mousePosition);
@@ -78,6 +80,29 @@ namespace solnerex.core.input
                 lastClicked = pressed;
                 lastClickTime = Time.unscaledTime;
                 pressed.DispatchEvent(new ClickedEvent(press, consecutiveClicks));
+            }
+        }
+
+        /// Tells the front-most transform under the mouse pointer that the pointer came over it, and the one before that it left.
+        void tellMouseWithin()
+        {
+            Transform now = null;
+            if (Cursor.HasValue && Cursor.Value.Hit.HasValue && Cursor.Value.Hit.Value.Transforms.Count > 0)
+            {
+                now = Cursor.Value.Hit.Value.Transforms[0];
+            }
+            if (now == mouseWithin)
+            {
+                return;
+            }
+            if (mouseWithin != null)
+            {
+                mouseWithin.DispatchEvent(new MouseExitedEvent());
+            }
+            mouseWithin = now;
+            if (now != null)
+            {
+                now.DispatchEvent(new MouseEnteredEvent());
             }
         }
 

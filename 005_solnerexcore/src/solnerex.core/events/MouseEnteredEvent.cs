@@ -1,0 +1,7 @@
+namespace solnerex.core.events
+{
+    // The mouse pointer came over the transform.
+    public class MouseEnteredEvent : MouseWithinChanged
+    {
+    }
+}

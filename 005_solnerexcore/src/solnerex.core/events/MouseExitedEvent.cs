@@ -1,0 +1,7 @@
+namespace solnerex.core.events
+{
+    // The mouse pointer left the transform.
+    public class MouseExitedEvent : MouseWithinChanged
+    {
+    }
+}
