@@ -54,6 +54,16 @@ public static class GameObjectUtil
     }
 
     /// The first component of the transform's object that implements the interface, or null.
+    /// Puts the object and everything under it on the layer.
+    public static void SetLayerRecursively(this GameObject gameObject, int layer)
+    {
+        gameObject.layer = layer;
+        foreach (Transform child in gameObject.transform)
+        {
+            SetLayerRecursively(child.gameObject, layer);
+        }
+    }
+
     public static T GetMonoInterface<T>(Transform transform) where T : class
     {
         return transform.GetComponent(typeof(T)) as T;
@@ -68,6 +78,12 @@ public static class GameObjectUtil
     }
 
     /// The object's T component; throws when it has none.
+    /// The first behaviour of the object that implements the interface.
+    public static T GetMonoInterface<T>(this Component component) where T : class
+    {
+        return GetMonoInterface<T>(component.transform);
+    }
+
     public static T GetComponentOrThrow<T>(GameObject gameObject)
     {
         var component = gameObject.GetComponent<T>();
