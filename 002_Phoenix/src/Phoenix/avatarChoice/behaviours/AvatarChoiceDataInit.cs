@@ -14,6 +14,7 @@ using System.Linq;
 using phoenix.command;
 using phoenix.data.context;
 using solnerex.core.data.composition;
+using solnerex.core.attributes;
 
 namespace phoenix.avatarChoice.behaviours
 {

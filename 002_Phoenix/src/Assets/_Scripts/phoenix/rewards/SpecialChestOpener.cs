@@ -82,7 +82,7 @@ namespace phoenix.rewards
 					else if(requester != null)
 					{
 						//fresh archetypes on every showing
-						requester.Archetype = ((PhoenixArchetype)(object)archetype).FullClone();
+						requester.Archetype = ((PhoenixArchetype)(object)archetype).FullClone().GetOne<ArchetypeComponent>();
 					}
 				}
 				else

@@ -21,6 +21,15 @@ namespace phoenix.match.data.player
             premium = attributes.GetAttribute<bool?>(PhoenixAttributes.IsPremium);
         }
 
+        public AvatarData(solnerex.core.archetypes.ArchetypeComponent archetype) : this(archetype.Attributes)
+        {
+        }
+
+        /// An archetype's composition (a copy of an avatar card's).
+        public AvatarData(DataComposition archetype) : this(archetype.GetOne<solnerex.core.archetypes.ArchetypeComponent>())
+        {
+        }
+
         public string AvatarName { get { return name.Value; } }
 
         public string AvatarGameText { get { return gameText.Value; } }

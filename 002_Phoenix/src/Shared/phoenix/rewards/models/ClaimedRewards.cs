@@ -14,6 +14,8 @@ namespace phoenix.rewards
 
         public int Claimed { get; private set; }
 
+        private int pageOffset;
+
         public void ClaimReward()
         {
             if (Claimed < rewards.TotalRewardCount())
@@ -23,9 +25,22 @@ namespace phoenix.rewards
             }
         }
 
+        /// The next page of rewards starts after those claimed so far.
+        public void NextPage()
+        {
+            pageOffset = Claimed;
+            markDirty();
+        }
+
+        public int GetPageOffset()
+        {
+            return pageOffset;
+        }
+
         public void Reset()
         {
             Claimed = 0;
+            pageOffset = 0;
             markDirty();
         }
     }

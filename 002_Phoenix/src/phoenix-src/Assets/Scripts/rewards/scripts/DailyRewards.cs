@@ -7,6 +7,7 @@ using solnerex.core.data.composition;
 using phoenix.advancedCampaign.messages;
 using phoenix.data.basic;
 using phoenix.data.context;
+using phoenix.command;
 using phoenix.UI.widgits;
 using System.Collections;
 using UnityEngine;
