@@ -29,6 +29,7 @@ namespace GameServer
             Campaigns.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
+            Quests.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }
