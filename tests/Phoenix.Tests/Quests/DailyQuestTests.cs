@@ -18,12 +18,14 @@ using Xunit;
 
 namespace Phoenix.Tests.Quests
 {
-    /// The daily quests as the landing screen shows them: PhoenixDailyQuests over the account's quests, the quest list
-    /// (QuestInstantiator), and a quest's reroll button (RerollSelectedQuest) asking the server for another quest.
+    /// The daily quests and the weekly card as the landing screen shows them: PhoenixDailyQuests over the account's
+    /// quests, the WeeklyCardProvider, the quest list (QuestInstantiator) with a quest's reroll button (RerollSelectedQuest).
     public class DailyQuestTests : ServerTest
     {
-        [Fact]
-        public void TheLandingListShowsTheDailyQuestsAndARerollReplacesOneOnlyOnce()
+        readonly PhoenixDailyQuests quests;
+        readonly EventSystem events;
+
+        public DailyQuestTests()
         {
             var session = Login();
             Create<PhoenixNotificationProvider>();
@@ -32,14 +34,29 @@ namespace Phoenix.Tests.Quests
             var achievements = Create<Achievements>();
             var statuses = achievements.gameObject.AddComponent<AchievementStatuses>();
             achievements.SetSource(new WargAchievementsSource(statuses, session, new PhoenixAchievements()));
-            var quests = achievements.gameObject.AddComponent<PhoenixDailyQuests>();
+            quests = achievements.gameObject.AddComponent<PhoenixDailyQuests>();
             var weekly = Create<WeeklyCardProvider>();
-            var events = Create<EventSystem>();
+            events = Create<EventSystem>();
             EngineLoop.Frame();
             var load = new LoadAsyncData(new List<IAsyncData> { quests, weekly });
             CommandUtil.Execute(load);
             Assert.True(EngineLoop.RunUntil(() => load.Completed, 5f), "the quests did not load");
+        }
 
+        GameObject questList(string field, SubscriptionProvider prefab)
+        {
+            prefab.gameObject.SetActive(false);
+            var list = new GameObject("quests");
+            list.SetActive(false);
+            list.AddComponent<AllQuestsProvider>();
+            Set(list.AddComponent<QuestInstantiator>(), field, prefab);
+            list.SetActive(true);
+            return list;
+        }
+
+        [Fact]
+        public void TheLandingListShowsTheDailyQuestsAndARerollReplacesOneOnlyOnce()
+        {
             // the quest prefab: its reroll button two levels under the quest's renderer
             var prefab = new GameObject("quest").AddComponent<SubscriptionProvider>();
             prefab.gameObject.AddComponent<RerollButtonQuestRenderer>();
@@ -48,13 +65,8 @@ namespace Phoenix.Tests.Quests
             var button = new GameObject("reroll").AddComponent<Button>();
             button.transform.SetParent(panel.transform);
             button.gameObject.AddComponent<RerollSelectedQuest>();
-            prefab.gameObject.SetActive(false);
 
-            var list = new GameObject("quests");
-            list.SetActive(false);
-            list.AddComponent<AllQuestsProvider>();
-            Set(list.AddComponent<QuestInstantiator>(), "QuestRendererPrefab", prefab);
-            list.SetActive(true);
+            var list = questList("QuestRendererPrefab", prefab);
             Assert.True(EngineLoop.RunUntil(() => quests.CanReroll, 5f), "the reroll time did not come");
             Assert.Equal("quest.win3", Assert.Single(rendered(list)));
 
@@ -71,6 +83,28 @@ namespace Phoenix.Tests.Quests
         static IEnumerable<string> rendered(GameObject list)
         {
             return list.GetComponentsInChildren<RerollButtonQuestRenderer>(true).Where(r => r.Model != null).Select(r => r.Model.ID.ToString());
+        }
+
+        [Fact]
+        public void TheWeeklyCardTheServerGivesIsShownInProgressAndInColour()
+        {
+            var prefab = new GameObject("weekly").AddComponent<SubscriptionProvider>();
+            var animator = new GameObject("root").AddComponent<Animator>();
+            animator.transform.SetParent(prefab.transform);
+            Set(prefab.gameObject.AddComponent<WeeklyCardRenderer>(), "weeklyCardRootAnim", animator);
+            prefab.gameObject.AddComponent<AnimateGrayscale>().Gray = 0.5f;
+
+            var list = questList("WeeklyCardRendererPrefab", prefab);
+            EngineLoop.Frame();
+            var shown = Assert.Single(list.GetComponentsInChildren<WeeklyCardRenderer>(true));
+            shown.gameObject.SetActive(true); // an instance of the (active) prefab asset
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            animator = shown.GetComponentInChildren<Animator>();
+            Assert.Equal(1f, shown.Model.GetOne<phoenix.data.basic.BasicProgress>().Current);
+            Assert.True(animator.GetBool("InProgress"));
+            Assert.False(animator.GetBool("Locked-1"));
+            Assert.Equal(0f, shown.GetComponent<AnimateGrayscale>().Gray);
         }
     }
 }

@@ -67,6 +67,7 @@ namespace Phoenix.Tests.Quests
             session.Initialize(connection.Session);
             account.Request();
             Assert.True(EngineLoop.RunUntil(() => account.Initialized, 5f), "the account did not load");
+            foreach (var kept in UnityEngine.Object.FindObjectsOfType<GameObject>()) UnityEngine.Object.DontDestroyOnLoad(kept); // the boot scene's
             return session;
         }
 
