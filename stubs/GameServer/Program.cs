@@ -37,10 +37,10 @@ namespace GameServer
             Campaigns.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
-            FriendMessages.Answer(gateway);
             Sets.Answer(gateway);
             FriendMessages.Answer(gateway);
             Match.Answer(gateway);
+            Quests.Answer(gateway);
         }
     }
 }
