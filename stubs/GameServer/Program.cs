@@ -27,6 +27,7 @@ namespace GameServer
             Demo.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
+            Tournaments.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
             gateway.Start(gatewayPort);
