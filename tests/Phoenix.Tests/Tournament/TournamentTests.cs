@@ -7,6 +7,7 @@ using phoenix.commerce;
 using phoenix.data;
 using phoenix.data.basic;
 using phoenix.login.commands;
+using phoenix.matchmaking;
 using phoenix.preferences;
 using phoenix.tournament;
 using phoenix.tournament.command;
@@ -17,6 +18,7 @@ using solnerex.core.account;
 using solnerex.core.asynctournament;
 using solnerex.core.commands;
 using solnerex.core.commerce;
+using solnerex.core.matchmaking;
 using solnerex.core.networking.wargServer;
 using solnerex.core.platform.providers;
 using solnerex.core.session;
@@ -198,6 +200,99 @@ namespace Phoenix.Tests.Tournament
             var tips = pips.GetComponentsInChildren<solnerex.core.ui.ugui.tooltips.StringTooltipSource>();
             Assert.Equal(new[] { "erin", "dave", "carol" }, tips.Select(t => t.TooltipString));
             Assert.Equal(new[] { "win(Clone)", "loss(Clone)", "win(Clone)" }, tips.Select(t => t.name));
+        }
+
+        [Fact]
+        public void TheLeaderboardListsTheTopPlayersAndThePlayersOwnRank()
+        {
+            login("alice", "wonderland", "1001");
+            var scene = openTournament(Monthly);
+            var list = new GameObject("standings", typeof(SubscriptionProvider)).AddComponent<InstantiateTournamentStandingsList>();
+            var row = new GameObject("row", typeof(SubscriptionProvider));
+            row.SetActive(false);
+            Set(list, "prefab", row.GetComponent<SubscriptionProvider>());
+            var query = new GameObject("query").AddComponent<GetTournamentStandingsOnEnable>();
+            query.transform.SetParent(scene.transform);
+            Set(query, "leaderboardProvider", list.GetComponent<SubscriptionProvider>());
+
+            Assert.True(EngineLoop.RunUntil(() => list.transform.childCount == 3, 5f), "no standings were listed");
+            var rows = list.GetComponentsInChildren<SubscriptionProvider>(true).Where(p => p.transform.parent == list.transform).Select(p => p.Data).ToList();
+            Assert.Equal(new[] { "bob", "alice", "dave" }, rows.Select(d => d.GetOne<solnerex.core.data.composition.BasicName>().Name));
+            Assert.Equal(new[] { 1, 2, 3 }, rows.Select(d => d.GetOne<phoenix.leaderboards.composition.LeaderboardRankData>().Rank));
+            Assert.Equal(1, scene.Data.GetOne<TournamentRankData>().PlayerRank);
+        }
+
+        [Fact]
+        public void ClaimingAResolvedTournamentsLeaderboardPrizeOnceShowsTheRewards()
+        {
+            login("alice", "wonderland", "1001");
+            var scene = openTournament(Monthly);
+            var claim = new GameObject("claim", typeof(Button)).AddComponent<ClaimTournamentRewardOnSelect>();
+            claim.transform.SetParent(scene.transform);
+            EngineLoop.Frame();
+            Assert.True(scene.Data.GetOne<TournamentLeaderboardData>().HaveLeaderboardRewardsAvailable);
+
+            claim.Event_ClaimRewards();
+            Assert.True(EngineLoop.RunUntil(() => tournaments.HasClaimedLeaderboardRewards(Monthly), 5f), "the prize was not claimed");
+            Assert.True(EngineLoop.RunUntil(() => phoenix.command.ContextObjectUtil.HasContextObject(phoenix.rewards.commands.PresentRewardsToPlayer.ContextName), 5f));
+            var rewards = phoenix.command.ContextObjectUtil.GetContextObjectByComponent<phoenix.data.context.RewardsContainerContext>(
+                phoenix.rewards.commands.PresentRewardsToPlayer.ContextName).iCanHasRewards.Rewards;
+            Assert.Equal(100, ((phoenix.data.rewards.PhoenixCurrencyReward)rewards.Single()).RewardAmount);
+        }
+
+        [Fact]
+        public void ResigningARunEndsItAndClaimsThePrizeOfItsWins()
+        {
+            login("bob", "builder", "1002");
+            var scene = openTournament(Weekly);
+            var claim = new GameObject("claim", typeof(Button)).AddComponent<ClaimTournamentRewardOnSelect>();
+            claim.transform.SetParent(scene.transform);
+            EngineLoop.Frame();
+
+            claim.Event_CompleteRunAndClaimRewards();
+            Assert.True(EngineLoop.RunUntil(() => !tournaments.IsParticipating(Weekly), 5f), "the run did not end");
+            Assert.True(EngineLoop.RunUntil(() => phoenix.command.ContextObjectUtil.HasContextObject(phoenix.rewards.commands.PresentRewardsToPlayer.ContextName), 5f));
+            var rewards = phoenix.command.ContextObjectUtil.GetContextObjectByComponent<phoenix.data.context.RewardsContainerContext>(
+                phoenix.rewards.commands.PresentRewardsToPlayer.ContextName).iCanHasRewards.Rewards;
+            Assert.Equal(50, ((phoenix.data.rewards.PhoenixCurrencyReward)rewards.Single()).RewardAmount);
+        }
+
+        [Fact]
+        public void TheCountdownShowsWhenTheOpenTournamentsEntryCloses()
+        {
+            login("alice", "wonderland", "1001");
+            var selected = buyInDialog(out var shown);
+            Assert.True(EngineLoop.RunUntil(() => selected.Initialized, 5f));
+            var time = new GameObject("time").AddComponent<DisplayTournamentTimeInfo>();
+            time.transform.SetParent(shown.transform);
+            Set(time, "timeState", new GameObject("state").AddComponent<Text>());
+            Set(time, "timeRemaining", new GameObject("remaining").AddComponent<Text>());
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+
+            Assert.Equal(L.LT("event.timer.entry_closes_in"), ((Text)Get(time, "timeState")).text);
+            Assert.StartsWith("02" + L.LT("event.timer.days") + ":00", ((Text)Get(time, "timeRemaining")).text);
+        }
+
+        [Fact]
+        public void TheRunsNextGameIsAMatchAgainstAnotherPlayer()
+        {
+            login("bob", "builder", "1002");
+            var session = UnityEngine.Object.FindObjectOfType<SessionProvider>();
+            Create<MatchmakingProvider>().SetSource(new PhoenixMatchmaking(session));
+            Create<solnerex.core.match.selection.Selection>();
+            Create<solnerex.core.match.data.EntitiesProvider>();
+            Create<CommandParser>();
+            var match = Create<CurrentMatch>();
+            EngineLoop.Frame();
+            var entry = tournaments.GetTournamentProgress(Weekly).EntryID;
+
+            CommandUtil.Execute(new RequestTournamentGameCommand(entry, new solnerex.core.deck.SerializableDeck
+                { DeckID = new solnerex.core.deck.DeckID("d0000000-0000-4000-8000-000000000001") }));
+            Assert.True(EngineLoop.RunUntil(() => match.InMatch, 5f), "no match was found");
+            Assert.True(match.IsPVPGame);
+            Assert.Equal(phoenix.enums.GameModes.Event, phoenix.command.ContextObjectUtil.GetContextObjectByComponent<phoenix.data.context.GameMode>(
+                phoenix.play.commands.MatchRequest.ContextName).Mode);
         }
     }
 }
