@@ -294,5 +294,26 @@ namespace Phoenix.Tests.Tournament
             Assert.Equal(phoenix.enums.GameModes.Event, phoenix.command.ContextObjectUtil.GetContextObjectByComponent<phoenix.data.context.GameMode>(
                 phoenix.play.commands.MatchRequest.ContextName).Mode);
         }
+
+        [Fact]
+        public void TheLandingsEventButtonTagsATournamentThePlayerCanEnter()
+        {
+            login("alice", "wonderland", "1001");
+            var switchboard = Create<solnerex.core.switchboard.FeatureSwitchboard>();
+            switchboard.Request();
+            Assert.True(EngineLoop.RunUntil(() => switchboard.Initialized, 5f));
+            var button = new GameObject("EventButton");
+            button.SetActive(false);
+            var tag = new GameObject("new");
+            tag.SetActive(false);
+            var tooltip = button.AddComponent<solnerex.core.ui.ugui.tooltips.StringTooltipSource>();
+            Set(button.AddComponent<SetupEventButtonTagAndTooltipDisplay>(), "newTag", tag);
+            Set(button.GetComponent<SetupEventButtonTagAndTooltipDisplay>(), "tooltipSource", tooltip);
+            button.SetActive(true);
+            EngineLoop.Frame();
+
+            Assert.True(tag.activeSelf);
+            Assert.Equal(L.LT("tooltips.mode.event.newavailable"), tooltip.TooltipString);
+        }
     }
 }
