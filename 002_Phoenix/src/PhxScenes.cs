@@ -4,7 +4,6 @@ namespace phoenix
     public enum PhxScenes
     {
         NONE,
-        Null,
         Main,
         Login,
         LoginSession,
@@ -41,6 +40,9 @@ namespace phoenix
         AdvancedCampaign,
         AdvancedCampaignCompletion,
         DemoAdvanceCampaignCompletion,
-        Puzzles
+        Puzzles,
+
+        // the name the campaign's cinematic gives no scene
+        Null = NONE
     }
 }

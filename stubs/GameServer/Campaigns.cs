@@ -1,7 +1,10 @@
-// Stand-in for the game server's micro-campaign progress: answers MicroCampaignGetStatus with MicroCampaignStatus, the
+// Stand-in for the game server's micro-campaign progress: sends at login, and answers MicroCampaignGetStatus with,
+// MicroCampaignStatus: the
 // player's campaign nodes of data.json's "gateway"."microCampaignNodes" (each: id, status, attributes in the wire format),
 // and MicroCampaignPlayGame with the match of an available node (a solitaire game against the node's opponent, its
-// SolitaireID from the node's attribute 235), or MatchQueueJoinFailed for a node the player can't play.
+// SolitaireID from the node's attribute 235), or MatchQueueJoinFailed for a node the player can't play. A cinematic
+// node watched (MicroCampaignMovieCompleted) is complete: the player's nodes are sent again. The survival (gauntlet)
+// run's game (SurvivalModePlayGame) is a match against the run's next opponent.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -14,11 +17,31 @@ namespace GameServer
 
         public static void Answer(Gateway gateway)
         {
+            gateway.OnLogin(client =>
+            {
+                var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId];
+                lock (gateway.Data) client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes == null ? new JsonArray() : nodes.DeepClone() });
+            });
             gateway.On("MicroCampaignGetStatus", (client, msg) =>
             {
                 var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId];
                 client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes == null ? new JsonArray() : nodes.DeepClone() });
             });
+            gateway.On("MicroCampaignMovieCompleted", (client, msg) =>
+            {
+                var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId] as JsonArray;
+                lock (gateway.Data)
+                {
+                    var node = nodes?.FirstOrDefault(n => (string)n["id"] == (string)msg["videoWatchedID"]);
+                    if (node != null && (string)node["status"] == "Available") node["status"] = "Complete";
+                    client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes == null ? new JsonArray() : nodes.DeepClone() });
+                }
+            });
+            gateway.On("SurvivalModePlayGame", (client, msg) => client.Send("MatchFound", new JsonObject
+            {
+                ["gameID"] = Guid.NewGuid().ToString(),
+                ["gameOptions"] = new JsonObject { ["gameHandler"] = "PhoenixSolitaire", ["ClientGameMode"] = "Survival" },
+            }));
             gateway.On("MicroCampaignPlayGame", (client, msg) =>
             {
                 var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId] as JsonArray;
