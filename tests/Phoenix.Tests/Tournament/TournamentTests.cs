@@ -176,6 +176,52 @@ namespace Phoenix.Tests.Tournament
         }
 
         [Fact]
+        public void WithTooFewGemsBuyingInSuggestsGemsInsteadOfJoining()
+        {
+            login("alice", "wonderland", "1001");
+            Create<phoenix.analytics.PerformanceMetrics>();
+            new GameObject("AppPersistenceObject").AddComponent<phoenix.commerce.external.googleStore.GoogleIABProvider>();
+            var suggestion = Create<phoenix.commerce.external.GoToExternalProductSuggestion>();
+            var selected = buyInDialog(out var shown);
+            Assert.True(EngineLoop.RunUntil(() => selected.Initialized, 5f));
+            var button = new GameObject("BuyIn", typeof(Button)).AddComponent<TournamentBuyInButton>();
+            button.transform.SetParent(shown.transform);
+            Set(button, "currencyType", CurrencyTypes.RealCurrency);
+            EngineLoop.Frame();
+
+            button.BuyIn();
+            for (int i = 0; i < 10; i++) EngineLoop.Frame();
+            Assert.Equal(50, suggestion.ProductValue);
+            Assert.False(tournaments.IsParticipating(Weekly));
+            Assert.True(button.GetComponent<Button>().interactable);
+            Assert.Equal("Landing", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void TheBuyInShowsTheTournamentsExtendedDetailsAndItsWebPageLink()
+        {
+            login("alice", "wonderland", "1001");
+            var selected = buyInDialog(out var shown);
+            Assert.True(EngineLoop.RunUntil(() => selected.Initialized, 5f));
+            var details = new GameObject("details").AddComponent<TournamentBuyInDetailsRenderer>();
+            details.transform.SetParent(shown.transform);
+            var link = new GameObject("link");
+            var url = new GameObject("url").AddComponent<SetActiveFromHaveTournamentURL>();
+            url.transform.SetParent(shown.transform);
+            Set(url, "objectsToSetActive", new[] { link });
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+
+            Assert.True(details.HasDetails);
+            var panel = (SubscriptionProvider)Get(details, "instance");
+            Assert.Equal(L.LT("event.weekly.description.details"), panel.Data.GetOne<BasicDescription>().Description);
+            Assert.True(link.activeSelf);
+
+            selected.CurrentlyDisplayedTournamentIndex = 1; // spring: no web page
+            Assert.True(EngineLoop.RunUntil(() => !link.activeSelf, 5f));
+        }
+
+        [Fact]
         public void TheTournamentSceneShowsTheRunsProgressRankAndRecentGames()
         {
             login("bob", "builder", "1002");
