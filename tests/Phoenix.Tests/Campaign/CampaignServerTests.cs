@@ -196,5 +196,20 @@ namespace Phoenix.Tests.Campaign
             Assert.False(match.IsPVPGame);
             Assert.Equal(GameModes.Gauntlet, ContextObjectUtil.GetContextObjectByComponent<GameMode>(phoenix.play.commands.MatchRequest.ContextName).Mode);
         }
+
+        [Fact]
+        public void AfterAReconnectThePuzzleContextIsRebuiltFromTheMatchsSolitaire()
+        {
+            Assert.True(EngineLoop.RunUntil(() => puzzles.Initialized && puzzles.All[Puzzles].GetOne<PuzzleNodesData>().GetAllNodes().Any(), 5f));
+            SceneManager.LoadScene("Playmat");
+            EngineLoop.Frame();
+            puzzles.ReconstructPuzzlesContext(new solnerex.core.match.SolitaireID("123805c6-0000-4000-8000-000000000099"));
+            Assert.False(ContextObjectUtil.HasContextObject("PuzzlesContext"));
+
+            puzzles.ReconstructPuzzlesContext(new solnerex.core.match.SolitaireID("123805c6-0000-4000-8000-000000000021"));
+            var context = ContextObjectUtil.GetContextObjectByComponent<PuzzlesContext>("PuzzlesContext");
+            Assert.Equal(Puzzles, context.LastPlayedCategoryID);
+            Assert.Equal(new CampaignID("7d1e0000-0000-4000-8000-000000000021"), context.LastPlayedPuzzleID);
+        }
     }
 }
