@@ -1,4 +1,3 @@
-using solnerex.core.Utils;
 
 using phoenix.data.draft;
 using phoenix.enums;

@@ -1,4 +1,3 @@
-using UI.msb;
 using UnityEngine;
 using UnityEngine.UI;
 

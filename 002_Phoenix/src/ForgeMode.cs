@@ -24,13 +24,10 @@ using phoenix.data.rewards;
 using phoenix.data.survival;
 using phoenix.deckeditor.data;
 using phoenix.enums;
-using phoenix.evergreen.commands.backgrounds;
 using phoenix.Draft.command;
-using phoenix.events.commands;
 using phoenix.league.commands;
 using phoenix.play.commands;
 using phoenix.rewards.commands;
-using phoenix.session;
 using phoenix.UI.MOZ;
 
 using UnityEngine;

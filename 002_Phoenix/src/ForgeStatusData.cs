@@ -5,6 +5,7 @@ using solnerex.core.draft.serialization;
 
 using phoenix.data.draft.messages;
 using phoenix.data.events;
+using phoenix.data.events.UI.opponent;
 
 namespace phoenix.Draft.forge
 {

@@ -30,6 +30,14 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
         return source;
     }
 
+    /// Plays the sound of that name where the transform is.
+    public static AudioSource Play(string audioID, Transform at)
+    {
+        var source = Play(audioID);
+        source.transform.position = at.position;
+        return source;
+    }
+
     /// Stops the sounds of that name the controller plays.
     public static void Stop(string audioID)
     {

@@ -77,10 +77,23 @@ public static class GameObjectUtil
         return null;
     }
 
+    /// The first T on the transform or its parents; null if none has one.
+    public static T GetComponentInVisualAncestry<T>(this Transform transform) where T : class
+    {
+        return new[] { transform }.GetComponentInVisualAncestry<T>();
+    }
+
     /// The T that the pointer of the sample is over (on a hit transform or its parents), or null.
     public static T GetInterfaceFromSample<T>(solnerex.core.input.InputSample sample) where T : class
     {
         return sample.Hit.HasValue ? sample.Hit.Value.Transforms.GetComponentInVisualAncestry<T>() : null;
+    }
+
+    /// Puts the object under the parent at the parent's origin.
+    public static void ParentToAndZeroPosition(GameObject child, Transform parent)
+    {
+        child.transform.SetParent(parent, false);
+        child.transform.localPosition = Vector3.zero;
     }
 
     /// Destroys every child of the transform, except those keep says to keep.

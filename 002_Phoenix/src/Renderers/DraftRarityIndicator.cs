@@ -1,11 +1,9 @@
-using core.renderer.configData;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.ids;
 using phoenix.attributes;
 using phoenix.data.Cards;
 using phoenix.enums;
-using phoenix.renderer.builder;
 using UnityEngine;
 
 namespace phoenix.data.draft.renderer

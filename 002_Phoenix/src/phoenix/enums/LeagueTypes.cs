@@ -1,8 +1,8 @@
 namespace phoenix.enums
 {
-    /// <summary>Kinds of league.</summary>
-    public enum LeagueTypes
+    /// <summary>Kinds of league, by the ladder that ranks them: the ranked league is the constructed ladder.</summary>
+    public static class LeagueTypes
     {
-        Ranked
+        public const PhoenixLeagues Ranked = PhoenixLeagues.Constructed;
     }
 }

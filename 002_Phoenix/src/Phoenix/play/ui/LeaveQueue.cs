@@ -4,10 +4,8 @@ using UnityEngine;
 using solnerex.core.commands;
 using solnerex.core.matchmaking;
 using solnerex.core.session;
-using proto.match.testbed;
 
 using phoenix.play.commands;
-using proto.match.testbed.utils;
 
 namespace phoenix.play.ui
 {

@@ -3,14 +3,13 @@ using solnerex.core.data.composition;
 using solnerex.core.layout.itemlist;
 using phoenix.data.DeckEditor;
 using phoenix.DeckEditor;
-using phoenix.UI.carousel;
 using phoenix.DeckEditor.render;
 using System.Collections.Generic;
 using System;
 using phoenix.deckEditor;
 using System.Linq;
 using phoenix.UI.itemlist;
-using SortUtil = phoenix.data.SortUtil;
+using SortUtil = phoenix.SortUtil;
 
 namespace phoenix.data.draft.renderer
 {

@@ -1,15 +1,9 @@
 using solnerex.core.rendererManagement;
-using solnerex.core.tweening;
 using phoenix.DeckEditor;
-using phoenix.DeckEditor.behaviours;
 using UnityEngine;
 using phoenix.cards;
-using phoenix.cards.presentation;
 using phoenix.data.DeckEditor.render;
-using phoenix.data.deckeditor.decklist.DataComponents;
-using phoenix.data.deckeditor.filter;
 using phoenix.DeckEditor.render;
-using phoenix.DeckEditor.render.decorations;
 using phoenix.renderer;
 using phoenix.renderer.configData;
 using phoenix.UI.tooltips;

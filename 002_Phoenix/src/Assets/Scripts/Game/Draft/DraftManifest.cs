@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.archetypes;
-using solnerex.core.data.operations;
 using solnerex.core.session;
 using phoenix.data.draft.messages;
 using phoenix.enums;

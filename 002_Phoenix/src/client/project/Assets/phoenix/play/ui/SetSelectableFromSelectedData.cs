@@ -1,6 +1,5 @@
 using solnerex.core;
 using solnerex.core.data;
-using phoenix.UI.inventory;
 using UnityEngine;
 using UnityEngine.UI;
 

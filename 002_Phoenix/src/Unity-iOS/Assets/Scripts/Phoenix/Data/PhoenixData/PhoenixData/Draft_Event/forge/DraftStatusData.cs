@@ -1,5 +1,6 @@
 using solnerex.core.data.composition;
 using phoenix.data.events;
+using phoenix.data.events.UI.opponent;
 using System.Collections.Generic;
 using solnerex.core.draft;
 

@@ -1,7 +1,5 @@
 using solnerex.core.archetypes;
-using solnerex.core.collections.logic;
 using solnerex.core.data;
-using solnerex.core.data.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.deck;
 using solnerex.core.draft;

@@ -2,8 +2,6 @@ using System.Linq;
 using phoenix.data.sets;
 using UnityEngine;
 using UnityEngine.UI;
-using phoenix.drafts;
-using solnerex.core.collections.logic;
 using solnerex.core.attributes;
 using phoenix.attributes;
 using phoenix.data.draft;
