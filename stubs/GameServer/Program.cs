@@ -30,6 +30,7 @@ namespace GameServer
             Leagues.Answer(gateway);
             Store.Answer(gateway);
             Sets.Answer(gateway);
+            Draft.Answer(gateway);
             gateway.Start(gatewayPort);
             platform.WaitForShutdown();
         }

@@ -1,0 +1,106 @@
+// Stand-in for the game server's draft service: the player's draft and forge runs, from data.json's "gateway"."drafts"
+// (by account id, each {"instanceID", "state", "rewards"}), kept per account while the server runs, and the modes' manifest
+// ("draftManifest": each mode's entry product and round chests). GetActiveDrafts → ActiveDrafts; GetDraftManifest →
+// DraftModesManifest; DraftSelection / DraftSelectionWithDeck take the picked cards from the offer into the run's picks (the
+// offer passes on without them, the deck sent becomes the run's; the last pick, or an empty offer, ends the picking: Playing, 0-0) → DraftStateUpdated;
+// SaveDraftDeck → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards, DraftEnded.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public static class Draft
+    {
+        public static void Answer(Gateway gateway)
+        {
+            var runs = new Dictionary<string, JsonArray>();
+            JsonArray runsOf(Gateway.Client client)
+            {
+                lock (runs)
+                {
+                    JsonArray mine;
+                    if (!runs.TryGetValue(client.Account.AccountId, out mine))
+                    {
+                        mine = (gateway.Data["drafts"]?[client.Account.AccountId]?.DeepClone() as JsonArray) ?? new JsonArray();
+                        runs.Add(client.Account.AccountId, mine);
+                    }
+                    return mine;
+                }
+            }
+            JsonObject run(Gateway.Client client, JsonObject msg)
+            {
+                return runsOf(client).OfType<JsonObject>().FirstOrDefault(r => (string)r["instanceID"] == (string)msg["instanceID"]);
+            }
+            void end(Gateway.Client client, JsonObject draft)
+            {
+                runsOf(client).Remove(draft);
+                client.Send("PhoenixDraftEnded", new JsonObject { ["instanceID"] = (string)draft["instanceID"], ["rewards"] = draft["rewards"]?.DeepClone() ?? new JsonArray() });
+                client.Send("DraftEnded", new JsonObject { ["instanceID"] = (string)draft["instanceID"] });
+            }
+            void pick(Gateway.Client client, JsonObject msg)
+            {
+                var draft = run(client, msg);
+                var state = draft?["state"] as JsonObject;
+                var picking = state?["subState"] as JsonObject;
+                if (picking == null || (string)picking["type"] != "Picking")
+                {
+                    client.Send("ServerError", new JsonObject { ["msg"] = "No picks to make in draft " + (string)msg["instanceID"] });
+                    return;
+                }
+                var picked = (msg["choices"] as JsonArray ?? new JsonArray()).Select(id => (string)id).ToList();
+                var offer = picking["selectionInfo"]["choices"].AsArray();
+                int pack = (int)picking["selectionInfo"]["packNum"];
+                var picks = state["collection"]?["previousPicks"] as JsonArray;
+                if (picks == null) state["collection"] = new JsonObject { ["previousPicks"] = picks = new JsonArray() };
+                foreach (var id in picked) picks.Add(new JsonObject { ["Item1"] = id, ["Item2"] = pack });
+                if (msg["deck"] is JsonObject deck && state["modeInfo"] is JsonObject modeInfo) modeInfo["currentDeck"] = deck.DeepClone();
+                var left = offer.Select(id => (string)id).Where(id => !picked.Contains(id)).ToList();
+                int remaining = (int)picking["remainingPicks"] - picked.Count;
+                if (remaining <= 0 || left.Count == 0)
+                {
+                    state["subState"] = new JsonObject { ["type"] = "Playing", ["record"] = new JsonObject { ["wins"] = 0, ["losses"] = 0 } };
+                }
+                else
+                {
+                    picking["remainingPicks"] = remaining;
+                    picking["selectionInfo"]["choices"] = new JsonArray(left.Select(id => (JsonNode)id).ToArray());
+                }
+                client.Send("DraftStateUpdated", new JsonObject { ["instanceID"] = (string)draft["instanceID"], ["state"] = state.DeepClone() });
+            }
+
+            gateway.On("GetActiveDrafts", (client, msg) =>
+            {
+                var states = new JsonObject();
+                foreach (var draft in runsOf(client).OfType<JsonObject>()) states[(string)draft["instanceID"]] = draft["state"].DeepClone();
+                client.Send("ActiveDrafts", new JsonObject { ["states"] = states });
+            });
+            gateway.On("GetDraftManifest", (client, msg) => client.Send("DraftModesManifest", gateway.Data["draftManifest"].DeepClone().AsObject()));
+            gateway.On("DraftSelection", pick);
+            gateway.On("DraftSelectionWithDeck", pick);
+            gateway.On("SaveDraftDeck", (client, msg) => client.Send("DraftDeckSaved", new JsonObject
+            {
+                ["deckID"] = msg["deck"]?["deckID"]?.DeepClone(),
+                ["deck"] = msg["deck"]?.DeepClone(),
+                ["validationResults"] = new JsonArray(),
+            }));
+            gateway.On("ResignDraft", (client, msg) =>
+            {
+                var draft = run(client, msg);
+                if (draft == null) client.Send("ServerError", new JsonObject { ["msg"] = "No draft " + (string)msg["instanceID"] });
+                else end(client, draft);
+            });
+            gateway.On("ClaimDraftRewards", (client, msg) =>
+            {
+                var draft = run(client, msg);
+                if (draft == null || (string)draft["state"]?["subState"]?["type"] != "ClaimingRewards")
+                {
+                    client.Send("ServerError", new JsonObject { ["msg"] = "No rewards to claim in draft " + (string)msg["instanceID"] });
+                    return;
+                }
+                draft["rewards"] = draft["state"]["subState"]["rewards"]?.DeepClone() ?? new JsonArray();
+                end(client, draft);
+            });
+        }
+    }
+}
