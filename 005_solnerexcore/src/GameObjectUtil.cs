@@ -83,7 +83,7 @@ public static class GameObjectUtil
         return component;
     }
 
-    public static T GetComponentOrThrow<T>(Component component)
+    public static T GetComponentOrThrow<T>(this Component component)
     {
         return GetComponentOrThrow<T>(component.gameObject);
     }

@@ -10,5 +10,10 @@ namespace JsonFx.Linq
         {
             return System.Linq.Enumerable.Any(source, predicate);
         }
+
+        public static T FirstOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            return System.Linq.Enumerable.FirstOrDefault(source, predicate);
+        }
     }
 }

@@ -53,7 +53,7 @@ namespace phoenix.data.draft.renderer
                 sortedList.Reverse();//High to low
                 SelectedItems.Set(sortedList.Select(item =>
                 {
-                    return item.FullClone().Composition;
+                    return item.FullClone();
                 }));
                 itemList.SetData(SelectedItems);
             }
