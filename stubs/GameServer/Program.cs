@@ -22,6 +22,14 @@ namespace GameServer
             var platform = new Platform(accounts);
             platform.Start(platformUrl).Wait();
             var gateway = new Gateway(accounts, data);
+            Answer(gateway);
+            gateway.Start(gatewayPort);
+            platform.WaitForShutdown();
+        }
+
+        /// Gives the gateway every answer of the stand-in.
+        public static void Answer(Gateway gateway)
+        {
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
@@ -31,8 +39,6 @@ namespace GameServer
             Store.Answer(gateway);
             Sets.Answer(gateway);
             Draft.Answer(gateway);
-            gateway.Start(gatewayPort);
-            platform.WaitForShutdown();
         }
     }
 }

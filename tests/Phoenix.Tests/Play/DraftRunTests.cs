@@ -1,5 +1,4 @@
 using System.Linq;
-using GameServer;
 using phoenix;
 using phoenix.command;
 using phoenix.data;
@@ -20,14 +19,15 @@ namespace Phoenix.Tests.Play
 {
     /// alice's draft run in progress, as the server's draft service keeps it: picked from in the draft scene, resigned
     /// from the events screen.
-    public class DraftRunTests : GameServerTest
+    public class DraftRunTests : Server.ServerTest
     {
         const string Scout = "5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01", Verdict = "5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d02", Sigil = "5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d03";
 
         readonly DraftEventState draft;
 
-        public DraftRunTests() : base(Draft.Answer)
+        public DraftRunTests()
         {
+            LogIn("alice", "wonderland");
             var modes = Create<GameModeProvider>();
             Assert.True(EngineLoop.RunUntil(() => modes.GetStateForMode(GameModes.Draft).State == EventState.EventStatus.Drafting, 5f));
             draft = (DraftEventState)modes.GetStateForMode(GameModes.Draft);
@@ -40,7 +40,8 @@ namespace Phoenix.Tests.Play
             ContextObjectUtil.CreateContextObject("DraftContext").Add(new GameMode()).Mode = GameModes.Draft;
             var scene = Create<SubscriptionProvider>("draft");
             var provider = scene.gameObject.AddComponent<DraftModeProvider>();
-            Frames(2);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
             Assert.Equal(new[] { Scout, Verdict, Sigil }, provider.DraftData.GetItems(ArchetypeSourceData.Sources.Collection).Select(id => id.ToString()));
             Assert.Equal(2, provider.DraftData.RemainingPicks);
 
@@ -56,13 +57,15 @@ namespace Phoenix.Tests.Play
         public void ResigningTheRunFromTheEventsScreenEndsItOnTheServer()
         {
             var manifest = Create<DraftManifest>();
-            Frames(1);
+            EngineLoop.Frame();
             Run(new solnerex.core.data.async.LoadAsyncData(manifest));
             var screen = Create<SubscriptionProvider>("events");
             screen.Data = new DataComposition(new GameModeData(GameModes.Draft));
             var events = screen.gameObject.AddComponent<EventData>();
-            var resign = Child<Transform>(screen.gameObject, "resign").gameObject.AddComponent<ResignEventButton>();
-            Frames(2);
+            var resign = new GameObject("resign").AddComponent<ResignEventButton>();
+            resign.transform.SetParent(screen.transform, false);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
             Assert.Equal(new[] { ChestRewardStates.Bronze, ChestRewardStates.Silver }, events.GetRewardData().Last());
 
             resign.Resign();

@@ -1,11 +1,6 @@
-using GameServer;
-using phoenix.data.sets;
 using phoenix.preferences;
 using phoenix.profile;
 using phoenix.profile.renderer;
-using solnerex.core.archetypes;
-using solnerex.core.collection;
-using solnerex.core.data.async;
 using solnerex.core.data.composition;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,31 +9,36 @@ using Xunit;
 namespace Phoenix.Tests.Social
 {
     /// The profile's collection completion, from the sets, cards and collection that alice's session loads from the server.
-    public class CollectionProgressTests : Play.GameServerTest
+    public class CollectionProgressTests : Server.ServerTest
     {
-        public CollectionProgressTests() : base(Store.Answer, Sets.Answer)
+        static CollectionCompleteRenderer percentage(GameObject screen, phoenix.enums.Rarities rarity)
         {
-            var collection = Create<Collection>();
-            collection.SetSource(new WargCollectionSource(Session));
-            var sets = Create<SetFiltersProvider>();
-            EngineLoop.Frame();
-            Run(new LoadAsyncData(collection, sets));
-            Assert.True(EngineLoop.RunUntil(() => Archetypes.Find().Initialized, 5f));
+            var label = new GameObject(rarity.ToString()).AddComponent<Text>();
+            label.transform.SetParent(screen.transform, false);
+            var renderer = label.gameObject.AddComponent<CollectionCompleteRenderer>();
+            typeof(CollectionCompleteRenderer).GetField("Rarity", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(renderer, rarity);
+            return renderer;
+        }
+
+        static T child<T>(GameObject screen) where T : Component
+        {
+            var child = new GameObject(typeof(T).Name);
+            child.transform.SetParent(screen.transform, false);
+            return child.AddComponent<T>();
         }
 
         [Fact]
         public void TheSetsCompletionShowsByRarityAndTheChosenTabIsKept()
         {
+            LogIn("alice", "wonderland");
             var screen = new GameObject("collectionStatus").AddComponent<SubscriptionProvider>();
             screen.gameObject.AddComponent<DataForCollectionCounts>();
-            var commons = Child<Text>(screen.gameObject, "commons").gameObject.AddComponent<CollectionCompleteRenderer>();
-            Set(commons, "Rarity", phoenix.enums.Rarities.Common);
-            var rares = Child<Text>(screen.gameObject, "rares").gameObject.AddComponent<CollectionCompleteRenderer>();
-            Set(rares, "Rarity", phoenix.enums.Rarities.Rare);
-            var fill = Child<Image>(screen.gameObject, "fill").gameObject.AddComponent<CollectionProgressRenderer>();
-            var playset = Child<Toggle>(screen.gameObject, "playset").gameObject.AddComponent<CollectionStatusDisplayToggle>();
+            var commons = percentage(screen.gameObject, phoenix.enums.Rarities.Common);
+            var rares = percentage(screen.gameObject, phoenix.enums.Rarities.Rare);
+            var fill = child<Image>(screen.gameObject).gameObject.AddComponent<CollectionProgressRenderer>();
+            var playset = child<Toggle>(screen.gameObject).gameObject.AddComponent<CollectionStatusDisplayToggle>();
             playset.statusTab = CollectionProgressData.CollectionStatusTab.Playset;
-            Frames(3);
+            for (int i = 0; i < 3; i++) EngineLoop.Frame();
 
             // set one (the micro set is left out): 1 of 2 commons, 1 of 1 rare, 2 of its 3 cards
             var progress = screen.Data.GetOne<CollectionProgressData>();
@@ -50,7 +50,8 @@ namespace Phoenix.Tests.Social
 
             // no premium copies: no playsets
             playset.Event_ToggleStatusDisplay();
-            Frames(2);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
             Assert.Equal("0%", commons.GetComponent<Text>().text);
             Assert.True(playset.GetComponent<Toggle>().isOn);
             Assert.Equal((int)CollectionProgressData.CollectionStatusTab.Playset, Prefs.Instance.LastSelectedCollectionStatusTab.Get().Get());
