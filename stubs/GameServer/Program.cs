@@ -42,6 +42,7 @@ namespace GameServer
             FriendMessages.Answer(gateway);
             Match.Answer(gateway);
             Quests.Answer(gateway);
+            Draft.Answer(gateway);
         }
     }
 }
