@@ -2,6 +2,7 @@ using System.Linq;
 using phoenix.enums;
 using proto.match.enums;
 using solnerex.core.match;
+using solnerex.core.match.selection.messages;
 using solnerex.core.matchmaking.messages.incoming;
 using Xunit;
 

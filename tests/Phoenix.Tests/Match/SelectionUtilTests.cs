@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using phoenix.match;
 using phoenix.util;
-using proto.match.enums;
+using solnerex.core.match.selection.messages;
 using solnerex.core.abilities;
 using solnerex.core.match;
 using solnerex.core.match.ability;

@@ -1,4 +1,4 @@
-using proto.match.enums;
+using solnerex.core.match.selection.messages;
 
 namespace solnerex.core.match.selection
 {

@@ -3,7 +3,6 @@ using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.match.selection.messages;
 using phoenix.util;
-using proto.match.enums;
 using UnityEngine;
 using solnerex.core;
 

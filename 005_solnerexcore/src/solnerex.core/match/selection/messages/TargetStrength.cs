@@ -1,4 +1,4 @@
-namespace proto.match.enums
+namespace solnerex.core.match.selection.messages
 {
     // How good a target the server hints an entity to be, from a weak harmful one to a strong one.
     public enum TargetStrength
