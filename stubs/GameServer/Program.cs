@@ -35,9 +35,14 @@ namespace GameServer
             Demo.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
+            Tournaments.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
             Sets.Answer(gateway);
+            FriendMessages.Answer(gateway);
+            Match.Answer(gateway);
+            Quests.Answer(gateway);
+            Draft.Answer(gateway);
         }
     }
 }
