@@ -40,6 +40,12 @@ public static class GameObjectUtil
         gameObject.transform.localScale = Vector3.one;
     }
 
+    /// Puts the component's object under the parent at its origin, unrotated and unscaled.
+    public static void ParentToAndZero(Component component, Transform parent)
+    {
+        ParentToAndZero(component.gameObject, parent);
+    }
+
     /// Puts the transform at its parent's origin, unrotated and unscaled.
     public static void ToIdentityTransform(this Transform transform)
     {

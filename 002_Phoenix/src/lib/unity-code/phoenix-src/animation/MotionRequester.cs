@@ -7,8 +7,8 @@ using UnityEngine;
 namespace phoenix.animation
 {
     /// Moves one card from where it was shown (its origin) to where the layers below it show it, over its duration,
-    /// once it is played; until then the card stays at its origin.
-    public abstract class MotionRequester : RenderRequester
+    /// once it is played; until then the card stays at its origin. As a routine, it runs until the motion is complete.
+    public abstract class MotionRequester : RenderRequester, IEnumerator
     {
         protected DataComposition dataToAnimate;
         protected GlobalTransform origin;
@@ -44,6 +44,18 @@ namespace phoenix.animation
         {
             if (!playing) return 0f;
             return duration <= 0f ? 1f : Mathf.Clamp01((Time.time - startTime) / duration);
+        }
+
+        bool IEnumerator.MoveNext()
+        {
+            return this != null && !Completed;
+        }
+
+        object IEnumerator.Current { get { return null; } }
+
+        void IEnumerator.Reset()
+        {
+            throw new System.NotSupportedException("A motion runs once.");
         }
 
         /// Plays the motion once the seconds have passed, and runs until it is complete.
