@@ -174,6 +174,48 @@ namespace Phoenix.Tests.Match
             Assert.True(predictor.IsWaitingForReconcile(unit));
         }
 
+        /// The board's layout: the cards of zone 4 at x = 0, those of zone 5 at x = 10.
+        class Layout : solnerex.core.rendererManagement.RenderRequester
+        {
+            public override int Layer { get { return 0; } }
+
+            protected override void updateCards(IDictionary<solnerex.core.data.composition.DataComposition, solnerex.core.rendererManagement.configData.VisibilityConfiguration> cards)
+            {
+                var entities = Finder.FindOrThrow<AnimationMatchData>().Entities;
+                foreach (var card in entities[id(4)].Children) setVisibility(cards, card, new GlobalTransform(Vector3.zero, Vector3.one, Quaternion.identity), true);
+                foreach (var card in entities[id(5)].Children) setVisibility(cards, card, new GlobalTransform(new Vector3(10, 0, 0), Vector3.one, Quaternion.identity), true);
+            }
+        }
+
+        [Fact]
+        public void ACardIsAddedShownAndMovedAlongItsPathThenDestroyed()
+        {
+            var renderers = Create<solnerex.core.rendererManagement.RendererManager>();
+            Create<Layout>();
+            var paths = Create<CardAnimations>();
+            paths.tag = "AnimationPaths";
+            paths.DefaultPath = Create<solnerex.core.animation.paths.PathAnimator>();
+            Run(received("EntityAdded", ",\"entityID\":7,\"owningPlayerID\":\"1001\",\"parentEntityID\":4"));
+            Run(received("EntityIntroduced", ",\"entityID\":7,\"entityName\":\"Fire Imp\""));
+            EngineLoop.Frame();
+            var imp = animated.Entities[id(7)];
+            Assert.Equal("Fire Imp", imp.EntityName);
+
+            var move = ReflectionTypeInitializer.CreateSequenceCommand("Move", new SequenceID("m1"), "Move", new List<Command> { received("EntityMoved", ",\"entityID\":7,\"destinationID\":5") });
+            var host = Create<CoroutineHost>();
+            host.StartCoroutine(move);
+            for (var frame = 0; frame < 8; frame++) EngineLoop.Frame();
+            var halfway = renderers.GetCards(96)[imp].Transform.position.x;
+            Assert.InRange(halfway, 1f, 9f);
+            Assert.True(EngineLoop.RunUntil(() => move.Completed, 2f));
+            EngineLoop.Frame();
+            Assert.Equal(id(5), imp.Parent.EntityID);
+            Assert.Equal(10f, renderers.GetCards(96)[imp].Transform.position.x);
+
+            Run(received("EntityDestroyed", ",\"entityID\":7"));
+            Assert.False(animated.Entities.All.ContainsKey(id(7)));
+        }
+
         [Fact]
         public void AHealSequenceRunsItsDelayUnlessReplayed()
         {

@@ -20,6 +20,7 @@ namespace Phoenix.Tests.Match
         readonly AsyncWargSession session = new AsyncWargSession();
         readonly MatchQueues queues;
         readonly MatchCommandQueue animations;
+        readonly AnimationMatchData animated;
 
         const string state = ",\"playerAccounts\":[\"2002\",\"1001\"],\"entities\":[{\"entityID\":1,\"attributes\":[{\"name\":190,\"value\":\"MainPhase\"}]}," +
                              "{\"entityID\":2,\"parentID\":1,\"owningPlayerID\":\"1001\"},{\"entityID\":3,\"parentID\":1,\"owningPlayerID\":\"2002\"}," +
@@ -34,10 +35,13 @@ namespace Phoenix.Tests.Match
             Create<CommandParser>();
             Create<CurrentMatch>();
             queues = Create<MatchQueues>();
+            animated = Create<AnimationMatchData>();
+            Create<phoenix.match.timer.GameTimersProvider>();
+            Create<phoenix.animation.StackEffectManager>();
             animations = Create<MatchMessageConsumer>().GetComponent<MatchCommandQueue>();
             EngineLoop.Frame();
             receive("{\"type\":\"MatchFound\",\"gameID\":\"g1\",\"gameOptions\":{\"gameHandler\":\"PhoenixVersus\"}}");
-            receive(game("SerializedGameState", state));
+            receive(game("PhoenixSerializedGameState", state + ",\"currentAttackMap\":{},\"currentStackVFX\":{}"));
         }
 
         void receive(string json)
@@ -63,18 +67,21 @@ namespace Phoenix.Tests.Match
         public void TheSelectionSideRunsAheadOfTheAnimationsUntilABlocker()
         {
             Assert.True(queues.GetSelectionTimeline().Initialized);
+            Assert.NotSame(selectable(4), animated.Entities[new EntityID(4)]);
             var started = Time.time;
             sequence("s1", "Heal", game("EffectPlayed", ",\"effectMessage\":{\"type\":\"AnimationDelayEffect\",\"duration\":0.5}"),
                      game("EntityMoved", ",\"entityID\":4,\"destinationID\":3"));
             receive(game("ActivePlayerSet", ",\"accountID\":\"2002\""));
 
             Assert.Equal(new EntityID(3), selectable(4).Parent.EntityID);
+            Assert.Equal(new EntityID(2), animated.Entities[new EntityID(4)].Parent.EntityID);
             Assert.IsType<phoenix.match.commands.sequences.effects.HealingSequence>(animations.CurrentCommand);
             Assert.Null(queues.GetSelectionTimeline().ActivePlayer);
 
             Assert.True(EngineLoop.RunUntil(() => queues.GetSelectionTimeline().ActivePlayer == new AccountID("2002"), 2f));
             Assert.True(Time.time - started >= 0.5f);
             Assert.False(animations.Active);
+            Assert.Equal(new EntityID(3), animated.Entities[new EntityID(4)].Parent.EntityID);
         }
 
         [Fact]

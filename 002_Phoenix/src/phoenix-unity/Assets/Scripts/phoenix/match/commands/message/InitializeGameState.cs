@@ -107,7 +107,7 @@ namespace phoenix.match.commands.message
             List<Command> effects = new List<Command>();
             foreach (var vfx in message.currentStackVFX)
             {
-                StackEntry entry = animationStackEffectsEffects.PushStack(vfx.Key, vfx.Value.source, vfx.Value.targets.Only().ToArray(), vfx.Value.stackEffects, new AbilitySoundFXValues[0]);
+                StackEntry entry = animationStackEffectsEffects.PushStack(vfx.Key, vfx.Value.source, vfx.Value.targets.ToArray().Only().ToArray(), vfx.Value.stackEffects.ToArray(), new AbilitySoundFXValues[0]);
                 effects.Add(manager.PushEffect(entry).AsCommand());
             }
             return new ExecuteParallel(effects);
