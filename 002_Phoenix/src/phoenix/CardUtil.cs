@@ -14,6 +14,12 @@ namespace phoenix
             return entity != null && entity.Composition != null && entity.Composition.Has<CardTypeData>();
         }
 
+        /// The card type of the entity, or null for an entity that is no card.
+        public static phoenix.enums.CardTypes? CardType(EntityComponent entity)
+        {
+            return IsCard(entity) ? entity.Composition.GetOne<CardTypeData>().CardType : null;
+        }
+
         /// An archetype is a card when it has a card type.
         public static bool IsCard(ArchetypeComponent archetype)
         {

@@ -22,6 +22,7 @@ namespace Phoenix.Tests.Match
             public AbilityID SelectedAbility => null;
             public void Select(AbilityID ability) {}
             public void Unselect() {}
+            public ISelectionNode PeekNode(AbilityID ability) => null;
         }
 
         [Fact]

@@ -108,6 +108,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<bool?> PVPOnly = new AttributeDefinition<bool?>(187, "PVPOnly");
         public static readonly AttributeDefinition<WrappedID> Parent = new AttributeDefinition<WrappedID>(188, "Parent");
         public static readonly AttributeDefinition<AchievementID> ParentAchievement = new AttributeDefinition<AchievementID>(189, "ParentAchievement");
+        public static readonly AttributeDefinition<int?> MainPhaseNumber = new AttributeDefinition<int?>(261, "MainPhaseNumber");
         public static readonly AttributeDefinition<string> Phase = new AttributeDefinition<string>(190, "Phase");
         public static readonly AttributeDefinition<int?> PhoenixBux = new AttributeDefinition<int?>((int)CurrencyTypes.PhoenixBux, "PhoenixBux");
         public static readonly AttributeDefinition<int?> PhoenixDraftTicket = new AttributeDefinition<int?>((int)CurrencyTypes.PhoenixDraftTicket, "PhoenixDraftTicket");
@@ -130,6 +131,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<WargTime?> RankedLastPlayedTime = new AttributeDefinition<WargTime?>(205, "RankedLastPlayedTime");
         public static readonly AttributeDefinition<Rarities?> Rarity = new AttributeDefinition<Rarities?>(206, "Rarity");
         public static readonly AttributeDefinition<int?> RealCurrency = new AttributeDefinition<int?>((int)CurrencyTypes.RealCurrency, "RealCurrency");
+        public static readonly AttributeDefinition<Dictionary<AbilityID, EntityID>> RelicAbilitySources = new AttributeDefinition<Dictionary<AbilityID, EntityID>>(262, "RelicAbilitySources");
         public static readonly AttributeDefinition<int?> ReferredCount = new AttributeDefinition<int?>(207, "ReferredCount");
         public static readonly AttributeDefinition<int?> ReferredUnclaimed = new AttributeDefinition<int?>(208, "ReferredUnclaimed");
         public static readonly AttributeDefinition<string> ReplacementDeathAnimation = new AttributeDefinition<string>(209, "ReplacementDeathAnimation");
@@ -257,6 +259,7 @@ namespace phoenix.attributes
             PVPOnly,
             Parent,
             ParentAchievement,
+            MainPhaseNumber,
             Phase,
             PhoenixBux,
             PhoenixDraftTicket,
@@ -279,6 +282,7 @@ namespace phoenix.attributes
             RankedLastPlayedTime,
             Rarity,
             RealCurrency,
+            RelicAbilitySources,
             ReferredCount,
             ReferredUnclaimed,
             ReplacementDeathAnimation,

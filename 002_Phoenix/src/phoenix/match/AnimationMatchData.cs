@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using phoenix.data;
 using phoenix.match;
 using phoenix.match.targeting.stack;
@@ -19,6 +20,9 @@ public class AnimationMatchData : MonoBehaviour
     public PhoenixEntities Entities { get { return entities ?? match.AnimationEntities; } }
 
     public bool Initialized { get { return Entities != null; } }
+
+    /// The entities that exist only for a dialog (revealed cards), until it closes.
+    public List<EntityComponent> TemporaryEntities { get; } = new List<EntityComponent>();
 
     /// The abilities on the stack as the animations show them.
     public StackEffects StackEffects { get; } = new StackEffects();

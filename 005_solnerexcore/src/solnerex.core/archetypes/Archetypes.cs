@@ -35,6 +35,12 @@ namespace solnerex.core.archetypes
             Version++;
         }
 
+        /// An archetype built from its attributes by the source's factory, not added to All.
+        public ArchetypeComponent Create(ArchetypeID archetypeID, attributes.MutableAttributes attributes)
+        {
+            return source.Create(archetypeID, attributes);
+        }
+
         public void Clear()
         {
             all.Clear();

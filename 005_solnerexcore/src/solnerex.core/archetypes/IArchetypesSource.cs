@@ -4,5 +4,8 @@ namespace solnerex.core.archetypes
     public interface IArchetypesSource
     {
         void Update();
+
+        /// An archetype built from its attributes as the source builds those it loads (one that exists only in a choice).
+        ArchetypeComponent Create(ArchetypeID archetypeID, attributes.MutableAttributes attributes);
     }
 }

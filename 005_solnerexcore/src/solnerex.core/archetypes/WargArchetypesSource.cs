@@ -30,6 +30,11 @@ namespace solnerex.core.archetypes
             session.AddListener<SessionProvider.Disconnected>(disconnected);
         }
 
+        public ArchetypeComponent Create(ArchetypeID archetypeID, attributes.MutableAttributes attributes)
+        {
+            return factory.Create(archetypeID, attributes);
+        }
+
         public void Update()
         {
             if (requested || !session.Initialized) return;

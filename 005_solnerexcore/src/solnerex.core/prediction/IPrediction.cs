@@ -4,5 +4,8 @@ namespace solnerex.core.prediction
     public interface IPrediction
     {
         bool Completed { get; }
+
+        /// The command that takes the prediction back (nothing once the server has confirmed it).
+        commands.Command GetRewindCommand();
     }
 }

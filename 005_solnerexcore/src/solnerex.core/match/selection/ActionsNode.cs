@@ -53,13 +53,21 @@ namespace solnerex.core.match.selection
         {
             if (firstTarget == null && selected != null)
             {
-                var targets = selected.Targets.Where(t => t.Selected).ToList();
-                if (targets.Count > 0)
-                {
-                    firstTarget = factory.GetSelection(targets[0], true, root, this, targets.Skip(1));
-                }
+                firstTarget = firstTargetOf(selected);
             }
             return firstTarget;
+        }
+
+        public ISelectionNode PeekNode(AbilityID ability)
+        {
+            var action = actions.FirstOrDefault(a => a.ActionID == ability);
+            return action == null ? null : firstTargetOf(action);
+        }
+
+        private TargetInfoNode firstTargetOf(EntityAction action)
+        {
+            var targets = action.Targets.Where(t => t.Selected).ToList();
+            return targets.Count > 0 ? factory.GetSelection(targets[0], true, root, this, targets.Skip(1)) : null;
         }
     }
 }

@@ -21,6 +21,9 @@ namespace solnerex.core.match.selection
         [JsonName("triggerType")]
         public AbilityTriggerType TriggerType;
 
+        [JsonName("description")]
+        public string Description;
+
         [JsonName("isCancel")]
         public bool IsCancel;
 
@@ -36,7 +39,7 @@ namespace solnerex.core.match.selection
             get
             {
                 var targets = Targets.OfType<EntityListTargetInformation>().SelectMany(t => t.EntityList).Distinct().ToList();
-                return new SelectableAction(ActionID, TriggerType, targets, IsCancel);
+                return new SelectableAction(ActionID, TriggerType, targets, IsCancel) { Description = Description };
             }
         }
     }

@@ -14,5 +14,8 @@ namespace solnerex.core.match.selection
         void Select(AbilityID ability);
 
         void Unselect();
+
+        /// The node choosing the action would lead to (its first target), without choosing it; null if none.
+        ISelectionNode PeekNode(AbilityID ability);
     }
 }

@@ -22,6 +22,9 @@ namespace solnerex.core.match.selection
         /// The entities the action may target; empty for an action that targets nothing.
         public IList<EntityID> Targets { get; private set; }
 
+        /// The action's text as the server words it (a localization key between $$$).
+        public string Description { get; set; }
+
         /// Whether choosing the action takes back the choice instead of acting.
         public bool IsCancel { get; private set; }
     }

@@ -4,8 +4,6 @@ using solnerex.core.match.selection;
 using UnityEngine;
 using phoenix.match.selection.input;
 using phoenix.match.selection.commands;
-using phoenix.data.archetype;
-using solnerex.core.match.selection.converters;
 using System.Collections.Generic;
 using phoenix.enums;
 

@@ -334,7 +334,7 @@ namespace phoenix.match.selection.input.states {
 
         protected void startDragEntity(Press press, EntityComponent entity, Vector3 startingVelocity) {
             var playPredictor = Finder.FindOrThrow<PlayPredictor>();
-            playPredictor.ReconcilePlay(entity, isEnemy: false);
+            playPredictor.ReconcilePlay(entity, forceRemoveEffect: false);
             PlaymatSelections.selectEntityAndAdvance(entity);
 
             if (entity.Parent.IsHand() || entity.Parent.IsDeck()) {

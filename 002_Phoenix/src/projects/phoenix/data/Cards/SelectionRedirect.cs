@@ -1,4 +1,5 @@
 using solnerex.core.data.composition;
+using solnerex.core.abilities;
 using solnerex.core.match;
 using UnityEngine;
 

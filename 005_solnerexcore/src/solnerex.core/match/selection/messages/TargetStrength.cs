@@ -12,6 +12,15 @@ namespace solnerex.core.match.selection.messages
 
         /// No hint: an ordinary target.
         Normal = NONE,
-        None = NONE
+        None = NONE,
+
+        /// A target good for its owner: the player's own side (smart auto-pass passes when every target is one).
+        Friendly = POSITIVE,
+
+        /// A weak target, drawn with a faint hint.
+        WEAK_HINT = LOW_STRENGTH,
+
+        /// A strong target: one the player is expected to take (a forced attacker).
+        STRONG_TARGET = STRENGTH
     }
 }

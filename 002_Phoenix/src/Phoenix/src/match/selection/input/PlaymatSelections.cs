@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.data.json;
 using solnerex.core.eventTriggers.clientTriggers;
 using solnerex.core.ids;
 using solnerex.core.match;
@@ -19,8 +18,6 @@ using phoenix.match.prediction;
 using phoenix.match.selection.withActions;
 using phoenix.match.ui;
 using phoenix.util;
-using match.prediction;
-using match.reference;
 
 
 namespace phoenix.match.selection.input
@@ -258,7 +255,7 @@ namespace phoenix.match.selection.input
 			playmatInput.AwaitNextPress( true );
 			
 			IEnumerable<EntityComponent> selectableCards = selectableEntityIDs.Select(x => trueTimeline.Entities[x]).Where(EntityUtil.IsCard);
-			Finder.FindOrThrow<RevealDialogInstantiator>().OpenRevealDialog(selectableCards, addExileInformation:true);
+			Finder.FindOrThrow<RevealDialogInstantiator>().OpenRevealDialog(selectableCards, showCloseButton:true);
 		}
 	}
 }

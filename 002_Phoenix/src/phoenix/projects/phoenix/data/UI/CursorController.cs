@@ -16,5 +16,11 @@ namespace phoenix.projects.phoenix.data.UI
         {
             Hovered = null;
         }
+
+        /// Shows or hides the system's pointer (hidden while a targeting arrow stands in for it).
+        public void ShowCursor(bool show)
+        {
+            Cursor.visible = show;
+        }
     }
 }

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using solnerex.core.data.composition;
-using solnerex.core.inputmodule;
 using solnerex.core.match;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.utilities.serialization;
-using enums.vfx;
 using phoenix.match.prediction;
 using phoenix.renderer.configData;
 using UnityEngine;

@@ -1,9 +1,6 @@
 using solnerex.core.match.commands;
-using solnerex.core.rendererManagement.prediction;
-using phoenix.match.commands.message.cards;
 using phoenix.match.prediction;
 using phoenix.match.prefabs;
-using phoenix.match.sound;
 using UnityEngine;
 
 namespace phoenix.match.clickanddrag

@@ -5,6 +5,7 @@ using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
+using solnerex.core.abilities;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.input.context;
