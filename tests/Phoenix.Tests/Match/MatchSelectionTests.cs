@@ -146,6 +146,22 @@ namespace Phoenix.Tests.Match
         }
 
         [Fact]
+        public void OnTheOpponentsTurnAnOfferWithNothingToChooseIsPassedAndOneWithAChoiceWaitsForThePlayer()
+        {
+            Create<AutoPassResponder>();
+            EngineLoop.Frame();
+            session.Receive("{\"type\":\"ActivePlayerSet\",\"gameID\":\"g1\",\"accountID\":\"2002\"}");
+            queues.GetSelectionTimeline().Apply(next());
+
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[{\"entityID\":6,\"actionID\":\"ability.bolt\",\"hint\":\"STRENGTH\"}]");
+            string json;
+            Assert.False(session.TryTakeOutgoing(out json));
+
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[]");
+            Assert.True(JToken.DeepEquals(JObject.Parse("{\"type\":\"SelectionWithTargetsAndActionsMade\",\"gameID\":\"g1\",\"counter\":4,\"targets\":[]}"), sent()));
+        }
+
+        [Fact]
         public void ARuneChoiceIsOfferedAsPhoenixsNodeAndAnsweredWithTheOptionChosen()
         {
             offer("RuneCustomChoiceRequired", ",\"choices\":[\"rune.fire\",\"rune.frost\"]");
