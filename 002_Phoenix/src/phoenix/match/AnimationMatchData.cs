@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using phoenix.data;
+using phoenix.enums;
 using phoenix.match;
+using phoenix.match.data;
 using phoenix.match.targeting.stack;
 using solnerex.core;
 using solnerex.core.account;
@@ -9,7 +11,7 @@ using UnityEngine;
 
 /// The game as the animations have shown it so far: its id and its entities, once its state has been initialized (until
 /// then, those of the current match), and the local player's seat in it.
-public class AnimationMatchData : MonoBehaviour
+public class AnimationMatchData : MonoBehaviour, solnerex.core.match.delorean.IMatchData
 {
     private GameID gameID;
     private PhoenixEntities entities;
@@ -49,6 +51,16 @@ public class AnimationMatchData : MonoBehaviour
 
     /// The account whose turn the animations have shown last, or null before the first turn.
     public AccountID ActivePlayer { get; set; }
+
+    /// The phase of the turn the animations have shown last, from the playmat; UnInitialized before the server sets one.
+    public Phases CurrentPhase
+    {
+        get
+        {
+            if (Entities == null || Entities.Playmat == null) return Phases.UnInitialized;
+            return Entities.Playmat.GetOne<PlaymatData>().Phase ?? Phases.UnInitialized;
+        }
+    }
 
     private CurrentMatch match { get { return CurrentMatch.Find(); } }
 
