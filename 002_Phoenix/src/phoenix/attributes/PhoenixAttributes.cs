@@ -108,7 +108,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<bool?> PVPOnly = new AttributeDefinition<bool?>(187, "PVPOnly");
         public static readonly AttributeDefinition<WrappedID> Parent = new AttributeDefinition<WrappedID>(188, "Parent");
         public static readonly AttributeDefinition<AchievementID> ParentAchievement = new AttributeDefinition<AchievementID>(189, "ParentAchievement");
-        public static readonly AttributeDefinition<int?> MainPhaseNumber = new AttributeDefinition<int?>(261, "MainPhaseNumber");
+        public static readonly AttributeDefinition<int?> MainPhaseNumber = new AttributeDefinition<int?>(263, "MainPhaseNumber");
         public static readonly AttributeDefinition<string> Phase = new AttributeDefinition<string>(190, "Phase");
         public static readonly AttributeDefinition<int?> PhoenixBux = new AttributeDefinition<int?>((int)CurrencyTypes.PhoenixBux, "PhoenixBux");
         public static readonly AttributeDefinition<int?> PhoenixDraftTicket = new AttributeDefinition<int?>((int)CurrencyTypes.PhoenixDraftTicket, "PhoenixDraftTicket");
