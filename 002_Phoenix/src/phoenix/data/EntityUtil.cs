@@ -43,6 +43,12 @@ namespace phoenix.data
             return IsZone(entity, "Discard");
         }
 
+        /// The entity's name as the effects' contexts name a zone ("Hand", "Deck"...), else its id.
+        public static string ToEntityNameString(this EntityComponent entity, PhoenixEntities entities)
+        {
+            return entity == null ? string.Empty : entity.EntityName ?? entity.EntityID.ToString();
+        }
+
         public static bool IsManaPile(this EntityComponent entity)
         {
             return IsZone(entity, "ManaPile");

@@ -88,6 +88,17 @@ namespace solnerex.core.match
             return entity;
         }
 
+        /// An entity shown only for a while (a card revealed in a dialog): under its parent but kept out of All and of the
+        /// parent's children.
+        public EntityComponent CreateTemporary(SerializedEntity serialized, EntityComponent parent)
+        {
+            var entity = create(serialized.EntityID, serialized.ParentID);
+            entity.OwningPlayerID = serialized.OwningPlayerID;
+            if (serialized.Attributes != null) entity.Attributes.Update(serialized.Attributes);
+            entity.PlaceUnder(parent);
+            return entity;
+        }
+
         /// The entity leaves the game, with every entity it holds.
         public void Remove(EntityID entityID)
         {

@@ -81,6 +81,12 @@ namespace solnerex.core.match
             children.Add(child);
         }
 
+        /// Places a temporary entity (one shown only in a dialog) under the parent without joining the parent's children.
+        public void PlaceUnder(EntityComponent parent)
+        {
+            Parent = parent;
+        }
+
         public void RemoveChild(EntityComponent child)
         {
             if (children.Remove(child))
