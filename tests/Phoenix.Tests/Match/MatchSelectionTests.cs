@@ -6,13 +6,16 @@ using phoenix.match;
 using phoenix.match.delorean;
 using phoenix.match.delorean.tardis;
 using phoenix.match.selection;
+using phoenix.match.clickanddrag;
 using phoenix.match.selection.commands;
+using phoenix.match.selection.input;
 using phoenix.match.selection.node;
 using solnerex.core;
 using solnerex.core.attributes;
 using solnerex.core.commands;
 using solnerex.core.eventTriggers.clientEvents;
 using solnerex.core.eventTriggers.clientTriggers;
+using solnerex.core.input;
 using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
@@ -122,6 +125,33 @@ namespace Phoenix.Tests.Match
             var missing = new TrySelectEntity(new EntityID(3));
             Run(missing);
             Assert.Equal((int)TrySelectEntity.ErrorCode.EntityNotInSelection, missing.Status().Code);
+        }
+
+        [Fact]
+        public void ClickingAUnitOnThePlaymatPlaysItsOneAbilityAsTheAnswerToTheOffer()
+        {
+            Create<InputManager>();
+            Create<ClickAndDrag>();
+            Create<PlaymatInput>();
+            var unit = new GameObject("unit 6");
+            unit.transform.position = new Vector3(200, 300, 0);
+            unit.transform.localScale = new Vector3(100, 140, 1);
+            unit.AddComponent<MonoBounds>();
+            unit.AddComponent<SubscriptionProvider>().Data = queues.GetSelectionTimeline().Entities[new EntityID(6)].Composition;
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[{\"entityID\":6,\"actionID\":\"ability.rally\",\"isCancel\":true}]");
+            Input.mousePresent = true;
+            Input.mousePosition = new Vector3(210, 310, 0);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+
+            Input.SetMouseButton(true);
+            EngineLoop.Frame();
+            Input.SetMouseButton(false);
+            for (int i = 0; i < 5; i++) EngineLoop.Frame();
+
+            Assert.True(JToken.DeepEquals(JObject.Parse("{\"type\":\"SelectionWithTargetsAndActionsMade\",\"gameID\":\"g1\",\"counter\":4,\"entityID\":6," +
+                                                        "\"actionID\":\"ability.rally\",\"targets\":[]}"), sent()));
+            Assert.True(Finder.FindOrThrow<PlaymatInput>().IsIdle);
         }
 
         [Fact]
