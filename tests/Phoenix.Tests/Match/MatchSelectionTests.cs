@@ -7,6 +7,7 @@ using phoenix.match.delorean;
 using phoenix.match.delorean.tardis;
 using phoenix.match.selection;
 using phoenix.match.clickanddrag;
+using phoenix.match.data;
 using phoenix.match.selection.commands;
 using phoenix.match.selection.input;
 using phoenix.match.selection.node;
@@ -189,6 +190,39 @@ namespace Phoenix.Tests.Match
 
             offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[]");
             Assert.True(JToken.DeepEquals(JObject.Parse("{\"type\":\"SelectionWithTargetsAndActionsMade\",\"gameID\":\"g1\",\"counter\":4,\"targets\":[]}"), sent()));
+        }
+
+        [Fact]
+        public void ARuneChoiceOpensTheSigilDialogWhichClosesWhenTheOfferEnds()
+        {
+            Create<StackCountDisplay>();
+            var dialogs = new GameObject("Dialogs");
+            dialogs.SetActive(false);
+            var instantiator = dialogs.AddComponent<RevealDialogInstantiator>();
+            var responder = dialogs.AddComponent<DialogSelectionResponder>();
+            var undo = new GameObject("UndoSuppress");
+            undo.SetActive(false);
+            var sigil = new GameObject("SigilSelect");
+            sigil.AddComponent<Animator>();
+            var sigilDialog = sigil.AddComponent<SigilSelectDialog>();
+            sigil.SetActive(false);
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(RevealDialogInstantiator).GetField("sigilSelectDialog", flags).SetValue(instantiator, sigilDialog);
+            typeof(DialogSelectionResponder).GetField("undoSuppressButton", flags).SetValue(responder, undo);
+            dialogs.SetActive(true);
+
+            offer("RuneCustomChoiceRequired", ",\"choices\":[\"rune.selection.fire\",\"rune.selection.time\"],\"mayCancel\":true");
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(instantiator.RevealIsOpened);
+            Assert.Same(selection.CurrentChoice, sigilDialog.Choice);
+            Assert.True(sigil.GetComponent<Animator>().GetBool("Open"));
+
+            session.Receive("{\"type\":\"SelectionFinished\",\"gameID\":\"g1\"}");
+            Run(SelectionFactory.Instance.GetCommand((SelectionFinished)next()));
+            for (int i = 0; i < 4; i++) EngineLoop.Frame();
+            Assert.False(instantiator.RevealIsOpened);
+            Assert.False(sigil.activeSelf);
         }
 
         [Fact]
