@@ -7,7 +7,9 @@ using phoenix.match.delorean;
 using phoenix.match.delorean.tardis;
 using phoenix.match.selection;
 using phoenix.match.clickanddrag;
+using phoenix;
 using phoenix.match.data;
+using phoenix.match.messages.components;
 using phoenix.match.selection.commands;
 using phoenix.match.selection.input;
 using phoenix.match.selection.node;
@@ -223,6 +225,45 @@ namespace Phoenix.Tests.Match
             for (int i = 0; i < 4; i++) EngineLoop.Frame();
             Assert.False(instantiator.RevealIsOpened);
             Assert.False(sigil.activeSelf);
+        }
+
+        [Fact]
+        public void TheReplayButtonAsksForTheReplayAndStopsInputThenCancelsItButNotMidSelection()
+        {
+            Create<InputManager>();
+            Create<ClickAndDrag>();
+            var input = Create<PlaymatInput>();
+            Create<ToggleSelectAllAttackers>();
+            var state = Create<ReplayState>();
+            var button = new GameObject("Replay");
+            button.transform.SetParent(state.transform);
+            button.AddComponent<Animator>();
+            button.AddComponent<SendReplay>();
+            var replay = button.AddComponent<ToggleReplayFromInput>();
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[{\"entityID\":6,\"actionID\":\"ability.rally\",\"isCancel\":true}]");
+            EngineLoop.Frame();
+
+            ((IEntityListSelection)selection.CurrentChoice).Select(new EntityID(6));
+            replay.ToggleReplay();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            string json;
+            Assert.False(session.TryTakeOutgoing(out json));
+
+            ((IEntityListSelection)selection.CurrentChoice).Unselect(new EntityID(6));
+            replay.ToggleReplay();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(JToken.DeepEquals(JObject.Parse("{\"type\":\"Replay\",\"gameID\":\"g1\",\"queueName\":\"MyLastInput\"}"), sent()));
+            Assert.True(replay.ReplayStarted);
+            Assert.False(input.IsIdle);
+
+            replay.ToggleReplay();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(state.Canceled);
+            Assert.False(replay.ReplayStarted);
+            Assert.False(session.TryTakeOutgoing(out json));
         }
 
         [Fact]
