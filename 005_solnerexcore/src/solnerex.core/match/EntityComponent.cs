@@ -7,7 +7,7 @@ using solnerex.core.data.composition;
 namespace solnerex.core.match
 {
     /// The part of an entity's composition that names it in the game and places it, in order, among its parent's children.
-    public class EntityComponent : DataComponent, IEnumerable<IAttribute>, IVersionedModel
+    public class EntityComponent : DataComponent, IEnumerable<IAttribute>, IVersionedModel, IHasAttributes
     {
         private readonly VersionedList<EntityComponent> children = new VersionedList<EntityComponent>();
         private readonly ReadOnlyVersionedList<EntityComponent> readOnlyChildren;
@@ -39,6 +39,11 @@ namespace solnerex.core.match
         public ReadOnlyAttribute<T> GetAttribute<T>(AttributeDefinition<T> definition)
         {
             return Attributes.GetAttribute(definition);
+        }
+
+        IAttribute<T> IHasAttributes.GetAttribute<T>(AttributeDefinition<T> definition)
+        {
+            return GetAttribute(definition);
         }
 
         public IEnumerator<IAttribute> GetEnumerator()
