@@ -10,10 +10,10 @@ public static class GameObjectUtil
         return component != null ? component : gameObject.AddComponent<T>();
     }
 
-    /// A copy of the prefab at the scene's root.
-    public static T Instantiate<T>(T prefab) where T : Object
+    /// A copy of the object (a material, a prefab).
+    public static T Instantiate<T>(T original) where T : Object
     {
-        return Object.Instantiate(prefab);
+        return Object.Instantiate(original);
     }
 
     /// A copy of the prefab under the parent, keeping its local placement.
@@ -38,6 +38,14 @@ public static class GameObjectUtil
         gameObject.transform.localPosition = Vector3.zero;
         gameObject.transform.localRotation = Quaternion.identity;
         gameObject.transform.localScale = Vector3.one;
+    }
+
+    /// Puts the transform at its parent's origin, unrotated and unscaled.
+    public static void ToIdentityTransform(this Transform transform)
+    {
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+        transform.localScale = Vector3.one;
     }
 
     public static T GetComponentForced<T>(Component component) where T : Component
@@ -89,7 +97,7 @@ public static class GameObjectUtil
         return component;
     }
 
-    public static T GetComponentOrThrow<T>(Component component)
+    public static T GetComponentOrThrow<T>(this Component component)
     {
         return GetComponentOrThrow<T>(component.gameObject);
     }
@@ -108,10 +116,23 @@ public static class GameObjectUtil
         return null;
     }
 
+    /// The first T on the transform or its parents; null if none has one.
+    public static T GetComponentInVisualAncestry<T>(this Transform transform) where T : class
+    {
+        return new[] { transform }.GetComponentInVisualAncestry<T>();
+    }
+
     /// The T that the pointer of the sample is over (on a hit transform or its parents), or null.
     public static T GetInterfaceFromSample<T>(solnerex.core.input.InputSample sample) where T : class
     {
         return sample.Hit.HasValue ? sample.Hit.Value.Transforms.GetComponentInVisualAncestry<T>() : null;
+    }
+
+    /// Puts the object under the parent at the parent's origin.
+    public static void ParentToAndZeroPosition(GameObject child, Transform parent)
+    {
+        child.transform.SetParent(parent, false);
+        child.transform.localPosition = Vector3.zero;
     }
 
     /// Destroys every child of the transform, except those keep says to keep.

@@ -16,6 +16,7 @@ namespace solnerex.core.input
         readonly List<Press> presses = new List<Press>();
         readonly HashSet<Press> dragging = new HashSet<Press>();
         Transform lastClicked;
+        Transform mouseWithin;
         float lastClickTime;
         int consecutiveClicks;
 
@@ -30,11 +31,13 @@ namespace solnerex.core.input
             dragging.RemoveWhere(p => p.Up != null);
             presses.RemoveAll(p => p.Up != null);
             Cursor = Input.mousePresent ? InputUtil.GetSample(Input.mousePosition) : (InputSample?)null;
+            tellMouseWithin();
             if (Input.GetMouseButtonDown(0))
             {
                 var down = InputUtil.GetSample(Input.mousePosition);
                 var press = new Press { Down = down, Current = down };
                 presses.Add(press);
+                transform.DispatchEvent(new PressStartedEvent(press));
                 if (down.Hit.HasValue && down.Hit.Value.Transforms.Count > 0 && down.Hit.Value.Transforms[0] != null)
                 {
                     down.Hit.Value.Transforms[0].DispatchEvent(new DownEvent(press));
@@ -83,6 +86,40 @@ namespace solnerex.core.input
                 lastClicked = pressed;
                 lastClickTime = Time.unscaledTime;
                 pressed.DispatchEvent(new ClickedEvent(press, consecutiveClicks));
+            }
+        }
+
+        /// Hears the presses the manager reads, wherever they are (PressStartedEvent).
+        public void AddListener<T>(System.Action<T> handler) where T : BubbleEvent
+        {
+            transform.AddListener(handler);
+        }
+
+        public void RemoveListener<T>(System.Action<T> handler) where T : BubbleEvent
+        {
+            transform.RemoveListener(handler);
+        }
+
+        /// Tells the front-most transform under the mouse pointer that the pointer came over it, and the one before that it left.
+        void tellMouseWithin()
+        {
+            Transform now = null;
+            if (Cursor.HasValue && Cursor.Value.Hit.HasValue && Cursor.Value.Hit.Value.Transforms.Count > 0)
+            {
+                now = Cursor.Value.Hit.Value.Transforms[0];
+            }
+            if (now == mouseWithin)
+            {
+                return;
+            }
+            if (mouseWithin != null)
+            {
+                mouseWithin.DispatchEvent(new MouseExitedEvent());
+            }
+            mouseWithin = now;
+            if (now != null)
+            {
+                now.DispatchEvent(new MouseEnteredEvent());
             }
         }
 
