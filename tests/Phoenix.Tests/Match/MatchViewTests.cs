@@ -63,9 +63,11 @@ namespace Phoenix.Tests.Match
             {
                 serialized(1, null, null), serialized(2, 1, ada), serialized(3, 2, ada), serialized(4, 3, ada),
                 serialized(5, 1, bob), serialized(6, 5, bob), serialized(7, 6, bob),
+                serialized(8, 1, null), serialized(9, 8, ada), serialized(10, 8, bob),   // the stack, ada's card, bob's on top
             });
             entities.Introduce(new EntityID(3), "Field", null);
             entities.Introduce(new EntityID(6), "Field", null);
+            entities.Introduce(new EntityID(8), "Stack", null);
             Create<AnimationMatchData>().Initialize(new GameID("g1"), entities);
             effects = Create<PersistedEffects>();
         }
@@ -160,6 +162,34 @@ namespace Phoenix.Tests.Match
             match.ActivePlayer = ada;
             frames();
             Assert.Equal(1, shownEffects());   // only player 1's unit, on player 1's turn
+        }
+
+        [Fact]
+        public void TheStackShowsItsTopCardOnlyWhileItIsTheOpponents()
+        {
+            Create<phoenix.match.animation.DeathPredictor>();
+            var stack = new GameObject("stack");
+            stack.SetActive(false);
+            stack.AddComponent<SubscriptionProvider>().Data = entities.All[new EntityID(8)].Composition;
+            stack.AddComponent<phoenix.match.layout.TopCardArea>();
+            stack.AddComponent<ChildListRenderer>();
+            stack.AddComponent<StackVisibility>();
+            stack.SetActive(true);
+            Func<int, bool> shown = id => shownByRenderers(entities.All[new EntityID(id)]);
+            frames();
+            Assert.True(shown(10));
+            Assert.False(shown(9));
+
+            entities.All[new EntityID(8)].AddChild(entities.All[new EntityID(9)]);   // ada answers on top
+            frames();
+            Assert.False(shown(9));
+            Assert.False(shown(10));
+        }
+
+        static bool shownByRenderers(EntityComponent entity)
+        {
+            VisibilityConfiguration config;
+            return UnityEngine.Object.FindObjectOfType<RendererManager>().GetCards(int.MaxValue).TryGetValue(entity.Composition, out config) && config.Show;
         }
 
         class Step : Command

@@ -40,9 +40,15 @@ namespace solnerex.core.data.composition
             }
         }
 
+        /// The number of items; a list that fills itself as its Version is read (from a source it follows) is brought up to
+        /// date first.
         public int Count
         {
-            get { return data.Count; }
+            get
+            {
+                _ = Version;
+                return data.Count;
+            }
         }
 
         /// A read-only view that follows this list.
