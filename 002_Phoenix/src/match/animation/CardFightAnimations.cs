@@ -4,7 +4,6 @@ using phoenix.enums;
 using solnerex.core.animation.paths;
 using phoenix.match.commands.animation;
 using phoenix.match.effects;
-using phoenix.match.effects.lookAt;
 
 namespace phoenix.match.animation
 {

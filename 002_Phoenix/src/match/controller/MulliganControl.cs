@@ -15,12 +15,9 @@ using solnerex.core.animation.paths;
 using solnerex.core.match;
 using solnerex.core.data.composition;
 using solnerex.core.commands;
-using solnerex.core.logging;
-using solnerex.core.logging.metrics.gameLogger;
 using phoenix.data;
 using phoenix.enums;
 using phoenix.analytics;
-using phoenix.match.data.ui;
 
 namespace phoenix.match.animation
 {

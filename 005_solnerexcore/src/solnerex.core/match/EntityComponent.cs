@@ -75,6 +75,12 @@ namespace solnerex.core.match
             }
         }
 
+        /// Puts the children in the order the comparison gives.
+        public void SortChildren(System.Comparison<EntityComponent> comparison)
+        {
+            children.Sort(Comparer<EntityComponent>.Create(comparison));
+        }
+
         /// Moves the child under this entity, last among its children, taking it from its old parent.
         public void AddChild(EntityComponent child)
         {
