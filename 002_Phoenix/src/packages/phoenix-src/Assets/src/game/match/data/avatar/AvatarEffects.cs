@@ -21,6 +21,7 @@ using phoenix.data.deck;
 using phoenix.match.data.player;
 using phoenix.utils;
 using phoenix.enums;
+using phoenix.projects.phoenix.animation;
 
 
 namespace phoenix.match.data
