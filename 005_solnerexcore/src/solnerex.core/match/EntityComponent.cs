@@ -7,7 +7,7 @@ using solnerex.core.data.composition;
 namespace solnerex.core.match
 {
     /// The part of an entity's composition that names it in the game and places it, in order, among its parent's children.
-    public class EntityComponent : DataComponent, IEnumerable<IAttribute>, IVersionedModel
+    public class EntityComponent : DataComponent, IEnumerable<IAttribute>, IVersionedModel, IHasAttributes
     {
         private readonly VersionedList<EntityComponent> children = new VersionedList<EntityComponent>();
         private readonly ReadOnlyVersionedList<EntityComponent> readOnlyChildren;
@@ -41,6 +41,11 @@ namespace solnerex.core.match
             return Attributes.GetAttribute(definition);
         }
 
+        IAttribute<T> IHasAttributes.GetAttribute<T>(AttributeDefinition<T> definition)
+        {
+            return GetAttribute(definition);
+        }
+
         public IEnumerator<IAttribute> GetEnumerator()
         {
             return Attributes.GetEnumerator();
@@ -68,6 +73,12 @@ namespace solnerex.core.match
                 foreach (var attribute in Attributes) version += attribute.Version + 1;
                 return version;
             }
+        }
+
+        /// Puts the children in the order the comparison gives.
+        public void SortChildren(System.Comparison<EntityComponent> comparison)
+        {
+            children.Sort(Comparer<EntityComponent>.Create(comparison));
         }
 
         /// Moves the child under this entity, last among its children, taking it from its old parent.
