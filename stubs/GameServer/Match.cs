@@ -201,6 +201,7 @@ namespace GameServer
             void offer(string type, JsonObject body)
             {
                 body["counter"] = ++counter;
+                body["params"] = new JsonObject();
                 send(type, body);
             }
 

@@ -55,6 +55,9 @@ namespace Phoenix.Tests.Server
             var login = PhxScenes.Login.GetSceneNameForPhxScene();
             Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == login, 30f));
             Prefs.Instance.PlatformAuthURL.Get().Change(Platform.Url);
+            Prefs.Instance.AnalyticsURL.Get().Change(Platform.Url + "/collector/v1/");
+            Prefs.Instance.AssetURL.Get().Change(Platform.Url);
+            Prefs.Instance.AssetVersionURL.Get().Change(Platform.Url);
             Prefs.Instance.SocialService.Get().Change(Platform.Url.Replace("http", "ws") + "/socket");
             Prefs.Instance.GatewayPort.Get().Change(Gateway.Port);
             var screen = GameObject.Find("LoginUI");
