@@ -2,8 +2,9 @@
 // balances (currencies numbered as the game's CurrencyTypes) and the store's products (archetype ids), from the "gateway"
 // section of data.json ("collections" and "wallets" by account id, "products"). A product bought and opened
 // (PurchaseAndOpenProducts) is paid at its archetype's price (attribute Price) in the currency named, a pack opening into
-// cards of its set; single cards (PurchaseArchetypes) are paid in gold at the prices the client sends. The payment leaves
-// the wallet, the cards enter the collection; what the wallet can't pay is refused with the reason.
+// twelve cards of its set; a pack the player owns opens the same way (OpenProductsByArchetypeID); single cards
+// (PurchaseArchetypes) are paid in gold at the prices the client sends. The payment leaves the wallet, the cards enter
+// the collection; what the wallet can't pay, or a pack not owned, is refused with the reason.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +17,7 @@ namespace GameServer
         // The attributes' keys and the currencies' ids, as the game numbers them (PhoenixAttributes, CurrencyTypes).
         const int PriceAttribute = 200, ProductTypeAttribute = 203, RarityAttribute = 206, SetNumberAttribute = 215, CardTypeAttribute = 121;
         const int Gold = 1;
-        const int CardsInAPack = 3;
+        const int CardsInAPack = 12; // as many as the game expects of a pack (OpenPackCommand)
         static readonly Dictionary<string, int> currencies = new Dictionary<string, int>
         {
             { "RealCurrency", 0 }, { "PhoenixBux", 1 }, { "PhoenixDraftTicket", 2 }, { "PhoenixForgeTicket", 3 }, { "PhoenixStones", 400391 },
@@ -65,6 +66,32 @@ namespace GameServer
                     ["products"] = new JsonArray(products.Select(p => (JsonNode)item((string)p["archetypeID"])).ToArray()),
                     ["items"] = items,
                     ["decrementItemCount"] = false,
+                });
+            });
+            gateway.On("OpenProductsByArchetypeID", (client, msg) =>
+            {
+                var ids = (msg["archetypeIDs"] as JsonArray ?? new JsonArray()).Select(id => (string)id).ToList();
+                var items = new JsonArray();
+                string error = null;
+                lock (data)
+                {
+                    if (ids.Count == 0 || ids.GroupBy(id => id).Any(g => owned(data, client, g.Key) < g.Count())) error = "Not owned: " + string.Join(", ", ids);
+                    else foreach (var id in ids)
+                    {
+                        add(data, client, id, -1);
+                        foreach (var card in open(data, archetype(data, id))) items.Add(add(data, client, card, 1));
+                    }
+                }
+                if (error != null)
+                {
+                    client.Send("ProductsOpenedFailure", new JsonObject { ["error"] = error });
+                    return;
+                }
+                client.Send("ProductsOpened", new JsonObject
+                {
+                    ["products"] = new JsonArray(ids.Select(id => (JsonNode)item(id)).ToArray()),
+                    ["items"] = items,
+                    ["decrementItemCount"] = true,
                 });
             });
             gateway.On("PurchaseArchetypes", (client, msg) =>
@@ -140,7 +167,13 @@ namespace GameServer
             lock (random) return Enumerable.Range(0, CardsInAPack).Select(_ => cards[random.Next(cards.Count)]).ToList();
         }
 
-        /// Puts copies of the card into the account's collection; the item of one copy.
+        static int owned(JsonNode data, Gateway.Client client, string id)
+        {
+            var count = (data["collections"]?[client.Account.AccountId] as JsonArray)?.FirstOrDefault(c => (string)c["archetypeID"] == id);
+            return count == null ? 0 : (int)count["tradable"] + (int)count["nontradable"];
+        }
+
+        /// Puts copies of the card into the account's collection (takes them out for a negative number); the item of one copy.
         static JsonObject add(JsonNode data, Gateway.Client client, string card, int copies)
         {
             var collections = data["collections"] as JsonObject;
@@ -149,7 +182,8 @@ namespace GameServer
             if (counts == null) collections[client.Account.AccountId] = counts = new JsonArray();
             var count = counts.FirstOrDefault(c => (string)c["archetypeID"] == card);
             if (count == null) counts.Add(count = new JsonObject { ["archetypeID"] = card, ["tradable"] = 0, ["nontradable"] = 0 });
-            count["nontradable"] = (int)count["nontradable"] + copies;
+            if (copies < 0 && (int)count["nontradable"] == 0) count["tradable"] = (int)count["tradable"] + copies;
+            else count["nontradable"] = (int)count["nontradable"] + copies;
             return item(card);
         }
 

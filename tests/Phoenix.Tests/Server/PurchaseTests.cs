@@ -1,9 +1,15 @@
+using System.Linq;
 using phoenix.commerce;
+using phoenix.commerce.data;
+using phoenix.commerce.openPackDisplay;
+using phoenix.data.Cards;
+using phoenix.enums;
 using phoenix.commerce.commands;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.collection;
 using solnerex.core.commerce;
+using UnityEngine;
 using Xunit;
 
 namespace Phoenix.Tests.Server
@@ -42,16 +48,16 @@ namespace Phoenix.Tests.Server
             Run(first);
             Run(new PurchaseAndOpen(Pack, "PhoenixBux"));
 
-            Assert.Equal(3, first.Response.Items.Length);
+            Assert.Equal(12, first.Response.Items.Length);
             Assert.Equal(50, gold.GetValue());
-            Assert.Equal(before + 6, cards());
+            Assert.Equal(before + 24, cards());
 
             var third = new PurchaseAndOpen(Pack, "PhoenixBux");
             Run(third);
             Assert.Null(third.Response);
             Assert.Equal("Not enough PhoenixBux: 100 needed, 50 held.", third.Error);
             Assert.Equal(50, gold.GetValue());
-            Assert.Equal(before + 6, cards());
+            Assert.Equal(before + 24, cards());
         }
 
         [Fact]
@@ -64,6 +70,30 @@ namespace Phoenix.Tests.Server
             Assert.Equal(2, buy.Response.Archetypes[Scout]);
             Assert.Equal(170, gold.GetValue());
             Assert.Equal(5, collection.GetTotalCount(Scout));
+        }
+    
+        [Fact]
+        public void AnOwnedPackOpensOnThePackScreenIntoItsCardsRarestFirstWithTheCommonOnesFaceUp()
+        {
+            var screen = new GameObject("OpenPacks");
+            screen.AddComponent<OpenPackModel>();
+            var packs = screen.AddComponent<OpenPacksController>();
+            EngineLoop.Frame();
+            Assert.True(EngineLoop.RunUntil(() => packs.Model.OwnedPackCount() == 1, 5f));
+
+            packs.OpeningAPack(packs.Model.GetNextPackIDToOpen(1), null, 1);
+            Assert.True(packs.OpenInProgress);
+            Assert.True(EngineLoop.RunUntil(() => !packs.OpenInProgress, 5f));
+
+            var cards = packs.Model.PresentedItems.Select(c => c.GetOne<CardTypeData>()).ToList();
+            Assert.Equal(12, cards.Count);
+            Assert.Equal(cards.OrderByDescending(c => c.Rarity).Select(c => c.Rarity), cards.Select(c => c.Rarity));
+            Assert.All(packs.Model.PresentedItems, c => Assert.Equal(c.GetOne<CardTypeData>().Rarity == Rarities.Common, c.GetOne<RevealedComponent>().Revealed));
+            Assert.Equal(0, collection.GetTotalCount(Pack));
+            Assert.Equal(packs.Model.PresentedItems.Any(c => !c.GetOne<RevealedComponent>().Revealed), packs.HaveCardToReveal);
+
+            Run(packs.RevealCardIfNeeded(0.1f));
+            Assert.All(packs.Model.PresentedItems, c => Assert.True(c.GetOne<RevealedComponent>().Revealed));
         }
     }
 }

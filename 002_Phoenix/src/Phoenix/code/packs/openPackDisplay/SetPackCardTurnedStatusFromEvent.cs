@@ -1,3 +1,4 @@
+using phoenix.commerce.openPackDisplay;
 using UnityEngine;
 
 namespace phoenix.packs.openPackDisplay
