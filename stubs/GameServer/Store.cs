@@ -1,7 +1,7 @@
 // Stand-in for the game server's answers about what a player owns and may buy: the collection's counts, the wallet's
 // balances (currencies numbered as the game's CurrencyTypes) and the store's products (archetype ids), from the "gateway"
-// section of data.json ("collections" and "wallets" by account id, "products"). A product bought and opened
-// (PurchaseAndOpenProducts) is paid at its archetype's price (attribute Price) in the currency named, a pack opening into
+// section of data.json ("collections" and "wallets" by account id, "products"). A product bought (PurchaseProducts, kept
+// unopened in the collection) or bought and opened (PurchaseAndOpenProducts) is paid at its archetype's price (attribute Price) in the currency named, a pack opening into
 // twelve cards of its set; a pack the player owns opens the same way (OpenProductsByArchetypeID); single cards
 // (PurchaseArchetypes) are paid in gold at the prices the client sends. The payment leaves the wallet, the cards enter
 // the collection; what the wallet can't pay, or a pack not owned, is refused with the reason.
@@ -41,33 +41,8 @@ namespace GameServer
                 var offered = data["products"].AsArray().Select(id => (string)id).Where(id => asked == null || asked.Count == 0 || asked.Contains(id));
                 client.Send("AvailableProducts", new JsonObject { ["products"] = new JsonArray(offered.Select(id => (JsonNode)id).ToArray()) });
             });
-            gateway.On("PurchaseAndOpenProducts", (client, msg) =>
-            {
-                var type = (string)msg["purchaseType"] ?? "";
-                var products = (msg["products"] as JsonArray ?? new JsonArray()).Select(id => archetype(data, (string)id)).ToList();
-                var items = new JsonArray();
-                string error = null;
-                int currency;
-                if (!currencies.TryGetValue(type, out currency)) error = "Unknown currency: " + type;
-                else if (products.Count == 0 || products.Any(p => priceOf(p, currency) == null)) error = "Not for sale in " + type;
-                lock (data)
-                {
-                    error = error ?? pay(data, client, currency, type, products.Sum(p => priceOf(p, currency).Value));
-                    if (error == null) foreach (var product in products) foreach (var card in open(data, product)) items.Add(add(data, client, card, 1));
-                }
-                if (error != null)
-                {
-                    client.Send("ProductPurchaseFailure", new JsonObject { ["error"] = error });
-                    return;
-                }
-                sendBalances(data, client);
-                client.Send("ProductsOpened", new JsonObject
-                {
-                    ["products"] = new JsonArray(products.Select(p => (JsonNode)item((string)p["archetypeID"])).ToArray()),
-                    ["items"] = items,
-                    ["decrementItemCount"] = false,
-                });
-            });
+            gateway.On("PurchaseAndOpenProducts", (client, msg) => purchase(data, client, msg, true));
+            gateway.On("PurchaseProducts", (client, msg) => purchase(data, client, msg, false));
             gateway.On("OpenProductsByArchetypeID", (client, msg) =>
             {
                 var ids = (msg["archetypeIDs"] as JsonArray ?? new JsonArray()).Select(id => (string)id).ToList();
@@ -115,6 +90,38 @@ namespace GameServer
                 client.Send("ItemsAddedToCollection", new JsonObject { ["items"] = items });
                 client.Send("ArchetypesPurchased", new JsonObject { ["archetypes"] = new JsonObject(counts.Select(c => KeyValuePair.Create(c.Key, (JsonNode)c.Value))) });
             });
+        }
+
+        /// Pays for the products in the currency named; opened at once, or kept unopened in the collection.
+        static void purchase(JsonNode data, Gateway.Client client, JsonObject msg, bool andOpen)
+        {
+            var type = (string)msg["purchaseType"] ?? "";
+            var products = (msg["products"] as JsonArray ?? new JsonArray()).Select(id => archetype(data, (string)id)).ToList();
+            var items = new JsonArray();
+            string error = null;
+            int currency;
+            if (!currencies.TryGetValue(type, out currency)) error = "Unknown currency: " + type;
+            else if (products.Count == 0 || products.Any(p => priceOf(p, currency) == null)) error = "Not for sale in " + type;
+            lock (data)
+            {
+                error = error ?? pay(data, client, currency, type, products.Sum(p => priceOf(p, currency).Value));
+                if (error == null && andOpen) foreach (var product in products) foreach (var card in open(data, product)) items.Add(add(data, client, card, 1));
+                if (error == null && !andOpen) foreach (var product in products) items.Add(add(data, client, (string)product["archetypeID"], 1));
+            }
+            if (error != null)
+            {
+                client.Send("ProductPurchaseFailure", new JsonObject { ["error"] = error });
+                return;
+            }
+            sendBalances(data, client);
+            var bought = new JsonArray(products.Select(p => (JsonNode)item((string)p["archetypeID"])).ToArray());
+            if (andOpen)
+            {
+                client.Send("ProductsOpened", new JsonObject { ["products"] = bought, ["items"] = items, ["decrementItemCount"] = false });
+                return;
+            }
+            client.Send("ItemsAddedToCollection", new JsonObject { ["items"] = items });
+            client.Send("ProductsPurchased", new JsonObject { ["products"] = bought });
         }
 
         static void sendBalances(JsonNode data, Gateway.Client client)

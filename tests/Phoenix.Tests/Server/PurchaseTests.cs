@@ -73,13 +73,16 @@ namespace Phoenix.Tests.Server
         }
     
         [Fact]
-        public void AnOwnedPackOpensOnThePackScreenIntoItsCardsRarestFirstWithTheCommonOnesFaceUp()
+        public void APackBoughtWithStonesIsKeptAndAnOwnedPackOpensOnThePackScreenIntoItsCardsRarestFirstWithTheCommonOnesFaceUp()
         {
             var screen = new GameObject("OpenPacks");
             screen.AddComponent<OpenPackModel>();
             var packs = screen.AddComponent<OpenPacksController>();
             EngineLoop.Frame();
             Assert.True(EngineLoop.RunUntil(() => packs.Model.OwnedPackCount() == 1, 5f));
+            Run(new PurchaseProductsCommand(Pack, "PhoenixStones")); // a second one, bought unopened
+            Assert.Equal(2, packs.Model.OwnedPackCount());
+            Assert.Equal(20, WalletProvider.Find().Get((int)CurrencyTypes.PhoenixStones).GetValue());
 
             packs.OpeningAPack(packs.Model.GetNextPackIDToOpen(1), null, 1);
             Assert.True(packs.OpenInProgress);
@@ -89,7 +92,7 @@ namespace Phoenix.Tests.Server
             Assert.Equal(12, cards.Count);
             Assert.Equal(cards.OrderByDescending(c => c.Rarity).Select(c => c.Rarity), cards.Select(c => c.Rarity));
             Assert.All(packs.Model.PresentedItems, c => Assert.Equal(c.GetOne<CardTypeData>().Rarity == Rarities.Common, c.GetOne<RevealedComponent>().Revealed));
-            Assert.Equal(0, collection.GetTotalCount(Pack));
+            Assert.Equal(1, collection.GetTotalCount(Pack));
             Assert.Equal(packs.Model.PresentedItems.Any(c => !c.GetOne<RevealedComponent>().Revealed), packs.HaveCardToReveal);
 
             Run(packs.RevealCardIfNeeded(0.1f));
