@@ -43,6 +43,13 @@ namespace Phoenix.Tests.Server
         public void APackBoughtWithGoldOpensIntoItsCardsUntilTheWalletCannotPay()
         {
             Assert.Equal(250, gold.GetValue());
+            Create<phoenix.commerce.external.GoToExternalProductSuggestion>();
+            var tile = Create<SubscriptionProvider>("pack tile");
+            tile.Data = Archetypes.Find().All[Pack].Composition;
+            var price = tile.gameObject.AddComponent<UnityEngine.UI.Button>();
+            tile.gameObject.AddComponent<phoenix.commerce.renderers.PriceInteractable>();
+            EngineLoop.Frame();
+            Assert.True(price.interactable);
             int before = cards();
             var first = new PurchaseAndOpen(Pack, "PhoenixBux");
             Run(first);
@@ -56,6 +63,8 @@ namespace Phoenix.Tests.Server
             Run(third);
             Assert.Null(third.Response);
             Assert.Equal("Not enough PhoenixBux: 100 needed, 50 held.", third.Error);
+            EngineLoop.Frame();
+            Assert.False(price.interactable); // the tile's price is no longer affordable
             Assert.Equal(50, gold.GetValue());
             Assert.Equal(before + 24, cards());
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using solnerex.core;
 using solnerex.core.switchboard;
 using solnerex.core.commerce;
 using solnerex.core.collection;
@@ -8,7 +9,7 @@ using phoenix.commerce.external;
 namespace phoenix.commerce.renderers
 {
 	[RequireComponent(typeof(UnityEngine.UI.Selectable))]
-	public class PriceInteractable : Subscriber<commerce.ProductData>, ISelectableValidator
+	public class PriceInteractable : Subscriber<ProductData>, ISelectableValidator
 	{
 		[SerializeField] private CurrencyTypes currencyType = CurrencyTypes.PhoenixBux;
 
