@@ -1,14 +1,15 @@
 // Stand-in for the game server's match play against a computer opponent, without the game's rules: a player who asks
 // for a match in the single-player queue, or plays a campaign's game, plays the computer ("computer" in the "gateway"
-// section of data.json: its account id and deck; each player starts with its "startingHealth"). The game's state goes out built from the two decks
-// (PhoenixSerializedGameState: the playmat, each player under it with its Health, the player's zones Deck, Hand, Field,
+// section of data.json: its account id and deck; each player starts with its "startingHealth"). The game's state goes
+// out built from the two decks (PhoenixSerializedGameState: the playmat, each player under it with its Health, the player's zones Deck, Hand, Field,
 // ManaPile and Discard, the cards in the decks), the zones introduced by name and the cards a player may see introduced
 // with their archetype's attributes; each draws an opening hand and the player is offered the mulligan (a custom choice:
 // keep or redraw). Then each offer of priority lists the player's cards in hand (to play) and units on the field that have
 // not attacked this turn (to attack the opponent); the server applies the answer as sent: the card played moves (a power
 // to the mana pile, a unit to the field, anything else to the discard pile), the attacker hits its target for its
 // Strength, a pass ends the turn. The computer plays the first card of its hand and attacks with its units. A player at
-// no Health loses: GameEnded, then PhoenixGameCompleted with the results; resigning (ResignGame) loses too.
+// no Health loses: GameEnded (in a sequence, where the game reads it), then PhoenixGameCompleted with the results;
+// resigning (ResignGame) loses too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -312,7 +313,10 @@ namespace GameServer
             {
                 if (Over) return;
                 Over = true;
-                send("GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });
+                var id = "seq-" + ++sequences;
+                send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = "SerialSequence" });
+                inSequence(id, "GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });
+                inSequence(id, "StopSequence", new JsonObject { ["sequenceID"] = id });
                 client.Send("PhoenixGameCompleted", new JsonObject
                 {
                     ["gameID"] = ID,
