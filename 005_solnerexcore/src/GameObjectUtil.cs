@@ -34,14 +34,6 @@ public static class GameObjectUtil
         gameObject.transform.localScale = Vector3.one;
     }
 
-    /// Puts the transform at its parent's origin, unrotated and unscaled.
-    public static void ToIdentityTransform(this Transform transform)
-    {
-        transform.localPosition = Vector3.zero;
-        transform.localRotation = Quaternion.identity;
-        transform.localScale = Vector3.one;
-    }
-
     public static T GetComponentForced<T>(Component component) where T : Component
     {
         return GetComponentForced<T>(component.gameObject);

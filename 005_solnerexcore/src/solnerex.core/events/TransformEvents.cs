@@ -16,6 +16,21 @@ namespace solnerex.core.events
             listeners.GetOrCreateValue(transform).Add(new KeyValuePair<Type, Delegate>(typeof(T), handler));
         }
 
+        /// A listener that takes no event.
+        public static void AddListener<T>(this Transform transform, Action handler) where T : BubbleEvent
+        {
+            listeners.GetOrCreateValue(transform).Add(new KeyValuePair<Type, Delegate>(typeof(T), handler));
+        }
+
+        public static void RemoveListener<T>(this Transform transform, Action handler) where T : BubbleEvent
+        {
+            List<KeyValuePair<Type, Delegate>> list;
+            if (listeners.TryGetValue(transform, out list))
+            {
+                list.Remove(new KeyValuePair<Type, Delegate>(typeof(T), handler));
+            }
+        }
+
         public static void RemoveListener<T>(this Transform transform, Action<T> handler) where T : BubbleEvent
         {
             List<KeyValuePair<Type, Delegate>> list;
@@ -38,7 +53,9 @@ namespace solnerex.core.events
                 {
                     if (listener.Key.IsInstanceOfType(evt))
                     {
-                        listener.Value.DynamicInvoke(evt);
+                        var withoutEvent = listener.Value as Action;
+                        if (withoutEvent != null) withoutEvent();
+                        else listener.Value.DynamicInvoke(evt);
                     }
                 }
             }
