@@ -10,6 +10,12 @@ public static class GameObjectUtil
         return component != null ? component : gameObject.AddComponent<T>();
     }
 
+    /// A copy of the object (a material, a prefab).
+    public static T Instantiate<T>(T original) where T : Object
+    {
+        return Object.Instantiate(original);
+    }
+
     /// A copy of the prefab under the parent, keeping its local placement.
     public static T Instantiate<T>(T prefab, Transform parent) where T : Object
     {
@@ -83,7 +89,7 @@ public static class GameObjectUtil
         return component;
     }
 
-    public static T GetComponentOrThrow<T>(Component component)
+    public static T GetComponentOrThrow<T>(this Component component)
     {
         return GetComponentOrThrow<T>(component.gameObject);
     }
@@ -102,10 +108,23 @@ public static class GameObjectUtil
         return null;
     }
 
+    /// The first T on the transform or its parents; null if none has one.
+    public static T GetComponentInVisualAncestry<T>(this Transform transform) where T : class
+    {
+        return new[] { transform }.GetComponentInVisualAncestry<T>();
+    }
+
     /// The T that the pointer of the sample is over (on a hit transform or its parents), or null.
     public static T GetInterfaceFromSample<T>(solnerex.core.input.InputSample sample) where T : class
     {
         return sample.Hit.HasValue ? sample.Hit.Value.Transforms.GetComponentInVisualAncestry<T>() : null;
+    }
+
+    /// Puts the object under the parent at the parent's origin.
+    public static void ParentToAndZeroPosition(GameObject child, Transform parent)
+    {
+        child.transform.SetParent(parent, false);
+        child.transform.localPosition = Vector3.zero;
     }
 
     /// Destroys every child of the transform, except those keep says to keep.

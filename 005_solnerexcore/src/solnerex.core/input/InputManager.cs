@@ -37,6 +37,7 @@ namespace solnerex.core.input
                 var down = InputUtil.GetSample(Input.mousePosition);
                 var press = new Press { Down = down, Current = down };
                 presses.Add(press);
+                transform.DispatchEvent(new PressStartedEvent(press));
                 if (down.Hit.HasValue && down.Hit.Value.Transforms.Count > 0 && down.Hit.Value.Transforms[0] != null)
                 {
                     down.Hit.Value.Transforms[0].DispatchEvent(new DownEvent(press));
@@ -86,6 +87,17 @@ namespace solnerex.core.input
                 lastClickTime = Time.unscaledTime;
                 pressed.DispatchEvent(new ClickedEvent(press, consecutiveClicks));
             }
+        }
+
+        /// Hears the presses the manager reads, wherever they are (PressStartedEvent).
+        public void AddListener<T>(System.Action<T> handler) where T : BubbleEvent
+        {
+            transform.AddListener(handler);
+        }
+
+        public void RemoveListener<T>(System.Action<T> handler) where T : BubbleEvent
+        {
+            transform.RemoveListener(handler);
         }
 
         /// Tells the front-most transform under the mouse pointer that the pointer came over it, and the one before that it left.

@@ -3,14 +3,13 @@ using solnerex.core.data.composition;
 using solnerex.core.layout.itemlist;
 using phoenix.data.DeckEditor;
 using phoenix.DeckEditor;
-using phoenix.UI.carousel;
 using phoenix.DeckEditor.render;
 using System.Collections.Generic;
 using System;
 using phoenix.deckEditor;
 using System.Linq;
 using phoenix.UI.itemlist;
-using SortUtil = phoenix.data.SortUtil;
+using SortUtil = phoenix.SortUtil;
 
 namespace phoenix.data.draft.renderer
 {
@@ -54,7 +53,7 @@ namespace phoenix.data.draft.renderer
                 sortedList.Reverse();//High to low
                 SelectedItems.Set(sortedList.Select(item =>
                 {
-                    return item.FullClone().Composition;
+                    return item.FullClone();
                 }));
                 itemList.SetData(SelectedItems);
             }

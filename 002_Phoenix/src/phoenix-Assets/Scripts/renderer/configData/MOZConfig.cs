@@ -13,6 +13,9 @@ namespace phoenix.renderer.configData
 
         public bool NoAnimate;
 
+        /// Whether the configuration is that of the zoomed copy of a card.
+        public bool IsMoz;
+
         /// Takes the other configuration's values.
         public void Copy(MOZConfig other)
         {
