@@ -43,6 +43,7 @@ namespace GameServer
             Match.Answer(gateway);
             Quests.Answer(gateway);
             Draft.Answer(gateway);
+            DeckBuilder.Answer(gateway);
         }
     }
 }
