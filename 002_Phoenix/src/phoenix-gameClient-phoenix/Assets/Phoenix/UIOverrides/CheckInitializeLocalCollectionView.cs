@@ -1,5 +1,4 @@
 using UnityEngine;
-using SOLNEREX;
 using solnerex.core;
 
 namespace phoenix

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SOLNEREX;
+using solnerex.core.archetypes;
 using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.match.commands;
