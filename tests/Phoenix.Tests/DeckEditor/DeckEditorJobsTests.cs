@@ -264,6 +264,36 @@ namespace Phoenix.Tests.DeckEditor
             Assert.Equal(3, LocalCollectionViewState.Instance.GetOwnedCountLastSeenByPlayer(Verdict));
         }
 
+        [Fact]
+        public void TheDeckSelectsDeleteButtonTogglesTheDeleteModeWhileADeckMayBeDeleted()
+        {
+            var list = Create<DeckListModel>("DeckList");
+            var selector = new deckbuilder.DeckSelectorModel(list);
+            var screen = Create<SubscriptionProvider>("DeckSelect");
+            screen.Data = new solnerex.core.data.composition.DataComposition(selector);
+            var buttonObject = new GameObject("delete");
+            buttonObject.transform.SetParent(screen.transform, false);
+            var toggle = buttonObject.AddComponent<Toggle>();
+            var button = buttonObject.AddComponent<phoenix.data.DeckEditor.DeckSelectButton>();
+            button.ButtonMode = phoenix.DeckEditor.select.DeckSelectAction.Delete;
+            button.Label = new GameObject("label").AddComponent<Text>();
+            for (int i = 0; i < 3; i++) EngineLoop.Frame();
+            Assert.True(toggle.interactable);
+            var deleteLabel = button.Label.text;
+
+            toggle.isOn = true;
+            button.changeMode();
+            EngineLoop.Frame();
+            Assert.Equal(phoenix.DeckEditor.select.DeckSelectAction.Delete, selector.SelectMode);
+            Assert.NotEqual(deleteLabel, button.Label.text);
+
+            toggle.isOn = false;
+            button.changeMode();
+            EngineLoop.Frame();
+            Assert.Equal(phoenix.DeckEditor.select.DeckSelectAction.Edit, selector.SelectMode);
+            Assert.Equal(deleteLabel, button.Label.text);
+        }
+
         static System.Collections.IEnumerator leave(System.Action then)
         {
             then();
