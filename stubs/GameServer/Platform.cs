@@ -67,7 +67,12 @@ namespace GameServer
             Console.WriteLine("Platform listening at " + Url);
         }
 
-        public Task Stop() { return app.StopAsync(); }
+        /// Closes the sockets still open (a server going down does not wait for its clients), then stops.
+        public Task Stop()
+        {
+            lock (sockets) foreach (var ws in sockets.Values.SelectMany(l => l)) ws.Abort();
+            return app.StopAsync();
+        }
 
         /// Waits until the process is told to stop (Ctrl+C, SIGTERM).
         public void WaitForShutdown() { app.WaitForShutdown(); }
@@ -295,6 +300,7 @@ namespace GameServer
                 List<WebSocket> open;
                 lock (sockets) open = sockets.TryGetValue(id, out var list) ? list.ToList() : new List<WebSocket>();
                 var roster = this.roster(id);
+                if (type == "GetInvitations") Console.WriteLine("Platform: roster sent to {0}: {1}", me.Username, string.Join(", ", roster["entries"].AsArray().Select(e => e["username"] + " (" + e["status"] + ")")));
                 foreach (var s in open) await send(s, "Roster", roster);
             }
         }

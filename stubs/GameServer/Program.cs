@@ -22,16 +22,27 @@ namespace GameServer
             var platform = new Platform(accounts);
             platform.Start(platformUrl).Wait();
             var gateway = new Gateway(accounts, data);
+            Answer(gateway);
+            gateway.Start(gatewayPort);
+            platform.WaitForShutdown();
+        }
+
+        /// Registers every answer of the game server's stand-in on the gateway.
+        public static void Answer(Gateway gateway)
+        {
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
+            Tournaments.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
+            Sets.Answer(gateway);
+            FriendMessages.Answer(gateway);
+            Match.Answer(gateway);
             Quests.Answer(gateway);
-            gateway.Start(gatewayPort);
-            platform.WaitForShutdown();
+            Draft.Answer(gateway);
         }
     }
 }

@@ -14,6 +14,7 @@ using phoenix.localization.commands;
 using phoenix.login.commands;
 using phoenix.preferences;
 using solnerex.core.abilities;
+using solnerex.core.match;
 using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.collection;
@@ -85,7 +86,7 @@ namespace Phoenix.Tests.Model
                 archetypes.SetSource(new WargArchetypesSource(session, Create<CommandExecutor>(), new PhoenixArchetypes(), null, 2));
 
                 Assert.True(EngineLoop.RunUntil(() => archetypes.Initialized && collection.Initialized, 5f), "the card definitions did not come");
-                Assert.Equal(7, archetypes.All.Count);
+                Assert.Equal(8, archetypes.All.Count);
 
                 var scout = archetypes.All[new ArchetypeID(Scout)].Composition;
                 var type = scout.GetOne<CardTypeData>();

@@ -6,10 +6,10 @@ using phoenix.commerce;
 using phoenix.attributes;
 
 using System.Collections.Generic;
-using phoenix.cards.archetypes;
 using solnerex.core.archetypes;
 using UnityEngine;
 using phoenix.commerce.commands;
+using solnerex.core.commands;
 
 namespace phoenix.data.DeckEditor.dialogs
 {

@@ -12,5 +12,17 @@ namespace phoenix.renderer.configData
         public float Delay;
 
         public bool NoAnimate;
+
+        /// Whether the configuration is that of the zoomed copy of a card.
+        public bool IsMoz;
+
+        /// Takes the other configuration's values.
+        public void Copy(MOZConfig other)
+        {
+            Type = other.Type;
+            Position = other.Position;
+            Delay = other.Delay;
+            NoAnimate = other.NoAnimate;
+        }
     }
 }

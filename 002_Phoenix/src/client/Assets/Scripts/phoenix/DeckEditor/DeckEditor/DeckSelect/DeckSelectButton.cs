@@ -2,20 +2,15 @@ using solnerex.core.deck;
 using solnerex.core.commands;
 using solnerex.core.collection;
 using solnerex.core.data;
-using solnerex.core.data.events;
 using solnerex.core.matchmaking.messages.incoming;
 using solnerex.core.session;
 using phoenix.data.events;
-using phoenix.data.preconstructed;
-using phoenix.data.staticdata;
 using phoenix.deckeditor.commands;
 using phoenix.DeckEditor.composition;
 using phoenix.DeckEditor.composition.commands;
-using phoenix.DeckEditor.messages;
 using phoenix.DeckEditor.select;
 using phoenix.enums;
 using phoenix.profile;
-using phoenix.session;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -49,7 +44,7 @@ namespace phoenix.data.DeckEditor
       if(ButtonMode == DeckSelectAction.New)
       {
 
-        DeckComponent deck = phoenix.match.Utils.GetEmptyDeck();
+        DeckComponent deck = PhoenixDecks.GetEmpty();
         var initData = new DeckBuilderConfig(DeckBuilderConfig.Mode.Collection, deck, false);
         CommandUtil.Execute(new EditDeck(initData, new GoToCards(), null, false));
       }
