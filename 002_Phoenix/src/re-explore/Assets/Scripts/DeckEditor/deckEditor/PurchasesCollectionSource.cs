@@ -4,6 +4,7 @@ using phoenix;
 using phoenix.data;
 using phoenix.deckEditor;
 using phoenix.enums;
+using phoenix.Utils;
 using phoenix.match;
 using deckeditor;
 using deckeditor.data;
