@@ -179,6 +179,32 @@ namespace Phoenix.Tests.Campaign
             Assert.False(((ISelectableValidator)after).Validate());
         }
         [Fact]
+        public void TheChapterButtonMovesToTheNextChapterOnItsFirstPlayableNode()
+        {
+            status(N1, "Complete", 0, 1);
+            status(N2, "Complete", 0, 2);
+            status(N3, "Available", 1, 1);
+            SceneManager.LoadScene("AdvancedCampaign");
+            EngineLoop.Frame();
+            CommandUtil.Execute(new CreateAdvancedCampaignContext(Tutorial));
+            EngineLoop.Frame();
+            var data = map(0, find(0, N2));
+            var screen = Create<SubscriptionProvider>("map");
+            var next = new GameObject("next", typeof(Button));
+            var change = screen.gameObject.AddComponent<AdvancedCampaignChapterChangeButton>();
+            Set(change, "buttonObject", next);
+            Set(change, "mode", AdvancedCampaignChapterChangeButton.Mode.Increment);
+            screen.Data = data;
+            EngineLoop.Frame();
+            Assert.True(next.activeSelf && next.GetComponent<Button>().interactable);
+
+            change.ChangeChapter();
+            EngineLoop.Frame();
+            Assert.Equal(1, data.GetOne<SelectedData<int>>().Selected);
+            Assert.Same(find(1, N3), data.GetOne<SelectedData>().Selected);
+            Assert.False(next.activeSelf);
+        }
+        [Fact]
         public void ACampaignItemIsLockedUntilItsPrerequisiteIsCompleteThenPlayableThenShowsItsCompletion()
         {
             var second = new CampaignID("c0000000-0000-4000-8000-000000000002");
