@@ -10,6 +10,12 @@ public static class GameObjectUtil
         return component != null ? component : gameObject.AddComponent<T>();
     }
 
+    /// A copy of the object (a material, a prefab).
+    public static T Instantiate<T>(T original) where T : Object
+    {
+        return Object.Instantiate(original);
+    }
+
     /// A copy of the prefab under the parent, keeping its local placement.
     public static T Instantiate<T>(T prefab, Transform parent) where T : Object
     {
@@ -25,6 +31,23 @@ public static class GameObjectUtil
         return instance;
     }
 
+    /// Puts the object under the parent at its origin, unrotated and unscaled.
+    public static void ParentToAndZero(this GameObject gameObject, Transform parent)
+    {
+        gameObject.transform.SetParent(parent, false);
+        gameObject.transform.localPosition = Vector3.zero;
+        gameObject.transform.localRotation = Quaternion.identity;
+        gameObject.transform.localScale = Vector3.one;
+    }
+
+    /// Puts the transform at its parent's origin, unrotated and unscaled.
+    public static void ToIdentityTransform(this Transform transform)
+    {
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+        transform.localScale = Vector3.one;
+    }
+
     public static T GetComponentForced<T>(Component component) where T : Component
     {
         return GetComponentForced<T>(component.gameObject);
@@ -37,6 +60,16 @@ public static class GameObjectUtil
     }
 
     /// The first component of the transform's object that implements the interface, or null.
+    /// Puts the object and everything under it on the layer.
+    public static void SetLayerRecursively(this GameObject gameObject, int layer)
+    {
+        gameObject.layer = layer;
+        foreach (Transform child in gameObject.transform)
+        {
+            SetLayerRecursively(child.gameObject, layer);
+        }
+    }
+
     public static T GetMonoInterface<T>(Transform transform) where T : class
     {
         return transform.GetComponent(typeof(T)) as T;
@@ -51,6 +84,12 @@ public static class GameObjectUtil
     }
 
     /// The object's T component; throws when it has none.
+    /// The first behaviour of the object that implements the interface.
+    public static T GetMonoInterface<T>(this Component component) where T : class
+    {
+        return GetMonoInterface<T>(component.transform);
+    }
+
     public static T GetComponentOrThrow<T>(GameObject gameObject)
     {
         var component = gameObject.GetComponent<T>();
@@ -58,7 +97,7 @@ public static class GameObjectUtil
         return component;
     }
 
-    public static T GetComponentOrThrow<T>(Component component)
+    public static T GetComponentOrThrow<T>(this Component component)
     {
         return GetComponentOrThrow<T>(component.gameObject);
     }
@@ -77,10 +116,23 @@ public static class GameObjectUtil
         return null;
     }
 
+    /// The first T on the transform or its parents; null if none has one.
+    public static T GetComponentInVisualAncestry<T>(this Transform transform) where T : class
+    {
+        return new[] { transform }.GetComponentInVisualAncestry<T>();
+    }
+
     /// The T that the pointer of the sample is over (on a hit transform or its parents), or null.
     public static T GetInterfaceFromSample<T>(solnerex.core.input.InputSample sample) where T : class
     {
         return sample.Hit.HasValue ? sample.Hit.Value.Transforms.GetComponentInVisualAncestry<T>() : null;
+    }
+
+    /// Puts the object under the parent at the parent's origin.
+    public static void ParentToAndZeroPosition(GameObject child, Transform parent)
+    {
+        child.transform.SetParent(parent, false);
+        child.transform.localPosition = Vector3.zero;
     }
 
     /// Destroys every child of the transform, except those keep says to keep.

@@ -7,6 +7,7 @@ using solnerex.core.ids;
 using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.products;
+using solnerex.core.timers;
 using solnerex.core.wargServer;
 using phoenix.campaign.data;
 using phoenix.commerce;
@@ -146,7 +147,9 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<int?> SteamItemID = new AttributeDefinition<int?>(221, "SteamItemID");
         public static readonly AttributeDefinition<Dictionary<string, int>> SteamPrice = new AttributeDefinition<Dictionary<string, int>>(222, "SteamPrice");
         public static readonly AttributeDefinition<Subtypes[]> SubtypeList = new AttributeDefinition<Subtypes[]>(223, "SubtypeList");
+        public static readonly AttributeDefinition<SuppressEffects[]> SuppressEffectList = new AttributeDefinition<SuppressEffects[]>(261, "SuppressEffectList");
         public static readonly AttributeDefinition<Supertypes[]> SupertypeList = new AttributeDefinition<Supertypes[]>(224, "SupertypeList");
+        public static readonly AttributeDefinition<NamedTimer[]> Timers = new AttributeDefinition<NamedTimer[]>(260, "Timers");
         public static readonly AttributeDefinition<Colors[]> UnlockedRunesList = new AttributeDefinition<Colors[]>(225, "UnlockedRunesList");
         public static readonly AttributeDefinition<ArchetypeID[]> UnlockedSigilsIDs = new AttributeDefinition<ArchetypeID[]>(226, "UnlockedSigilsIDs");
         public static readonly AttributeDefinition<string[]> VfxTags = new AttributeDefinition<string[]>(227, "VfxTags");
@@ -159,6 +162,9 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<CampaignID[]> CompletedMicroCampaigns = new AttributeDefinition<CampaignID[]>(234, "CompletedMicroCampaigns");
         public static readonly AttributeDefinition<SolitaireID> SoliID = new AttributeDefinition<SolitaireID>(235, "SoliID");
         public static readonly AttributeDefinition<bool?> GuestRegistrationRequired = new AttributeDefinition<bool?>(236, "GuestRegistrationRequired");
+        public static readonly AttributeDefinition<bool?> IsMicroSet = new AttributeDefinition<bool?>(240, "IsMicroSet");
+        public static readonly AttributeDefinition<ArchetypeID[]> PurchaseIDs = new AttributeDefinition<ArchetypeID[]>(241, "PurchaseIDs");
+        public static readonly AttributeDefinition<int[]> SetNumbers = new AttributeDefinition<int[]>(242, "SetNumbers");
 
         public static readonly IAttributeDefinition[] Definitions =
         {
@@ -291,7 +297,9 @@ namespace phoenix.attributes
             SteamItemID,
             SteamPrice,
             SubtypeList,
+            SuppressEffectList,
             SupertypeList,
+            Timers,
             UnlockedRunesList,
             UnlockedSigilsIDs,
             VfxTags,
@@ -303,6 +311,9 @@ namespace phoenix.attributes
             CompletedMicroCampaigns,
             SoliID,
             GuestRegistrationRequired,
+            IsMicroSet,
+            PurchaseIDs,
+            SetNumbers,
             Rewards
         };
     }

@@ -55,6 +55,27 @@ namespace solnerex.core.match
             }
         }
 
+        /// Makes the entities those of another model's tree (the playmat given and all under it), names included.
+        public void Reinitialize(EntityComponent playmat)
+        {
+            var tree = new List<EntityComponent>();
+            collect(playmat, tree);
+            Reinitialize(tree.ConvertAll(entity => new SerializedEntity
+            {
+                EntityID = entity.EntityID,
+                ParentID = entity.Parent != null ? entity.Parent.EntityID : null,
+                OwningPlayerID = entity.OwningPlayerID,
+                Attributes = new ReadOnlyAttributes(entity.Attributes)
+            }));
+            foreach (var entity in tree) all[entity.EntityID].EntityName = entity.EntityName;
+        }
+
+        static void collect(EntityComponent entity, List<EntityComponent> tree)
+        {
+            tree.Add(entity);
+            foreach (var child in entity.Children) collect(child, tree);
+        }
+
         /// A new entity of a player joins the game, last under its parent.
         public EntityComponent Add(EntityID entityID, AccountID owningPlayerID, EntityID parentID)
         {
@@ -92,6 +113,13 @@ namespace solnerex.core.match
             }
             entity.EntityName = entityName;
             if (attributes != null) entity.Attributes.Update(attributes);
+        }
+
+        /// The entity loses the attribute.
+        public void RemoveAttribute(EntityID entityID, IAttributeDefinition definition)
+        {
+            EntityComponent entity;
+            if (all.TryGetValue(entityID, out entity)) entity.Attributes.Remove(definition);
         }
 
         /// The entity's attributes take their original values again.

@@ -20,6 +20,20 @@ namespace solnerex.core.match
             get { return playerEntities(player2); }
         }
 
+        /// The stack: the playmat's child that no player owns, introduced as "Stack".
+        public EntityComponent Stack
+        {
+            get
+            {
+                if (Playmat == null) return null;
+                foreach (var child in Playmat.Children)
+                {
+                    if (child.EntityName == "Stack" && child.OwningPlayerID == null) return child;
+                }
+                return null;
+            }
+        }
+
         /// A player's entities: the playmat's child the player owns, and its zones.
         private PlayerEntities playerEntities(AccountID account)
         {
@@ -64,11 +78,16 @@ namespace solnerex.core.match
             return created;
         }
 
-        /// The playmat holds the state of the turn; the other entities, who controls them.
+        /// The playmat holds the state of the turn; the other entities, who controls them, their sounds and (a player's) the mana.
         protected override void composed(EntityComponent entity, EntityID parentID)
         {
             if (parentID == null) entity.Composition.Add(new phoenix.match.data.PlaymatData());
-            else entity.Composition.Add(new phoenix.data.Cards.EntityInPlayData());
+            else
+            {
+                entity.Composition.Add(new phoenix.data.Cards.EntityInPlayData());
+                entity.Composition.Add(new phoenix.match.SoundPack());
+                entity.Composition.Add(new phoenix.match.data.player.PlayerMana(entity.Attributes));
+            }
         }
     }
 }

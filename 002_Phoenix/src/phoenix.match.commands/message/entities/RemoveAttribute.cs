@@ -7,7 +7,6 @@ using solnerex.core.match.data;
 using solnerex.core.match.sequence;
 using phoenix.attributes;
 using phoenix.match.animation;
-using phoenix.match.view.dueling;
 
 namespace phoenix.match.commands.message.entities
 {
@@ -37,11 +36,11 @@ namespace phoenix.match.commands.message.entities
 
 		private static void raiseFromTheDead(EntityComponent soul)
 		{
-			var river = Finder.FindOrThrow<RiverStyx>();
+			var river = Finder.FindOrThrow<DeathPredictor>();
 
-			if (river.IsWaitingForFerryman(soul))
+			if (river.IsWaitingForReconcile(soul))
 			{
-				river.PayCharon(soul);
+				river.Reconcile(soul);
 			}
 		}
 	}

@@ -14,26 +14,12 @@ using phoenix.attributes;
 using phoenix.commerce;
 using phoenix.data;
 using phoenix.scenes;
-using phoenix.scenes.DeckBuilder;
-using phoenix.scenes.Match;
-using phoenix.scenes.Match.PostGame;
-using phoenix.scenes.PartnerCommunity;
-using phoenix.scenes.Profile;
-using phoenix.scenes.Storefront;
-using phoenix.zone;
 using System.Collections;
 using System.Linq;
-using phoenix.arch;
-using phoenix.deck;
 using phoenix.enums;
 using phoenix.match;
 using phoenix.match.animation;
 using phoenix.match.data.player;
-using phoenix.match.data.playmat;
-using phoenix.tutorial;
-using IAP;
-using Login;
-using phoenix.UI.endorser;
 using phoenix.UI.widgits;
 using phoenix.data.rewards;
 
@@ -96,7 +82,7 @@ namespace phoenix.rewards
 					else if(requester != null)
 					{
 						//fresh archetypes on every showing
-						requester.Archetype = ((PhoenixArchetype)(object)archetype).FullClone();
+						requester.Archetype = ((PhoenixArchetype)(object)archetype).FullClone().GetOne<ArchetypeComponent>();
 					}
 				}
 				else

@@ -13,12 +13,21 @@ namespace phoenix.match.data.player
         private readonly IAttribute<string> image;
         private readonly IAttribute<bool?> premium;
 
-        public AvatarData(ReadOnlyAttributes attributes)
+        public AvatarData(IHasAttributes attributes)
         {
             name = attributes.GetAttribute<LocalizableText>(PhoenixAttributes.Name);
             gameText = attributes.GetAttribute<LocalizableText>(PhoenixAttributes.GameText);
             image = attributes.GetAttribute<string>(PhoenixAttributes.CardImage);
             premium = attributes.GetAttribute<bool?>(PhoenixAttributes.IsPremium);
+        }
+
+        public AvatarData(solnerex.core.archetypes.ArchetypeComponent archetype) : this(archetype.Attributes)
+        {
+        }
+
+        /// An archetype's composition (a copy of an avatar card's).
+        public AvatarData(DataComposition archetype) : this(archetype.GetOne<solnerex.core.archetypes.ArchetypeComponent>())
+        {
         }
 
         public string AvatarName { get { return name.Value; } }

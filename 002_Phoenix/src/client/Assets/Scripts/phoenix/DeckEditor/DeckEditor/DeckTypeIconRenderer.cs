@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using solnerex.core.tools;
 using phoenix.enums;
 using UnityEngine;
 
@@ -35,7 +34,6 @@ namespace phoenix.data.DeckEditor
 
     #region Data Members
 
-    public deckbuilder.DeckInProgress Deck;
 
     private Dictionary<Colors, GameObject> ColorsToRenderers = new Dictionary<Colors, GameObject>(ColorsComparer.Default);
     private Dictionary<Colors, GameObject> PartialColorsToRenderers = new Dictionary<Colors, GameObject>(ColorsComparer.Default);
