@@ -122,7 +122,6 @@ namespace Phoenix.Tests.Campaign
         [Fact]
         public void AWatchedCinematicNodeIsCompleteAndTheCampaignsCompletionShows()
         {
-            campaigns.Request();
             Assert.True(EngineLoop.RunUntil(() => campaigns.Initialized && campaigns.All[Tutorial].GetOne<AdvancedCampaignNodeData>().ChapterCount > 0, 5f));
             var node = campaigns.All[Tutorial].GetOne<AdvancedCampaignNodeData>().GetNodesForChapter(0).Single();
             Assert.False(node.GetOne<IsCompleteData>().IsComplete);

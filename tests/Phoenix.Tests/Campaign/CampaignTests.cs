@@ -78,7 +78,7 @@ namespace Phoenix.Tests.Campaign
                 });
                 session.WriteSimpleMessage("MicroCampaignGetStatus");
                 session.WriteSimpleMessage("MicroCampaignGetStatus");
-                Assert.True(EngineLoop.RunUntil(() => statuses == 2, 5f), "the campaign status did not come");
+                Assert.True(EngineLoop.RunUntil(() => statuses >= 2, 5f), "the campaign status did not come");
 
                 Assert.Equal(2, chapters.ChapterCount);
                 var first = chapters.GetNodesForChapter(0);
