@@ -37,6 +37,7 @@ namespace Phoenix.Tests.Play
         public void APickFromThePackGoesToTheServerWhichOffersTheRestOfThePack()
         {
             Create<TipProvider>();
+            Create<phoenix.rank.PveStarsProvider>();
             ContextObjectUtil.CreateContextObject("DraftContext").Add(new GameMode()).Mode = GameModes.Draft;
             var scene = Create<SubscriptionProvider>("draft");
             var provider = scene.gameObject.AddComponent<DraftModeProvider>();
