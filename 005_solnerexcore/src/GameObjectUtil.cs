@@ -10,6 +10,12 @@ public static class GameObjectUtil
         return component != null ? component : gameObject.AddComponent<T>();
     }
 
+    /// A copy of the object (a material, a prefab).
+    public static T Instantiate<T>(T original) where T : Object
+    {
+        return Object.Instantiate(original);
+    }
+
     /// A copy of the prefab under the parent, keeping its local placement.
     public static T Instantiate<T>(T prefab, Transform parent) where T : Object
     {
@@ -32,6 +38,14 @@ public static class GameObjectUtil
         gameObject.transform.localPosition = Vector3.zero;
         gameObject.transform.localRotation = Quaternion.identity;
         gameObject.transform.localScale = Vector3.one;
+    }
+
+    /// Puts the transform at its parent's origin, unrotated and unscaled.
+    public static void ToIdentityTransform(this Transform transform)
+    {
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+        transform.localScale = Vector3.one;
     }
 
     public static T GetComponentForced<T>(Component component) where T : Component

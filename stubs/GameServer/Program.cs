@@ -27,7 +27,7 @@ namespace GameServer
             platform.WaitForShutdown();
         }
 
-        /// Gives the gateway every answer of the stand-in.
+        /// Registers every answer of the game server's stand-in on the gateway.
         public static void Answer(Gateway gateway)
         {
             PlayerData.Answer(gateway);
@@ -35,9 +35,13 @@ namespace GameServer
             Demo.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
+            Tournaments.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
             Sets.Answer(gateway);
+            FriendMessages.Answer(gateway);
+            Match.Answer(gateway);
+            Quests.Answer(gateway);
             Draft.Answer(gateway);
         }
     }
