@@ -5,6 +5,7 @@ using solnerex.core.match;
 using solnerex.core.session;
 using phoenix.data;
 using phoenix.match.Totem;
+using phoenix.match.emotes.context;
 using phoenix.enums;
 using phoenix.command;
 
