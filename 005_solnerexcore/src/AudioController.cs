@@ -50,6 +50,39 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
         }
     }
 
+    /// The audio item of that name, with its category, or null when no category holds it.
+    public static AudioItem GetAudioItem(string audioID)
+    {
+        foreach (var category in Instance.categories.Values)
+        {
+            if (category.Items.Contains(audioID))
+            {
+                return new AudioItem(category);
+            }
+        }
+        return null;
+    }
+
+    /// Stops the sounds of that name, fading out for that long (no fade on the stand-in's silent sources).
+    public static void Stop(string audioID, float fadeOut)
+    {
+        Stop(audioID);
+    }
+
+    /// Stops the sounds of the category's items.
+    public static void StopCategory(string categoryName)
+    {
+        var category = GetCategory(categoryName);
+        if (category == null)
+        {
+            return;
+        }
+        foreach (var item in category.Items)
+        {
+            Stop(item);
+        }
+    }
+
     /// Stops every sound the controller plays.
     public static void StopAll()
     {

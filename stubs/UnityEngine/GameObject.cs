@@ -111,6 +111,13 @@ namespace UnityEngine
             return result.ToArray();
         }
 
+        /// Fills the list (emptied first) with the active children's T components.
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            results.Clear();
+            collect(transform, false, results);
+        }
+
         static void collect<T>(Transform t, bool includeInactive, List<T> into)
         {
             if (!includeInactive && !t.gameObject.activeInHierarchy) return;

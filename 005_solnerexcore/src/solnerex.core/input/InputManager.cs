@@ -75,6 +75,7 @@ namespace solnerex.core.input
             {
                 return;
             }
+            pressed.DispatchEvent(new UpEvent(press));
             if (dragging.Contains(press))
             {
                 pressed.DispatchEvent(new DragEndedEvent(press));

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 
+using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement;

@@ -1,4 +1,5 @@
 using core.animations;
+using phoenix.match;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement.configData;
 using phoenix.renderer;

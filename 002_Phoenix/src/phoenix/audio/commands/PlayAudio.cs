@@ -8,12 +8,21 @@ namespace phoenix.audio.commands
     public class PlayAudio : Command, IInterruptable
     {
         private readonly string audioItemID;
+        private readonly Transform at;
+        private readonly bool attached;
         private AudioSource source;
         private bool interrupted;
 
         public PlayAudio(string audioItemID)
         {
             this.audioItemID = audioItemID;
+        }
+
+        /// Plays the item where the transform is, following it when attached.
+        public PlayAudio(string audioItemID, Transform at, bool attached) : this(audioItemID)
+        {
+            this.at = at;
+            this.attached = attached;
         }
 
         public string AudioItemID { get { return audioItemID; } }
@@ -37,7 +46,11 @@ namespace phoenix.audio.commands
             {
                 yield break;
             }
-            source = AudioController.Play(audioItemID);
+            source = at == null ? AudioController.Play(audioItemID) : AudioController.Play(audioItemID, at);
+            if (attached && at != null)
+            {
+                source.transform.SetParent(at, true);
+            }
             while (!interrupted && source != null && source.isPlaying)
             {
                 yield return null;

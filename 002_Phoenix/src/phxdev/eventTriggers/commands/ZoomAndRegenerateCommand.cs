@@ -7,9 +7,7 @@ using System.Collections.Generic;
 using phoenix.match.area;
 using phoenix.match.layout;
 using solnerex.core.rendererManagement.configData;
-using phoenix.match.prefabs.mozDestroyer;
 using phoenix.attributes;
-using solnerex.core.data.state.clientSide;
 using solnerex.core.attributes;
 using solnerex.core.match;
 using phoenix.renderer.configData;
@@ -17,12 +15,10 @@ using solnerex.core.eventTriggers.clientActions;
 using phoenix.data;
 using solnerex.core;
 using solnerex.core.rendererManagement;
-using phoenix.match.ghost;
 using UnityEngine;
 using phoenix.eventTriggers.clientActions;
 using solnerex.core.commands;
 using phoenix.UI.MOZ;
-using solnerex.core.match.ids;
 using phoenix.enums;
 
 namespace phoenix.eventTriggers.commands

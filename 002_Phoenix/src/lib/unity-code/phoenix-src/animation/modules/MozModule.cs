@@ -3,6 +3,7 @@ using phoenix.renderer;
 using phoenix.renderer.configData;
 using solnerex.core.rendererManagement.configData;
 using core.animations;
+using phoenix.match;
 using solnerex.core.data.composition;
 
 namespace phoenix.animation.modules

@@ -1,7 +1,6 @@
 using solnerex.core.attributes;
 using solnerex.core.localization;
 using solnerex.core.match;
-using phoenix.archetype.attributes;
 using UnityEngine;
 
 namespace phoenix.animation.attribute

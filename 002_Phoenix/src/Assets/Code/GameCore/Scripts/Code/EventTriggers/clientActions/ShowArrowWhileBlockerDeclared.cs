@@ -1,10 +1,5 @@
-using solnerex.core.ai;
-using solnerex.core.ai.actions;
-using solnerex.core.card;
 using solnerex.core.eventTriggers;
 using solnerex.core.eventTriggers.clientActions;
-using solnerex.core.planar;
-using solnerex.core.zones;
 using JsonFx.Json;
 using phoenix.eventTriggers.commands;
 using UnityEngine;
