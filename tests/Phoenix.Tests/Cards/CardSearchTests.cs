@@ -30,7 +30,7 @@ namespace Phoenix.Tests.Cards
 
             Assert.Equal(new[] { "Ember Scout" }, found("scout"));
             Assert.Equal(new[] { "Sudden Verdict" }, found("rare"));
-            Assert.Equal(new[] { "Ember Scout", "Fire Sigil" }, found("fire"));
+            Assert.Equal(new[] { "Ash Wolf", "Ember Scout", "Fire Sigil" }, found("fire"));
             Assert.Equal(new[] { "Ember Scout" }, found("flying"));
             Assert.Equal(new[] { "Sudden Verdict" }, found("kill"));
             Assert.Empty(found("fire kill"));

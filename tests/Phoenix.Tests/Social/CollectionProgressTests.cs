@@ -40,13 +40,13 @@ namespace Phoenix.Tests.Social
             playset.statusTab = CollectionProgressData.CollectionStatusTab.Playset;
             for (int i = 0; i < 3; i++) EngineLoop.Frame();
 
-            // set one (the micro set is left out): alice owns its common and its rare (the basic power is of no rarity counted)
+            // set one (the micro set is left out): alice owns one of its two commons (not Ash Wolf) and its rare (the basic power is of no rarity counted)
             var progress = screen.Data.GetOne<CollectionProgressData>();
             Assert.Equal(1, progress.SetCount);
             Assert.Equal("set.one.name", progress.DisplayedSetName);
-            Assert.Equal("100%", commons.GetComponent<Text>().text);
+            Assert.Equal("50%", commons.GetComponent<Text>().text);
             Assert.Equal("100%", rares.GetComponent<Text>().text);
-            Assert.Equal(1f, fill.GetComponent<Image>().fillAmount, 3);
+            Assert.Equal(0.66f, fill.GetComponent<Image>().fillAmount, 2); // two of the three cards counted
 
             // no premium copies: no playsets
             playset.Event_ToggleStatusDisplay();
