@@ -19,6 +19,8 @@ namespace phoenix.projects.phoenix.animation
     [SerializeField] private float magnitudePerStrength = 0.02f;
     [SerializeField] private float genericDuration = 0.3f;
     [SerializeField] private float swingsPerSecond = 20f;
+    [SerializeField] private float avatarDeathMagnitude = 0.3f;
+    [SerializeField] private float avatarDeathDuration = 1f;
 
     private Vector3 restPosition;
     private float magnitude;
@@ -40,6 +42,12 @@ namespace phoenix.projects.phoenix.animation
     public void PerformNonAvatarEntityDamagedShake(int damage)
     {
       shake(damage * magnitudePerStrength * 0.5f, genericDuration);
+    }
+
+    /// A player's avatar died: the longest, strongest shake.
+    public void AvatarDeath()
+    {
+      shake(avatarDeathMagnitude, avatarDeathDuration);
     }
 
     public void PerformNamedShake(string name)

@@ -7,6 +7,7 @@ using phoenix.analytics;
 using phoenix.data;
 using phoenix.eventTriggers;
 using phoenix.eventTriggers.clientTriggers;
+using solnerex.core.eventTriggers.clientTriggers;
 using phoenix.match.animation;
 using phoenix.match.commands.sequences;
 using System;
