@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using solnerex.core.data;
-using solnerex.core.ListAgent;
 
 using phoenix.enums;
 using phoenix.rewards;
