@@ -46,12 +46,12 @@ namespace phoenix.animation
             return duration <= 0f ? 1f : Mathf.Clamp01((Time.time - startTime) / duration);
         }
 
-        bool IEnumerator.MoveNext()
+        public bool MoveNext()
         {
             return this != null && !Completed;
         }
 
-        object IEnumerator.Current { get { return null; } }
+        public object Current { get { return null; } }
 
         void IEnumerator.Reset()
         {
