@@ -6,13 +6,19 @@ using phoenix.match;
 using phoenix.match.delorean;
 using phoenix.match.delorean.tardis;
 using phoenix.match.selection;
+using phoenix.match.clickanddrag;
+using phoenix;
+using phoenix.match.data;
+using phoenix.match.messages.components;
 using phoenix.match.selection.commands;
+using phoenix.match.selection.input;
 using phoenix.match.selection.node;
 using solnerex.core;
 using solnerex.core.attributes;
 using solnerex.core.commands;
 using solnerex.core.eventTriggers.clientEvents;
 using solnerex.core.eventTriggers.clientTriggers;
+using solnerex.core.input;
 using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
@@ -125,6 +131,33 @@ namespace Phoenix.Tests.Match
         }
 
         [Fact]
+        public void ClickingAUnitOnThePlaymatPlaysItsOneAbilityAsTheAnswerToTheOffer()
+        {
+            Create<InputManager>();
+            Create<ClickAndDrag>();
+            Create<PlaymatInput>();
+            var unit = new GameObject("unit 6");
+            unit.transform.position = new Vector3(200, 300, 0);
+            unit.transform.localScale = new Vector3(100, 140, 1);
+            unit.AddComponent<MonoBounds>();
+            unit.AddComponent<SubscriptionProvider>().Data = queues.GetSelectionTimeline().Entities[new EntityID(6)].Composition;
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[{\"entityID\":6,\"actionID\":\"ability.rally\",\"isCancel\":true}]");
+            Input.mousePresent = true;
+            Input.mousePosition = new Vector3(210, 310, 0);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+
+            Input.SetMouseButton(true);
+            EngineLoop.Frame();
+            Input.SetMouseButton(false);
+            for (int i = 0; i < 5; i++) EngineLoop.Frame();
+
+            Assert.True(JToken.DeepEquals(JObject.Parse("{\"type\":\"SelectionWithTargetsAndActionsMade\",\"gameID\":\"g1\",\"counter\":4,\"entityID\":6," +
+                                                        "\"actionID\":\"ability.rally\",\"targets\":[]}"), sent()));
+            Assert.True(Finder.FindOrThrow<PlaymatInput>().IsIdle);
+        }
+
+        [Fact]
         public void AttackingWithAllAnswersTheOfferOfPriorityWithTheUnitsAttackOnTheOpponent()
         {
             offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[" +
@@ -143,6 +176,94 @@ namespace Phoenix.Tests.Match
             Run(SelectionFactory.Instance.GetCommand((SelectionFinished)next()));
             EngineLoop.Frame();
             Assert.True(attack.Completed);
+        }
+
+        [Fact]
+        public void OnTheOpponentsTurnAnOfferWithNothingToChooseIsPassedAndOneWithAChoiceWaitsForThePlayer()
+        {
+            Create<AutoPassResponder>();
+            EngineLoop.Frame();
+            session.Receive("{\"type\":\"ActivePlayerSet\",\"gameID\":\"g1\",\"accountID\":\"2002\"}");
+            queues.GetSelectionTimeline().Apply(next());
+
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[{\"entityID\":6,\"actionID\":\"ability.bolt\",\"hint\":\"STRENGTH\"}]");
+            string json;
+            Assert.False(session.TryTakeOutgoing(out json));
+
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[]");
+            Assert.True(JToken.DeepEquals(JObject.Parse("{\"type\":\"SelectionWithTargetsAndActionsMade\",\"gameID\":\"g1\",\"counter\":4,\"targets\":[]}"), sent()));
+        }
+
+        [Fact]
+        public void ARuneChoiceOpensTheSigilDialogWhichClosesWhenTheOfferEnds()
+        {
+            Create<StackCountDisplay>();
+            var dialogs = new GameObject("Dialogs");
+            dialogs.SetActive(false);
+            var instantiator = dialogs.AddComponent<RevealDialogInstantiator>();
+            var responder = dialogs.AddComponent<DialogSelectionResponder>();
+            var undo = new GameObject("UndoSuppress");
+            undo.SetActive(false);
+            var sigil = new GameObject("SigilSelect");
+            sigil.AddComponent<Animator>();
+            var sigilDialog = sigil.AddComponent<SigilSelectDialog>();
+            sigil.SetActive(false);
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(RevealDialogInstantiator).GetField("sigilSelectDialog", flags).SetValue(instantiator, sigilDialog);
+            typeof(DialogSelectionResponder).GetField("undoSuppressButton", flags).SetValue(responder, undo);
+            dialogs.SetActive(true);
+
+            offer("RuneCustomChoiceRequired", ",\"choices\":[\"rune.selection.fire\",\"rune.selection.time\"],\"mayCancel\":true");
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(instantiator.RevealIsOpened);
+            Assert.Same(selection.CurrentChoice, sigilDialog.Choice);
+            Assert.True(sigil.GetComponent<Animator>().GetBool("Open"));
+
+            session.Receive("{\"type\":\"SelectionFinished\",\"gameID\":\"g1\"}");
+            Run(SelectionFactory.Instance.GetCommand((SelectionFinished)next()));
+            for (int i = 0; i < 4; i++) EngineLoop.Frame();
+            Assert.False(instantiator.RevealIsOpened);
+            Assert.False(sigil.activeSelf);
+        }
+
+        [Fact]
+        public void TheReplayButtonAsksForTheReplayAndStopsInputThenCancelsItButNotMidSelection()
+        {
+            Create<InputManager>();
+            Create<ClickAndDrag>();
+            var input = Create<PlaymatInput>();
+            Create<ToggleSelectAllAttackers>();
+            var state = Create<ReplayState>();
+            var button = new GameObject("Replay");
+            button.transform.SetParent(state.transform);
+            button.AddComponent<Animator>();
+            button.AddComponent<SendReplay>();
+            var replay = button.AddComponent<ToggleReplayFromInput>();
+            offer("SelectionWithTargetsAndActionsRequired", ",\"stackEmpty\":true,\"targetMap\":[{\"entityID\":6,\"actionID\":\"ability.rally\",\"isCancel\":true}]");
+            EngineLoop.Frame();
+
+            ((IEntityListSelection)selection.CurrentChoice).Select(new EntityID(6));
+            replay.ToggleReplay();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            string json;
+            Assert.False(session.TryTakeOutgoing(out json));
+
+            ((IEntityListSelection)selection.CurrentChoice).Unselect(new EntityID(6));
+            replay.ToggleReplay();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(JToken.DeepEquals(JObject.Parse("{\"type\":\"Replay\",\"gameID\":\"g1\",\"queueName\":\"MyLastInput\"}"), sent()));
+            Assert.True(replay.ReplayStarted);
+            Assert.False(input.IsIdle);
+
+            replay.ToggleReplay();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(state.Canceled);
+            Assert.False(replay.ReplayStarted);
+            Assert.False(session.TryTakeOutgoing(out json));
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using solnerex.core.data.composition;
 namespace solnerex.core.match
 {
     /// The part of an entity's composition that names it in the game and places it, in order, among its parent's children.
-    public class EntityComponent : DataComponent, IEnumerable<IAttribute>, IVersionedModel
+    public class EntityComponent : DataComponent, IEnumerable<IAttribute>, IVersionedModel, IHasAttributes
     {
         private readonly VersionedList<EntityComponent> children = new VersionedList<EntityComponent>();
         private readonly ReadOnlyVersionedList<EntityComponent> readOnlyChildren;
@@ -41,6 +41,11 @@ namespace solnerex.core.match
             return Attributes.GetAttribute(definition);
         }
 
+        IAttribute<T> IHasAttributes.GetAttribute<T>(AttributeDefinition<T> definition)
+        {
+            return GetAttribute(definition);
+        }
+
         public IEnumerator<IAttribute> GetEnumerator()
         {
             return Attributes.GetEnumerator();
@@ -70,6 +75,12 @@ namespace solnerex.core.match
             }
         }
 
+        /// Puts the children in the order the comparison gives.
+        public void SortChildren(System.Comparison<EntityComponent> comparison)
+        {
+            children.Sort(Comparer<EntityComponent>.Create(comparison));
+        }
+
         /// Moves the child under this entity, last among its children, taking it from its old parent.
         public void AddChild(EntityComponent child)
         {
@@ -79,6 +90,12 @@ namespace solnerex.core.match
             }
             child.Parent = this;
             children.Add(child);
+        }
+
+        /// Places a temporary entity (one shown only in a dialog) under the parent without joining the parent's children.
+        public void PlaceUnder(EntityComponent parent)
+        {
+            Parent = parent;
         }
 
         public void RemoveChild(EntityComponent child)

@@ -17,6 +17,12 @@ namespace phoenix.projects.phoenix.data.UI
             Hovered = null;
         }
 
+        /// Shows or hides the system's pointer (hidden while a targeting arrow stands in for it).
+        public void ShowCursor(bool show)
+        {
+            Cursor.visible = show;
+        }
+
         /// A drag begins: the pointer carries that card (none when null) and hovers nothing else.
         public void StartDrag(GameObject card)
         {
