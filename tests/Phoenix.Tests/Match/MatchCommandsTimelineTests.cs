@@ -87,11 +87,16 @@ namespace Phoenix.Tests.Match
         [Fact]
         public void AReplayedSequenceIsOnlyAnimated()
         {
+            var replay = Create<phoenix.match.data.ReplayState>();
+            var input = Create<phoenix.match.selection.input.PlaymatInput>();
+            input.SetInputAllowed(false);
             sequence("r1", "Replay", game("EntityMoved", ",\"entityID\":4,\"destinationID\":3"));
             receive(game("ActivePlayerSet", ",\"accountID\":\"2002\""));
 
             Assert.True(EngineLoop.RunUntil(() => queues.GetSelectionTimeline().ActivePlayer != null, 2f));
             Assert.Equal(new EntityID(2), selectable(4).Parent.EntityID);
+            Assert.Equal(new EntityID(3), animated.Entities[new EntityID(4)].Parent.EntityID);
+            Assert.False(replay.Replaying);
         }
     }
 }
