@@ -41,6 +41,13 @@ namespace solnerex.core.match
             return Attributes.GetAttribute(definition);
         }
 
+        /// The attribute of that name the entity holds, or null.
+        public IAttribute GetAttribute(int name)
+        {
+            foreach (var attribute in Attributes) if (attribute.Name == name) return attribute;
+            return null;
+        }
+
         IAttribute<T> IHasAttributes.GetAttribute<T>(AttributeDefinition<T> definition)
         {
             return GetAttribute(definition);
