@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources: loads what the game ships in its Resources folder (Application.dataPath/Resources);
 // what is not there loads as null, as in the engine. Text files load as TextAssets (a movie is a text file giving its
-// length in seconds); a `.prefab` file, asked for as a component, loads as a blank placeholder prefab holding that
+// length in seconds, a sound one giving its length); a `.prefab` file, asked for as a component, loads as a blank placeholder prefab holding that
 // component (or the concrete component its text names), and asked for as a GameObject, as a blank placeholder prefab. Art is not written.
 using System.IO;
 using System.Linq;
@@ -14,6 +14,7 @@ namespace UnityEngine
         static T load<T>(string file, string name) where T : Object
         {
             if (typeof(T).IsAssignableFrom(typeof(TextAsset))) return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = name };
+            if (typeof(T) == typeof(AudioClip)) return (T)(Object)new AudioClip { name = name, length = float.Parse(File.ReadAllText(file).Trim(), System.Globalization.CultureInfo.InvariantCulture) };
             if (typeof(T) == typeof(MovieTexture)) return (T)(Object)new MovieTexture { name = name, duration = float.Parse(File.ReadAllText(file).Trim(), System.Globalization.CultureInfo.InvariantCulture) };
             if (typeof(Component).IsAssignableFrom(typeof(T)) && Path.GetExtension(file) == ".prefab")
             {

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using solnerex.core.commands;
 using solnerex.core.eventTriggers.clientActions;
+using solnerex.core.eventTriggers.messages.incoming;
+using solnerex.core.match.commands;
 using UnityEngine;
 
 namespace solnerex.core.eventTriggers.commands
@@ -18,6 +20,12 @@ namespace solnerex.core.eventTriggers.commands
         public RunClientActionCommand(ClientAction clientAction)
         {
             this.clientAction = clientAction;
+        }
+
+        /// The server's client action, as the match's animations play it.
+        [MessageCommandConstructor]
+        public RunClientActionCommand(RunClientAction message) : this(message.ClientAction)
+        {
         }
 
         protected override IEnumerator execute()

@@ -125,6 +125,7 @@ namespace phoenix.match.delorean
         {
             if (!element.IsSequence)
             {
+                if (consumption.DeloreanIgnoredMessages.IsIgnored(element.AsMessage)) return null;
                 var command = ReflectionTypeInitializer.CreateMessageCommand(element.AsMessage);
                 var effect = element.AsMessage as EffectPlayed;
                 if (command == null && effect != null && effect.EffectMessage != null)
