@@ -20,4 +20,11 @@ public static class VectorUtil
     {
         return new Vector2(Mathf.Abs(vector.x), Mathf.Abs(vector.y));
     }
+
+    /// The angle in radians from the forward vector to the vector, negative on the side away from the right vector.
+    public static float GetSignedAngleBetweenVectors(Vector3 vector, Vector3 forward, Vector3 right)
+    {
+        float angle = (float)System.Math.Acos(Mathf.Clamp(Vector3.Dot(vector.normalized, forward.normalized), -1f, 1f));
+        return Vector3.Dot(vector, right) < 0f ? -angle : angle;
+    }
 }

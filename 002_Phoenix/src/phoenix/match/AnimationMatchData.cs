@@ -23,6 +23,11 @@ public class AnimationMatchData : MonoBehaviour, solnerex.core.match.delorean.IM
 
     public bool Initialized { get { return Entities != null; } }
 
+    /// The lanes of the players' units, as their managers registered them.
+    public phoenix.match.layout.LaneManager Player1Lane { get; set; }
+
+    public phoenix.match.layout.LaneManager Player2Lane { get; set; }
+
     /// The entities that exist only for a dialog (revealed cards), until it closes.
     public List<EntityComponent> TemporaryEntities { get; } = new List<EntityComponent>();
 

@@ -30,7 +30,7 @@ namespace phoenix
 
         void OnDestroy()
         {
-            ContextObjectUtil.CleanupContextObject(this.contextName, computeOnly: false);
+            ContextObjectUtil.CleanupContextObject(this.contextName, false);
         }
 
 	    void Update()

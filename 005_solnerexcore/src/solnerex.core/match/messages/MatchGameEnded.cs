@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using JsonFx.Json;
+using solnerex.core.account;
 using solnerex.core.data.JSON;
 
 namespace solnerex.core.match.messages
@@ -9,5 +11,13 @@ namespace solnerex.core.match.messages
     {
         [JsonName("gameID")]
         public GameID GameID { get; set; }
+
+        /// The players who lost this game, each with how.
+        [JsonName("loserMap")]
+        public Dictionary<AccountID, string> LoserMap;
+
+        /// The players who won this game.
+        [JsonName("winnerList")]
+        public List<AccountID> winnerList;
     }
 }

@@ -17,6 +17,9 @@ namespace solnerex.core.match.selection
         /// How many entities the player may choose at most.
         int MaxToSelect { get; }
 
+        /// The entities the player must choose before the offer may be answered.
+        IList<EntityID> ForcedSelections { get { return new EntityID[0]; } }
+
         void Select(EntityID entity);
 
         void Unselect(EntityID entity);

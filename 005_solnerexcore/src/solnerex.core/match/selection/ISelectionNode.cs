@@ -1,3 +1,5 @@
+using solnerex.core.localization;
+
 namespace solnerex.core.match.selection
 {
     /// One step of the choice the server offers; games give its kinds (a sideboard choice...) their own members.
@@ -5,6 +7,9 @@ namespace solnerex.core.match.selection
     {
         /// The node this one was reached from, or null for the offer's root.
         ISelectionNode Parent { get; }
+
+        /// The text the choice is asked with (the rules' prompt ID, localized when shown): the offer's, unless a node has its own.
+        LocalizableText Prompt { get { return Parent == null ? null : Parent.Prompt; } }
 
         /// Whether the player may step back from this node to its parent.
         bool MayCancel { get; }

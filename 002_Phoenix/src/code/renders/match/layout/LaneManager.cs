@@ -1,16 +1,13 @@
 using System.Collections;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
-using phoenix.data.types;
 using UnityEngine;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.match;
-using solnerex.core.rendererManagement.geometry;
 using phoenix.data;
 using phoenix.enums;
-using phoenix.match.serverMessages;
 using phoenix.match.delorean;
 using phoenix.utils;
 
