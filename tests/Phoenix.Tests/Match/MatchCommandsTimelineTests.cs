@@ -91,11 +91,9 @@ namespace Phoenix.Tests.Match
             var input = Create<phoenix.match.selection.input.PlaymatInput>();
             input.SetInputAllowed(false);
             sequence("r1", "Replay", game("EntityMoved", ",\"entityID\":4,\"destinationID\":3"));
-            receive(game("ActivePlayerSet", ",\"accountID\":\"2002\""));
 
-            Assert.True(EngineLoop.RunUntil(() => queues.GetSelectionTimeline().ActivePlayer != null, 2f));
+            Assert.True(EngineLoop.RunUntil(() => animated.Entities[new EntityID(4)].Parent.EntityID.Equals(new EntityID(3)), 2f));
             Assert.Equal(new EntityID(2), selectable(4).Parent.EntityID);
-            Assert.Equal(new EntityID(3), animated.Entities[new EntityID(4)].Parent.EntityID);
             Assert.False(replay.Replaying);
         }
     }

@@ -65,6 +65,8 @@ namespace solnerex.core.match
                     case "Hand": entities.Hand = zone; break;
                     case "Field": entities.Field = zone; break;
                     case "ManaPile": entities.ManaPile = zone; break;
+                    case "PresentOne": entities.PresentOne = zone; break;
+                    case "PresentTwo": entities.PresentTwo = zone; break;
                 }
             }
         }

@@ -17,6 +17,8 @@ namespace solnerex.core.match.selection
 
         public IList<string> Choices { get { return message.Choices; } }
 
+        public localization.LocalizableText Prompt { get { return message.Prompt; } }
+
         public ISelectionNode Parent { get { return null; } }
 
         public bool MayCancel { get { return message.MayCancel; } }

@@ -28,10 +28,13 @@ namespace solnerex.core.match.selection
         public MultipleSelectionWithTargetsNode(MultipleSelectionWithTargetsRequired message, ISelectionNodeFactory factory)
         {
             infoMap = message.TargetMap;
+            Prompt = message.Prompt;
             this.factory = factory;
             targetMap = infoMap.ToDictionary(p => p.Key, p => (IList<EntityID>)p.Value.Targets.OfType<ExternalAttackersBlockersTargetInfo>().Select(t => t.Entity).ToList());
             current = this;
         }
+
+        public localization.LocalizableText Prompt { get; private set; }
 
         public IList<EntityID> AvailableSelections
         {

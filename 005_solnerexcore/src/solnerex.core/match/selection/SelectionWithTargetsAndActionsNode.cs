@@ -27,6 +27,8 @@ namespace solnerex.core.match.selection
 
         public bool StackEmpty { get { return message.StackEmpty; } }
 
+        public localization.LocalizableText Prompt { get { return message.Prompt; } }
+
         public IList<EntityID> AvailableSelections
         {
             get { return chosen != null ? new List<EntityID>() : TargetMap.Select(a => a.EntityID).Distinct().ToList(); }

@@ -12,6 +12,10 @@ namespace solnerex.core.match.selection.messages
         [JsonName("counter")]
         public int Counter;
 
+        /// The rules' prompt the choice is asked with (its ID).
+        [JsonName("prompt")]
+        public string Prompt;
+
         [JsonName("params")]
         public Dictionary<string, object> Params { get; set; }
     }
