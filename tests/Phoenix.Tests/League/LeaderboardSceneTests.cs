@@ -36,7 +36,7 @@ namespace Phoenix.Tests.League
                 CommandUtil.Execute(new GoToLeaderboards("Constructed"));
                 Assert.True(EngineLoop.RunUntil(() => scene != null && own.Data != null, 10f), "the leaderboards did not open");
                 var rows = Object.FindObjectsOfType<SubscriptionProvider>().Where(p => p.name.StartsWith("row(")).Select(p => p.Data).ToList();
-                Assert.Equal(new[] { "alice", "bob", "carol", "dave", "erin" }, rows.Select(r => r.GetOne<BasicName>().Name).OrderBy(n => n));
+                Assert.Equal(new[] { "alice", "bob", "carol", "dave", "erin", "judy" }, rows.Select(r => r.GetOne<BasicName>().Name).OrderBy(n => n));
                 Assert.Equal(1, own.Data.GetOne<LeaderboardRankData>().Rank);
                 Assert.Equal("Constructed", scene.GetComponent<SubscriptionProvider>().Data.GetOne<LeaderboardSceneData>().Tab);
 
