@@ -35,12 +35,7 @@ namespace Phoenix.Tests.Quests
             platform = new Platform(accounts);
             platform.Start("http://127.0.0.1:0").Wait();
             Gateway = new Gateway(accounts, data);
-            PlayerData.Answer(Gateway);
-            AccountAnswers.Answer(Gateway);
-            GameServer.Rewards.Answer(Gateway);
-            Campaigns.Answer(Gateway);
-            Store.Answer(Gateway);
-            GameServer.Quests.Answer(Gateway);
+            GameServer.Program.Answer(Gateway);
             Gateway.Start(0);
             Prefs.Reset();
             Prefs.Instance.PlatformAuthURL.Get().Change(platform.Url);
