@@ -54,6 +54,7 @@ namespace GameServer
             });
             gateway.On("ResignMatch", (client, msg) =>
             {
+                if (Match.ResignMatch(client, msg)) return;
                 var inMatch = gateway.Data["inMatch"]?.AsObject();
                 if (inMatch == null) return;
                 lock (inMatch)

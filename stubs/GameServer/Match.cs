@@ -2,14 +2,15 @@
 // for a match in the single-player queue, or plays a campaign's game, plays the computer ("computer" in the "gateway"
 // section of data.json: its account id and deck; each player starts with its "startingHealth"). The game's state goes
 // out built from the two decks (PhoenixSerializedGameState: the playmat, each player under it with its Health, the player's zones Deck, Hand, Field,
-// ManaPile and Discard, the cards in the decks), the zones introduced by name and the cards a player may see introduced
-// with their archetype's attributes; each draws an opening hand and the player is offered the mulligan (a custom choice:
-// keep or redraw). Then each offer of priority lists the player's cards in hand (to play) and units on the field that have
+// ManaPile, Discard, PresentOne and PresentTwo, the cards in the decks), the zones introduced by name and the cards a player may see introduced
+// with their archetype's attributes; the game starts (StartGameEffect), each player draws an opening hand in a
+// "PreMulligan" sequence (with its MulliganEffect) and the player is offered the mulligan (a custom choice:
+// "mulligan.keep" or "mulligan.redraw"). Then each offer of priority (prompted as the main phase's) lists the player's cards in hand (to play) and units on the field that have
 // not attacked this turn (to attack the opponent); the server applies the answer as sent: the card played moves (a power
 // to the mana pile, a unit to the field, anything else to the discard pile), the attacker hits its target for its
 // Strength, a pass ends the turn. The computer plays the first card of its hand and attacks with its units. A player at
-// no Health loses: GameEnded (in a sequence, where the game reads it), then PhoenixGameCompleted with the results;
-// resigning (ResignGame) loses too.
+// no Health loses: MatchGameEnded and GameEnded (in a sequence, where the game reads them), then PhoenixGameCompleted
+// with the results; resigning (ResignGame, or ResignMatch, which AccountAnswers hands here first) loses too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +24,9 @@ namespace GameServer
         const int CardTypeAttribute = 121, HealthAttribute = 161, NameAttribute = 183, PhaseAttribute = 190, StrengthAttribute = 229;
         const int HandSize = 7;
         public const string PlayAction = "ability.play", AttackAction = "ability.attack";
-        static readonly string[] zoneNames = { "Deck", "Hand", "Field", "ManaPile", "Discard" };
+        /// The rules' prompt of the main phase's offer (PhaseButton labels it End turn).
+        const string MainPhasePrompt = "com.sylevia.phoenix.rules.states.MainPhase.selectCards";
+        static readonly string[] zoneNames = { "Deck", "Hand", "Field", "ManaPile", "Discard", "PresentOne", "PresentTwo" };
 
         static readonly Dictionary<Gateway.Client, Game> games = new Dictionary<Gateway.Client, Game>();
 
@@ -44,6 +47,16 @@ namespace GameServer
             var game = new Game(gateway.Data, client, deck, gameOptions);
             lock (games) games[client] = game;
             lock (game) game.Begin();
+        }
+
+        /// Resigns the player's game against the computer (ResignMatch); false when the player plays none.
+        public static bool ResignMatch(Gateway.Client client, JsonObject msg)
+        {
+            Game game;
+            lock (games) games.TryGetValue(client, out game);
+            if (game == null) return false;
+            play(client, msg, g => g.End(g.Opponent));
+            return true;
         }
 
         static void play(Gateway.Client client, JsonObject msg, Action<Game> answer)
@@ -87,6 +100,7 @@ namespace GameServer
             readonly HashSet<Entity> attacked = new HashSet<Entity>();
             readonly Random random = new Random();
             int counter, sequences;
+            string sequence; // the sequence the messages sent now belong to
             bool mulliganOffered;
 
             public bool Over { get; private set; }
@@ -143,7 +157,26 @@ namespace GameServer
             void send(string type, JsonObject body)
             {
                 body["gameID"] = ID;
-                client.Send(type, body);
+                if (sequence == null) client.Send(type, body);
+                else
+                {
+                    body["type"] = type;
+                    client.Send("SequenceMessage", new JsonObject { ["gameID"] = ID, ["sequenceID"] = sequence, ["msg"] = body });
+                }
+            }
+
+            /// The messages sent from now until StopSequence() belong to a new sequence of that name.
+            void startSequence(string name)
+            {
+                var id = "seq-" + ++sequences;
+                send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = name });
+                sequence = id;
+            }
+
+            void stopSequence()
+            {
+                send("StopSequence", new JsonObject { ["sequenceID"] = sequence });
+                sequence = null;
             }
 
             /// MatchFound, the state, the zones' names, the opening hands and the offer of the mulligan.
@@ -165,20 +198,16 @@ namespace GameServer
                     ["currentStackVFX"] = new JsonObject(),
                 });
                 foreach (var zone in entities.Where(e => e.Name != null && e.Parent != null && players.ContainsValue(e.Parent) && zoneNames.Contains(e.Name))) introduce(zone, new JsonArray());
-                foreach (var owner in players.Keys) draw(owner, HandSize);
-                var id = "seq-" + ++sequences;
-                send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = "PreMulligan" });
-                inSequence(id, "EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "MulliganEffect", ["skipMulligan"] = false, ["entityID"] = players[player].ID } });
-                inSequence(id, "StopSequence", new JsonObject { ["sequenceID"] = id });
+                send("EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "StartGameEffect", ["gameID"] = ID, ["num"] = 1 } });
+                foreach (var owner in players.Keys)
+                {
+                    startSequence("PreMulligan");
+                    draw(owner, HandSize);
+                    send("EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "MulliganEffect", ["skipMulligan"] = false, ["entityID"] = players[owner].ID } });
+                    stopSequence();
+                }
                 mulliganOffered = true;
                 offer("CustomChoiceRequired", new JsonObject { ["choices"] = new JsonArray("mulligan.keep", "mulligan.redraw"), ["mayCancel"] = false });
-            }
-
-            void inSequence(string sequenceID, string type, JsonObject msg)
-            {
-                msg["type"] = type;
-                msg["gameID"] = ID;
-                send("SequenceMessage", new JsonObject { ["sequenceID"] = sequenceID, ["msg"] = msg });
             }
 
             void introduce(Entity entity, JsonArray attributes)
@@ -248,7 +277,7 @@ namespace GameServer
                         ["maxToSelect"] = 1,
                     })));
                 }
-                offer("SelectionWithTargetsAndActionsRequired", new JsonObject { ["stackEmpty"] = true, ["targetMap"] = actions });
+                offer("SelectionWithTargetsAndActionsRequired", new JsonObject { ["stackEmpty"] = true, ["targetMap"] = actions, ["prompt"] = MainPhasePrompt });
             }
 
             static JsonObject action(Entity entity, string actionID, JsonArray targets)
@@ -296,6 +325,11 @@ namespace GameServer
                 else move(target, zone(target.Owner, "Discard"));
             }
 
+            int health(string owner)
+            {
+                return players[owner].Get(HealthAttribute, 0);
+            }
+
             /// The computer plays the first card of its hand and attacks the player with each of its units.
             void computerTurn()
             {
@@ -313,10 +347,11 @@ namespace GameServer
             {
                 if (Over) return;
                 Over = true;
-                var id = "seq-" + ++sequences;
-                send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = "SerialSequence" });
-                inSequence(id, "GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });
-                inSequence(id, "StopSequence", new JsonObject { ["sequenceID"] = id });
+                startSequence("SerialSequence");
+                var loser = winner == player ? Opponent : player;
+                send("MatchGameEnded", new JsonObject { ["loserMap"] = new JsonObject { [loser] = health(loser) > 0 ? "resigned" : "slain" }, ["winnerList"] = new JsonArray(winner) });
+                send("GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });
+                stopSequence();
                 client.Send("PhoenixGameCompleted", new JsonObject
                 {
                     ["gameID"] = ID,

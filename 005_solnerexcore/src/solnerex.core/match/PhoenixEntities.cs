@@ -9,6 +9,8 @@ namespace solnerex.core.match
     {
         private AccountID player1;
         private AccountID player2;
+        private readonly Dictionary<AccountID, PlayerEntities> players = new Dictionary<AccountID, PlayerEntities>();
+        private readonly Dictionary<AccountID, MutablePlayerEntities> sources = new Dictionary<AccountID, MutablePlayerEntities>();
 
         public PlayerEntities Player1
         {
@@ -34,23 +36,33 @@ namespace solnerex.core.match
             }
         }
 
-        /// A player's entities: the playmat's child the player owns, and its zones.
+        /// A player's entities: the playmat's child the player owns, and its zones (the same view each time, kept up to date).
         private PlayerEntities playerEntities(AccountID account)
         {
-            var entities = new MutablePlayerEntities();
+            if (account == null) return new PlayerEntities(new MutablePlayerEntities());
+            PlayerEntities view;
+            if (!players.TryGetValue(account, out view))
+            {
+                sources[account] = new MutablePlayerEntities();
+                players[account] = view = new PlayerEntities(sources[account]);
+            }
+            var entities = sources[account];
+            entities.Player = entities.Deck = entities.Discard = entities.Hand = entities.Field = entities.ManaPile = entities.PresentOne = entities.PresentTwo = null;
             if (Playmat != null)
             {
                 foreach (var child in Playmat.Children)
                 {
                     if (child.OwningPlayerID == account)
                     {
+                        // a player's entity shows its avatar, from its attributes
+                        if (!child.Composition.Has<phoenix.match.data.player.AvatarData>()) child.Composition.Add(new phoenix.match.data.player.AvatarData(child.Attributes));
                         entities.Player = child;
                         fillZones(entities, child);
                         break;
                     }
                 }
             }
-            return new PlayerEntities(entities);
+            return view;
         }
 
         /// The player's zones, the children of the player's entity, by the names the server introduced them under.
