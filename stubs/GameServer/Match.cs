@@ -114,6 +114,7 @@ namespace GameServer
                 Opponent = (string)computer["accountId"];
                 var playmat = add(null, null, null);
                 playmat.Attributes.Add(attribute(PhaseAttribute, "StartGame"));
+                add(playmat, null, "Stack");
                 foreach (var (owner, cards) in new[] { (player, deck?["piles"]?["GeneralPile"]), (Opponent, computer["deck"]) })
                 {
                     var entity = players[owner] = add(playmat, owner, null);
@@ -197,7 +198,7 @@ namespace GameServer
                     ["currentAttackMap"] = new JsonObject(),
                     ["currentStackVFX"] = new JsonObject(),
                 });
-                foreach (var zone in entities.Where(e => e.Name != null && e.Parent != null && players.ContainsValue(e.Parent) && zoneNames.Contains(e.Name))) introduce(zone, new JsonArray());
+                foreach (var zone in entities.Where(e => e.Name != null && e.Parent != null && players.ContainsValue(e.Parent) && zoneNames.Contains(e.Name) || e.Name == "Stack")) introduce(zone, new JsonArray());
                 send("EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "StartGameEffect", ["gameID"] = ID, ["num"] = 1 } });
                 foreach (var owner in players.Keys)
                 {

@@ -109,7 +109,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<WrappedID> Parent = new AttributeDefinition<WrappedID>(188, "Parent");
         public static readonly AttributeDefinition<AchievementID> ParentAchievement = new AttributeDefinition<AchievementID>(189, "ParentAchievement");
         public static readonly AttributeDefinition<int?> MainPhaseNumber = new AttributeDefinition<int?>(263, "MainPhaseNumber");
-        public static readonly AttributeDefinition<string> Phase = new AttributeDefinition<string>(190, "Phase");
+        public static readonly AttributeDefinition<phoenix.enums.Phases?> Phase = new AttributeDefinition<phoenix.enums.Phases?>(190, "Phase");
         public static readonly AttributeDefinition<int?> PhoenixBux = new AttributeDefinition<int?>((int)CurrencyTypes.PhoenixBux, "PhoenixBux");
         public static readonly AttributeDefinition<int?> PhoenixDraftTicket = new AttributeDefinition<int?>((int)CurrencyTypes.PhoenixDraftTicket, "PhoenixDraftTicket");
         public static readonly AttributeDefinition<int?> PhoenixForgeTicket = new AttributeDefinition<int?>((int)CurrencyTypes.PhoenixForgeTicket, "PhoenixForgeTicket");

@@ -18,16 +18,7 @@ namespace phoenix.match.data
         /// The phase the server last set, or null before it sets one.
         public Phases? Phase
         {
-            get
-            {
-                var phase = GetOne<EntityComponent>().GetAttribute(PhoenixAttributes.Phase).Value;
-                Phases parsed;
-                if (string.IsNullOrEmpty(phase) || !Enum.TryParse(phase, out parsed))
-                {
-                    return null;
-                }
-                return parsed;
-            }
+            get { return GetOne<EntityComponent>().GetAttribute(PhoenixAttributes.Phase).Value; }
         }
     }
 }
