@@ -21,7 +21,7 @@ namespace GameServer
     public static class Match
     {
         // The attributes' keys as the game numbers them (PhoenixAttributes).
-        const int CardTypeAttribute = 121, HealthAttribute = 161, NameAttribute = 183, PhaseAttribute = 190, StrengthAttribute = 229;
+        const int CardTypeAttribute = 121, HealthAttribute = 161, NameAttribute = 183, PhaseAttribute = 190, StrengthAttribute = 229, ControllingPlayerAttribute = 243;
         const int HandSize = 7;
         public const string PlayAction = "ability.play", AttackAction = "ability.attack";
         /// The rules' prompt of the main phase's offer (PhaseButton labels it End turn).
@@ -166,11 +166,13 @@ namespace GameServer
                 }
             }
 
-            /// The messages sent from now until StopSequence() belong to a new sequence of that name.
-            void startSequence(string name)
+            /// The messages sent from now until StopSequence() belong to a new sequence of that name (with its attributes).
+            void startSequence(string name, JsonArray attributes = null)
             {
                 var id = "seq-" + ++sequences;
-                send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = name });
+                var start = new JsonObject { ["sequenceID"] = id, ["name"] = name };
+                if (attributes != null) start["attributes"] = attributes;
+                send("StartSequence", start);
                 sequence = id;
             }
 
@@ -236,12 +238,15 @@ namespace GameServer
                 send(type, body);
             }
 
-            /// Keeps the opening hand, or puts it back and draws a new one; then the player's first turn.
+            /// The opening hand goes from the mulligan's display into the hand (a MulliganKeep sequence that the player
+            /// controls); a redrawn one then goes back into the deck, and a new one is drawn. Then the player's first turn.
             public void Mulligan(bool redraw)
             {
                 if (!mulliganOffered) return;
                 mulliganOffered = false;
                 send("SelectionFinished", new JsonObject());
+                startSequence("MulliganKeep", new JsonArray(attribute(ControllingPlayerAttribute, players[player].ID)));
+                stopSequence();
                 if (redraw)
                 {
                     var hand = cardsIn(player, "Hand").ToList();

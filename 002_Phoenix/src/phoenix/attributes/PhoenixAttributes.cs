@@ -167,6 +167,7 @@ namespace phoenix.attributes
         public static readonly AttributeDefinition<bool?> IsMicroSet = new AttributeDefinition<bool?>(240, "IsMicroSet");
         public static readonly AttributeDefinition<ArchetypeID[]> PurchaseIDs = new AttributeDefinition<ArchetypeID[]>(241, "PurchaseIDs");
         public static readonly AttributeDefinition<int[]> SetNumbers = new AttributeDefinition<int[]>(242, "SetNumbers");
+        public static readonly AttributeDefinition<EntityID> ControllingPlayer = new AttributeDefinition<EntityID>(243, "ControllingPlayer");
 
         public static readonly IAttributeDefinition[] Definitions =
         {
@@ -318,6 +319,7 @@ namespace phoenix.attributes
             IsMicroSet,
             PurchaseIDs,
             SetNumbers,
+            ControllingPlayer,
             Rewards
         };
     }

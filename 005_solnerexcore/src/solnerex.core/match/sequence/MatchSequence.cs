@@ -15,6 +15,9 @@ namespace solnerex.core.match.sequence
 
         public string Name { get; private set; }
 
+        /// The attributes its StartSequence gave it.
+        public attributes.ReadOnlyAttributes Attributes { get; set; }
+
         public override string ToString() { return string.Format("Sequence '{0}' ({1}, {2} elements)", Name, ID, Count); }
     }
 }

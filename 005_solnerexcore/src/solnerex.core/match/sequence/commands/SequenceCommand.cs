@@ -24,6 +24,15 @@ namespace solnerex.core.match.sequence.commands
 
         public IEnumerable<Command> Sequence { get { return sequence; } }
 
+        /// The attributes the server gave the sequence.
+        public attributes.ReadOnlyAttributes Attributes { get; set; }
+
+        /// One of the sequence's attributes (empty when the server gave none).
+        public attributes.ReadOnlyAttribute<T> GetAttribute<T>(attributes.AttributeDefinition<T> definition)
+        {
+            return (Attributes ?? (Attributes = new attributes.ReadOnlyAttributes())).GetAttribute(definition);
+        }
+
         protected abstract IEnumerator executeSequence();
 
         protected override IEnumerator execute()

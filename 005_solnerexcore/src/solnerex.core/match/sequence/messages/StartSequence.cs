@@ -17,6 +17,10 @@ namespace solnerex.core.match.sequence.messages
         [JsonName("name")]
         public string Name;
 
+        /// What the server tells of the sequence (who controls it...), as attributes.
+        [JsonName("attributes")]
+        public attributes.ReadOnlyAttributes Attributes;
+
         public override string ToString() { return string.Format("StartSequence {0} '{1}'", SequenceID, Name); }
     }
 }

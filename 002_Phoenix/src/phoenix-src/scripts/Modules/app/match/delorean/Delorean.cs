@@ -75,7 +75,7 @@ namespace phoenix.match.delorean
             var start = message as StartSequence;
             if (start != null)
             {
-                open[start.SequenceID] = new MatchSequence(start.SequenceID, start.Name);
+                open[start.SequenceID] = new MatchSequence(start.SequenceID, start.Name) { Attributes = start.Attributes };
                 topLevel.Add(start.SequenceID);
                 return null;
             }
@@ -97,7 +97,7 @@ namespace phoenix.match.delorean
             var stop = wrapped.Msg as StopSequence;
             if (nested != null)
             {
-                var child = new MatchSequence(nested.SequenceID, nested.Name);
+                var child = new MatchSequence(nested.SequenceID, nested.Name) { Attributes = nested.Attributes };
                 open[nested.SequenceID] = child;
                 parent.Add(new SequenceElement(child));
             }
@@ -137,8 +137,11 @@ namespace phoenix.match.delorean
 
             var sequence = element.AsSequence;
             IList<Command> commands = sequence.Select(commandFor).Where(command => command != null).ToList();
-            return ReflectionTypeInitializer.CreateSequenceCommand(sequence.Name, sequence.ID, sequence.Name, commands)
+            var built = ReflectionTypeInitializer.CreateSequenceCommand(sequence.Name, sequence.ID, sequence.Name, commands)
                 ?? new GenericSequence(sequence.ID, sequence.Name, commands);
+            var withAttributes = built as solnerex.core.match.sequence.commands.SequenceCommand;
+            if (withAttributes != null) withAttributes.Attributes = sequence.Attributes;
+            return built;
         }
     }
 }

@@ -6,6 +6,7 @@ using phoenix.attributes;
 using System.Collections;
 using System.Collections.Generic;
 using phoenix;
+using phoenix.match.animation;
 
 namespace phoenix.match.commands.sequences {
   public sealed class MulliganKeep : ContextSequenceCommand {
@@ -18,7 +19,7 @@ namespace phoenix.match.commands.sequences {
 
       var matchData = Finder.FindOrThrow<AnimationMatchData>();
       if( controllingPlayerID == matchData.Player1Entity.EntityID ) {
-        var mulliganControl = animation.MulliganControl.Find();
+        var mulliganControl = MulliganControl.Find();
 
         var clearThenMove = mulliganControl.ClearAndMove();
         while( clearThenMove.MoveNext() )
