@@ -123,6 +123,7 @@ namespace solnerex.core.match
                 return;
             }
             entity.EntityName = entityName;
+            entity.introduced = true;
             if (attributes != null) entity.Attributes.Update(attributes);
         }
 

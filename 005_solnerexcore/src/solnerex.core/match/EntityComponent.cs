@@ -63,10 +63,12 @@ namespace solnerex.core.match
             return GetEnumerator();
         }
 
-        /// Whether the client has been shown what the entity is: its composition holds its archetype.
+        internal bool introduced;
+
+        /// Whether the client has been shown what the entity is: the server introduced it, or its composition holds its archetype.
         public bool Introduced
         {
-            get { return Composition != null && Composition.TryGetOne<solnerex.core.archetypes.ArchetypeComponent>() != null; }
+            get { return introduced || Composition != null && Composition.TryGetOne<solnerex.core.archetypes.ArchetypeComponent>() != null; }
         }
 
         public ReadOnlyVersionedList<EntityComponent> Children { get { return readOnlyChildren; } }
