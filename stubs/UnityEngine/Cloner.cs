@@ -33,7 +33,7 @@ namespace UnityEngine
             root.transform.SetParent(parent, worldPositionStays);
             if (position.HasValue) root.transform.position = position.Value;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
-            root.setActiveSilently(sourceGo.activeSelf);
+            root.setActiveSilently(sourceGo.activeSelf || sourceGo.asset);
             if (root.activeInHierarchy) EngineLoop.SendActivation(root, true);
             return map[original];
         }

@@ -10,6 +10,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> all = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
         internal bool keptOnLoad;
+        /// A prefab loaded from Resources: kept inactive out of the scene, its copies are made active, as the engine's are.
+        internal bool asset;
         bool active = true;
 
         public GameObject() : this("New Game Object") {}

@@ -24,13 +24,13 @@ namespace UnityEngine
                 var type = script.Length == 0 ? null : System.AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null && typeof(T).IsAssignableFrom(t));
                 type = type ?? typeof(T);
                 if (type.IsAbstract) return null;
-                var prefab = new GameObject(name);
+                var prefab = new GameObject(name) { asset = true };
                 prefab.SetActive(false);
                 return (T)(Object)prefab.AddComponent(type);
             }
             if (typeof(T) == typeof(GameObject) && Path.GetExtension(file) == ".prefab")
             {
-                var prefab = new GameObject(name);
+                var prefab = new GameObject(name) { asset = true };
                 prefab.SetActive(false);
                 return (T)(Object)prefab;
             }
