@@ -18,6 +18,7 @@ namespace solnerex.core.match.selection
             SelectionMap.Add(typeof(MultipleSelectionWithTargetsRequired), message => new MultipleSelectionWithTargetsNode((MultipleSelectionWithTargetsRequired)message, this));
             SelectionMap.Add(typeof(SelectionWithTargetsAndActionsRequired), message => new SelectionWithTargetsAndActionsNode((SelectionWithTargetsAndActionsRequired)message, this));
             SelectionMap.Add(typeof(CustomChoiceRequired), message => new CustomChoiceNode((CustomChoiceRequired)message, this));
+            SelectionMap.Add(typeof(ArchetypeCustomChoiceRequired), message => new ArchetypeCustomChoiceNode((ArchetypeCustomChoiceRequired)message, this));
             InfoMap.Add(typeof(EntityListTargetInformation), (info, mayCancel, root, parent, subsequent) =>
                 new EntityListTargetNode(this, (EntityListTargetInformation)info, mayCancel, root, parent, subsequent));
             InfoMap.Add(typeof(CustomChoiceTargetInformation), (info, mayCancel, root, parent, subsequent) =>
