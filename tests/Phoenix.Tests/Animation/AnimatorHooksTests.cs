@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Phoenix.Tests.Animation
 {
-    /// The small components that drive an Animator from the game's events, and the blocking intro and outro animations
+    /// The small components that drive an Animator from the game's events (and the random effect), and the blocking intro and outro animations
     /// a scene transition waits for.
     public class AnimatorHooksTests : TestEngine
     {
@@ -54,6 +54,17 @@ namespace Phoenix.Tests.Animation
             Assert.All(rolls, roll => Assert.InRange(roll, 0f, 10f));
             var plain = Create<Animator>("plain").gameObject.AddComponent<DiceRoll>();
             Assert.False(plain.enabled);
+
+            var sparks = Create<InstantiateRandom>("sparks");
+            serialize(sparks, "prefabs", new[] { new GameObject("red"), new GameObject("blue") });
+            for (int i = 0; i < 6; i++)
+            {
+                var before = sparks.transform.childCount == 1 ? sparks.transform.GetChild(0).name : null;
+                sparks.CreateOne();
+                EngineLoop.Frame();
+                Assert.Equal(1, sparks.transform.childCount);
+                Assert.NotEqual(before, sparks.transform.GetChild(0).name);
+            }
 
             AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
             var unit = PhoenixEntities.Create(new AccountID("1001"), new AccountID("2002"), new[]
