@@ -313,6 +313,7 @@ namespace GameServer
             {
                 if (Over) return;
                 Over = true;
+                if (Sideboard.GameOver(client, ID, winner, winner == player ? Opponent : player)) return;
                 var id = "seq-" + ++sequences;
                 send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = "SerialSequence" });
                 inSequence(id, "GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });

@@ -44,6 +44,7 @@ namespace GameServer
             Quests.Answer(gateway);
             Draft.Answer(gateway);
             DeckBuilder.Answer(gateway);
+            Sideboard.Answer(gateway);
         }
     }
 }

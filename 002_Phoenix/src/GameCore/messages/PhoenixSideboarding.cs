@@ -10,7 +10,7 @@ namespace phoenix.match.messages
 	public class StartingSideboarding : GameMessage
 	{
 		[JsonName("gameID")]
-		public GameID gameID;
+		public GameID gameID { get { return GameID; } set { GameID = value; } }
 	}
 
 	[SolnerexJsonMessage(false)]
@@ -33,7 +33,7 @@ namespace phoenix.match.messages
 	public class SideboardingPlayerCompleted : GameMessage
 	{
 		[JsonName("gameID")]
-		public GameID gameID;
+		public GameID gameID { get { return GameID; } set { GameID = value; } }
 
 		[JsonName("accountID")]
 		public solnerex.core.account.AccountID AccountID;
