@@ -144,6 +144,7 @@ namespace GameServer
             {
                 body["gameID"] = ID;
                 client.Send(type, body);
+                Observe.Sent(client, type, body);
             }
 
             /// MatchFound, the state, the zones' names, the opening hands and the offer of the mulligan.

@@ -45,6 +45,7 @@ namespace GameServer
             Draft.Answer(gateway);
             DeckBuilder.Answer(gateway);
             Sideboard.Answer(gateway);
+            Observe.Answer(gateway);
         }
     }
 }
