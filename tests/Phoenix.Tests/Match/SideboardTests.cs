@@ -118,7 +118,7 @@ namespace Phoenix.Tests.Match
             void Update()
             {
                 var current = CurrentMatch.Find();
-                if (!current.InMatch) return;
+                if (!current.InMatch || Queues.GetSelectionTimeline() == null) return; // the game's first message makes its timeline
                 if (game != current.GameID)
                 {
                     game = current.GameID;
