@@ -144,6 +144,7 @@ namespace GameServer
             {
                 body["gameID"] = ID;
                 client.Send(type, body);
+                Observe.Sent(client, type, body);
             }
 
             /// MatchFound, the state, the zones' names, the opening hands and the offer of the mulligan.
@@ -313,6 +314,7 @@ namespace GameServer
             {
                 if (Over) return;
                 Over = true;
+                if (Sideboard.GameOver(client, ID, winner, winner == player ? Opponent : player)) return;
                 var id = "seq-" + ++sequences;
                 send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = "SerialSequence" });
                 inSequence(id, "GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });

@@ -44,6 +44,8 @@ namespace GameServer
             Quests.Answer(gateway);
             Draft.Answer(gateway);
             DeckBuilder.Answer(gateway);
+            Sideboard.Answer(gateway);
+            Observe.Answer(gateway);
         }
     }
 }
