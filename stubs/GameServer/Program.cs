@@ -38,6 +38,7 @@ namespace GameServer
             Tournaments.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
+            Singles.Answer(gateway);
             Sets.Answer(gateway);
             FriendMessages.Answer(gateway);
             Match.Answer(gateway);

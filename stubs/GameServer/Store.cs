@@ -15,10 +15,10 @@ namespace GameServer
     public static class Store
     {
         // The attributes' keys and the currencies' ids, as the game numbers them (PhoenixAttributes, CurrencyTypes).
-        const int PriceAttribute = 200, ProductTypeAttribute = 203, RarityAttribute = 206, SetNumberAttribute = 215, CardTypeAttribute = 121;
+        internal const int PriceAttribute = 200, ProductTypeAttribute = 203, RarityAttribute = 206, SetNumberAttribute = 215, CardTypeAttribute = 121;
         const int Gold = 1;
         const int CardsInAPack = 12; // as many as the game expects of a pack (OpenPackCommand)
-        static readonly Dictionary<string, int> currencies = new Dictionary<string, int>
+        internal static readonly Dictionary<string, int> currencies = new Dictionary<string, int>
         {
             { "RealCurrency", 0 }, { "PhoenixBux", 1 }, { "PhoenixDraftTicket", 2 }, { "PhoenixForgeTicket", 3 }, { "PhoenixStones", 400391 },
         };
@@ -124,7 +124,7 @@ namespace GameServer
             client.Send("ProductsPurchased", new JsonObject { ["products"] = bought });
         }
 
-        static void sendBalances(JsonNode data, Gateway.Client client)
+        internal static void sendBalances(JsonNode data, Gateway.Client client)
         {
             lock (data) client.Send("CurrencyBalances", new JsonObject
             {
@@ -132,12 +132,12 @@ namespace GameServer
             });
         }
 
-        static JsonNode archetype(JsonNode data, string id)
+        internal static JsonNode archetype(JsonNode data, string id)
         {
             return (data["archetypes"] as JsonArray)?.FirstOrDefault(a => string.Equals((string)a["archetypeID"], id, StringComparison.OrdinalIgnoreCase));
         }
 
-        static JsonNode attribute(JsonNode archetype, int key)
+        internal static JsonNode attribute(JsonNode archetype, int key)
         {
             return (archetype?["attributes"] as JsonArray)?.FirstOrDefault(a => (int?)a["name"] == key)?["value"];
         }
@@ -149,7 +149,7 @@ namespace GameServer
         }
 
         /// Takes the amount from the account's balance of the currency; the reason when it holds less.
-        static string pay(JsonNode data, Gateway.Client client, int currency, string name, int amount)
+        internal static string pay(JsonNode data, Gateway.Client client, int currency, string name, int amount)
         {
             var wallets = data["wallets"] as JsonObject;
             if (wallets == null) data["wallets"] = wallets = new JsonObject();
@@ -174,14 +174,14 @@ namespace GameServer
             lock (random) return Enumerable.Range(0, CardsInAPack).Select(_ => cards[random.Next(cards.Count)]).ToList();
         }
 
-        static int owned(JsonNode data, Gateway.Client client, string id)
+        internal static int owned(JsonNode data, Gateway.Client client, string id)
         {
             var count = (data["collections"]?[client.Account.AccountId] as JsonArray)?.FirstOrDefault(c => (string)c["archetypeID"] == id);
             return count == null ? 0 : (int)count["tradable"] + (int)count["nontradable"];
         }
 
         /// Puts copies of the card into the account's collection (takes them out for a negative number); the item of one copy.
-        static JsonObject add(JsonNode data, Gateway.Client client, string card, int copies)
+        internal static JsonObject add(JsonNode data, Gateway.Client client, string card, int copies)
         {
             var collections = data["collections"] as JsonObject;
             if (collections == null) data["collections"] = collections = new JsonObject();

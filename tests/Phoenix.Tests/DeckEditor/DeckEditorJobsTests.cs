@@ -34,6 +34,7 @@ namespace Phoenix.Tests.DeckEditor
         static readonly ArchetypeID Scout = new ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01");
         static readonly ArchetypeID Verdict = new ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d02");
         static readonly ArchetypeID Sigil = new ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d03");
+        static readonly ArchetypeID Wolf = new ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d05");
         static readonly DeckID Embers = new DeckID("3f0e8a4c-5d21-4c6b-8a7e-000000000001");
 
         DeckEditScene scene;
@@ -239,16 +240,54 @@ namespace Phoenix.Tests.DeckEditor
         }
 
         [Fact]
+        public void ConfirmingTheCustomisePowerPromptTurnsTheWizardOffAndThePowersStay()
+        {
+            var confirm = view("BinaryPrompt");
+            confirm.AddComponent<phoenix.UI.prompt.behaviours.BinaryPromptBehaviour>();
+            var prompter = prompterFor(confirm);
+            open(null);
+            scene.Model.MoveToDeck(Scout);
+            int powers = inDeck(Sigil);
+            Assert.NotEqual(0, powers);
+            var wizard = phoenix.preferences.Prefs.Instance.DisableAdvancedDeckBuilder;
+            var customise = child<phoenix.DeckEditor.render.DisplayCustomizePowerPromptOnSelect>(scene.gameObject);
+
+            foreach (bool answer in new[] { false, true })
+            {
+                customise.Event_DisplayPrompt();
+                Assert.True(EngineLoop.RunUntil(() => prompter.GetComponentInChildren<phoenix.UI.prompt.behaviours.BinaryPromptBehaviour>() != null, 5f));
+                prompter.GetComponentInChildren<phoenix.UI.prompt.behaviours.BinaryPromptBehaviour>().Event_Resolve(answer);
+                Assert.True(EngineLoop.RunUntil(() => !prompter.IsPrompting, 5f));
+                EngineLoop.Frame();
+                Assert.Equal(!answer, (bool)wizard.Get());
+            }
+            scene.Model.MoveFromDeck(Scout);
+            Assert.Equal(powers, inDeck(Sigil));
+        }
+
+        [Fact]
+        public void TheDeckImageChosenAmongTheOwnedOnesBecomesTheDecksAvatar()
+        {
+            open(null);
+            var images = new GameObject("deck images");
+            images.SetActive(false);
+            var list = child<solnerex.core.layout.itemlist.ItemList>(images);
+            var init = images.AddComponent<phoenix.DeckEditor.deckImage.DeckImageDataInit>();
+            set(init, "deckImageItemList", list);
+            images.SetActive(true);
+            EngineLoop.Frame();
+            var image = Assert.Single(list.Data.Cast<ArchetypeComponent>());
+            Assert.Empty(scene.Model.AsSerializableDeck().Piles["AvatarPile"]);
+
+            init.SubscriptionProvider.Data.GetOne<solnerex.core.data.SelectedData>().Selected = image.Composition;
+            init.SetDeckImage();
+            Assert.Equal(image.ArchetypeID, scene.Model.AsSerializableDeck().Piles["AvatarPile"].Single());
+        }
+
+        [Fact]
         public void AZoomedCardShowsInAPromptWithItsBuyAndSellDataAndCountsAsSeen()
         {
-            var view = new GameObject("ZoomedCardPrompt");
-            var metadata = view.AddComponent<phoenix.match.prefabs.PrefabMetadata>();
-            ((System.Collections.Generic.List<string>)get(metadata.MetaData, "tags")).Add("ZoomedCardPrompt");
-            var prompter = Create<phoenix.UI.prompt.GenericPrompter>();
-            set(prompter, "scopes", new System.Collections.Generic.List<phoenix.UI.prompt.PhoenixModalScope> { phoenix.UI.prompt.PhoenixModalScope.LoggedInSession });
-            var lookup = ScriptableObject.CreateInstance<phoenix.match.prefabs.PrefabLookup>();
-            ((System.Collections.Generic.List<phoenix.match.prefabs.PrefabMetadata>)get(lookup, "prefabs")).Add(metadata);
-            set(prompter.GetComponent<phoenix.match.prefabs.PrefabLoader>(), "prefabLookup", lookup);
+            var prompter = prompterFor(view("ZoomedCardPrompt"));
             Create<LocalCollectionViewState>().OnSeenOwnedCountChanged = new UnityEventArchID();
             Create<phoenix.projects.phoenix.data.UI.CursorController>();
             var zoom = Create<phoenix.DeckEditor.dialogs.ZoomedCardController>();
@@ -262,6 +301,65 @@ namespace Phoenix.Tests.DeckEditor
             Assert.Equal(Verdict, commerce.ArchetypeID);
             Assert.True(commerce.CommerceData.CanSell());
             Assert.Equal(3, LocalCollectionViewState.Instance.GetOwnedCountLastSeenByPlayer(Verdict));
+        }
+
+        [Fact]
+        public void WithUnownedCardsShownAMissingCardGoesInTheDeckAndBuyAllBuysItForGold()
+        {
+            open(null);
+            Create<solnerex.core.tips.behaviours.TipProvider>();
+            var unowned = child<Toggle>(scene.gameObject);
+            unowned.gameObject.AddComponent<ShowUnownedFilterButton>();
+            var buyView = view("BuyAllPrompt");
+            child<Text>(child<Button>(buyView).gameObject).transform.parent.gameObject.AddComponent<phoenix.data.DeckEditor.dialogs.BuyAllTotalPriceButton>();
+            var prompter = prompterFor(buyView);
+            EngineLoop.Frame();
+            scene.Model.MoveToDeck(Wolf);
+            Assert.Equal(0, inDeck(Wolf));
+
+            unowned.isOn = true;
+            scene.Model.MoveToDeck(Wolf);
+            Assert.Equal(1, inDeck(Wolf));
+            child<phoenix.collection.behaviours.BuyAllButton>(scene.gameObject).Event_OnClick();
+            Assert.True(EngineLoop.RunUntil(() => prompter.GetComponentInChildren<phoenix.data.DeckEditor.dialogs.BuyAllTotalPriceButton>() != null, 5f));
+            EngineLoop.Frame();
+            var buy = prompter.GetComponentInChildren<Button>();
+            Assert.True(buy.interactable);
+            buy.onClick.AddListener(prompter.GetComponentInChildren<phoenix.data.DeckEditor.dialogs.BuyAllTotalPriceButton>().Buy);
+            buy.onClick.Invoke();
+
+            Assert.True(EngineLoop.RunUntil(() => solnerex.core.collection.Collection.Find().GetTotalCount(Wolf) == 1, 5f), "the card was not bought");
+            Assert.Equal(250 - 30, solnerex.core.commerce.WalletProvider.Find().Get(1).GetValue());
+            Assert.Equal(0, scene.Model.Composition.GetOne<phoenix.data.DeckEditor.composition.components.UnownedCountsData>().TotalUnownedCount);
+        }
+
+        [Fact]
+        public void AZoomedCardsSellButtonSellsACopyTheDeckDoesNotUseForStones()
+        {
+            var zoomView = view("ZoomedCardPrompt");
+            var sell = child<phoenix.DeckEditor.composition.renderer.SingleCommerceButton>(zoomView);
+            set(sell, "button", sell.gameObject.AddComponent<Button>());
+            sell.gameObject.AddComponent<solnerex.core.ui.ugui.tooltips.StringTooltipSource>();
+            set(sell, "price", child<Text>(sell.gameObject));
+            set(sell, "operation", 1);
+            child<phoenix.commerce.CommitCommerce>(zoomView);
+            var prompter = prompterFor(zoomView);
+            Create<LocalCollectionViewState>().OnSeenOwnedCountChanged = new UnityEventArchID();
+            Create<phoenix.projects.phoenix.data.UI.CursorController>();
+            var zoom = Create<phoenix.DeckEditor.dialogs.ZoomedCardController>();
+            zoom.ZoomWithCrafting = true;
+            EngineLoop.Frame();
+
+            zoom.SetCard(Archetypes.Find().All[Verdict].Composition);
+            Assert.True(EngineLoop.RunUntil(() => prompter.GetComponentInChildren<phoenix.commerce.CommitCommerce>() != null, 5f));
+            EngineLoop.Frame();
+            var shown = prompter.GetComponentInChildren<phoenix.DeckEditor.composition.renderer.SingleCommerceButton>();
+            Assert.Equal("+40", ((Text)get(shown, "price")).text);
+            shown.BuyOrSell();
+            prompter.GetComponentInChildren<phoenix.commerce.CommitCommerce>().Commit();
+
+            Assert.True(EngineLoop.RunUntil(() => solnerex.core.collection.Collection.Find().GetTotalCount(Verdict) == 2, 5f), "the copy was not sold");
+            Assert.True(EngineLoop.RunUntil(() => solnerex.core.commerce.WalletProvider.Find().Get((int)phoenix.commerce.CurrencyTypes.PhoenixStones).GetValue() == 40 + 40, 5f));
         }
 
         [Fact]
@@ -292,6 +390,38 @@ namespace Phoenix.Tests.DeckEditor
             EngineLoop.Frame();
             Assert.Equal(phoenix.DeckEditor.select.DeckSelectAction.Edit, selector.SelectMode);
             Assert.Equal(deleteLabel, button.Label.text);
+        }
+
+        /// A prompt's view (a blank placeholder: the art is missing), tagged with the name the prompter looks it up by;
+        /// a prefab, under an inactive root where nothing finds it.
+        static GameObject view(string tag)
+        {
+            var assets = new GameObject("assets");
+            assets.SetActive(false);
+            var root = new GameObject(tag);
+            root.transform.SetParent(assets.transform, false);
+            var metadata = root.AddComponent<phoenix.match.prefabs.PrefabMetadata>();
+            ((System.Collections.Generic.List<string>)get(metadata.MetaData, "tags")).Add(tag);
+            return root;
+        }
+
+        /// The logged-in session's prompter, as the scene holds it, with the views it chooses from.
+        static phoenix.UI.prompt.GenericPrompter prompterFor(params GameObject[] views)
+        {
+            var prompter = Create<phoenix.UI.prompt.GenericPrompter>();
+            set(prompter, "scopes", new System.Collections.Generic.List<phoenix.UI.prompt.PhoenixModalScope> { phoenix.UI.prompt.PhoenixModalScope.LoggedInSession });
+            var lookup = ScriptableObject.CreateInstance<phoenix.match.prefabs.PrefabLookup>();
+            foreach (var v in views) ((System.Collections.Generic.List<phoenix.match.prefabs.PrefabMetadata>)get(lookup, "prefabs")).Add(v.GetComponent<phoenix.match.prefabs.PrefabMetadata>());
+            set(prompter.GetComponent<phoenix.match.prefabs.PrefabLoader>(), "prefabLookup", lookup);
+            return prompter;
+        }
+
+        /// A child of the parent holding the component, as a view's file would.
+        static T child<T>(GameObject parent) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
         }
 
         static System.Collections.IEnumerator leave(System.Action then)

@@ -41,6 +41,7 @@ namespace phoenix.login.commands
             Finder.FindOrThrow<solnerex.core.collection.Collection>(),
             Finder.FindOrThrow<solnerex.core.commerce.WalletProvider>(),
             Finder.FindOrThrow<phoenix.commerce.ProductProvider>(),
+            Finder.FindOrThrow<phoenix.commerce.SinglesPricingProvider>(),
             Finder.FindOrThrow<phoenix.data.league.LeagueProvider>(),
             Finder.FindOrThrow<phoenix.advancedCampaign.AdvancedCampaignProvider>(),
             Finder.FindOrThrow<phoenix.data.sets.SetFiltersProvider>(),
