@@ -11,7 +11,11 @@ namespace UnityEngine.UI
         [SerializeField] bool m_RaycastTarget = true;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public virtual Material material { get { return m_Material; } set { m_Material = value; } }
+        public virtual Material material { get { return m_Material != null ? m_Material : defaultMaterial; } set { m_Material = value; } }
+        static Material defaultUIMaterial;
+        /// The UI's shared default material (a blank placeholder), a graphic's material when none is set, as the engine gives it.
+        public static Material defaultGraphicMaterial { get { return defaultUIMaterial ?? (defaultUIMaterial = new Material((Shader)null)); } }
+        public virtual Material defaultMaterial { get { return defaultGraphicMaterial; } }
         public virtual Material materialForRendering { get { return material; } }
         public virtual Texture mainTexture { get { return null; } }
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }

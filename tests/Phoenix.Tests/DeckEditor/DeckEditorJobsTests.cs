@@ -363,6 +363,61 @@ namespace Phoenix.Tests.DeckEditor
         }
 
         [Fact]
+        public void AnEventDecksColourIconsShowTheColoursOfItsCards()
+        {
+            var tile = new GameObject("event deck");
+            tile.SetActive(false);
+            tile.AddComponent<SubscriptionProvider>().Data = Decks.Find().All[Embers];
+            var icons = tile.AddComponent<phoenix.EventDeckColorRenderer>();
+            icons.FireIcon = child<Image>(tile).gameObject;
+            icons.LightIcon = child<Text>(tile).gameObject;
+            icons.NatureIcon = child<Button>(tile).gameObject;
+            icons.StormIcon = child<Toggle>(tile).gameObject;
+            icons.ShadowIcon = child<InputField>(tile).gameObject;
+            tile.SetActive(true);
+            EngineLoop.Frame();
+            Assert.Equal(new[] { true, true, true, false, false }, new[] { icons.FireIcon, icons.LightIcon, icons.NatureIcon, icons.StormIcon, icons.ShadowIcon }.Select(i => i.activeSelf));
+        }
+
+        [Fact]
+        public void ThePieChartsSlicesShareTheCircleByColourAndType()
+        {
+            open(Decks.Find().All[Embers]);
+            var chart = child<DeckStatsPieChartController>(scene.gameObject).gameObject;
+            chart.SetActive(false);
+            var fire = child<Image>(chart).gameObject.AddComponent<phoenix.DeckEditor.dialogs.DeckColorPieSliceRenderer>();
+            var units = child<Image>(chart).gameObject.AddComponent<phoenix.DeckEditor.dialogs.DeckTypePieSliceRenderer>();
+            set(units, "sliceType", VisualCardTypes.Unit);
+            fire.CountLabel = child<Text>(fire.gameObject);
+            units.CountLabel = child<Text>(units.gameObject);
+            chart.SetActive(true);
+            for (int i = 0; i < 3; i++) EngineLoop.Frame();
+
+            Assert.EndsWith("(3)", fire.CountLabel.text);
+            Assert.Equal(Mathf.Deg2Rad * (180 - 360 * 3f / 5), fire.EndingRadians, 4);
+            Assert.Equal(fire.EndingRadians - Mathf.Deg2Rad * (360 * 3f / 6), units.EndingRadians, 4);
+        }
+
+        [Fact]
+        public void ThePackScreensStoneLabelShowsTheStonesGainedSinceThePackWasOpened()
+        {
+            var screen = new GameObject("OpenPacks");
+            screen.AddComponent<OpenPackModel>();
+            var packs = screen.AddComponent<phoenix.commerce.openPackDisplay.OpenPacksController>();
+            var label = child<Text>(screen);
+            label.gameObject.AddComponent<ShiftStoneChangedRenderer>();
+            EngineLoop.Frame();
+            Assert.True(EngineLoop.RunUntil(() => packs.Model.OwnedPackCount() == 1, 5f));
+            Assert.Equal("100", label.text);
+
+            packs.OpeningAPack(packs.Model.GetNextPackIDToOpen(1), null, 1);
+            Assert.True(EngineLoop.RunUntil(() => !packs.OpenInProgress, 5f));
+            Run(new phoenix.commerce.commands.SellArchetypesCommand(new System.Collections.Generic.Dictionary<ArchetypeID, int> { { Verdict, 1 } }));
+            EngineLoop.Frame();
+            Assert.Equal("40", label.text);
+        }
+
+        [Fact]
         public void TheDeckSelectsDeleteButtonTogglesTheDeleteModeWhileADeckMayBeDeleted()
         {
             var list = Create<DeckListModel>("DeckList");

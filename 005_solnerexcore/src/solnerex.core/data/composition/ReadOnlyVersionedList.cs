@@ -14,6 +14,11 @@ namespace solnerex.core.data.composition
             this.list = list;
         }
 
+        /// A read-only list of the given items, as they stand.
+        public ReadOnlyVersionedList(IEnumerable<T> items) : this(new VersionedList<T>(items, null))
+        {
+        }
+
         public ulong Version { get { return list.Version; } }
 
         public int Count { get { return list.Count; } }

@@ -8,6 +8,16 @@ namespace solnerex.core.data.composition
     {
         private readonly Dictionary<TKey, TValue> data = new Dictionary<TKey, TValue>();
 
+        public VersionedMap()
+        {
+        }
+
+        /// A map holding the given entries (their setting is its first change).
+        public VersionedMap(IDictionary<TKey, TValue> entries)
+        {
+            Set(entries);
+        }
+
         public ulong Version { get; private set; }
 
         public TValue this[TKey key]
@@ -45,7 +55,13 @@ namespace solnerex.core.data.composition
             get { return data.Keys; }
         }
 
-        public ICollection<TValue> Values
+        /// The values, in the map's order, as a list that can be indexed.
+        public IList<TValue> Values
+        {
+            get { return new List<TValue>(data.Values); }
+        }
+
+        ICollection<TValue> IDictionary<TKey, TValue>.Values
         {
             get { return data.Values; }
         }

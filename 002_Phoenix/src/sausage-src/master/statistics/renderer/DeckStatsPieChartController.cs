@@ -28,7 +28,7 @@ public sealed class DeckStatsPieChartController : VersionedSubscriber<DeckAndSid
 								startings[n-1];
 			
 			//tell the renderer to draw its slice
-			slices[n].SetFillAmount(model.GetSourceItems(ArchetypeSourceData.Sources.Deck),starting,n <= 0);
+			slices[n].SetFillAmount(model.GetSourceItems(ArchetypeSourceData.Sources.Deck).ConvertAll(stack => stack.Composition),starting,n <= 0);
 			startings[n] = slices[n].EndingRadians;
 		}
 	}

@@ -3,6 +3,7 @@ using phoenix.enums;
 using UnityEngine;
 using System.Collections.Generic;
 using phoenix.deckEditor;
+using phoenix.data.Cards;
 
 namespace phoenix.DeckEditor.dialogs
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using phoenix.deckEditor;
+using phoenix.data.Cards;
 
 namespace phoenix.DeckEditor.dialogs
 {

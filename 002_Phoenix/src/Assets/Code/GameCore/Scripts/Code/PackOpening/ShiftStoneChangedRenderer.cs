@@ -12,7 +12,7 @@ public class ShiftStoneChangedRenderer : VersionedView<ICurrencyWallet> {
 	protected override void Start ()
 	{
 		base.Start ();
-		Model = Finder.FindOrThrow<WalletProvider> ().Get (CurrencyType.WildCardStones);	
+		Model = Finder.FindOrThrow<WalletProvider> ().Get ((int)phoenix.commerce.CurrencyTypes.PhoenixStones);	
 	}
 	protected override void dirtyUpdate ()
 	{

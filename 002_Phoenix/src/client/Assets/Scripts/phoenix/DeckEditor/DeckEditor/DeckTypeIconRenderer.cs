@@ -34,6 +34,7 @@ namespace phoenix.data.DeckEditor
 
     #region Data Members
 
+    public deckbuilder.DeckInProgress Deck;
 
     private Dictionary<Colors, GameObject> ColorsToRenderers = new Dictionary<Colors, GameObject>(ColorsComparer.Default);
     private Dictionary<Colors, GameObject> PartialColorsToRenderers = new Dictionary<Colors, GameObject>(ColorsComparer.Default);

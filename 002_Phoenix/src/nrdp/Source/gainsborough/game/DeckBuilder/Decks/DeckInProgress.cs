@@ -33,7 +33,7 @@ namespace deckbuilder
             var cards = new Dictionary<ArchetypeID, DataComposition>();
             DeckData = deck;
             if (DeckData == null) {
-                DeckData = Utils.GetEmptyDeck();
+                DeckData = PhoenixDecks.GetEmpty();
                 DeckData.Add(new NewDeckData());
                 Constraints = DeckConstants.Default;
             } else {
@@ -158,7 +158,7 @@ namespace deckbuilder
                     {
                         foreach (var color in colorData)
                         {
-                            if (color != Colors.Colorless)
+                            if (color != phoenix.enums.Colors.Colorless)
                                 colors.Add(color);
                         }
                     }
