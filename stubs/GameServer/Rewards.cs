@@ -1,6 +1,8 @@
 // Stand-in for the game server's pending notifications (the rewards of finished games, completed quests...) and the
 // player's account with its current daily quests (attribute 135, CurrentDailyQuests) and whether it is a guest's (158, GuestAccount). The data come from the "gateway"
 // section of data.json ("notifications" and "dailyQuests", by account id); an acknowledged notification is gone for good.
+// An achievement completed while the player was away (a pending AchievementCompleted) is also pushed once the player is
+// in, as the server tells a client when one completes.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -28,6 +30,12 @@ namespace GameServer
                 return list;
             }
 
+            gateway.OnLogin(client =>
+            {
+                List<JsonNode> completed;
+                lock (pending) completed = of(client).Where(n => (string)n["payload"]?["type"] == "AchievementCompleted").Select(n => n["payload"].DeepClone()).ToList();
+                foreach (var achievement in completed) client.Send("AchievementCompleted", (JsonObject)achievement);
+            });
             gateway.On("GetNotifications", (client, msg) =>
             {
                 JsonArray notifications;
