@@ -39,6 +39,7 @@ namespace Phoenix.Tests.Cards
 
             // the CardChanges scene's objects, as its scene file holds them
             GameObject screen = null;
+            ArchetypeProvider[] slots = null;
             UnityEngine.Events.UnityAction<Scene, LoadSceneMode> build = (scene, mode) =>
             {
                 if (scene.name != "CardChanges") return;
@@ -49,6 +50,10 @@ namespace Phoenix.Tests.Cards
                 next.transform.SetParent(screen.transform);
                 next.AddComponent<Button>();
                 next.AddComponent<DesignChangePageButton>();
+                var cards = new GameObject("cards");
+                cards.transform.SetParent(screen.transform);
+                slots = new[] { Child<ArchetypeProvider>(cards, "card 1"), Child<ArchetypeProvider>(cards, "card 2") };
+                Set(cards.AddComponent<DesignChangeCards>(), "cardProviders", slots);
                 var close = Set(screen.AddComponent<ContextAction>(), "contextName", "ShowingDesignChanges");
                 Set(close, "action", ContextAction.ActionType.End);
             };
@@ -64,6 +69,8 @@ namespace Phoenix.Tests.Cards
                 Assert.True(card.GetOne<phoenix.cardChanges.data.DesignChangeHints>().Shown("Cost"));
                 EngineLoop.Frame();
                 Assert.False(screen.GetComponentInChildren<Button>().interactable); // one page: no next page
+                Assert.Same(card, slots[0].Data);
+                Assert.False(slots[1].gameObject.activeSelf); // no second changed card
                 Assert.Single(notifications.All);
 
                 screen.GetComponent<ContextAction>().PerformAction();

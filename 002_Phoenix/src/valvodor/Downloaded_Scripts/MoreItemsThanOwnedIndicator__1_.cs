@@ -4,7 +4,6 @@ using phoenix.enums;
 
 namespace phoenix.cards.renderComponents
 {
-   using Card = phoenix.data.Cards.Card;
    using phoenix.data.context;
    using phoenix.command;
    using UnityEngine;

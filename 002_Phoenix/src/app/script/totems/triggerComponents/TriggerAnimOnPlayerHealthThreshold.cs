@@ -2,6 +2,7 @@ using solnerex.core.attributes;
 using phoenix.attributes;
 using phoenix.enums;
 using phoenix.match;
+using solnerex.core.match;
 using UnityEngine;
 
 namespace phoenix.totems.triggerComponents

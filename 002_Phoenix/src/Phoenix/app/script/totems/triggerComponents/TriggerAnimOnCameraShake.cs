@@ -1,3 +1,4 @@
+using phoenix.projects.phoenix.animation;
 using UnityEngine;
 
 namespace phoenix.totems.triggerComponents

@@ -22,6 +22,9 @@ namespace phoenix.projects.phoenix.animation
     [SerializeField] private float avatarDeathMagnitude = 0.3f;
     [SerializeField] private float avatarDeathDuration = 1f;
 
+    /// Sent as a shake starts, with its strength (the generic shake's strength its magnitude stands for).
+    public event Action<int> CameraShakeStarted;
+
     private Vector3 restPosition;
     private float magnitude;
     private float duration;
@@ -67,6 +70,7 @@ namespace phoenix.projects.phoenix.animation
       magnitude = shakeMagnitude;
       duration = shakeDuration;
       elapsed = 0f;
+      if (CameraShakeStarted != null) CameraShakeStarted(Mathf.RoundToInt(shakeMagnitude / magnitudePerStrength));
     }
 
     private void Update()
