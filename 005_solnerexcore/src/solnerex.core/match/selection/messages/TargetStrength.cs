@@ -21,6 +21,13 @@ namespace solnerex.core.match.selection.messages
         WEAK_HINT = LOW_STRENGTH,
 
         /// A strong target: one the player is expected to take (a forced attacker).
-        STRONG_TARGET = STRENGTH
+        STRONG_TARGET = STRENGTH,
+
+        /// The names the hint renderer (AnimateHintState) gives them: a harmful target, a weak one (a weak harmful one
+        /// shown as weak too) and one the player must take.
+        NegativeTarget = NEGATIVE,
+        WeakTarget = LOW_STRENGTH,
+        WeirdNeverSeenTarget = LOW_NEGATIVE,
+        ForcedTarget = STRENGTH
     }
 }
