@@ -28,6 +28,9 @@ namespace phoenix.deckEditor
         /// The premium version counted with this stack when the source combines them, else null.
         public PhoenixCardArchetype PremiumArchetype { get; private set; }
 
+        /// The stacks (the collection, the deck...) it is one of; null for a single card.
+        public IArchetypeStacks StacksSource { get { return stacks; } }
+
         public int CommonCount { get { return stacks == null ? 1 : countOf(stacks.Counts, CommonArchetype); } }
 
         public int PremiumCount { get { return stacks == null ? 0 : countOf(stacks.Counts, PremiumArchetype); } }

@@ -56,7 +56,7 @@ namespace phoenix
 		{
 			if( inCollectionOnly )
 			{
-				if( model.StacksSource == null || model.StacksSource.Source != PileType.Collection )
+				if( model.StacksSource == null || model.StacksSource.Source != ArchetypeSourceData.Sources.Collection )
 				{
 					Destroy(this);
 					return;
