@@ -13,4 +13,9 @@ public class MonoBounds : MonoBehaviour
     {
         get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
     }
+
+    public static implicit operator Bounds(MonoBounds monoBounds)
+    {
+        return monoBounds.Bounds;
+    }
 }

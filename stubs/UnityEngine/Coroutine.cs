@@ -53,10 +53,14 @@ namespace UnityEngine
     /// Waits until the frame's end: the coroutine goes on in the next frame's coroutine step.
     public sealed class WaitForEndOfFrame : YieldInstruction {}
 
-    public sealed class WaitUntil : YieldInstruction
+    /// As the engine's (a CustomYieldInstruction), also a routine that runs until the predicate holds.
+    public sealed class WaitUntil : YieldInstruction, IEnumerator
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public void Reset() {}
         internal override bool keepWaiting { get { return !predicate(); } }
     }
 

@@ -20,7 +20,7 @@ namespace phoenix.store
         public void OpenBoosterShop()
         {
             solnerex.core.commands.CommandUtil.Execute(
-                new SceneTransition("Store")
+                new SceneTransition(PhxScenes.Store)
                     .Then(
                         toggleShopSubsection()
                         )

@@ -43,6 +43,12 @@ namespace deckeditor.data
             get { return GetSourceItems(ArchetypeSource); }
         }
 
+        /// How many cards the pile holds.
+        public int SingleSourceItemCount(ArchetypeSourceData.Sources source)
+        {
+            return GetSourceItems(source).Sum(x => x.Count);
+        }
+
         /// How many of the pile's stacks are not power cards.
         public int SingleSourceNonManaItemCount(ArchetypeSourceData.Sources source)
         {
