@@ -3,8 +3,10 @@
 // player's campaign nodes of data.json's "gateway"."microCampaignNodes" (each: id, status, attributes in the wire format),
 // and MicroCampaignPlayGame with the match of an available node (a solitaire game against the node's opponent, its
 // SolitaireID from the node's attribute 235) played against the computer (Match) with the deck named, or
-// MatchQueueJoinFailed for a node the player can't play. A cinematic node watched (MicroCampaignMovieCompleted) is
-// complete: the player's nodes are sent again. The survival (gauntlet) run's game (SurvivalModePlayGame) is a match
+// MatchQueueJoinFailed for a node the player can't play. A node's game won makes the node complete: MicroCampaignGameWon
+// (a notification: Rewards) with the node's rewards (attribute 232) and its name for the title, then the player's
+// nodes again, before the game's results. A cinematic node watched (MicroCampaignMovieCompleted) is complete: the
+// player's nodes are sent again. The survival (gauntlet) run's game (SurvivalModePlayGame) is a match
 // against the run's next opponent.
 using System;
 using System.Linq;
@@ -14,7 +16,7 @@ namespace GameServer
 {
     public static class Campaigns
     {
-        const int SoliID = 235;
+        const int SoliID = 235, NameID = 183, RewardsID = 232;
 
         public static void Answer(Gateway gateway)
         {
@@ -52,15 +54,31 @@ namespace GameServer
                     client.Send("MatchQueueJoinFailed", new JsonObject { ["reason"] = "campaign.node.unavailable" });
                     return;
                 }
-                var soli = (node["attributes"] as JsonArray)?.FirstOrDefault(a => (int?)a["name"] == SoliID)?["value"];
+                var soli = attribute(node, SoliID);
                 var deck = (gateway.Data["decks"]?[client.Account.AccountId] as JsonArray)?.FirstOrDefault(d => (string)d["deckID"] == (string)msg["deckID"]);
                 Match.Start(gateway, client, deck, new JsonObject
                 {
                     ["gameHandler"] = "PhoenixSolitaire",
                     ["ClientGameMode"] = "MicroCampaign",
                     ["SolitaireID"] = soli == null ? null : (string)soli,
+                }, won =>
+                {
+                    if (!won) return;
+                    JsonObject message;
+                    lock (gateway.Data)
+                    {
+                        node["status"] = "Complete";
+                        message = new JsonObject { ["rewards"] = attribute(node, RewardsID)?.DeepClone() ?? new JsonArray(), ["rewardTitle"] = attribute(node, NameID)?.DeepClone() };
+                    }
+                    Rewards.Notify(gateway, client, "MicroCampaignGameWon", message);
+                    lock (gateway.Data) client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes.DeepClone() });
                 });
             });
+        }
+
+        static JsonNode attribute(JsonNode node, int key)
+        {
+            return (node["attributes"] as JsonArray)?.FirstOrDefault(a => (int?)a["name"] == key)?["value"];
         }
     }
 }

@@ -39,9 +39,10 @@ namespace GameServer
         }
 
         /// Starts a game of the player, with the deck it sent, against the computer; the game's options go with MatchFound.
-        public static void Start(Gateway gateway, Gateway.Client client, JsonNode deck, JsonObject gameOptions)
+        /// ended, if given, is told whether the player won, before the game's results go out.
+        public static void Start(Gateway gateway, Gateway.Client client, JsonNode deck, JsonObject gameOptions, Action<bool> ended = null)
         {
-            var game = new Game(gateway.Data, client, deck, gameOptions);
+            var game = new Game(gateway.Data, client, deck, gameOptions) { Ended = ended };
             lock (games) games[client] = game;
             lock (game) game.Begin();
         }
@@ -90,6 +91,8 @@ namespace GameServer
             bool mulliganOffered;
 
             public bool Over { get; private set; }
+
+            public Action<bool> Ended;
 
             public Game(JsonObject data, Gateway.Client client, JsonNode deck, JsonObject gameOptions)
             {
@@ -317,6 +320,7 @@ namespace GameServer
                 send("StartSequence", new JsonObject { ["sequenceID"] = id, ["name"] = "SerialSequence" });
                 inSequence(id, "GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });
                 inSequence(id, "StopSequence", new JsonObject { ["sequenceID"] = id });
+                Ended?.Invoke(winner == player);
                 client.Send("PhoenixGameCompleted", new JsonObject
                 {
                     ["gameID"] = ID,

@@ -1,7 +1,8 @@
 // Stand-in for the game server's pending notifications (the rewards of finished games, completed quests...) and the
 // player's account with its current daily quests (attribute 135, CurrentDailyQuests) and whether it is a guest's (158, GuestAccount). The data come from the "gateway"
 // section of data.json ("notifications" and "dailyQuests", by account id); an acknowledged notification is gone for good.
-using System.Collections.Generic;
+// Other answers add the notifications they make (Notify): sent at once, with its id, and kept pending like the others.
+using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -15,28 +16,19 @@ namespace GameServer
         public static void Answer(Gateway gateway)
         {
             var data = gateway.Data;
-            var pending = new Dictionary<string, List<JsonNode>>();
-            List<JsonNode> of(Gateway.Client client)
-            {
-                var id = client.Account.AccountId;
-                List<JsonNode> list;
-                if (!pending.TryGetValue(id, out list))
-                {
-                    var given = data["notifications"]?[id]?.AsArray();
-                    pending[id] = list = given == null ? new List<JsonNode>() : given.Select(n => n.DeepClone()).ToList();
-                }
-                return list;
-            }
-
             gateway.On("GetNotifications", (client, msg) =>
             {
                 JsonArray notifications;
-                lock (pending) notifications = new JsonArray(of(client).Select(n => n.DeepClone()).ToArray());
+                lock (data) notifications = (JsonArray)of(data, client).DeepClone();
                 client.Send("PendingNotifications", new JsonObject { ["notifications"] = notifications });
             });
             gateway.On("AcknowledgeNotification", (client, msg) =>
             {
-                lock (pending) of(client).RemoveAll(n => (string)n["id"] == (string)msg["id"]);
+                lock (data)
+                {
+                    var pending = of(data, client);
+                    foreach (var acknowledged in pending.Where(n => (string)n["id"] == (string)msg["id"]).ToList()) pending.Remove(acknowledged);
+                }
             });
             gateway.On("RequestAccount", (client, msg) => client.Send("AccountInfo", new JsonObject
             {
@@ -51,6 +43,31 @@ namespace GameServer
                     }, new JsonObject { ["name"] = GuestAccount, ["value"] = client.Account.Guest }),
                 },
             }));
+        }
+
+        /// A new notification for the player: kept until acknowledged, and sent at once as its message with its id.
+        public static void Notify(Gateway gateway, Gateway.Client client, string type, JsonObject message)
+        {
+            var id = Guid.NewGuid().ToString();
+            message["notificationID"] = id;
+            lock (gateway.Data)
+            {
+                var payload = (JsonObject)message.DeepClone();
+                payload["type"] = type;
+                of(gateway.Data, client).Add(new JsonObject { ["id"] = id, ["payload"] = payload });
+            }
+            client.Send(type, message);
+        }
+
+        /// The player's pending notifications, in the data.
+        static JsonArray of(JsonObject data, Gateway.Client client)
+        {
+            var all = data["notifications"] as JsonObject;
+            if (all == null) data["notifications"] = all = new JsonObject();
+            var id = client.Account.AccountId;
+            var pending = all[id] as JsonArray;
+            if (pending == null) all[id] = pending = new JsonArray();
+            return pending;
         }
     }
 }

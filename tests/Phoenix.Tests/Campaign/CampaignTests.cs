@@ -90,7 +90,7 @@ namespace Phoenix.Tests.Campaign
                 var boss = chapters.GetFirstAvailableNode();
                 Assert.Same(first[1], boss);
                 Assert.Equal(new SolitaireID("123805c6-0000-4000-8000-000000000002"), boss.GetOne<NodeData>().SolitaireID);
-                Assert.Equal(50, boss.GetOne<NodeData>().Rewards.Single().RewardAmount);
+                Assert.Equal(50, boss.GetOne<NodeData>().Rewards.First().RewardAmount);
                 Assert.Null(chapters.GetPreviouslyCompletedNode());
 
                 var intro = first[0];

@@ -8,7 +8,8 @@ using UnityEngine;
 
 namespace solnerex.core.notifications
 {
-    /// Notifications as the server keeps them: asked for with GetNotifications; those autoAcknowledge accepts are acknowledged on arrival.
+    /// Notifications as the server keeps them: asked for with GetNotifications, and each one the server sends as it happens
+    /// (a message carrying its notification's id); those autoAcknowledge accepts are acknowledged on arrival.
     public class WargNotificationsSource : INotificationsSource
     {
         readonly SessionProvider sessionProvider;
@@ -21,6 +22,7 @@ namespace solnerex.core.notifications
             this.sessionProvider = sessionProvider;
             this.autoAcknowledge = autoAcknowledge;
             sessionProvider.AddListener<PendingNotifications>(handle);
+            sessionProvider.AddListener<NetworkNotificationMessage>(handle);
             sessionProvider.AddListener<SessionProvider.Disconnected>(handle);
         }
 
@@ -46,15 +48,25 @@ namespace solnerex.core.notifications
 
         void handle(PendingNotifications message)
         {
-            foreach (var entry in message.Notifications)
-            {
-                if (all.Exists(n => n.NotificationID == entry.ID)) continue;
-                var notification = new Notification(entry.ID, read(entry));
-                all.Add(notification);
-                if (autoAcknowledge != null && autoAcknowledge(notification)) Acknowledge(notification);
-            }
+            foreach (var entry in message.Notifications) add(entry.ID, read(entry));
             Initialized = true;
             Version++;
+        }
+
+        /// The message itself is the notification's: the game's listeners and its acknowledgement name the same object.
+        void handle(NetworkNotificationMessage message)
+        {
+            if (message.NotificationID == null) return;
+            add(message.NotificationID, message);
+            Version++;
+        }
+
+        void add(string id, NetworkMessageEvent payload)
+        {
+            if (all.Exists(n => n.NotificationID == id)) return;
+            var notification = new Notification(id, payload);
+            all.Add(notification);
+            if (autoAcknowledge != null && autoAcknowledge(notification)) Acknowledge(notification);
         }
 
         static NetworkMessageEvent read(PendingNotifications.Entry entry)

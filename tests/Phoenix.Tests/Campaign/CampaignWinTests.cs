@@ -1,0 +1,127 @@
+using System.Linq;
+using phoenix.advancedCampaign;
+using phoenix.advancedCampaign.command;
+using phoenix.advancedCampaign.data;
+using phoenix.advancedCampaign.messages;
+using phoenix.campaign;
+using phoenix.campaign.data;
+using phoenix.command;
+using phoenix.data;
+using phoenix.data.context;
+using phoenix.data.rewards;
+using phoenix.data.survival;
+using phoenix.enums;
+using phoenix.match;
+using phoenix.match.commands;
+using phoenix.match.delorean;
+using phoenix.matchmaking;
+using phoenix.rewards;
+using phoenix.rewards.commands;
+using Phoenix.Tests.Server;
+using solnerex.core;
+using solnerex.core.account;
+using solnerex.core.commands;
+using solnerex.core.data.composition;
+using solnerex.core.deck;
+using solnerex.core.match.data;
+using solnerex.core.match.selection;
+using UnityEngine;
+using Xunit;
+
+namespace Phoenix.Tests.Campaign
+{
+    /// A campaign node's game, as alice plays it against the server's stand-in once logged in: won, the node is complete
+    /// and the win (MicroCampaignGameWon, a notification) brings the node's rewards, which the match's end waits for.
+    public class CampaignWinTests : ServerTest
+    {
+        static readonly CampaignID Tutorial = new CampaignID("cb52ce9a-86f2-4840-a82a-35444d73bd23"), Boss = new CampaignID("7d1e0000-0000-4000-8000-000000000002");
+
+        [Fact]
+        public void AWonNodesGameCompletesTheNodeAndItsRewardsArrive()
+        {
+            LogIn("alice", "wonderland");
+            // her pending reward, shown after the login: seen, as the rewards screen's count leaves it
+            Assert.True(EngineLoop.RunUntil(() =>
+            {
+                var shown = ContextObjectUtil.GetContextObjectByComponent<PlayerAcknowledgementState>(PresentRewardsToPlayer.ContextName);
+                if (shown == null) return !Finder.FindOrThrow<TransitionMutex>().Transitioning && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Rewards";
+                DismissContextNotification.DismissRewardsToPlayerContextNotification();
+                shown.Acknowledged = true;
+                return false;
+            }, 10f), "the login's rewards did not end");
+            var selection = Create<Selection>();
+            Create<EntitiesProvider>();
+            Create<SelectionSide>().Queues = Create<MatchQueues>();
+            foreach (var root in Object.FindObjectsOfType<Transform>()) if (root.parent == null) Object.DontDestroyOnLoad(root.gameObject);
+            var campaigns = Finder.FindOrThrow<AdvancedCampaignProvider>();
+            System.Func<DataComposition> boss = () => campaigns.All[Tutorial].GetOne<AdvancedCampaignNodeData>().GetNodesForChapter(0).Single(n => n.GetOne<NodeData>().Node == Boss);
+            Assert.True(EngineLoop.RunUntil(() => campaigns.Initialized && campaigns.All.ContainsKey(Tutorial), 10f));
+            Assert.False(boss().GetOne<IsCompleteData>().IsComplete);
+
+            // the deck select's pick (alice's Embers), then the node's game
+            CommandUtil.Execute(new SelectDeck(GameModes.Campaign, s => new StartAdvancedCampaignGame(Tutorial, Boss, s)));
+            Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(SelectDeck.ContextName), 5f));
+            var picked = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
+            picked.Deck = Decks.Find().All.Values.First(d => d.Name == "Embers");
+            picked.SelectionMade = true;
+            Assert.True(EngineLoop.RunUntil(() => selection.CurrentOffer is CustomChoiceNode, 10f), "the node's game did not start");
+            var match = CurrentMatch.Find();
+            Assert.Equal(GameModes.Story, match.Mode);
+
+            // each offer: attack with a unit, else play a card, else pass
+            var mulligan = (CustomChoiceNode)selection.CurrentOffer;
+            mulligan.Select(0);
+            mulligan.Advance();
+            SelectionWithTargetsAndActionsNode answered = null;
+            Assert.True(EngineLoop.RunUntil(() =>
+            {
+                var offer = selection.CurrentOffer as SelectionWithTargetsAndActionsNode;
+                if (offer == null || offer == answered) return match.EndNotification != null;
+                answered = offer;
+                var action = offer.TargetMap.FirstOrDefault(a => a.ActionID == SelectionConstants.AttackAbility) ?? offer.TargetMap.FirstOrDefault();
+                if (action != null)
+                {
+                    offer.Select(action.EntityID);
+                    offer.Advance();
+                    ((IActionSelection)selection.CurrentChoice).Select(action.ActionID);
+                    offer.Advance();
+                    var target = selection.CurrentChoice as IEntityListSelection;
+                    if (target == null) return false;
+                    target.Select(target.AvailableSelections[0]);
+                }
+                offer.Advance();
+                return false;
+            }, 30f), "the game did not end");
+            Assert.True(match.DidLocalPlayerWin());
+
+            Assert.True(boss().GetOne<IsCompleteData>().IsComplete);
+            var end = new WaitForAllEndOfGameMessages();
+            Run(end);
+            var won = Assert.Single(end.Rewards.OfType<MicroCampaignGameWon>());
+            Assert.Equal("node.0.2", won.RewardTitle.ID);
+            Assert.Equal(50, won.Rewards[0].RewardAmount);
+            Assert.Equal("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d03", ((ArchetypeReward)won.Rewards[1]).Rewards.Single().ToString());
+            var wait = new WaitForRewards(won);
+            Run(wait);
+            Assert.True(wait.Status().Succeeded);
+            Assert.Contains(won, AvailableRewards.Get(false));
+        }
+
+        /// The delorean's selection side, fed from the match's queue as MatchMessageConsumer feeds the delorean.
+        class SelectionSide : MonoBehaviour
+        {
+            public MatchQueues Queues;
+            SequenceAwareSelectionQueue side;
+
+            void Update()
+            {
+                var current = CurrentMatch.Find();
+                if (!current.InMatch) return;
+                if (side == null) side = new SequenceAwareSelectionQueue(Queues.GetSelectionTimeline(), Finder.FindOrThrow<CommandExecutor>(),
+                    phoenix.match.delorean.tardis.SelectionFactory.Instance);
+                solnerex.core.match.IGameMessage message;
+                while (!side.Blocking && Queues.Dequeue(current.GameID, out message)) side.Enqueue(message);
+            }
+        }
+    }
+}
