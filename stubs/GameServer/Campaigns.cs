@@ -6,9 +6,7 @@
 // MatchQueueJoinFailed for a node the player can't play. A node's game won makes the node complete: MicroCampaignGameWon
 // (a notification: Rewards) with the node's rewards (attribute 232) and its name for the title, then the player's
 // nodes again, before the game's results. A cinematic node watched (MicroCampaignMovieCompleted) is complete: the
-// player's nodes are sent again. The survival (gauntlet) run's game (SurvivalModePlayGame) is a match
-// against the run's next opponent.
-using System;
+// player's nodes are sent again.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -40,11 +38,6 @@ namespace GameServer
                     client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes == null ? new JsonArray() : nodes.DeepClone() });
                 }
             });
-            gateway.On("SurvivalModePlayGame", (client, msg) => client.Send("MatchFound", new JsonObject
-            {
-                ["gameID"] = Guid.NewGuid().ToString(),
-                ["gameOptions"] = new JsonObject { ["gameHandler"] = "PhoenixSolitaire", ["ClientGameMode"] = "Survival" },
-            }));
             gateway.On("MicroCampaignPlayGame", (client, msg) =>
             {
                 var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId] as JsonArray;

@@ -35,6 +35,7 @@ namespace GameServer
             Demo.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
+            Survival.Answer(gateway);
             Tournaments.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);

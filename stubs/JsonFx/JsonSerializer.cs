@@ -1,12 +1,15 @@
 // Stand-in for JsonFx.Json's reader and writer, handing on to Newtonsoft.Json: public fields and properties,
 // under their [JsonName], leaving out [JsonIgnore]; enums are written by name; a class built from one value (an id:
 // no public fields or properties, a public constructor of one string or number, and its own ToString) is read from and written as that value,
-// also as a dictionary key.
+// also as a dictionary key. An abstract class that names a type-hint property (an attribute of it with a PropertyName, as the
+// maker's TypeHinting) is read as its subclass, in its assembly, of the name that property holds.
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 
 namespace JsonFx.Json
@@ -34,6 +37,8 @@ namespace JsonFx.Json
         protected override JsonContract CreateContract(Type objectType)
         {
             var contract = base.CreateContract(objectType);
+            var hint = objectType.IsAbstract ? objectType.GetCustomAttributes(false).Select(a => a.GetType().GetProperty("PropertyName")?.GetValue(a) as string).FirstOrDefault(n => n != null) : null;
+            if (hint != null) contract.Converter = new TypeHintConverter(hint);
             var constructor = ValueConverter.ConstructorOf(objectType);
             if (constructor != null)
             {
@@ -101,6 +106,35 @@ namespace JsonFx.Json
             var text = value.ToString();
             if (constructor.GetParameters()[0].ParameterType == typeof(string)) writer.WriteValue(text);
             else writer.WriteRawValue(text);
+        }
+    }
+
+    /// Reads an abstract class as the subclass its type-hint property names.
+    sealed class TypeHintConverter : JsonConverter
+    {
+        readonly string property;
+
+        public TypeHintConverter(string property) { this.property = property; }
+
+        public override bool CanWrite { get { return false; } }
+
+        public override bool CanConvert(Type objectType) { return objectType.IsAbstract; }
+
+        public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null) return null;
+            var json = JObject.Load(reader);
+            var name = (string)json[property];
+            var type = objectType.Assembly.GetTypes().FirstOrDefault(t => t.Name == name && objectType.IsAssignableFrom(t) && !t.IsAbstract);
+            if (type == null) throw new JsonSerializationException(string.Format("No {0} is named {1}", objectType.Name, name));
+            var value = Activator.CreateInstance(type);
+            serializer.Populate(json.CreateReader(), value);
+            return value;
+        }
+
+        public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -40,7 +40,7 @@ using Xunit;
 
 namespace Phoenix.Tests.Campaign
 {
-    /// Campaign cinematics, puzzles and the gauntlet's games against the game server's stand-in, for bob, whose nodes
+    /// Campaign cinematics and puzzles against the game server's stand-in, for bob, whose nodes
     /// are a cinematic of the tutorial campaign and a puzzle.
     public class CampaignServerTests : UiTest
     {
@@ -184,16 +184,6 @@ namespace Phoenix.Tests.Campaign
             Assert.True(EngineLoop.RunUntil(() => match.InMatch, 5f), "no match was found");
             Assert.Equal("123805c6-0000-4000-8000-000000000021", match.SolitaireID.ToString());
             Assert.Equal(Puzzles, ContextObjectUtil.GetContextObjectByComponent<PuzzlesContext>("PuzzlesContext").LastPlayedCategoryID);
-        }
-
-        [Fact]
-        public void TheGauntletsNextGameIsASolitaireMatchOfTheRun()
-        {
-            var request = new phoenix.data.survival.RequestSurvivalGame();
-            CommandUtil.Execute(request);
-            Assert.True(EngineLoop.RunUntil(() => match.InMatch, 5f), "no match was found");
-            Assert.False(match.IsPVPGame);
-            Assert.Equal(GameModes.Gauntlet, ContextObjectUtil.GetContextObjectByComponent<GameMode>(phoenix.play.commands.MatchRequest.ContextName).Mode);
         }
 
         [Fact]

@@ -10,6 +10,8 @@ using phoenix.data;
 using phoenix.data.context;
 using phoenix.data.rewards;
 using phoenix.data.survival;
+using phoenix.data.survival.messages;
+using phoenix.commerce;
 using phoenix.enums;
 using phoenix.match;
 using phoenix.match.commands;
@@ -30,17 +32,17 @@ using Xunit;
 
 namespace Phoenix.Tests.Campaign
 {
-    /// A campaign node's game, as alice plays it against the server's stand-in once logged in: won, the node is complete
-    /// and the win (MicroCampaignGameWon, a notification) brings the node's rewards, which the match's end waits for.
-    public class CampaignWinTests : ServerTest
+    /// Alice's games against the server's stand-in once logged in: a campaign node's game won, the node is complete and the
+    /// win (MicroCampaignGameWon, a notification) brings the node's rewards, which the match's end waits for; a gauntlet
+    /// run begun with a deck, its status and its game.
+    public class CampaignPlayTests : ServerTest
     {
         static readonly CampaignID Tutorial = new CampaignID("cb52ce9a-86f2-4840-a82a-35444d73bd23"), Boss = new CampaignID("7d1e0000-0000-4000-8000-000000000002");
 
-        [Fact]
-        public void AWonNodesGameCompletesTheNodeAndItsRewardsArrive()
+        /// Logs alice in; her pending reward, shown after the login, is seen as the rewards screen's count leaves it.
+        void logIn()
         {
             LogIn("alice", "wonderland");
-            // her pending reward, shown after the login: seen, as the rewards screen's count leaves it
             Assert.True(EngineLoop.RunUntil(() =>
             {
                 var shown = ContextObjectUtil.GetContextObjectByComponent<PlayerAcknowledgementState>(PresentRewardsToPlayer.ContextName);
@@ -49,6 +51,22 @@ namespace Phoenix.Tests.Campaign
                 shown.Acknowledged = true;
                 return false;
             }, 10f), "the login's rewards did not end");
+        }
+
+        /// The deck select's pick of one of alice's decks.
+        static DeckComponent pick(string name)
+        {
+            Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(SelectDeck.ContextName), 5f));
+            var picked = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
+            picked.Deck = Decks.Find().All.Values.First(d => d.Name == name);
+            picked.SelectionMade = true;
+            return picked.Deck;
+        }
+
+        [Fact]
+        public void AWonNodesGameCompletesTheNodeAndItsRewardsArrive()
+        {
+            logIn();
             var selection = Create<Selection>();
             Create<EntitiesProvider>();
             Create<SelectionSide>().Queues = Create<MatchQueues>();
@@ -60,10 +78,7 @@ namespace Phoenix.Tests.Campaign
 
             // the deck select's pick (alice's Embers), then the node's game
             CommandUtil.Execute(new SelectDeck(GameModes.Campaign, s => new StartAdvancedCampaignGame(Tutorial, Boss, s)));
-            Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(SelectDeck.ContextName), 5f));
-            var picked = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
-            picked.Deck = Decks.Find().All.Values.First(d => d.Name == "Embers");
-            picked.SelectionMade = true;
+            pick("Embers");
             Assert.True(EngineLoop.RunUntil(() => selection.CurrentOffer is CustomChoiceNode, 10f), "the node's game did not start");
             var match = CurrentMatch.Find();
             Assert.Equal(GameModes.Story, match.Mode);
@@ -105,6 +120,26 @@ namespace Phoenix.Tests.Campaign
             Run(wait);
             Assert.True(wait.Status().Succeeded);
             Assert.Contains(won, AvailableRewards.Get(false));
+        }
+
+        /// As the gauntlet's launch runs it (CommonCommandsUtil): the deck picked, the run begun, then its game.
+        [Fact]
+        public void AGauntletRunBegunWithADeckHasItsStatusAndItsGameIsPlayedWithThatDeck()
+        {
+            logIn();
+            Object.DontDestroyOnLoad(Create<TransactionMutex>().gameObject);
+            BeginSurvival begin = null;
+            CommandUtil.Execute(new SelectDeck(GameModes.Gauntlet, s => (begin = new BeginSurvival(s)).Then(new RequestSurvivalGame())));
+            var tide = pick("Tide");
+            var match = CurrentMatch.Find();
+            Assert.True(EngineLoop.RunUntil(() => match.InMatch, 10f), "the run's game did not start");
+            Assert.True(begin.Status().Succeeded);
+            var status = Assert.IsType<SurvivalInProgress>(begin.Response.Status);
+            Assert.Equal(tide.DeckID, status.PlayerDeck);
+            var opponents = new SurvivalStatusData { Status = status }.OpponentStatuses;
+            Assert.Equal(new[] { OpponentStatus.Available, OpponentStatus.Locked }, opponents.Values.Select(o => o.Status));
+            Assert.Equal("gauntlet.opponent.scout", opponents[0].Name);
+            Assert.Equal(GameModes.Gauntlet, match.Mode);
         }
 
         /// The delorean's selection side, fed from the match's queue as MatchMessageConsumer feeds the delorean.
