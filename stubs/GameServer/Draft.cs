@@ -4,6 +4,9 @@
 // DraftModesManifest; DraftSelection / DraftSelectionWithDeck take the picked cards from the offer into the run's picks (the
 // offer passes on without them, the deck sent becomes the run's; the last pick, or an empty offer, ends the picking: Playing, 0-0) → DraftStateUpdated;
 // SaveDraftDeck → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards, DraftEnded.
+// A mode's entry product opened (bought with PurchaseAndOpenProducts, or owned and opened) starts a run of that mode: its
+// first pack, drawn from the catalogue's collectible cards (not the Special ones), offered in Picking → DraftStateUpdated.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -12,6 +15,16 @@ namespace GameServer
 {
     public static class Draft
     {
+        // The attributes' keys, as the game numbers them (PhoenixAttributes); a new run's lives and its pack's size.
+        const int CardTypeAttribute = 121, RarityAttribute = 206;
+        const int Lives = 3, PackSize = 3;
+        static readonly Random random = new Random();
+
+        static JsonNode attribute(JsonNode archetype, int key)
+        {
+            return (archetype?["attributes"] as JsonArray)?.FirstOrDefault(a => (int?)a["name"] == key)?["value"];
+        }
+
         public static void Answer(Gateway gateway)
         {
             var runs = new Dictionary<string, JsonArray>();
@@ -68,6 +81,51 @@ namespace GameServer
                 }
                 client.Send("DraftStateUpdated", new JsonObject { ["instanceID"] = (string)draft["instanceID"], ["state"] = state.DeepClone() });
             }
+
+            void enter(Gateway.Client client, string mode)
+            {
+                var cards = gateway.Data["archetypes"].AsArray().Where(a => attribute(a, CardTypeAttribute) != null
+                    && attribute(a, RarityAttribute) != null && (string)attribute(a, RarityAttribute) != "Special").Select(a => (string)a["archetypeID"]).ToList();
+                List<string> pack;
+                lock (random) pack = cards.OrderBy(_ => random.Next()).Take(PackSize).ToList();
+                bool forge = mode.EndsWith("Forge");
+                var modeInfo = new JsonObject { ["livesRemaining"] = Lives, ["losses"] = 0, ["onRound"] = 0, ["opponents"] = new JsonArray() };
+                if (!forge) modeInfo["currentDeck"] = new JsonObject
+                {
+                    ["deckID"] = Guid.NewGuid().ToString(), ["name"] = "Draft",
+                    ["piles"] = new JsonObject { ["GeneralPile"] = new JsonArray(), ["SideboardPile"] = new JsonArray() },
+                };
+                var draft = new JsonObject
+                {
+                    ["instanceID"] = Guid.NewGuid().ToString(),
+                    ["rewards"] = new JsonArray(),
+                    ["state"] = new JsonObject
+                    {
+                        ["type"] = forge ? "PhoenixUserForgeState" : "PhoenixUserDraftState",
+                        ["mode"] = mode,
+                        ["collection"] = new JsonObject { ["previousPicks"] = new JsonArray() },
+                        ["subState"] = new JsonObject
+                        {
+                            ["type"] = "Picking", ["remainingPicks"] = pack.Count - 1,
+                            ["selectionInfo"] = new JsonObject
+                            {
+                                ["type"] = "PhoenixDraftSelectionInfo", ["packSize"] = pack.Count, ["packs"] = 1, ["packNum"] = 1,
+                                ["choices"] = new JsonArray(pack.Select(id => (JsonNode)id).ToArray()),
+                            },
+                        },
+                        ["modeInfo"] = modeInfo,
+                    },
+                };
+                lock (runs) runsOf(client).Add(draft);
+                client.Send("DraftStateUpdated", new JsonObject { ["instanceID"] = (string)draft["instanceID"], ["state"] = draft["state"].DeepClone() });
+            }
+            gateway.Sent += (client, type, msg) =>
+            {
+                if (type != "ProductsOpened") return;
+                var entries = gateway.Data["draftManifest"]?["modeCost"] as JsonObject ?? new JsonObject();
+                foreach (var product in (msg["products"] as JsonArray ?? new JsonArray()).Select(p => (string)p?["archetypeID"]))
+                    foreach (var entry in entries.Where(e => string.Equals((string)e.Value, product, StringComparison.OrdinalIgnoreCase))) enter(client, entry.Key);
+            };
 
             gateway.On("GetActiveDrafts", (client, msg) =>
             {

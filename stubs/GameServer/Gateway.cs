@@ -63,6 +63,9 @@ namespace GameServer
         /// What a client sends after authenticating: its type, and the handler that answers it.
         public void On(string type, Handler handler) { handlers[type] = handler; }
 
+        /// Each message as the server sends it to a client (a service that acts on another's answer listens here).
+        public event Action<Client, string, JsonObject> Sent;
+
         /// What the server sends a client as soon as it has authenticated.
         public void OnLogin(Action<Client> send) { onLogin.Add(send); }
 
@@ -163,6 +166,7 @@ namespace GameServer
                 var line = body.ToJsonString();
                 try { lock (writer) writer.WriteLine(line); }
                 catch (Exception e) when (e is IOException || e is ObjectDisposedException) {}
+                gateway.Sent?.Invoke(this, type, body);
             }
 
             /// Tells the client why the server ends its session, and closes the socket.
