@@ -1,5 +1,6 @@
 // Stand-in for the game server's answer to a demo kiosk's e-mail sign-up (StoreEmail): it keeps each new address that
-// looks like one, and refuses others with the reason.
+// looks like one, and refuses others with the reason. A demo match (PhoenixRequestSinglePlayerDemoMatch) is a game against
+// the computer in which the player plays the computer's deck of data.json ("computer"), as a demo player brings none.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -22,6 +23,12 @@ namespace GameServer
                     else kept.Add(email);
                 }
                 client.Send("StoreEmailResult", new JsonObject { ["success"] = error == null, ["errorMessage"] = error });
+            });
+            gateway.On("PhoenixRequestSinglePlayerDemoMatch", (client, msg) =>
+            {
+                client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 0 });
+                var deck = new JsonObject { ["piles"] = new JsonObject { ["GeneralPile"] = gateway.Data["computer"]["deck"].DeepClone() } };
+                Match.Start(gateway, client, deck, new JsonObject { ["gameHandler"] = "PhoenixSolitaire" });
             });
             return kept;
         }
