@@ -2,7 +2,7 @@
 // chat line (PrivateChat, the recipient's account id becoming the sender's) and a challenge to a match
 // (RequestMatchWithSpecificClient, handed on as SpecificClientMatchRequested with its path; taken up with
 // AcceptMatchWithSpecificClient, both then matched, or turned down with RejectSpecificClientMatch, MatchRequestRejected).
-// A challenge to a player who is not online is rejected at once.
+// A challenge to a player who is not online fails at once (MatchQueueJoinFailed with the game's error code 2520013).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +12,8 @@ namespace GameServer
 {
     public static class FriendMessages
     {
+        const int SpecificClientNotOnline = 2520013; // the error code the game reads (RequestMatchWithClientCommand)
+
         public static void Answer(Gateway gateway)
         {
             var challenges = new Dictionary<string, Gateway.Client>();
@@ -33,7 +35,7 @@ namespace GameServer
                 var opponents = online((string)msg["opponentID"]);
                 if (opponents.Length == 0)
                 {
-                    client.Send("MatchRequestRejected", new JsonObject());
+                    client.Send("MatchQueueJoinFailed", new JsonObject { ["reason"] = "dialog.challengefailed.specificclientnotonline.body", ["code"] = SpecificClientNotOnline });
                     return;
                 }
                 var path = "challenge/" + Guid.NewGuid().ToString("N");

@@ -62,7 +62,7 @@ namespace phoenix.matchmaking
         void failed(MatchQueueJoinFailed message)
         {
             if (Current == null || !Current.IsActive) return;
-            Current.Error = new ErrorInfo { Exception = new Exception(message.Reason == null ? "The match request was refused." : message.Reason.DisplayText) };
+            Current.Error = new ErrorInfo { Code = message.Code, Exception = new Exception(message.Reason == null ? "The match request was refused." : message.Reason.DisplayText) };
             Current.Status = Statuses.Error;
         }
 
