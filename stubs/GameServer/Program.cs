@@ -33,6 +33,7 @@ namespace GameServer
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
+            Referrals.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
             Tournaments.Answer(gateway);

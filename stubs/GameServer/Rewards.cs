@@ -44,11 +44,11 @@ namespace GameServer
                 {
                     ["accountID"] = client.Account.AccountId,
                     ["username"] = client.Account.Username,
-                    ["attributes"] = new JsonArray(new JsonObject
+                    ["attributes"] = new JsonArray(new JsonNode[] { new JsonObject
                     {
                         ["name"] = CurrentDailyQuests,
                         ["value"] = data["dailyQuests"]?[client.Account.AccountId]?.DeepClone() ?? new JsonArray(),
-                    }, new JsonObject { ["name"] = GuestAccount, ["value"] = client.Account.Guest }),
+                    }, new JsonObject { ["name"] = GuestAccount, ["value"] = client.Account.Guest } }.Concat(Referrals.Attributes(data, client)).ToArray()),
                 },
             }));
         }

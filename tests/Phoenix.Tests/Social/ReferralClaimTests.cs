@@ -1,0 +1,40 @@
+using phoenix;
+using phoenix.attributes;
+using phoenix.social.referral;
+using solnerex.core.account;
+using solnerex.core.data.composition;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Phoenix.Tests.Social
+{
+    /// Bob referred two friends: the servers' stand-in gives him the two tiers they reached when he claims them.
+    public class ReferralClaimTests : Server.ServerTest
+    {
+        [Fact]
+        public void ClaimingTheReachedTiersTakesTheirRewardsHidesTheButtonAndGoesToTheLanding()
+        {
+            LogIn("bob", "builder");
+            var panel = Create<SubscriptionProvider>("referral");
+            panel.gameObject.AddComponent<SetupFriendReferralUnclaimedRewardData>();
+            var button = new GameObject("claim");
+            button.transform.SetParent(panel.transform, false);
+            var claim = button.AddComponent<FriendReferralClaimRewards>();
+            var shown = new GameObject("shown").AddComponent<SetActiveFromReferredUnclaimed>();
+            shown.transform.SetParent(panel.transform, false);
+            typeof(SetActiveFromReferredUnclaimed).GetField("claimButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(shown, button);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(button.activeSelf);
+
+            bool landing = false;
+            SceneManager.sceneLoaded += (scene, mode) => landing |= scene.name == PhxScenes.Landing.GetSceneNameForPhxScene();
+            claim.Event_ClaimRewards();
+            Assert.True(EngineLoop.RunUntil(() => landing, 10f), "no landing");
+            Assert.False(button.activeSelf);
+            Assert.Equal(0, AccountProvider.Find().Account.GetAttribute<int?>(PhoenixAttributes.ReferredUnclaimed).Value);
+            Assert.Equal(2, AccountProvider.Find().Account.GetAttribute<int?>(PhoenixAttributes.ReferredCount).Value);
+        }
+    }
+}
