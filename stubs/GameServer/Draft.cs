@@ -4,6 +4,8 @@
 // DraftModesManifest; DraftSelection / DraftSelectionWithDeck take the picked cards from the offer into the run's picks (the
 // offer passes on without them, the deck sent becomes the run's; the last pick, or an empty offer, ends the picking: Playing, 0-0) → DraftStateUpdated;
 // SaveDraftDeck → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards, DraftEnded.
+// PlayDraftGame plays the run's next game against the computer (Match), with the deck sent, else (a forge run) the cards
+// picked; a run not in Playing is refused (MatchQueueJoinFailed). The game's result does not go into the run's record.
 // A mode's entry product opened (bought with PurchaseAndOpenProducts, or owned and opened) starts a run of that mode: its
 // first pack, drawn from the catalogue's collectible cards (not the Special ones), offered in Picking → DraftStateUpdated.
 using System;
@@ -136,6 +138,22 @@ namespace GameServer
             gateway.On("GetDraftManifest", (client, msg) => client.Send("DraftModesManifest", gateway.Data["draftManifest"].DeepClone().AsObject()));
             gateway.On("DraftSelection", pick);
             gateway.On("DraftSelectionWithDeck", pick);
+            gateway.On("PlayDraftGame", (client, msg) =>
+            {
+                var draft = run(client, msg);
+                var state = draft?["state"] as JsonObject;
+                if ((string)state?["subState"]?["type"] != "Playing")
+                {
+                    client.Send("MatchQueueJoinFailed", new JsonObject { ["reason"] = "No game to play in draft " + (string)msg["instanceID"] });
+                    return;
+                }
+                var deck = msg["deck"]?.DeepClone() ?? new JsonObject
+                {
+                    ["piles"] = new JsonObject { ["GeneralPile"] = new JsonArray((state["collection"]?["previousPicks"] as JsonArray ?? new JsonArray()).Select(p => (JsonNode)(string)p["Item1"]).ToArray()) },
+                };
+                client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 0 });
+                Match.Start(gateway, client, deck, new JsonObject { ["gameHandler"] = "PhoenixSolitaire" });
+            });
             gateway.On("SaveDraftDeck", (client, msg) => client.Send("DraftDeckSaved", new JsonObject
             {
                 ["deckID"] = msg["deck"]?["deckID"]?.DeepClone(),
