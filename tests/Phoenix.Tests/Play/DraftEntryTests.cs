@@ -12,34 +12,43 @@ using phoenix.enums;
 using solnerex.core;
 using solnerex.core.commerce;
 using solnerex.core.data.composition;
+using phoenix.UI.prompt;
+using phoenix.UI.prompt.prompts;
 using UnityEngine;
 using Xunit;
 
 namespace Phoenix.Tests.Play
 {
-    /// Entering a forge run from the events screen's join button: the entry bought from the wallet, the run the server
-    /// starts on it, then the draft scene.
+    /// Entering a forge run from its buy-in's join button: the entry bought from the wallet, the run the server
+    /// starts on it, then the draft scene; a wallet short of the entry's price gets the gem suggestion instead.
     public class DraftEntryTests : Server.ServerTest
     {
         const string EmberAvatar = "6a1c3e52-0b7e-4f43-9d0a-1f2b3c4d5e0a";
 
-        readonly GameModeProvider modes;
-        readonly EnterEventsJoinEventButton join;
-        readonly EnterEventsData entering = new EnterEventsData();
+        GameModeProvider modes;
+        EnterEventsJoinEventButton join;
+        EnterEventsData entering;
 
-        public DraftEntryTests()
+        abstract class Views : UI.UiTest
         {
-            LogIn("alice", "wonderland");
+            public static GenericPrompter OkPrompter() { return Prompter(new[] { PhoenixModalScope.LoggedInSession }, View("OkPrompt")); }
+        }
+
+        void openForge(string username, string password)
+        {
+            LogIn(username, password);
             Run(new SetPlayerAccountAvatar(new solnerex.core.archetypes.ArchetypeID(EmberAvatar))); // chosen before: no avatar choice first
-            // the events scene's objects: the player's runs, the modes' manifest, the gem suggestion, the purchases' lock, the screen of the forge
+            // the landing's objects: the player's runs, the modes' manifest, the gem suggestion, the purchases' lock, the forge's buy-in
             modes = Create<GameModeProvider>();
             var manifest = Create<DraftManifest>();
             Create<GoToExternalProductSuggestion>();
             Create<TransactionMutex>();
             EngineLoop.Frame();
             Run(new solnerex.core.data.async.LoadAsyncData(manifest));
-            var screen = Create<SubscriptionProvider>("events");
-            screen.Data = new DataComposition(new GameModeData(GameModes.Forge), entering, new phoenix.events.data.BuyInData());
+            var screen = Create<SubscriptionProvider>("buyIn");
+            Create<phoenix.rank.PveStarsProvider>();
+            screen.Data = new phoenix.events.prompts.BuyInForgePrompt().PromptData; // the forge's buy-in, as its prompt shows it
+            entering = screen.Data.GetOne<EnterEventsData>();
             screen.gameObject.AddComponent<EventData>();
             join = new GameObject("join").AddComponent<EnterEventsJoinEventButton>();
             join.transform.SetParent(screen.transform, false);
@@ -52,6 +61,7 @@ namespace Phoenix.Tests.Play
         [Fact]
         public void TheBoughtEntryStartsTheForgeRunAndOpensTheDraftScene()
         {
+            openForge("alice", "wonderland");
             Assert.Equal(250, gold);
             join.Click();
 
@@ -61,6 +71,20 @@ namespace Phoenix.Tests.Play
             Assert.Equal(EventState.EventStatus.Drafting, forge.State);
             Assert.NotNull(forge.DraftId);
             Assert.True(EngineLoop.RunUntil(() => gold == 130, 5f), "the entry's 120 gold were not paid");
+        }
+    
+
+        [Fact]
+        public void AWalletShortOfThePriceGetsTheGemSuggestionAndTheButtonBack()
+        {
+            openForge("carol", "singer");
+            var prompter = Views.OkPrompter();
+            join.Click();
+
+            Assert.True(EngineLoop.RunUntil(() => prompter.CurrentPrompt is OkPrompt, 5f), "no suggestion");
+            Assert.Equal("store.prompts.googleplayunavailable.message", ((OkPrompt)prompter.CurrentPrompt).ShownMessage.DisplayText); // no billing on this device
+            Assert.False(entering.EnteringEvent);
+            Assert.Equal(EventState.EventStatus.Initial, modes.GetStateForMode(GameModes.Forge).State);
         }
     }
 }
