@@ -42,9 +42,10 @@ namespace GameServer
         }
 
         /// Starts a game of the player, with the deck it sent, against the computer; the game's options go with MatchFound.
-        public static void Start(Gateway gateway, Gateway.Client client, JsonNode deck, JsonObject gameOptions)
+        /// ended, if given, is told whether the player won, before the game's results go out.
+        public static void Start(Gateway gateway, Gateway.Client client, JsonNode deck, JsonObject gameOptions, Action<bool> ended = null)
         {
-            var game = new Game(gateway.Data, client, deck, gameOptions);
+            var game = new Game(gateway.Data, client, deck, gameOptions) { Ended = ended };
             lock (games) games[client] = game;
             lock (game) game.Begin();
         }
@@ -105,6 +106,8 @@ namespace GameServer
 
             public bool Over { get; private set; }
 
+            public Action<bool> Ended;
+
             public Game(JsonObject data, Gateway.Client client, JsonNode deck, JsonObject gameOptions)
             {
                 this.client = client;
@@ -158,12 +161,14 @@ namespace GameServer
             void send(string type, JsonObject body)
             {
                 body["gameID"] = ID;
-                if (sequence == null) client.Send(type, body);
-                else
+                if (sequence != null)
                 {
                     body["type"] = type;
-                    client.Send("SequenceMessage", new JsonObject { ["gameID"] = ID, ["sequenceID"] = sequence, ["msg"] = body });
+                    body = new JsonObject { ["gameID"] = ID, ["sequenceID"] = sequence, ["msg"] = body };
+                    type = "SequenceMessage";
                 }
+                client.Send(type, body);
+                Observe.Sent(client, type, body);
             }
 
             /// The messages sent from now until StopSequence() belong to a new sequence of that name (with its attributes).
@@ -353,11 +358,13 @@ namespace GameServer
             {
                 if (Over) return;
                 Over = true;
-                startSequence("SerialSequence");
                 var loser = winner == player ? Opponent : player;
+                if (Sideboard.GameOver(client, ID, winner, loser)) return;
+                startSequence("SerialSequence");
                 send("MatchGameEnded", new JsonObject { ["loserMap"] = new JsonObject { [loser] = health(loser) > 0 ? "resigned" : "slain" }, ["winnerList"] = new JsonArray(winner) });
                 send("GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });
                 stopSequence();
+                Ended?.Invoke(winner == player);
                 client.Send("PhoenixGameCompleted", new JsonObject
                 {
                     ["gameID"] = ID,

@@ -33,17 +33,22 @@ namespace GameServer
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
+            Referrals.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
+            Survival.Answer(gateway);
             Tournaments.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
+            Singles.Answer(gateway);
             Sets.Answer(gateway);
             FriendMessages.Answer(gateway);
             Match.Answer(gateway);
             Quests.Answer(gateway);
             Draft.Answer(gateway);
             DeckBuilder.Answer(gateway);
+            Sideboard.Answer(gateway);
+            Observe.Answer(gateway);
         }
     }
 }
