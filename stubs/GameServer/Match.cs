@@ -1,16 +1,19 @@
 // Stand-in for the game server's match play against a computer opponent, without the game's rules: a player who asks
 // for a match in the single-player queue, or plays a campaign's game, plays the computer ("computer" in the "gateway"
 // section of data.json: its account id and deck; each player starts with its "startingHealth"). The game's state goes
-// out built from the two decks (PhoenixSerializedGameState: the playmat, each player under it with its Health, the player's zones Deck, Hand, Field,
-// ManaPile, Discard, PresentOne and PresentTwo, the cards in the decks), the zones introduced by name and the cards a player may see introduced
-// with their archetype's attributes; the game starts (StartGameEffect), each player draws an opening hand in a
-// "PreMulligan" sequence (with its MulliganEffect) and the player is offered the mulligan (a custom choice:
-// "mulligan.keep" or "mulligan.redraw"). Then each offer of priority (prompted as the main phase's) lists the player's cards in hand (to play) and units on the field that have
-// not attacked this turn (to attack the opponent); the server applies the answer as sent: the card played moves (a power
-// to the mana pile, a unit to the field, anything else to the discard pile), the attacker hits its target for its
-// Strength, a pass ends the turn. The computer plays the first card of its hand and attacks with its units. A player at
-// no Health loses: MatchGameEnded and GameEnded (in a sequence, where the game reads them), then PhoenixGameCompleted
-// with the results; resigning (ResignGame, or ResignMatch, which AccountAnswers hands here first) loses too.
+// out built from the two decks (PhoenixSerializedGameState: the playmat with its Stack, each player under it with its
+// Health, the player's zones Deck, Hand, Field, ManaPile, Discard, PresentOne and PresentTwo, the cards in the decks),
+// the zones introduced by name and the cards a player may see introduced with their archetype's attributes. The game
+// starts (StartGameEffect), each player draws an opening hand in a "PreMulligan" sequence (with its MulliganEffect) and
+// the player is offered the mulligan (a custom choice: "mulligan.keep" or "mulligan.redraw"); the answer: the hand kept
+// (a "MulliganKeep" sequence whose ControllingPlayer is the player), or then put back and a new one drawn. Then each
+// offer of priority (with the main phase's prompt) lists the player's cards in hand (to play) and units on the field
+// that have not attacked this turn (to attack the opponent); the server applies the answer as sent: the card played
+// moves (a power to the mana pile, a unit to the field, anything else to the discard pile), the attacker hits its
+// target for its Strength, a pass ends the turn. The computer plays the first card of its hand and attacks with its
+// units. A player at no Health loses: MatchGameEnded and GameEnded (in a sequence, where the game reads them), then
+// PhoenixGameCompleted with the results; resigning (ResignGame, or ResignMatch, which AccountAnswers hands here first)
+// loses too.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -92,7 +92,7 @@ namespace solnerex.core.match
             return created;
         }
 
-        /// The playmat holds the state of the turn; the other entities, who controls them, their sounds, their names and card types (from their attributes) and (a player's) the mana.
+        /// The playmat holds the state of the turn; the other entities, who controls them, their sounds, their card types (from their attributes) and (a player's) the mana.
         protected override void composed(EntityComponent entity, EntityID parentID)
         {
             if (parentID == null) entity.Composition.Add(new phoenix.match.data.PlaymatData());
@@ -100,7 +100,6 @@ namespace solnerex.core.match
             {
                 entity.Composition.Add(new phoenix.data.Cards.EntityInPlayData());
                 entity.Composition.Add(new phoenix.match.SoundPack());
-                entity.Composition.Add(new solnerex.core.data.NameData(entity.Attributes.GetAttribute(phoenix.attributes.PhoenixAttributes.Name)));
                 entity.Composition.Add(new phoenix.data.Cards.CardTypeData(entity.Attributes));
                 entity.Composition.Add(new phoenix.match.data.player.PlayerMana(entity.Attributes));
             }
