@@ -2,7 +2,9 @@
 // player's account). The watcher gets MatchFound for that game (with the game's options) and the game's messages so far,
 // its state first, then each of the game's messages as the player gets them; the player is told who watches
 // (BeingObservedBy). A player in no game can't be watched (ObservePlayerFailed, "observe.error.notInGame"). When the
-// watcher's connection ends, the player is told (StopBeingObservedBy). Match.cs hands each game message it sends here.
+// watcher's connection ends, the player is told (StopBeingObservedBy). What the player looks at (PlayerInteractedWithEntity:
+// a card of the game, or none) is shown to those who watch (PlayerInteractedWithEntityEffect); the computer, the only
+// opponent the stand-in plays, needs no telling. Match.cs hands each game message it sends here.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -44,6 +46,17 @@ namespace GameServer
                     return;
                 }
                 player.Send("BeingObservedBy", new JsonObject { ["accountIDs"] = new JsonArray(client.Account.AccountId) });
+            });
+            gateway.On("PlayerInteractedWithEntity", (client, msg) =>
+            {
+                Gateway.Client[] observers;
+                lock (games)
+                {
+                    Watched game;
+                    if (!games.TryGetValue(client, out game) || game.GameID != (string)msg["gameID"]) return;
+                    observers = game.Observers.ToArray();
+                }
+                foreach (var observer in observers) observer.Send("PlayerInteractedWithEntityEffect", new JsonObject { ["entityID"] = msg["entityID"]?.DeepClone() });
             });
             gateway.OnLogout(client =>
             {

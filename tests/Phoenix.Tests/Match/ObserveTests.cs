@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Linq;
 using phoenix;
 using phoenix.data;
@@ -14,6 +16,10 @@ using solnerex.core.match.data;
 using solnerex.core.match.selection;
 using solnerex.core.matchmaking.messages.incoming;
 using solnerex.core.matchmaking.messages.outgoing;
+using solnerex.core.match.interaction.messages.outgoing;
+using solnerex.core.rendererManagement;
+using solnerex.core.rendererManagement.configData;
+using phoenix.renderer.configData;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -23,12 +29,13 @@ namespace Phoenix.Tests.Match
     /// Alice watches the match her friend erin plays against the stand-in's computer on his own connection (with the cards
     /// of alice's Embers), as the game joins it (ObservePlayerCommand: JoinAsObserverCommand, then PlayMatch): the server
     /// hands her the game's state and messages, the playmat loads with erin as the first player, and erin is told he is watched.
+    /// What erin looks at (his client's PlayerInteractedWithEntity) is highlighted on her playmat (OpponentInteractionRequester).
     public class ObserveTests : Phoenix.Tests.Server.ServerTest
     {
         static readonly AccountID Alice = new AccountID("1001"), Erin = new AccountID("1005");
 
         [Fact]
-        public void AliceWatchesHerFriendsMatchOnThePlaymatAndHeIsToldSo()
+        public void AliceWatchesHerFriendsMatchOnThePlaymatSeesWhatHeLooksAtAndHeIsToldSo()
         {
             LogIn("alice", "wonderland");
             Create<Selection>();
@@ -64,6 +71,47 @@ namespace Phoenix.Tests.Match
             Assert.Equal(6, queues.GetSelectionTimeline().Entities.Player1.Hand.Children.Count); // erin's opening hand
             Assert.True(EngineLoop.RunUntil(() => watchers.Contains(Alice), 5f), "erin was not told");
             Assert.False(observe.Completed); // PlayMatch goes on while the match does
+
+            // the playmat's part: the match's configurations, erin's hand's top card laid out, the opponent's interaction shown
+            Create<phoenix.match.animation.DeathPredictor>();
+            var manager = Create<RendererManager>();
+            manager.gameObject.AddComponent<MatchConfigurations>();
+            var entities = AnimationMatchData.Find().Entities;
+            var pile = new GameObject("hand");
+            pile.SetActive(false);
+            pile.AddComponent<SubscriptionProvider>().Data = entities.Player1.Hand.Composition;
+            pile.AddComponent<phoenix.match.layout.TopCardArea>();
+            pile.AddComponent<ChildListRenderer>();
+            pile.SetActive(true);
+            var shown = new GameObject("interaction");
+            shown.SetActive(false);
+            var requester = shown.AddComponent<OpponentInteractionRequester>();
+            typeof(OpponentInteractionRequester).GetField("suppressDuringAnimationTimelineActivity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(requester, false);
+            shown.SetActive(true);
+            var card = entities.Player1.Hand.Children[entities.Player1.Hand.Children.Count - 1]; // the top card the area shows
+            Func<bool> highlighted = () =>
+            {
+                VisibilityConfiguration config;
+                return manager.GetCards(int.MaxValue).TryGetValue(card.Composition, out config) && ((PhoenixMatchConfiguration)config).OpponentInteracting;
+            };
+            erin.Write(new PlayerInteractedWithEntity(match.GameID, entities.Player1.Player.EntityID, PlayerInteractionReporter.FLAVOR_INTERACTION_WITH_CARD, card.EntityID));
+            Assert.True(EngineLoop.RunUntil(highlighted, 5f), "erin's card was not highlighted");
+            erin.Write(new PlayerInteractedWithEntity(match.GameID, entities.Player1.Player.EntityID, PlayerInteractionReporter.FLAVOR_INTERACTION_WITH_CARD, null));
+            Assert.True(EngineLoop.RunUntil(() => !highlighted(), 5f), "the highlight stayed");
+        }
+
+        /// The match's configurations, as the playmat's factory leases them.
+        class MatchConfigurations : MonoBehaviour, IConfigurationFactory
+        {
+            public VisibilityConfiguration GetConfiguration()
+            {
+                var config = new PhoenixMatchConfiguration();
+                new solnerex.core.data.composition.DataComposition(config);
+                config.AttachComponents();
+                return config;
+            }
+
+            public void PrimeConfigurations() { }
         }
     }
 }

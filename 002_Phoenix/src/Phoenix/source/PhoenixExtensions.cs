@@ -33,7 +33,7 @@ public static class PhoenixExtensions
 
     public static bool IsEmptyGUID(this EntityID thisID)
     {
-        return thisID.ToString().Equals(Guid.Empty.ToString());
+        return ReferenceEquals(thisID, null) || thisID.ToString().Equals(Guid.Empty.ToString());
     }
 
     public static void ShuffleChildren(this EntityComponent thisParentEntity)
