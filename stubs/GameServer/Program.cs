@@ -33,11 +33,14 @@ namespace GameServer
             PlayerData.Answer(gateway);
             AccountAnswers.Answer(gateway);
             Demo.Answer(gateway);
+            Referrals.Answer(gateway);
             Rewards.Answer(gateway);
             Campaigns.Answer(gateway);
+            Survival.Answer(gateway);
             Tournaments.Answer(gateway);
             Leagues.Answer(gateway);
             Store.Answer(gateway);
+            Singles.Answer(gateway);
             Sets.Answer(gateway);
             FriendMessages.Answer(gateway);
             Match.Answer(gateway);
