@@ -29,7 +29,8 @@ namespace Phoenix.Tests.Match
     /// Alice watches the match her friend erin plays against the stand-in's computer on his own connection (with the cards
     /// of alice's Embers), as the game joins it (ObservePlayerCommand: JoinAsObserverCommand, then PlayMatch): the server
     /// hands her the game's state and messages, the playmat loads with erin as the first player, and erin is told he is watched.
-    /// What erin looks at (his client's PlayerInteractedWithEntity) is highlighted on her playmat (OpponentInteractionRequester).
+    /// What erin looks at (his client's PlayerInteractedWithEntity) is highlighted on her playmat (OpponentInteractionRequester);
+    /// the players' fields, once introduced, are lanes facing each other (the LaneData LaneManager lays out).
     public class ObserveTests : Phoenix.Tests.Server.ServerTest
     {
         static readonly AccountID Alice = new AccountID("1001"), Erin = new AccountID("1005");
@@ -77,6 +78,8 @@ namespace Phoenix.Tests.Match
             var manager = Create<RendererManager>();
             manager.gameObject.AddComponent<MatchConfigurations>();
             var entities = AnimationMatchData.Find().Entities;
+            Assert.Same(entities.Player2.Field, entities.Player1.Field.Composition.GetOne<phoenix.match.data.LaneData>().OtherLane); // the lanes face each other
+            Assert.Same(entities.Player1.Field, entities.Player2.Field.Composition.GetOne<phoenix.match.data.LaneData>().OtherLane);
             var pile = new GameObject("hand");
             pile.SetActive(false);
             pile.AddComponent<SubscriptionProvider>().Data = entities.Player1.Hand.Composition;

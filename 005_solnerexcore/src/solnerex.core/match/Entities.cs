@@ -125,6 +125,7 @@ namespace solnerex.core.match
             entity.EntityName = entityName;
             entity.introduced = true;
             if (attributes != null) entity.Attributes.Update(attributes);
+            introduced(entity);
         }
 
         /// The entity loses the attribute.
@@ -150,6 +151,11 @@ namespace solnerex.core.match
 
         /// Lets a game add its own parts to a new entity's composition (parentless: the playmat).
         protected virtual void composed(EntityComponent entity, EntityID parentID)
+        {
+        }
+
+        /// Lets a game add its own parts to an entity once the server has said what it is (its name).
+        protected virtual void introduced(EntityComponent entity)
         {
         }
 

@@ -80,6 +80,24 @@ namespace solnerex.core.match
             return created;
         }
 
+        /// A player's field is the player's lane, laid out against the opponent's lane (LaneManager subscribes to its LaneData).
+        protected override void introduced(EntityComponent entity)
+        {
+            if (entity.EntityName != "Field" || entity.Parent == null || entity.Parent.Parent != Playmat) return;
+            var lane = entity.Composition.TryGetOne<phoenix.match.data.LaneData>() ?? entity.Composition.Add(new phoenix.match.data.LaneData(entity));
+            foreach (var player in Playmat.Children)
+            {
+                if (player == entity.Parent) continue;
+                foreach (var zone in player.Children)
+                {
+                    var other = zone.EntityName == "Field" ? zone.Composition.TryGetOne<phoenix.match.data.LaneData>() : null;
+                    if (other == null) continue;
+                    lane.SetOtherLane(zone);
+                    other.SetOtherLane(entity);
+                }
+            }
+        }
+
         /// The playmat holds the state of the turn; the other entities, who controls them, their sounds and (a player's) the mana.
         protected override void composed(EntityComponent entity, EntityID parentID)
         {
