@@ -3,7 +3,7 @@
 // ("draftManifest": each mode's entry product and round chests). GetActiveDrafts → ActiveDrafts; GetDraftManifest →
 // DraftModesManifest; DraftSelection / DraftSelectionWithDeck take the picked cards from the offer into the run's picks (the
 // offer passes on without them, the deck sent becomes the run's; the last pick, or an empty offer, ends the picking: Playing, 0-0) → DraftStateUpdated;
-// SaveDraftDeck → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards, DraftEnded.
+// SaveDraftDeck keeps the deck as the run's → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards, DraftEnded.
 // PlayDraftGame plays the run's next game against the computer (Match), with the deck sent, else (a forge run) the cards
 // picked; a run not in Playing is refused (MatchQueueJoinFailed). The game's result does not go into the run's record.
 // A mode's entry product opened (bought with PurchaseAndOpenProducts, or owned and opened) starts a run of that mode: its
@@ -154,12 +154,16 @@ namespace GameServer
                 client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 0 });
                 Match.Start(gateway, client, deck, new JsonObject { ["gameHandler"] = "PhoenixSolitaire" });
             });
-            gateway.On("SaveDraftDeck", (client, msg) => client.Send("DraftDeckSaved", new JsonObject
+            gateway.On("SaveDraftDeck", (client, msg) =>
             {
+                if (run(client, msg)?["state"]?["modeInfo"] is JsonObject modeInfo && msg["deck"] is JsonObject deck) modeInfo["currentDeck"] = deck.DeepClone();
+                client.Send("DraftDeckSaved", new JsonObject
+                {
                 ["deckID"] = msg["deck"]?["deckID"]?.DeepClone(),
                 ["deck"] = msg["deck"]?.DeepClone(),
                 ["validationResults"] = new JsonArray(),
-            }));
+                });
+            });
             gateway.On("ResignDraft", (client, msg) =>
             {
                 var draft = run(client, msg);
