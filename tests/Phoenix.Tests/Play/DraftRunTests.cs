@@ -17,8 +17,8 @@ using Xunit;
 
 namespace Phoenix.Tests.Play
 {
-    /// alice's draft run in progress, as the server's draft service keeps it: picked from in the draft scene, resigned
-    /// from the events screen.
+    /// alice's draft run in progress, as the server's draft service keeps it: picked from in the draft scene (a picked card
+    /// moved between the piles goes with the next pick), resigned from the events screen.
     public class DraftRunTests : Server.ServerTest
     {
         const string Scout = "5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01", Verdict = "5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d02", Sigil = "5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d03";
@@ -52,6 +52,30 @@ namespace Phoenix.Tests.Play
             Assert.Equal(new[] { Scout, Sigil }, provider.DraftData.GetItems(ArchetypeSourceData.Sources.Collection).Select(id => id.ToString()));
             Assert.Equal(new[] { Verdict }, provider.DraftData.GetItems(ArchetypeSourceData.Sources.Sideboard).Select(id => id.ToString()));
             Assert.Equal(Verdict, draft.CurrentState.Collection.PreviousPicks.Single().Item1.ToString());
+        }
+
+        [Fact]
+        public void APickedCardMovedToTheDeckGoesToTheServerThereWithTheNextPick()
+        {
+            Create<TipProvider>();
+            Create<phoenix.rank.PveStarsProvider>();
+            ContextObjectUtil.CreateContextObject("DraftContext").Add(new GameMode()).Mode = GameModes.Draft;
+            var scene = Create<SubscriptionProvider>("draft");
+            var provider = scene.gameObject.AddComponent<DraftModeProvider>();
+            var sideboard = new GameObject("sideboard").AddComponent<phoenix.Draft.renderer.DraftSourceButton>();
+            sideboard.transform.SetParent(scene.transform, false);
+            typeof(phoenix.Draft.renderer.DraftSourceButton).GetField("isSideboard", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(sideboard, true);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            provider.SelectItem(new ArchetypeID(Scout), ArchetypeSourceData.Sources.Sideboard);
+            Assert.True(EngineLoop.RunUntil(() => provider.DraftData.RemainingPicks == 1 && provider.DraftData.Loaded, 5f));
+
+            provider.MoveItem(new ArchetypeID(Scout), ArchetypeSourceData.Sources.Deck, ArchetypeSourceData.Sources.Sideboard);
+            sideboard.Click(); // the sideboard in view: the next pick goes there
+            provider.SelectItem(new ArchetypeID(Verdict), provider.DraftData.ActiveSource);
+            Assert.True(EngineLoop.RunUntil(() => draft.State == EventState.EventStatus.InProgress, 5f), "the picking did not end");
+            Assert.Equal(new[] { Scout }, draft.DraftState.ModeInfo.Deck.Piles["GeneralPile"].Select(id => id.ToString()));
+            Assert.Equal(new[] { Verdict }, draft.DraftState.ModeInfo.Deck.Piles["SideboardPile"].Select(id => id.ToString()));
         }
 
         [Fact]
