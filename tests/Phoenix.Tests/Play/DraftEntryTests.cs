@@ -4,6 +4,8 @@ using phoenix.commerce.external;
 using phoenix.commerce;
 using phoenix.data;
 using phoenix.data.context;
+using System.Linq;
+using phoenix.data.draft;
 using phoenix.data.draft.forge;
 using phoenix.data.events;
 using phoenix.data.events.renderer;
@@ -40,6 +42,7 @@ namespace Phoenix.Tests.Play
             Run(new SetPlayerAccountAvatar(new solnerex.core.archetypes.ArchetypeID(EmberAvatar))); // chosen before: no avatar choice first
             // the landing's objects: the player's runs, the modes' manifest, the gem suggestion, the purchases' lock, the forge's buy-in
             modes = Create<GameModeProvider>();
+            Object.DontDestroyOnLoad(modes.gameObject); // kept across scenes, as the draft scene finds it
             var manifest = Create<DraftManifest>();
             Create<GoToExternalProductSuggestion>();
             Create<TransactionMutex>();
@@ -71,8 +74,15 @@ namespace Phoenix.Tests.Play
             Assert.Equal(EventState.EventStatus.Drafting, forge.State);
             Assert.NotNull(forge.DraftId);
             Assert.True(EngineLoop.RunUntil(() => gold == 130, 5f), "the entry's 120 gold were not paid");
+
+            // the draft scene's provider loads the forge's first pack (ForgeProvider)
+            Create<solnerex.core.tips.behaviours.TipProvider>();
+            var pack = Create<SubscriptionProvider>("draft").gameObject.AddComponent<DraftModeProvider>();
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.Equal(3, pack.DraftData.GetItems(ArchetypeSourceData.Sources.Collection).Count());
+            Assert.Equal(2, pack.DraftData.RemainingPicks);
         }
-    
 
         [Fact]
         public void AWalletShortOfThePriceGetsTheGemSuggestionAndTheButtonBack()
