@@ -73,7 +73,7 @@ namespace Phoenix.Tests.Match
             Assert.True(EngineLoop.RunUntil(() => watchers.Contains(Alice), 5f), "erin was not told");
             Assert.False(observe.Completed); // PlayMatch goes on while the match does
 
-            // the playmat's part: the match's configurations, erin's hand's top card laid out, the opponent's interaction shown
+            // the playmat's part: the match's configurations, the top card of erin's hand (or deck) laid out, the opponent's interaction shown
             Create<phoenix.match.animation.DeathPredictor>();
             var manager = Create<RendererManager>();
             manager.gameObject.AddComponent<MatchConfigurations>();
@@ -82,7 +82,8 @@ namespace Phoenix.Tests.Match
             Assert.Same(entities.Player1.Field, entities.Player2.Field.Composition.GetOne<phoenix.match.data.LaneData>().OtherLane);
             var pile = new GameObject("hand");
             pile.SetActive(false);
-            pile.AddComponent<SubscriptionProvider>().Data = entities.Player1.Hand.Composition;
+            var zone = entities.Player1.Hand.Children.Count > 0 ? entities.Player1.Hand : entities.Player1.Deck; // as far as the animations have dealt
+            pile.AddComponent<SubscriptionProvider>().Data = zone.Composition;
             pile.AddComponent<phoenix.match.layout.TopCardArea>();
             pile.AddComponent<ChildListRenderer>();
             pile.SetActive(true);
@@ -91,7 +92,7 @@ namespace Phoenix.Tests.Match
             var requester = shown.AddComponent<OpponentInteractionRequester>();
             typeof(OpponentInteractionRequester).GetField("suppressDuringAnimationTimelineActivity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(requester, false);
             shown.SetActive(true);
-            var card = entities.Player1.Hand.Children[entities.Player1.Hand.Children.Count - 1]; // the top card the area shows
+            var card = zone.Children[zone.Children.Count - 1]; // the top card the area shows
             Func<bool> highlighted = () =>
             {
                 VisibilityConfiguration config;
