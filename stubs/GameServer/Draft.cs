@@ -4,7 +4,7 @@
 // DraftModesManifest; DraftSelection / DraftSelectionWithDeck take the picked cards from the offer into the run's picks (the
 // offer passes on without them, the deck sent becomes the run's; the last pick, or an empty offer, ends the picking: Playing, 0-0) → DraftStateUpdated;
 // SaveDraftDeck keeps the deck as the run's → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards, DraftEnded.
-// PlayDraftGame plays the run's next game against the computer (Match), with the deck sent, else (a forge run) the cards
+// PlayDraftGame plays the run's next game against the computer (a best of three: Sideboard.cs), with the deck sent, else (a forge run) the cards
 // picked; a run not in Playing is refused (MatchQueueJoinFailed). The game's result does not go into the run's record.
 // A mode's entry product opened (bought with PurchaseAndOpenProducts, or owned and opened) starts a run of that mode: its
 // first pack, drawn from the catalogue's collectible cards (not the Special ones), offered in Picking → DraftStateUpdated.
@@ -152,7 +152,7 @@ namespace GameServer
                     ["piles"] = new JsonObject { ["GeneralPile"] = new JsonArray((state["collection"]?["previousPicks"] as JsonArray ?? new JsonArray()).Select(p => (JsonNode)(string)p["Item1"]).ToArray()) },
                 };
                 client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 0 });
-                Match.Start(gateway, client, deck, new JsonObject { ["gameHandler"] = "PhoenixSolitaire" });
+                Sideboard.Play(gateway, client, deck);
             });
             gateway.On("SaveDraftDeck", (client, msg) =>
             {

@@ -33,13 +33,6 @@ namespace GameServer
 
         public static void Answer(Gateway gateway)
         {
-            gateway.On("PlayDraftGame", (client, msg) =>
-            {
-                var series = new Series { Gateway = gateway, Deck = msg["deck"]?.DeepClone() };
-                lock (matches) matches[client] = series;
-                client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 0 });
-                start(client, series);
-            });
             gateway.On("PhoenixSideboardSelectionMade", (client, msg) =>
             {
                 Series series;
@@ -73,6 +66,14 @@ namespace GameServer
             {
                 lock (matches) matches.Remove(client);
             });
+        }
+
+        /// A draft run's game (Draft.cs's PlayDraftGame): the first game of a best of three with the deck.
+        public static void Play(Gateway gateway, Gateway.Client client, JsonNode deck)
+        {
+            var series = new Series { Gateway = gateway, Deck = deck.DeepClone() };
+            lock (matches) matches[client] = series;
+            start(client, series);
         }
 
         static void start(Gateway.Client client, Series series)
