@@ -42,10 +42,10 @@ namespace Phoenix.Tests.Match
             Create<Selection>();
             Create<EntitiesProvider>();
             var queues = Create<MatchQueues>();
-            Create<AnimationMatchData>();
             Create<phoenix.match.timer.GameTimersProvider>();
-            Create<phoenix.animation.StackEffectManager>();
             Create<MatchMessageConsumer>();
+            Create<phoenix.rank.PveStarsProvider>();
+            Create<solnerex.core.eventTriggers.clientTriggers.ClientEventResponder>();
             foreach (var root in Object.FindObjectsOfType<Transform>()) if (root.parent == null) Object.DontDestroyOnLoad(root.gameObject);
             EngineLoop.Frame();
 
@@ -63,6 +63,7 @@ namespace Phoenix.Tests.Match
             erin.Write(new RequestQueueMatch(deck, QueueName.PhoenixSinglePlayer.ToString(), null));
             Assert.True(EngineLoop.RunUntil(() => playing, 10f), "erin's match did not start");
 
+            var playmat = Phoenix.Tests.Server.Playmat.BuildOnLoad(); // the playmat scene's objects, the match's data among them
             var observe = new ObservePlayerCommand(Erin);
             CommandUtil.Execute(observe);
             var match = CurrentMatch.Find();
@@ -72,11 +73,12 @@ namespace Phoenix.Tests.Match
             Assert.Equal(6, queues.GetSelectionTimeline().Entities.Player1.Hand.Children.Count); // erin's opening hand
             Assert.True(EngineLoop.RunUntil(() => watchers.Contains(Alice), 5f), "erin was not told");
             Assert.False(observe.Completed); // PlayMatch goes on while the match does
+            Assert.True(EngineLoop.RunUntil(() => playmat() != null && Object.FindObjectOfType<AnimationMatchData>() != null
+                                                  && AnimationMatchData.Find().Entities.Player1.Hand?.Children.Count == 6, 20f), "erin's opening hand was not shown");
 
             // the playmat's part: the match's configurations, erin's hand's top card laid out, the opponent's interaction shown
             Create<phoenix.match.animation.DeathPredictor>();
-            var manager = Create<RendererManager>();
-            manager.gameObject.AddComponent<MatchConfigurations>();
+            var manager = Object.FindObjectOfType<RendererManager>();
             var entities = AnimationMatchData.Find().Entities;
             Assert.Same(entities.Player2.Field, entities.Player1.Field.Composition.GetOne<phoenix.match.data.LaneData>().OtherLane); // the lanes face each other
             Assert.Same(entities.Player1.Field, entities.Player2.Field.Composition.GetOne<phoenix.match.data.LaneData>().OtherLane);
@@ -101,20 +103,6 @@ namespace Phoenix.Tests.Match
             Assert.True(EngineLoop.RunUntil(highlighted, 5f), "erin's card was not highlighted");
             erin.Write(new PlayerInteractedWithEntity(match.GameID, entities.Player1.Player.EntityID, PlayerInteractionReporter.FLAVOR_INTERACTION_WITH_CARD, null));
             Assert.True(EngineLoop.RunUntil(() => !highlighted(), 5f), "the highlight stayed");
-        }
-
-        /// The match's configurations, as the playmat's factory leases them.
-        class MatchConfigurations : MonoBehaviour, IConfigurationFactory
-        {
-            public VisibilityConfiguration GetConfiguration()
-            {
-                var config = new PhoenixMatchConfiguration();
-                new solnerex.core.data.composition.DataComposition(config);
-                config.AttachComponents();
-                return config;
-            }
-
-            public void PrimeConfigurations() { }
         }
     }
 }
