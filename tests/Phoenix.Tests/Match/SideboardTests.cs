@@ -42,6 +42,7 @@ namespace Phoenix.Tests.Match
         [Fact]
         public void BetweenTheGamesOfABestOfThreeTheDeckSavedInTheSideboardIsTheNextGamesDeck()
         {
+            Gateway.Data["drafts"]["1001"][0]["state"]["subState"]["type"] = "Playing"; // alice's run past its picks
             LogIn("alice", "wonderland");
             var selection = Create<Selection>();
             selection.gameObject.AddComponent<PhoenixSelectionNodeOverride>();
@@ -75,7 +76,6 @@ namespace Phoenix.Tests.Match
             {
                 EngineLoop.Frame();
                 var embers = Decks.Find().All.Values.First(d => d.Name == "Embers");
-                Gateway.Data["drafts"]["1001"][0]["state"]["subState"]["type"] = "Playing"; // alice's run past its picks
                 CommandUtil.Execute(new RequestDraftGame(new DraftEntryID("draft-1001-1"), embers.ToSerializableDeck()));
                 Assert.True(EngineLoop.RunUntil(() => selection.CurrentOffer is IMulliganChoice, 10f), "the first game did not come");
                 var match = CurrentMatch.Find();
