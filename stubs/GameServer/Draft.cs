@@ -3,9 +3,12 @@
 // ("draftManifest": each mode's entry product and round chests). GetActiveDrafts → ActiveDrafts; GetDraftManifest →
 // DraftModesManifest; DraftSelection / DraftSelectionWithDeck take the picked cards from the offer into the run's picks (the
 // offer passes on without them, the deck sent becomes the run's; the last pick, or an empty offer, ends the picking: Playing, 0-0) → DraftStateUpdated;
-// SaveDraftDeck keeps the deck as the run's → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards, DraftEnded.
+// SaveDraftDeck keeps the deck as the run's → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards
+// (a notification when there are some: Rewards.Notify; the chests among them, "archIDs", go into the collection first: ItemsAddedToCollection), DraftEnded.
 // PlayDraftGame plays the run's next game against the computer (a best of three: Sideboard.cs), with the deck sent, else (a forge run) the cards
-// picked; a run not in Playing is refused (MatchQueueJoinFailed). The game's result does not go into the run's record.
+// picked; a run not in Playing is refused (MatchQueueJoinFailed). The match's result goes into the run's record (wins, or losses taking a life)
+// → DraftStateUpdated; once its lives are used up the run is ClaimingRewards (LostDraft) with the chests the manifest's "modeRewards" give
+// for its wins (the last round reached), each as data.json's "draftChests" names that chest's reward (by the game's ChestRewardStates number).
 // A mode's entry product opened (bought with PurchaseAndOpenProducts, or owned and opened) starts a run of that mode: its
 // first pack, drawn from the catalogue's collectible cards (not the Special ones), offered in Picking → DraftStateUpdated.
 using System;
@@ -50,8 +53,39 @@ namespace GameServer
             void end(Gateway.Client client, JsonObject draft)
             {
                 runsOf(client).Remove(draft);
-                client.Send("PhoenixDraftEnded", new JsonObject { ["instanceID"] = (string)draft["instanceID"], ["rewards"] = draft["rewards"]?.DeepClone() ?? new JsonArray() });
+                var rewards = draft["rewards"]?.DeepClone() as JsonArray ?? new JsonArray();
+                var chests = new JsonArray();
+                lock (gateway.Data) foreach (var chest in rewards.SelectMany(r => r["archIDs"] as JsonArray ?? new JsonArray())) chests.Add(Store.add(gateway.Data, client, (string)chest, 1));
+                if (chests.Count > 0) client.Send("ItemsAddedToCollection", new JsonObject { ["items"] = chests });
+                var ended = new JsonObject { ["instanceID"] = (string)draft["instanceID"], ["rewards"] = rewards };
+                if (rewards.Count > 0) Rewards.Notify(gateway, client, "PhoenixDraftEnded", ended);
+                else client.Send("PhoenixDraftEnded", ended);
                 client.Send("DraftEnded", new JsonObject { ["instanceID"] = (string)draft["instanceID"] });
+            }
+            void record(Gateway.Client client, JsonObject draft, bool won)
+            {
+                var state = (JsonObject)draft["state"];
+                var score = state["subState"]["record"];
+                var info = state["modeInfo"];
+                if (won) score["wins"] = (int)score["wins"] + 1;
+                else
+                {
+                    score["losses"] = (int)score["losses"] + 1;
+                    info["losses"] = (int)info["losses"] + 1;
+                    info["livesRemaining"] = (int)info["livesRemaining"] - 1;
+                }
+                info["onRound"] = (int)info["onRound"] + 1;
+                if ((int)info["livesRemaining"] <= 0)
+                {
+                    var rounds = (gateway.Data["draftManifest"]?["modeRewards"]?[(string)state["mode"]] as JsonObject ?? new JsonObject())
+                        .Where(r => int.Parse(r.Key) <= (int)score["wins"]).OrderBy(r => int.Parse(r.Key)).LastOrDefault().Value as JsonArray ?? new JsonArray();
+                    state["subState"] = new JsonObject
+                    {
+                        ["type"] = "ClaimingRewards", ["result"] = new JsonObject { ["type"] = "LostDraft" }, ["record"] = score.DeepClone(),
+                        ["rewards"] = new JsonArray(rounds.Select(c => gateway.Data["draftChests"]?[c.ToString()]?.DeepClone()).Where(c => c != null).ToArray()),
+                    };
+                }
+                client.Send("DraftStateUpdated", new JsonObject { ["instanceID"] = (string)draft["instanceID"], ["state"] = state.DeepClone() });
             }
             void pick(Gateway.Client client, JsonObject msg)
             {
@@ -152,7 +186,7 @@ namespace GameServer
                     ["piles"] = new JsonObject { ["GeneralPile"] = new JsonArray((state["collection"]?["previousPicks"] as JsonArray ?? new JsonArray()).Select(p => (JsonNode)(string)p["Item1"]).ToArray()) },
                 };
                 client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 0 });
-                Sideboard.Play(gateway, client, deck);
+                Sideboard.Play(gateway, client, deck, won => record(client, draft, won));
             });
             gateway.On("SaveDraftDeck", (client, msg) =>
             {

@@ -29,6 +29,7 @@ namespace GameServer
             public string GameID;
             public int Counter;
             public bool Offered;
+            public Action<bool> Ended;
         }
 
         public static void Answer(Gateway gateway)
@@ -68,10 +69,11 @@ namespace GameServer
             });
         }
 
-        /// A draft run's game (Draft.cs's PlayDraftGame): the first game of a best of three with the deck.
-        public static void Play(Gateway gateway, Gateway.Client client, JsonNode deck)
+        /// A draft run's game (Draft.cs's PlayDraftGame): the first game of a best of three with the deck; ended, if given,
+        /// is told whether the player won the match.
+        public static void Play(Gateway gateway, Gateway.Client client, JsonNode deck, Action<bool> ended = null)
         {
-            var series = new Series { Gateway = gateway, Deck = deck.DeepClone() };
+            var series = new Series { Gateway = gateway, Deck = deck.DeepClone(), Ended = ended };
             lock (matches) matches[client] = series;
             start(client, series);
         }
@@ -86,7 +88,7 @@ namespace GameServer
                 ["GameNumber"] = (series.Winners.Count + 1).ToString(),
             };
             if (series.Winners.Count > 0) options["PlayerWonList"] = new JsonArray(series.Winners.Select(w => (JsonNode)w).ToArray()).ToJsonString();
-            Match.Start(series.Gateway, client, series.Deck, options);
+            Match.Start(series.Gateway, client, series.Deck, options, series.Ended);
         }
 
         /// A game of the player's has ended (Match.cs): in a best of three without a second win, the game's end and the

@@ -6,9 +6,10 @@ using JsonFx.Json;
 
 namespace phoenix.Draft.messages.incoming
 {
-    /// A draft or forge run is over (resigned, or its rewards claimed): the run and what it granted.
+    /// A draft or forge run is over (resigned, or its rewards claimed): the run and what it granted; a run that granted
+    /// rewards comes as a notification (its id), among the rewards the player has yet to see.
     [SolnerexJsonMessage(false)]
-    public class PhoenixDraftEnded : NetworkMessageEvent, IHasRewards
+    public class PhoenixDraftEnded : NetworkNotificationMessage, IHasRewards
     {
         [JsonName("instanceID")]
         public DraftEntryID InstanceID;
