@@ -21,48 +21,59 @@ using Xunit;
 
 namespace Phoenix.Tests.Play
 {
-    /// Dave's forge run is over (its lives used up after a win), its chest waiting to be claimed on the servers' stand-in.
+    /// Carol's draft run is over (its lives used up after a win), its chest waiting to be claimed on the servers' stand-in.
     public class DraftClaimTests : Server.ServerTest
     {
-        const string ForgeChest = "6c4e0000-0000-4000-8000-00000000c004";
+        const string BronzeChest = "6c4e0000-0000-4000-8000-00000000c000";
 
-        [Fact]
-        public void ClaimingAFinishedRunPresentsItsChestEndsTheRunAndGoesToTheLanding()
+        /// Runs frames until done, the player seeing each reward presented meanwhile (the last one given).
+        static bool presenting(System.Func<bool> done, ref IHasRewards shown)
         {
-            LogIn("dave", "diver");
-            var modes = Create<GameModeProvider>();
-            var manifest = Create<DraftManifest>();
-            EngineLoop.Frame();
-            Run(new solnerex.core.data.async.LoadAsyncData(manifest));
-            var forge = (DraftEvent)modes.GetStateForMode(GameModes.Forge);
-            Assert.True(EngineLoop.RunUntil(() => forge.State == EventState.EventStatus.CompletedDefeat, 5f));
-            var screen = Create<SubscriptionProvider>("events");
-            screen.Data = new DataComposition(new GameModeData(GameModes.Forge));
-            var mode = screen.gameObject.AddComponent<EventData>().GetModeData(GameModes.Forge);
-            Assert.True(mode.HasRewards);
-
-            var scenes = new System.Collections.Generic.List<string>();
-            SceneManager.sceneLoaded += (scene, how) => scenes.Add(scene.name);
-            IHasRewards shown = null;
-            mode.ClaimRewards();
-            Assert.True(EngineLoop.RunUntil(() =>
+            IHasRewards last = null;
+            bool ended = EngineLoop.RunUntil(() =>
             {
                 var seen = ContextObjectUtil.GetContextObjectByComponent<PlayerAcknowledgementState>(PresentRewardsToPlayer.ContextName);
                 if (seen != null && !seen.Acknowledged)
                 {
-                    shown = ContextObjectUtil.GetContextObjectByComponent<RewardsContainerContext>(PresentRewardsToPlayer.ContextName).iCanHasRewards;
+                    last = ContextObjectUtil.GetContextObjectByComponent<RewardsContainerContext>(PresentRewardsToPlayer.ContextName).iCanHasRewards;
                     DismissContextNotification.DismissRewardsToPlayerContextNotification();
                     seen.Acknowledged = true;
                 }
-                return scenes.Contains(PhxScenes.Landing.GetSceneNameForPhxScene());
-            }, 15f), "no landing");
+                return seen == null && done();
+            }, 15f);
+            shown = last;
+            return ended;
+        }
 
+        [Fact]
+        public void ClaimingAFinishedRunPresentsItsChestEndsTheRunAndGoesToTheLanding()
+        {
+            var scenes = new System.Collections.Generic.List<string>();
+            SceneManager.sceneLoaded += (scene, how) => scenes.Add(scene.name);
+            IHasRewards shown = null;
+            LogIn("carol", "singer");
+            Assert.True(presenting(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning && SceneManager.GetActiveScene().name != "Rewards", ref shown),
+                "the login's rewards did not end"); // her pending achievement first
+            var modes = Create<GameModeProvider>();
+            var manifest = Create<DraftManifest>();
+            EngineLoop.Frame();
+            Run(new solnerex.core.data.async.LoadAsyncData(manifest));
+            var draft = (DraftEvent)modes.GetStateForMode(GameModes.Draft);
+            Assert.True(EngineLoop.RunUntil(() => draft.State == EventState.EventStatus.CompletedDefeat, 5f));
+            var screen = Create<SubscriptionProvider>("events");
+            screen.Data = new DataComposition(new GameModeData(GameModes.Draft));
+            var mode = screen.gameObject.AddComponent<EventData>().GetModeData(GameModes.Draft);
+            Assert.True(mode.HasRewards);
+
+            scenes.Clear();
+            mode.ClaimRewards();
+            Assert.True(presenting(() => scenes.Contains(PhxScenes.Landing.GetSceneNameForPhxScene()), ref shown), "no landing");
             Assert.Contains(PhxScenes.Rewards.GetSceneNameForPhxScene(), scenes);
             var chest = Assert.IsType<PhoenixChestReward>(Assert.IsType<PhoenixDraftEnded>(shown).Rewards.Single());
-            Assert.Equal(ForgeChest, chest.ArchIDs.Single().ToString());
-            Assert.Equal(1, Finder.FindOrThrow<Collection>().CardCounts[new ArchetypeID(ForgeChest)].Total);
-            Assert.Null(forge.DraftId);
-            Assert.Equal(EventState.EventStatus.Initial, forge.State);
+            Assert.Equal(BronzeChest, chest.ArchIDs.Single().ToString());
+            Assert.Equal(1, Finder.FindOrThrow<Collection>().CardCounts[new ArchetypeID(BronzeChest)].Total);
+            Assert.Null(draft.DraftId);
+            Assert.Equal(EventState.EventStatus.Initial, draft.State);
             Assert.Empty(AvailableRewards.Get(false));
         }
     }
