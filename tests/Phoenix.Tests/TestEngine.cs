@@ -16,6 +16,7 @@ namespace Phoenix.Tests
         {
             EngineLoop.Reset(Path.Combine(Path.GetTempPath(), "phoenix-test-" + Guid.NewGuid().ToString("N")));
             phoenix.command.ContextObjectUtil.RemoveAllContexts(); // the game's named contexts live as long as the game
+            solnerex.core.TemporallyEnforcedCommand.Reset(); // a match's changes not yet animated live until it ends, as a test's match may not
             // the deck rules keep the basic mana they find in the archetypes once, as the game loads them once
             typeof(phoenix.data.deck.validation.DeckValidationFactory).GetField("_basicMana",
                 System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);

@@ -76,7 +76,11 @@ namespace Phoenix.Tests.Social
         [Fact]
         public void AFriendGoneBeforeTheDeckIsPickedFailsWithTheNotOnlinePromptAndTheLanding()
         {
-            challengeWithEmbers(() => erin.Disconnect(WargSession.DisconnectReasons.RequestedLogout));
+            challengeWithEmbers(() =>
+            {
+                erin.Disconnect(WargSession.DisconnectReasons.RequestedLogout);
+                Assert.True(EngineLoop.RunUntil(() => !Gateway.Clients.Any(c => c.Account != null && c.Account.AccountId == "1005"), 5f), "erin still online");
+            });
 
             Assert.True(EngineLoop.RunUntil(() => prompter.CurrentPrompt is OkPrompt, 5f), "no prompt");
             Assert.Equal("dialog.challengefailed.specificclientnotonline.body", ((OkPrompt)prompter.CurrentPrompt).ShownMessage.DisplayText);
