@@ -4,6 +4,12 @@
 // every account by its score in the board's league (RankedLeaderboard: Constructed, LimitedLeaderboard: Draft):
 // GetLeaderBoardRankings{boards, count} → LeaderBoardRankings, PhoenixGetUsersRank{boards} → LeaderBoardUserRank (the
 // player's own entries) and PhoenixRequestFriendAttributes → PhoenixFriendAttributes (the friends' league scores).
+// Two players matched in a player-versus-player queue (PlayerData) each play the queue's game (Play): the stand-in plays
+// no game between two players, so each plays its own against the computer (Match), with the options of a versus game.
+// A ranked game's end moves the player's standing in the Constructed league (kept per account from then on): the score
+// up 25 for a win, down 25 for a loss (not below 0); a player in placement (gamesToPlay > 0) counts one more placement
+// game (gamesPlayed), and the last one ends the placement (justCompletedPlacement; gamesPlayed and gamesToPlay back to 0).
+// The new standing goes out before the game's results as LeagueRank (a notification: Rewards.Notify) naming the game.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -14,6 +20,48 @@ namespace GameServer
     {
         // The league scores' attribute keys, as the game numbers them (PhoenixAttributes).
         const int ConstructedLeagueScore = 130, DraftLeagueScore = 149;
+        const int ScoreStep = 25;
+        static readonly string[] casualQueues = { "PhoenixOneVsOneCasual", "Casual", "CASUAL" };
+
+        /// A player's game of a player-versus-player queue, against the computer; a ranked one moves the player's standing.
+        public static void Play(Gateway gateway, Gateway.Client client, JsonNode deck, string queue)
+        {
+            var options = new JsonObject { ["gameHandler"] = "PhoenixOneVsOne", ["ClientGameMode"] = "Versus" };
+            if (casualQueues.Contains(queue))
+            {
+                options["GameModeDetails"] = "Casual";
+                Match.Start(gateway, client, deck, options);
+                return;
+            }
+            string gameID = null;
+            gameID = Match.Start(gateway, client, deck, options, won =>
+            {
+                JsonObject info;
+                lock (gateway.Data) info = (JsonObject)played(gateway.Data["leagues"], client.Account.AccountId, "Constructed", won).DeepClone();
+                Rewards.Notify(gateway, client, "LeagueRank", new JsonObject { ["gameIDOption"] = gameID, ["league"] = "Constructed", ["leagueInfo"] = info });
+            });
+        }
+
+        /// The player's standing in the league after a game won or lost.
+        static JsonObject played(JsonNode leagues, string accountId, string league, bool won)
+        {
+            var ranks = leagues["ranks"] as JsonObject;
+            var mine = ranks[accountId] as JsonObject;
+            if (mine == null) ranks[accountId] = mine = (JsonObject)(ranks["default"]?.DeepClone() ?? new JsonObject());
+            var info = mine[league] as JsonObject;
+            if (info == null) mine[league] = info = new JsonObject { ["newScore"] = 0, ["gamesPlayed"] = 0, ["gamesToPlay"] = 0 };
+            float score = (float?)info["newScore"] ?? 0;
+            info["oldScore"] = score;
+            info["newScore"] = System.Math.Max(0, score + (won ? ScoreStep : -ScoreStep));
+            info["justCompletedPlacement"] = false;
+            int toPlay = (int?)info["gamesToPlay"] ?? 0, played = ((int?)info["gamesPlayed"] ?? 0) + 1;
+            if (toPlay <= 0) return info;
+            bool placed = played >= toPlay;
+            info["gamesPlayed"] = placed ? 0 : played;
+            info["gamesToPlay"] = placed ? 0 : toPlay;
+            info["justCompletedPlacement"] = placed;
+            return info;
+        }
 
         public static void Answer(Gateway gateway)
         {
@@ -30,10 +78,11 @@ namespace GameServer
                     }
                     tiers[ladder.Key] = steps;
                 }
-                var ranks = leagues["ranks"]?[client.Account.AccountId] ?? leagues["ranks"]?["default"];
+                JsonNode ranks;
+                lock (gateway.Data) ranks = (leagues["ranks"]?[client.Account.AccountId] ?? leagues["ranks"]?["default"])?.DeepClone();
                 client.Send("LeagueRanks", new JsonObject
                 {
-                    ["leaguesInfo"] = ranks == null ? new JsonObject() : ranks.DeepClone(),
+                    ["leaguesInfo"] = ranks ?? new JsonObject(),
                     ["leaguesData"] = tiers,
                 });
             });

@@ -45,12 +45,13 @@ namespace GameServer
         }
 
         /// Starts a game of the player, with the deck it sent, against the computer; the game's options go with MatchFound.
-        /// ended, if given, is told whether the player won, before the game's results go out.
-        public static void Start(Gateway gateway, Gateway.Client client, JsonNode deck, JsonObject gameOptions, Action<bool> ended = null)
+        /// ended, if given, is told whether the player won, before the game's results go out. Returns the game's id.
+        public static string Start(Gateway gateway, Gateway.Client client, JsonNode deck, JsonObject gameOptions, Action<bool> ended = null)
         {
             var game = new Game(gateway.Data, client, deck, gameOptions) { Ended = ended };
             lock (games) games[client] = game;
             lock (game) game.Begin();
+            return game.ID;
         }
 
         /// Resigns the player's game against the computer (ResignMatch); false when the player plays none.

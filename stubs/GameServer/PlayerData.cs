@@ -1,6 +1,6 @@
 // Stand-in for the game server's answers about a player's decks, achievements (with the player's progress), the game's
 // abilities, and matchmaking (decks saved and deleted are kept while it runs): the data come from the "gateway" section of data.json; two players waiting in the same
-// queue are matched with each other; one asking for the single-player queue plays the computer (Match).
+// queue are matched with each other (each then plays the queue's game: Leagues.Play); one asking for the single-player queue plays the computer (Match).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -42,6 +42,7 @@ namespace GameServer
             }));
 
             var waiting = new Dictionary<string, Gateway.Client>();
+            var decks = new System.Collections.Concurrent.ConcurrentDictionary<Gateway.Client, JsonNode>(); // the deck each waiting player sent
             gateway.On("RequestQueueMatch", (client, msg) =>
             {
                 var queue = (string)msg["queue"] ?? "";
@@ -55,6 +56,7 @@ namespace GameServer
                 {
                     if (waiting.TryGetValue(queue, out opponent) && opponent != client) waiting.Remove(queue);
                     else { opponent = null; waiting[queue] = client; }
+                    decks[client] = msg["deck"];
                 }
                 client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 30 });
                 if (queue == SinglePlayerQueue)
@@ -64,9 +66,8 @@ namespace GameServer
                     return;
                 }
                 if (opponent == null) return;
-                var gameID = System.Guid.NewGuid().ToString();
-                opponent.Send("MatchFound", new JsonObject { ["gameID"] = gameID });
-                client.Send("MatchFound", new JsonObject { ["gameID"] = gameID });
+                Leagues.Play(gateway, opponent, decks[opponent], queue);
+                Leagues.Play(gateway, client, msg["deck"], queue);
             });
             gateway.On("CancelMatchRequest", (client, msg) =>
             {

@@ -127,7 +127,7 @@ namespace phoenix.league
             }
             else
             {
-               animator.SetBool(lossParameterName, gameWin);
+               animator.SetBool(lossParameterName, !gameWin);
             }
 
             animator.SetFloat(blendParameterName, previousPercentage);

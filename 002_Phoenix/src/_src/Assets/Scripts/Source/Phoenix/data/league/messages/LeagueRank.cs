@@ -9,7 +9,7 @@ using phoenix.data;
 namespace phoenix.data.league.messages
 {
     [SolnerexJsonMessage(false)]
-    public class LeagueRank : NetworkMessageEvent
+    public class LeagueRank : NetworkNotificationMessage
     {
         [JsonName("gameIDOption")]
         public GameID GameIDOption;
