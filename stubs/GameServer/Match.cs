@@ -1,6 +1,6 @@
 // Stand-in for the game server's match play against a computer opponent, without the game's rules: a player who asks
 // for a match in the single-player queue, or plays a campaign's game, plays the computer ("computer" in the "gateway"
-// section of data.json: its account id and deck; each player starts with its "startingHealth"). The game's state goes
+// section of data.json: its account id and deck, and its avatar's attributes if "avatar" gives them; each player starts with its "startingHealth"). The game's state goes
 // out built from the two decks (PhoenixSerializedGameState: the playmat with its Stack, each player under it with its
 // Health, the player's zones Deck, Hand, Field, ManaPile, Discard, PresentOne and PresentTwo, the cards in the decks),
 // the zones introduced by name and the cards a player may see introduced with their archetype's attributes. The game
@@ -126,6 +126,7 @@ namespace GameServer
                 {
                     var entity = players[owner] = add(playmat, owner, null);
                     entity.Attributes.Add(attribute(HealthAttribute, (int)data["startingHealth"]));
+                    if (owner == Opponent && computer["avatar"] is JsonArray avatar) foreach (var a in avatar) entity.Attributes.Add(a.DeepClone()); // a boss: its name, game text
                     foreach (var name in zoneNames) add(entity, owner, name);
                     var ids = (cards as JsonArray ?? new JsonArray()).Select(id => (string)id).OrderBy(_ => random.Next()).ToList();
                     foreach (var id in ids)
