@@ -1,7 +1,7 @@
 // Stand-in for the game server's passing of messages between players, each online on a connection of its own: a private
 // chat line (PrivateChat, the recipient's account id becoming the sender's) and a challenge to a match
 // (RequestMatchWithSpecificClient, handed on as SpecificClientMatchRequested with its path; taken up with
-// AcceptMatchWithSpecificClient, both then matched, or turned down with RejectSpecificClientMatch, MatchRequestRejected).
+// AcceptMatchWithSpecificClient, both then playing a casual versus game with the decks they sent (Leagues.Play), or turned down with RejectSpecificClientMatch, MatchRequestRejected).
 // A challenge to a player who is not online fails at once (MatchQueueJoinFailed with the game's error code 2520013).
 using System;
 using System.Collections.Generic;
@@ -17,6 +17,7 @@ namespace GameServer
         public static void Answer(Gateway gateway)
         {
             var challenges = new Dictionary<string, Gateway.Client>();
+            var decks = new System.Collections.Concurrent.ConcurrentDictionary<string, JsonNode>(); // the challenger's deck by path
 
             Gateway.Client[] online(string accountId)
             {
@@ -40,6 +41,7 @@ namespace GameServer
                 }
                 var path = "challenge/" + Guid.NewGuid().ToString("N");
                 lock (challenges) challenges[path] = client;
+                decks[path] = msg["deck"];
                 foreach (var to in opponents) to.Send("SpecificClientMatchRequested", new JsonObject { ["accountID"] = client.Account.AccountId, ["path"] = path });
             });
             gateway.On("AcceptMatchWithSpecificClient", (client, msg) =>
@@ -50,9 +52,9 @@ namespace GameServer
                     client.Send("MatchRequestRejected", new JsonObject());
                     return;
                 }
-                var gameID = Guid.NewGuid().ToString();
-                challenger.Send("MatchFound", new JsonObject { ["gameID"] = gameID });
-                client.Send("MatchFound", new JsonObject { ["gameID"] = gameID });
+                decks.TryRemove((string)msg["path"], out var deck);
+                Leagues.Play(gateway, challenger, deck, "Casual");
+                Leagues.Play(gateway, client, msg["deck"], "Casual");
             });
             gateway.On("RejectSpecificClientMatch", (client, msg) => take(challenges, (string)msg["path"])?.Send("MatchRequestRejected", new JsonObject()));
         }

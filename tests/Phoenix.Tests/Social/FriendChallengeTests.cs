@@ -71,6 +71,7 @@ namespace Phoenix.Tests.Social
 
             Assert.True(EngineLoop.RunUntil(() => CurrentMatch.Find().InMatch, 5f), "no match");
             Assert.Equal(Statuses.Started, MatchmakingProvider.Find().Current.Status);
+            Assert.Equal(phoenix.enums.GameModes.Casual, CurrentMatch.Find().Mode); // the server's casual game between friends
         }
 
         [Fact]
