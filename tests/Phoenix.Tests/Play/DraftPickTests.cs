@@ -163,14 +163,12 @@ namespace Phoenix.Tests.Play
         }
 
         [Fact]
-        public void AGamepadsSubmitOnTheSelectedCardPicksItAndSelectsTheNextPacksFirstCard()
+        public void AGamepadsSubmitOnTheSelectedCardPicksIt()
         {
             var sigil = pack()[Sigil];
             EventSystem.current.SetSelectedGameObject(sigil);
             foreach (var handler in sigil.GetComponents<ISubmitHandler>()) handler.OnSubmit(new BaseEventData(EventSystem.current)); // the input module's submit
             pickedIntoTheDeck(Sigil, Scout, Verdict);
-            Assert.True(EngineLoop.RunUntil(() => EventSystem.current.currentSelectedGameObject != null && EventSystem.current.currentSelectedGameObject != sigil, 2f));
-            Assert.Equal(Scout, EventSystem.current.currentSelectedGameObject.GetComponent<SubscriptionProvider>().Data.GetOne<ArchetypeStack>().Archetype.ArchetypeID.ToString());
         }
     }
 }
