@@ -43,7 +43,7 @@ namespace Phoenix.Tests.League
         {
             Gateway.Data["computer"]["avatar"] = JsonNode.Parse("[{\"name\":183,\"value\":\"Ember Warden\"},{\"name\":156,\"value\":\"" + Power + "\"}]");
             LogIn("alice", "wonderland");
-            RankedGameEndTests.MatchObjects();
+            Playmat.MatchObjects();
             GenericPrompter prompter = null;
             SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == PhxScenes.Playmat.GetSceneNameForPhxScene()) prompter = Views.Playmat(); };
             Playmat.BuildOnLoad(); // the playmat scene's objects: the avatars' intro among them

@@ -34,7 +34,7 @@ namespace Phoenix.Tests.League
         {
             LogIn("alice", "wonderland");
             var bob = Connect("bob", "builder");
-            MatchObjects();
+            Playmat.MatchObjects();
 
             var built = Playmat.BuildOnLoad();
             var deck = Decks.Find().All.Values.First(d => d.Name == "Embers").ToSerializableDeck();
@@ -71,20 +71,6 @@ namespace Phoenix.Tests.League
             for (var frame = 0; frame < 90; frame++) EngineLoop.Frame(); // its delay, then each bar's second
             Assert.InRange(top.fillAmount, 0.25f, 0.45f); // on its way down to 625
             Assert.InRange(bottom.fillAmount, 0.25f, 0.45f);
-        }
-
-        /// The objects of the boot scene that a match uses (as MatchPlayTests has them), kept across the scenes.
-        internal static void MatchObjects()
-        {
-            Create<Selection>().gameObject.AddComponent<PhoenixSelectionNodeOverride>();
-            Create<EntitiesProvider>();
-            Create<MatchQueues>();
-            Create<phoenix.match.timer.GameTimersProvider>();
-            Create<MatchMessageConsumer>();
-            Create<ClientEventResponder>();
-            Create<phoenix.rank.PveStarsProvider>();
-            foreach (var root in Object.FindObjectsOfType<Transform>()) if (root.parent == null) Object.DontDestroyOnLoad(root.gameObject);
-            EngineLoop.Frame();
         }
 
         static T Set<T>(T target, string field, object value) where T : Component
