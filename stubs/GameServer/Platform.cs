@@ -68,10 +68,11 @@ namespace GameServer
         }
 
         /// Closes the sockets still open (a server going down does not wait for its clients), then stops.
-        public Task Stop()
+        public async Task Stop()
         {
             lock (sockets) foreach (var ws in sockets.Values.SelectMany(l => l)) ws.Abort();
-            return app.StopAsync();
+            await app.StopAsync();
+            await app.DisposeAsync();
         }
 
         /// Waits until the process is told to stop (Ctrl+C, SIGTERM).
