@@ -147,9 +147,7 @@ namespace Phoenix.Tests.Match
             receive(game("EntityIntroduced", ",\"entityID\":4,\"entityName\":\"Hand\",\"attributeMap\":[]"));
             receive(game("EntityIntroduced", ",\"entityID\":5,\"entityName\":\"Field\",\"attributeMap\":[]"));
             var all = AnimationMatchData.Find().Entities.All;
-            var bolt = all[new EntityID(7)];
-            bolt.Add(new phoenix.data.Cards.CardTextLookup(bolt, new phoenix.data.Cards.NonMatchCardText(bolt), new phoenix.data.Cards.CardStatusData(bolt)));
-            card(bolt, hand);
+            card(all[new EntityID(7)], hand);
             card(all[new EntityID(8)], unit);
             receive(game("SelectionWithTargetsAndActionsRequired", ",\"counter\":4,\"params\":{},\"stackEmpty\":true,\"targetMap\":[{\"entityID\":7,\"actionID\":\"ability.play\"," +
                          "\"targets\":[{\"type\":\"EntityListTargetInformation\",\"entityList\":[8],\"minToSelect\":1,\"maxToSelect\":1}]}]"));

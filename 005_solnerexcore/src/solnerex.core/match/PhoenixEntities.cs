@@ -110,7 +110,7 @@ namespace solnerex.core.match
             }
         }
 
-        /// The playmat holds the state of the turn; the other entities, who controls them, their sounds, their card types (from their attributes) and (a player's) the mana.
+        /// The playmat holds the state of the turn; the other entities, who controls them, their sounds, their card types, statuses and text (from their attributes and ability children) and (a player's) the mana.
         protected override void composed(EntityComponent entity, EntityID parentID)
         {
             if (parentID == null) entity.Composition.Add(new phoenix.match.data.PlaymatData());
@@ -120,6 +120,8 @@ namespace solnerex.core.match
                 entity.Composition.Add(new phoenix.match.SoundPack());
                 entity.Composition.Add(new phoenix.data.Cards.CardTypeData(entity.Attributes));
                 entity.Composition.Add(new phoenix.match.data.player.PlayerMana(entity.Attributes));
+                var statuses = entity.Composition.Add(new phoenix.data.Cards.CardStatusData(entity.Attributes));
+                entity.Composition.Add(new phoenix.data.Cards.CardTextLookup(entity.Attributes, new phoenix.data.Cards.CardTextData(entity.Children), statuses));
             }
         }
     }

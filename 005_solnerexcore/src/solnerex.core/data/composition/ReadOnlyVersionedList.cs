@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace solnerex.core.data.composition
 {
     /// A read-only view of a VersionedList: it follows the list's changes and Version.
-    public class ReadOnlyVersionedList<T> : IReadOnlyList<T>, IList<T>, IVersionedModel
+    public class ReadOnlyVersionedList<T> : IReadOnlyList<T>, IVersionedList<T>
     {
         private readonly VersionedList<T> list;
 

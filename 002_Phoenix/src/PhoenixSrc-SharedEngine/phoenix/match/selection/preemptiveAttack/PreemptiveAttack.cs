@@ -9,7 +9,7 @@ using solnerex.core.match.selection;
 namespace phoenix.match.selection.preemptiveAttack
 {
 	/// <summary>
-	/// Attacks from the main phase: each attacker is picked in the offer of priority with its attack and, when the attack
+	/// Attacks from the main phase: each attacker is picked in the offer of priority (unless a click has picked it) with its attack and, when the attack
 	/// has one target to take (or may take the opponent), that target; the offer is answered and the next attacker waits
 	/// for the server's next offer.
 	/// </summary>
@@ -33,13 +33,17 @@ namespace phoenix.match.selection.preemptiveAttack
 			foreach (var attacker in attackers)
 			{
 				var offer = selection.CurrentOffer;
-				var entityChoice = selection.CurrentChoice as IEntityListSelection;
-				if (offer == null || entityChoice == null || !entityChoice.AvailableSelections.Contains(attacker))
+				var picked = selection.CurrentChoice as ActionsNode; // a click on the attacker has picked it already (ClickOrStickyDrag)
+				if (picked == null || !attacker.Equals(picked.Entity))
 				{
-					continue;
+					var entityChoice = selection.CurrentChoice as IEntityListSelection;
+					if (offer == null || entityChoice == null || !entityChoice.AvailableSelections.Contains(attacker))
+					{
+						continue;
+					}
+					entityChoice.Select(attacker);
+					offer.Advance();
 				}
-				entityChoice.Select(attacker);
-				offer.Advance();
 				var actionChoice = selection.CurrentChoice as IActionSelection;
 				if (actionChoice == null || !actionChoice.AvailableAbilities.Any(a => a.ActionID == SelectionConstants.AttackAbility))
 				{
