@@ -6,11 +6,14 @@
 // the zones introduced by name and the cards a player may see introduced with their archetype's attributes. The game
 // starts (StartGameEffect), each player draws an opening hand in a "PreMulligan" sequence (with its MulliganEffect) and
 // the player is offered the mulligan (a custom choice: "mulligan.keep" or "mulligan.redraw"); the answer: the hand kept
-// (a "MulliganKeep" sequence whose ControllingPlayer is the player), or then put back and a new one drawn. Then each
-// offer of priority (with the main phase's prompt) lists the player's cards in hand (to play) and units on the field
-// that have not attacked this turn (to attack the opponent); the server applies the answer as sent: the card played
-// moves (a power to the mana pile, a unit to the field, anything else to the discard pile), the attacker hits its
-// target for its Strength, a pass ends the turn. The computer plays the first card of its hand and attacks with its
+// (a "MulliganKeep" sequence whose ControllingPlayer is the player), or then put back and a new one drawn. Each turn
+// sets the playmat's MainPhaseNumber to 1 (2 once a unit has attacked) and refills the player's Mana to its MaxMana (one
+// for each power it has played); the player's turn runs the "turn" timer of the playmat's Timers, stopped when it
+// passes. Then each offer of priority (with the main phase's prompt) lists the player's cards in hand its Mana pays for
+// (to play) and units on the field that have not attacked this turn (to attack the opponent); the server applies the
+// answer as sent: the card played costs its Cost and moves (a power, giving one mana more, to the mana pile, a unit to
+// the field, anything else to the discard pile), the attacker hits its target for its Strength, a pass ends the turn.
+// The computer plays the first card of its hand it can pay and attacks with its
 // units. A player at no Health loses: MatchGameEnded and GameEnded (in a sequence, where the game reads them), then
 // PhoenixGameCompleted with the results; resigning (ResignGame, or ResignMatch, which AccountAnswers hands here first)
 // loses too.
@@ -24,8 +27,11 @@ namespace GameServer
     public static class Match
     {
         // The attributes' keys as the game numbers them (PhoenixAttributes).
-        const int CardTypeAttribute = 121, HealthAttribute = 161, NameAttribute = 183, PhaseAttribute = 190, StrengthAttribute = 229, ControllingPlayerAttribute = 243;
+        const int CardTypeAttribute = 121, CostAttribute = 132, HealthAttribute = 161, ManaAttribute = 172, MaxManaAttribute = 174, NameAttribute = 183,
+            PhaseAttribute = 190, StrengthAttribute = 229, ControllingPlayerAttribute = 243, TimersAttribute = 260, MainPhaseNumberAttribute = 263;
         const int HandSize = 7;
+        /// The turn's timer ("turn" among the playmat's Timers): its seconds, and the seconds left when its rope shows and counts.
+        const int TurnSeconds = 60, RopeSeconds = 15;
         public const string PlayAction = "ability.play", AttackAction = "ability.attack";
         /// The rules' prompt of the main phase's offer (PhaseButton labels it End turn).
         const string MainPhasePrompt = "com.sylevia.phoenix.rules.states.MainPhase.selectCards";
@@ -107,6 +113,7 @@ namespace GameServer
             int counter, sequences;
             string sequence; // the sequence the messages sent now belong to
             bool mulliganOffered;
+            DateTime turnStarted;
 
             public bool Over { get; private set; }
 
@@ -126,6 +133,8 @@ namespace GameServer
                 {
                     var entity = players[owner] = add(playmat, owner, null);
                     entity.Attributes.Add(attribute(HealthAttribute, (int)data["startingHealth"]));
+                    entity.Attributes.Add(attribute(ManaAttribute, 0));
+                    entity.Attributes.Add(attribute(MaxManaAttribute, 0));
                     if (owner == Opponent && computer["avatar"] is JsonArray avatar) foreach (var a in avatar) entity.Attributes.Add(a.DeepClone()); // a boss: its name, game text
                     foreach (var name in zoneNames) add(entity, owner, name);
                     var ids = (cards as JsonArray ?? new JsonArray()).Select(id => (string)id).OrderBy(_ => random.Next()).ToList();
@@ -161,6 +170,19 @@ namespace GameServer
             static JsonObject attribute(int key, JsonNode value)
             {
                 return new JsonObject { ["name"] = key, ["value"] = value };
+            }
+
+            /// The entity's attribute takes the value, and the player is told.
+            void set(Entity entity, int key, JsonNode value)
+            {
+                entity.Attributes = new JsonArray(entity.Attributes.Where(a => (int)a["name"] != key).Select(a => a.DeepClone()).Append(attribute(key, value.DeepClone())).ToArray());
+                send("AttributeModified", new JsonObject { ["entityID"] = entity.ID, ["attribute"] = attribute(key, value) });
+            }
+
+            /// The cards in the owner's hand that its mana pays for.
+            IEnumerable<Entity> payable(string owner)
+            {
+                return cardsIn(owner, "Hand").Where(c => c.Get(CostAttribute, 0) <= players[owner].Get(ManaAttribute, 0)).ToList();
             }
 
             void send(string type, JsonObject body)
@@ -273,16 +295,33 @@ namespace GameServer
                 attacked.Clear();
                 send("ActivePlayerSet", new JsonObject { ["accountID"] = owner });
                 send("AttributeModified", new JsonObject { ["entityID"] = entities[0].ID, ["attribute"] = attribute(PhaseAttribute, "MainPhase") });
+                set(entities[0], MainPhaseNumberAttribute, 1);
+                set(players[owner], ManaAttribute, players[owner].Get(MaxManaAttribute, 0));
                 draw(owner, 1);
-                if (owner == player) offerPriority();
+                if (owner == player)
+                {
+                    turnTimer(true);
+                    offerPriority();
+                }
                 else computerTurn();
+            }
+
+            /// The player's turn timer ("turn" among the playmat's Timers): running from the start of its turn, stopped at its end.
+            void turnTimer(bool running)
+            {
+                if (running) turnStarted = DateTime.UtcNow;
+                set(entities[0], TimersAttribute, new JsonArray(new JsonObject { ["name"] = "turn", ["timer"] = new JsonObject
+                {
+                    ["remaining"] = Math.Max(0, TurnSeconds - (int)(DateTime.UtcNow - turnStarted).TotalSeconds), ["running"] = running,
+                    ["showAt"] = RopeSeconds, ["activeAt"] = RopeSeconds,
+                } }));
             }
 
             /// The cards in the player's hand to play, its units on the field to attack the opponent with.
             void offerPriority()
             {
                 var actions = new JsonArray();
-                foreach (var card in cardsIn(player, "Hand")) actions.Add(action(card, PlayAction, new JsonArray()));
+                foreach (var card in payable(player)) actions.Add(action(card, PlayAction, new JsonArray()));
                 foreach (var unit in cardsIn(player, "Field").Where(u => !attacked.Contains(u)))
                 {
                     actions.Add(action(unit, AttackAction, new JsonArray(new JsonObject
@@ -309,6 +348,7 @@ namespace GameServer
                 var entity = entities.FirstOrDefault(e => e.ID == (int?)msg["entityID"] && e.Owner == player);
                 if (entity == null)
                 {
+                    turnTimer(false);
                     startTurn(Opponent);
                     return;
                 }
@@ -321,9 +361,14 @@ namespace GameServer
                 if (!Over) offerPriority();
             }
 
+            /// The card's cost leaves its owner's mana; a power gives one more, now and at each of its owner's turns.
             void play(Entity card)
             {
                 var type = card.Text(CardTypeAttribute);
+                var owner = players[card.Owner];
+                var power = type == "Power" ? 1 : 0;
+                if (power > 0) set(owner, MaxManaAttribute, owner.Get(MaxManaAttribute, 0) + 1);
+                set(owner, ManaAttribute, owner.Get(ManaAttribute, 0) - card.Get(CostAttribute, 0) + power);
                 move(card, zone(card.Owner, type == "Power" ? "ManaPile" : type == "Unit" ? "Field" : "Discard"));
             }
 
@@ -331,10 +376,10 @@ namespace GameServer
             void attack(Entity attacker, Entity target)
             {
                 attacked.Add(attacker);
+                set(entities[0], MainPhaseNumberAttribute, 2);
                 send("EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "AttackEffect", ["attackerID"] = attacker.ID, ["defenderID"] = target.ID } });
                 var health = target.Get(HealthAttribute, 0) - attacker.Get(StrengthAttribute, 1);
-                target.Attributes = new JsonArray(target.Attributes.Where(a => (int)a["name"] != HealthAttribute).Select(a => a.DeepClone()).Append(attribute(HealthAttribute, health)).ToArray());
-                send("AttributeModified", new JsonObject { ["entityID"] = target.ID, ["attribute"] = attribute(HealthAttribute, health) });
+                set(target, HealthAttribute, health);
                 send("EffectPlayed", new JsonObject { ["effectMessage"] = new JsonObject { ["type"] = "ClearAttackEffect", ["attackerID"] = attacker.ID, ["defenderID"] = target.ID } });
                 if (health > 0) return;
                 if (players.ContainsValue(target)) End(attacker.Owner);
@@ -346,10 +391,10 @@ namespace GameServer
                 return players[owner].Get(HealthAttribute, 0);
             }
 
-            /// The computer plays the first card of its hand and attacks the player with each of its units.
+            /// The computer plays the first card of its hand it can pay and attacks the player with each of its units.
             void computerTurn()
             {
-                var card = cardsIn(Opponent, "Hand").FirstOrDefault();
+                var card = payable(Opponent).FirstOrDefault();
                 if (card != null) play(card);
                 foreach (var unit in cardsIn(Opponent, "Field"))
                 {

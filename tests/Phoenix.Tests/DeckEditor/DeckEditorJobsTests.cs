@@ -73,7 +73,7 @@ namespace Phoenix.Tests.DeckEditor
             Run(new FetchSampleHand(false));
 
             Assert.True(hand.Showing);
-            Assert.Equal(6, hand.Archetypes.Count);
+            Assert.Equal(7, hand.Archetypes.Count);
             Assert.Equal(Sigil, hand.Archetypes.First().ArchetypeID);
             Assert.Equal(3, hand.Archetypes.Count(a => a.ArchetypeID == Scout));
             Assert.Equal(0, hand.DiscardedCount);
@@ -395,7 +395,7 @@ namespace Phoenix.Tests.DeckEditor
 
             Assert.EndsWith("(3)", fire.CountLabel.text);
             Assert.Equal(Mathf.Deg2Rad * (180 - 360 * 3f / 5), fire.EndingRadians, 4);
-            Assert.Equal(fire.EndingRadians - Mathf.Deg2Rad * (360 * 3f / 6), units.EndingRadians, 4);
+            Assert.Equal(fire.EndingRadians - Mathf.Deg2Rad * (360 * 3f / 7), units.EndingRadians, 4);
         }
 
         [Fact]

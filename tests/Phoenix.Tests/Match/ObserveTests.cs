@@ -70,11 +70,11 @@ namespace Phoenix.Tests.Match
             Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Playmat && match.GameState != null, 10f), "the playmat did not load");
             Assert.True(match.IsObserving);
             Assert.Equal(Erin, match.Player1AccountID);
-            Assert.Equal(6, queues.GetSelectionTimeline().Entities.Player1.Hand.Children.Count); // erin's opening hand
+            Assert.Equal(7, queues.GetSelectionTimeline().Entities.Player1.Hand.Children.Count); // erin's opening hand
             Assert.True(EngineLoop.RunUntil(() => watchers.Contains(Alice), 5f), "erin was not told");
             Assert.False(observe.Completed); // PlayMatch goes on while the match does
             Assert.True(EngineLoop.RunUntil(() => playmat() != null && Object.FindObjectOfType<AnimationMatchData>() != null
-                                                  && AnimationMatchData.Find().Entities.Player1.Hand?.Children.Count == 6, 20f), "erin's opening hand was not shown");
+                                                  && AnimationMatchData.Find().Entities.Player1.Hand?.Children.Count == 7, 20f), "erin's opening hand was not shown");
 
             // the playmat's part: the match's configurations, the top card of erin's hand (or deck) laid out, the opponent's interaction shown
             Create<phoenix.match.animation.DeathPredictor>();
