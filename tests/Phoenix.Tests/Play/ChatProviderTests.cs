@@ -60,7 +60,7 @@ namespace Phoenix.Tests.Play
 
             var told = new List<PrivateChatMessage>();
             chat.PrivateMessageSent += told.Add;
-            chat.Send(new PrivateChat(new AccountID("1002"), "gg", "Emote"));
+            chat.Send(new PrivateChat(new AccountID("1002"), "gg", "chat"));
 
             var sent = JObject.Parse(lastSent());
             Assert.Equal("PrivateChat", (string)sent["type"]);
@@ -71,7 +71,7 @@ namespace Phoenix.Tests.Play
             Assert.Equal("alice", line.SenderUsername);
             Assert.Equal(new AccountID("1002"), line.RecipientID);
             Assert.Equal("bob", line.RecipientUsername);
-            Assert.Equal("Emote", line.Purpose);
+            Assert.Equal("chat", line.Purpose);
             Assert.True(line.RecipientOnline);
             Assert.False(line.Unread);
         }

@@ -18,7 +18,7 @@ namespace solnerex.core.chat.provider
 
         public bool Initialized { get; private set; }
 
-        /// A chat line the player sent.
+        /// A chat line the player sent (an emote is none).
         public event Action<PrivateChatMessage> PrivateMessageSent;
 
         /// A chat line another player sent to the player.
@@ -67,10 +67,11 @@ namespace solnerex.core.chat.provider
             }
         }
 
+        /// Sends the line; a chat line (not an emote, which goes to the opponent of a match) is the friend's chat's too.
         public void Send(PrivateChat chat)
         {
             session.Write(chat);
-            onSentOutgoingChatMessage(chat);
+            if (chat.Purpose != phoenix.match.emotes.commands.SendEmoteMessage.EMOTE_CHAT_PURPOSE_STRING) onSentOutgoingChatMessage(chat);
         }
 
         protected virtual void onSentOutgoingChatMessage(PrivateChat outgoingPrivateChat)
