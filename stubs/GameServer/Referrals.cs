@@ -1,9 +1,9 @@
 // Stand-in for the game server's refer-a-friend rewards: the tiers of data.json's "gateway"."referralRewards" (each the
 // number of referred friends it needs, its rewards and its description) and the number of friends each account referred
 // ("referred", by account id). The account's ReferredCount and ReferredUnclaimed (the tiers reached and not claimed yet)
-// come with its AccountInfo; GetFriendReferralRewards → FriendReferralRewardConfiguration; ClaimFriendReferralRewards → a
-// FriendReferralRewards (the tier's description and rewards) for each tier unclaimed, then ReferredUnclaimed 0
-// (AccountPropertiesUpdated). The tiers claimed are kept by account id while the server runs.
+// come with its AccountInfo; GetFriendReferralRewards → FriendReferralRewardConfiguration; ClaimFriendReferralRewards pays
+// each tier unclaimed into the wallet and the collection (Store.Credit) and sends its FriendReferralRewards (the tier's
+// description and rewards) as a notification (Rewards.Notify), then ReferredUnclaimed 0 (AccountPropertiesUpdated). The tiers claimed are kept by account id while the server runs.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -33,7 +33,9 @@ namespace GameServer
                 }
                 foreach (var tier in tiers)
                 {
-                    client.Send("FriendReferralRewards", new JsonObject { ["rewardTitle"] = (string)tier["description"], ["rewards"] = tier["rewardDefs"]?.DeepClone() ?? new JsonArray() });
+                    var rewards = tier["rewardDefs"]?.DeepClone() as JsonArray ?? new JsonArray();
+                    Store.Credit(data, client, rewards);
+                    Rewards.Notify(gateway, client, "FriendReferralRewards", new JsonObject { ["rewardTitle"] = (string)tier["description"], ["rewards"] = rewards.DeepClone() });
                 }
                 client.Send("AccountPropertiesUpdated", new JsonObject { ["attributes"] = new JsonArray(Attributes(data, client)) });
             });

@@ -4,7 +4,8 @@
 // unopened in the collection) or bought and opened (PurchaseAndOpenProducts) is paid at its archetype's price (attribute Price) in the currency named, a pack opening into
 // twelve cards of its set; a pack the player owns opens the same way (OpenProductsByArchetypeID); single cards
 // (PurchaseArchetypes) are paid in gold at the prices the client sends. The payment leaves the wallet, the cards enter
-// the collection; what the wallet can't pay, or a pack not owned, is refused with the reason.
+// the collection; what the wallet can't pay, or a pack not owned, is refused with the reason. Rewards that other answers
+// grant (Credit) go into the wallet (currencies) and the collection (archetypes).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -192,6 +193,23 @@ namespace GameServer
             if (copies < 0 && (int)count["nontradable"] == 0) count["tradable"] = (int)count["tradable"] + copies;
             else count["nontradable"] = (int)count["nontradable"] + copies;
             return item(card);
+        }
+
+        /// Pays rewards into the account: a currency's amount into the wallet, an archetype reward's cards (each as many
+        /// times as its amount) into the collection; the new balances and the cards go out.
+        internal static void Credit(JsonNode data, Gateway.Client client, JsonArray rewards)
+        {
+            var items = new JsonArray();
+            lock (data)
+                foreach (var reward in rewards)
+                {
+                    int amount = (int?)reward["rewardAmount"] ?? 1;
+                    if (reward["rewardCurrency"] != null) pay(data, client, currencies[(string)reward["rewardCurrency"]], null, -amount); // a payment less than nothing
+                    else if ((string)reward["type"] == "ArchetypeReward")
+                        foreach (var card in reward["rewards"].AsArray()) for (int i = 0; i < amount; i++) items.Add(add(data, client, (string)card, 1));
+                }
+            sendBalances(data, client);
+            if (items.Count > 0) client.Send("ItemsAddedToCollection", new JsonObject { ["items"] = items });
         }
 
         static JsonObject item(string archetypeID)

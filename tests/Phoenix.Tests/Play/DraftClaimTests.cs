@@ -27,7 +27,7 @@ namespace Phoenix.Tests.Play
         const string BronzeChest = "6c4e0000-0000-4000-8000-00000000c000";
 
         /// Runs frames until done, the player seeing each reward presented meanwhile (the last one given).
-        static bool presenting(System.Func<bool> done, ref IHasRewards shown)
+        internal static bool presenting(System.Func<bool> done, ref IHasRewards shown)
         {
             IHasRewards last = null;
             bool ended = EngineLoop.RunUntil(() =>

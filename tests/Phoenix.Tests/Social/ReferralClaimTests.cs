@@ -1,3 +1,4 @@
+using System.Linq;
 using phoenix;
 using phoenix.attributes;
 using phoenix.social.referral;
@@ -9,11 +10,12 @@ using Xunit;
 
 namespace Phoenix.Tests.Social
 {
-    /// Bob referred two friends: the servers' stand-in gives him the two tiers they reached when he claims them.
+    /// Bob referred two friends: the servers' stand-in gives him the two tiers they reached when he claims them, each
+    /// presented and paid into his wallet.
     public class ReferralClaimTests : Server.ServerTest
     {
         [Fact]
-        public void ClaimingTheReachedTiersTakesTheirRewardsHidesTheButtonAndGoesToTheLanding()
+        public void ClaimingTheReachedTiersPresentsAndPaysTheirRewardsHidesTheButtonAndGoesToTheLanding()
         {
             LogIn("bob", "builder");
             var panel = Create<SubscriptionProvider>("referral");
@@ -31,7 +33,11 @@ namespace Phoenix.Tests.Social
             bool landing = false;
             SceneManager.sceneLoaded += (scene, mode) => landing |= scene.name == PhxScenes.Landing.GetSceneNameForPhxScene();
             claim.Event_ClaimRewards();
-            Assert.True(EngineLoop.RunUntil(() => landing, 10f), "no landing");
+            solnerex.core.products.IHasRewards presented = null;
+            Assert.True(Play.DraftClaimTests.presenting(() => landing, ref presented), "no landing");
+            var last = Assert.IsType<phoenix.data.rewards.PhoenixCurrencyReward>(Assert.IsType<phoenix.social.messages.FriendReferralRewards>(presented).Rewards.Single());
+            Assert.Equal(200, last.RewardAmount); // the second tier's, after the first's
+            Assert.Equal(300, solnerex.core.commerce.WalletProvider.Find().Get((int)phoenix.commerce.CurrencyTypes.PhoenixBux).GetValue());
             Assert.False(button.activeSelf);
             Assert.Equal(0, AccountProvider.Find().Account.GetAttribute<int?>(PhoenixAttributes.ReferredUnclaimed).Value);
             Assert.Equal(2, AccountProvider.Find().Account.GetAttribute<int?>(PhoenixAttributes.ReferredCount).Value);

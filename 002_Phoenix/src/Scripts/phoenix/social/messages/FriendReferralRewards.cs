@@ -7,7 +7,7 @@ using JsonFx.Json;
 namespace phoenix.social.messages
 {
     [SolnerexJsonMessage(false)]
-    class FriendReferralRewards : NetworkMessageEvent, IHasRewards
+    class FriendReferralRewards : NetworkNotificationMessage, IHasRewards
     {
         [JsonName("rewardTitle")]
         public LocalizableText Title;
