@@ -4,8 +4,10 @@
 // (PhoenixJoinAsyncTournament: open tournaments only, one run at a time, at most maxRuns; the entry fee is taken from
 // the wallet, currencies numbered by "currencies"), the leaderboard (each player's points: winValue a win and
 // lossValue a loss of its runs), a run's games, its count of runs, a run's
-// game (PhoenixStartAsyncTournamentGame, a match against another player) and the claims of a run's prizes (by its
-// wins; it ends the run) and of the leaderboard's (by rank, once the tournament is resolved, once). The entries the
+// game (PhoenixStartAsyncTournamentGame, with the deck of the player's named: an event game against the computer, Match.cs,
+// whose result goes into the run's wins or losses and its games) and the claims of a run's prizes (by its wins; it ends
+// the run) and of the leaderboard's (by rank, once the tournament is resolved, once), paid into the wallet and the
+// collection (Store.Credit) before they are sent. The entries the
 // players have already made (their runs, the current run's games, oldest first) are those of "tournamentEntries";
 // "tournamentStandings" adds players who don't play here.
 using System;
@@ -198,10 +200,18 @@ namespace GameServer
                         client.Send("StartAsyncTournamentGameError", new JsonObject { ["error"] = "tournament.error.invalid_entry" });
                         return;
                     }
-                    client.Send("MatchFound", new JsonObject
+                    var id = (string)t["id"];
+                    var deck = (data["decks"]?[client.Account.AccountId] as JsonArray)?.FirstOrDefault(d => (string)d["deckID"] == (string)msg["deckID"]);
+                    Match.Start(gateway, client, deck, new JsonObject { ["gameHandler"] = "PhoenixVersus", ["ClientGameMode"] = "Event", ["tournamentDefID"] = id }, won =>
                     {
-                        ["gameID"] = Guid.NewGuid().ToString(),
-                        ["gameOptions"] = new JsonObject { ["gameHandler"] = "PhoenixVersus" },
+                        lock (sync)
+                        {
+                            var e = entrant(client, id);
+                            if (won) e.Wins++;
+                            else e.Losses++;
+                            e.Games.Add(new JsonObject { ["gameResult"] = won ? "Win" : "Loss" });
+                            sendTournaments(client);
+                        }
                     });
                 }
             });
@@ -220,6 +230,7 @@ namespace GameServer
                     e.Points = points(t, e);
                     e.EntryId = null;
                     sendTournaments(client);
+                    Store.Credit(data, client, rewards);
                     client.Send("AsyncTournamentRewards", new JsonObject { ["tournamentID"] = (string)t["id"], ["rewards"] = rewards });
                 }
             });
@@ -238,10 +249,9 @@ namespace GameServer
                     }
                     e.LeaderboardClaimed = true;
                     sendTournaments(client);
-                    client.Send("AsyncTournamentLeaderboardRewards", new JsonObject
-                    {
-                        ["tournamentID"] = id, ["rewards"] = prizes(t["leaderboard"]?["prizeTable"]?.AsArray(), rank + 1),
-                    });
+                    var rewards = prizes(t["leaderboard"]?["prizeTable"]?.AsArray(), rank + 1);
+                    Store.Credit(data, client, rewards);
+                    client.Send("AsyncTournamentLeaderboardRewards", new JsonObject { ["tournamentID"] = id, ["rewards"] = rewards });
                 }
             });
         }

@@ -33,7 +33,7 @@ using Xunit;
 namespace Phoenix.Tests.Tournament
 {
     /// The async tournaments against the game server's stand-in: the buy-in dialog, joining, the tournament's scene,
-    /// its leaderboard, a run's game and the claims, and the phase's countdown.
+    /// its leaderboard, the claims, and the phase's countdown.
     public class TournamentTests : UiTest
     {
         static readonly TournamentID Weekly = new TournamentID("weekly-open"), Monthly = new TournamentID("monthly-free"),
@@ -284,6 +284,7 @@ namespace Phoenix.Tests.Tournament
             var rewards = phoenix.command.ContextObjectUtil.GetContextObjectByComponent<phoenix.data.context.RewardsContainerContext>(
                 phoenix.rewards.commands.PresentRewardsToPlayer.ContextName).iCanHasRewards.Rewards;
             Assert.Equal(100, ((phoenix.data.rewards.PhoenixCurrencyReward)rewards.Single()).RewardAmount);
+            Assert.Equal(350, UnityEngine.Object.FindObjectOfType<WalletProvider>().Get((int)CurrencyTypes.PhoenixBux).GetValue()); // paid in
         }
 
         [Fact]
@@ -301,6 +302,7 @@ namespace Phoenix.Tests.Tournament
             var rewards = phoenix.command.ContextObjectUtil.GetContextObjectByComponent<phoenix.data.context.RewardsContainerContext>(
                 phoenix.rewards.commands.PresentRewardsToPlayer.ContextName).iCanHasRewards.Rewards;
             Assert.Equal(50, ((phoenix.data.rewards.PhoenixCurrencyReward)rewards.Single()).RewardAmount);
+            Assert.Equal(50, UnityEngine.Object.FindObjectOfType<WalletProvider>().Get((int)CurrencyTypes.PhoenixBux).GetValue());
         }
 
         [Fact]
@@ -318,27 +320,6 @@ namespace Phoenix.Tests.Tournament
 
             Assert.Equal(L.LT("event.timer.entry_closes_in"), ((Text)Get(time, "timeState")).text);
             Assert.StartsWith("02" + L.LT("event.timer.days") + ":00", ((Text)Get(time, "timeRemaining")).text);
-        }
-
-        [Fact]
-        public void TheRunsNextGameIsAMatchAgainstAnotherPlayer()
-        {
-            login("bob", "builder", "1002");
-            var session = UnityEngine.Object.FindObjectOfType<SessionProvider>();
-            Create<MatchmakingProvider>().SetSource(new PhoenixMatchmaking(session));
-            Create<solnerex.core.match.selection.Selection>();
-            Create<solnerex.core.match.data.EntitiesProvider>();
-            Create<CommandParser>();
-            var match = Create<CurrentMatch>();
-            EngineLoop.Frame();
-            var entry = tournaments.GetTournamentProgress(Weekly).EntryID;
-
-            CommandUtil.Execute(new RequestTournamentGameCommand(entry, new solnerex.core.deck.SerializableDeck
-                { DeckID = new solnerex.core.deck.DeckID("d0000000-0000-4000-8000-000000000001") }));
-            Assert.True(EngineLoop.RunUntil(() => match.InMatch, 5f), "no match was found");
-            Assert.True(match.IsPVPGame);
-            Assert.Equal(phoenix.enums.GameModes.Event, phoenix.command.ContextObjectUtil.GetContextObjectByComponent<phoenix.data.context.GameMode>(
-                phoenix.play.commands.MatchRequest.ContextName).Mode);
         }
 
         [Fact]

@@ -1,0 +1,45 @@
+using System.Linq;
+using phoenix.command;
+using phoenix.data;
+using phoenix.data.context;
+using phoenix.match.commands;
+using phoenix.matchmaking;
+using phoenix.tournament.command;
+using Phoenix.Tests.Server;
+using solnerex.core.asynctournament;
+using solnerex.core.commands;
+using solnerex.core.deck;
+using solnerex.core.tournament;
+using UnityEngine;
+using Xunit;
+
+namespace Phoenix.Tests.Tournament
+{
+    /// Bob's weekly run (two wins, a loss) plays its next game on the servers' stand-in, as the run's play button asks
+    /// for it (a run that may switch decks: the deck select first).
+    public class TournamentGameTests : ServerTest
+    {
+        [Fact]
+        public void ARunsGameIsPlayedAgainstTheComputerAndItsResultGoesIntoTheRun()
+        {
+            LogIn("bob", "builder");
+            var tournaments = Create<AsyncTournamentsProvider>();
+            Run(new phoenix.SetPlayerAccountAvatar(new solnerex.core.archetypes.ArchetypeID("7c1d2e3f-0000-4000-8000-00000000a001"))); // an avatar: no choice first (32.1)
+            Playmat.MatchObjects();
+            var built = Playmat.BuildOnLoad();
+
+            CommandUtil.Execute(new RequestTournamentGameCommand(new TournamentEntryID("e-1002-weekly")));
+            Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(SelectDeck.ContextName), 5f), "no deck select");
+            var picked = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
+            picked.Deck = Decks.Find().All.Values.Single(d => d.Name == "Stone");
+            picked.SelectionMade = true;
+            Assert.True(EngineLoop.RunUntil(() => built() != null && built().Keep != null && built().Keep.interactable, 60f), "the playmat did not load");
+            var match = phoenix.data.CurrentMatch.Find();
+            Assert.Equal(phoenix.enums.GameModes.Event, match.Mode);
+
+            CommandUtil.Execute(new ResignMatchCommand(match.GameID));
+            Assert.True(EngineLoop.RunUntil(() => tournaments.GetTournamentProgress(new TournamentID("weekly-open"))?.Losses == 2, 60f), "the loss was not recorded");
+            Assert.Equal(2, tournaments.GetTournamentProgress(new TournamentID("weekly-open")).Wins);
+        }
+    }
+}
