@@ -16,8 +16,8 @@ using Xunit;
 
 namespace Phoenix.Tests.Commerce
 {
-    /// Selling every copy beyond four, as GameInit joins SellAllDataProvider: counted from the collection, priced from the
-    /// singles prices and their overrides, sold in one transaction.
+    /// The rules of selling every copy beyond four (SellAllDataProvider): counted from the collection, priced from the
+    /// singles prices and their overrides; the sale against the stand-in, loaded as the game loads it, is PurchaseTests'.
     public class SellAllTests : TestEngine
     {
         static readonly ArchetypeID Scout = new ArchetypeID("7b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01");
@@ -104,38 +104,6 @@ namespace Phoenix.Tests.Commerce
         static string sellOverride(ArchetypeID id, int price, long endTime)
         {
             return "{\"buySell\":\"Sell\",\"archetypeID\":\"" + id + "\",\"price\":" + price + ",\"quantity\":1,\"endTime\":" + endTime + "}";
-        }
-
-        [Fact]
-        public void SellAllSendsOneSaleAndFreesTheTransactionWhenTheServerAnswers()
-        {
-            var version = sellAll.SellData.Version;
-            sellAll.SellAll();
-            EngineLoop.Frame();
-            Assert.False(sellAll.TransactionAvailable);
-
-            var sent = Assert.Single(drainOutgoing());
-            Assert.Equal("SellArchetypes", (string)sent["type"]);
-            Assert.Equal("PhoenixStones", (string)sent["currency"]);
-            Assert.Equal(2, (int)sent["archetypes"][Scout.ToString()]);
-            Assert.Equal(1, (int)sent["archetypes"][Dragon.ToString()]);
-            Assert.Null(sent["archetypes"][Wisp.ToString()]);
-            Assert.Equal(40, (int)sent["prices"][Dragon.ToString()]);
-
-            sellAll.SellAll();
-            EngineLoop.Frame();
-            Assert.Empty(drainOutgoing());
-
-            receive("{\"type\":\"ItemsRemovedFromCollection\",\"items\":[" + item(Scout) + "," + item(Scout) + "," + item(Dragon) + "]}");
-            receive("{\"type\":\"ArchetypesSold\"}");
-            Assert.True(EngineLoop.RunUntil(() => sellAll.TransactionAvailable, 1f));
-            Assert.False(sellAll.AnyToSell);
-            Assert.Equal(0, sellAll.TotalSellValue);
-        }
-
-        static string item(ArchetypeID id)
-        {
-            return "{\"archetypeID\":\"" + id + "\",\"tradable\":true}";
         }
 
         [Fact]

@@ -38,7 +38,6 @@ namespace Phoenix.Tests.DeckEditor
             LogIn("alice", "wonderland");
             decks = Decks.Find();
             Create<DeckLastEditedTimes>();
-            Create<GameModeProvider>();
             open(null);
         }
 

@@ -43,7 +43,6 @@ namespace Phoenix.Tests.DeckEditor
         {
             LogIn("alice", "wonderland");
             Create<DeckLastEditedTimes>();
-            Create<GameModeProvider>();
         }
 
         /// The deck builder scene on that deck (a new one when null), as EditDeck leaves it on its provider.

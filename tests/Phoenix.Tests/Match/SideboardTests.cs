@@ -53,7 +53,6 @@ namespace Phoenix.Tests.Match
             Create<SceneChangeEndorser>();
             Create<LocalDeckListViewState>();
             Create<DeckLastEditedTimes>();
-            Create<GameModeProvider>();
             foreach (var root in Object.FindObjectsOfType<Transform>()) if (root.parent == null) Object.DontDestroyOnLoad(root.gameObject);
             DeckEditScene scene = null;
             SaveDeckButton save = null;

@@ -54,10 +54,8 @@ namespace Phoenix.Tests.Play
             LogIn("carol", "singer");
             Assert.True(presenting(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning && SceneManager.GetActiveScene().name != "Rewards", ref shown),
                 "the login's rewards did not end"); // her pending achievement first
-            var modes = Create<GameModeProvider>();
-            var manifest = Create<DraftManifest>();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             EngineLoop.Frame();
-            Run(new solnerex.core.data.async.LoadAsyncData(manifest));
             var draft = (DraftEvent)modes.GetStateForMode(GameModes.Draft);
             Assert.True(EngineLoop.RunUntil(() => draft.State == EventState.EventStatus.CompletedDefeat, 5f));
             var screen = Create<SubscriptionProvider>("events");

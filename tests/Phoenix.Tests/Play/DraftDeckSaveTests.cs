@@ -1,3 +1,4 @@
+using solnerex.core;
 using phoenix;
 using phoenix.data;
 using phoenix.data.events;
@@ -23,7 +24,7 @@ namespace Phoenix.Tests.Play
         {
             LogIn("bob", "builder");
             Create<DeckLastEditedTimes>();
-            var modes = Create<GameModeProvider>();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             var draft = (DraftEventState)modes.GetStateForMode(GameModes.Draft);
             Assert.True(EngineLoop.RunUntil(() => draft.State == EventState.EventStatus.InProgress, 5f));
             // the deck builder scene on the run's deck, as EditDeck leaves it on its provider

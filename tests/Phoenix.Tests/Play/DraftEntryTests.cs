@@ -41,13 +41,10 @@ namespace Phoenix.Tests.Play
             LogIn(username, password);
             Run(new SetPlayerAccountAvatar(new solnerex.core.archetypes.ArchetypeID(EmberAvatar))); // chosen before: no avatar choice first
             // the landing's objects: the player's runs, the modes' manifest, the gem suggestion, the purchases' lock, the forge's buy-in
-            modes = Create<GameModeProvider>();
-            Object.DontDestroyOnLoad(modes.gameObject); // kept across scenes, as the draft scene finds it
-            var manifest = Create<DraftManifest>();
+            modes = Finder.FindOrThrow<GameModeProvider>();
             Create<GoToExternalProductSuggestion>();
             Create<TransactionMutex>();
             EngineLoop.Frame();
-            Run(new solnerex.core.data.async.LoadAsyncData(manifest));
             var screen = Create<SubscriptionProvider>("buyIn");
             Create<phoenix.rank.PveStarsProvider>();
             screen.Data = new phoenix.events.prompts.BuyInForgePrompt().PromptData; // the forge's buy-in, as its prompt shows it

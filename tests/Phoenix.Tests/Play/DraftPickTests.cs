@@ -1,3 +1,4 @@
+using solnerex.core;
 using System.Linq;
 using phoenix;
 using phoenix.animation.effects;
@@ -49,7 +50,7 @@ namespace Phoenix.Tests.Play
         public DraftPickTests()
         {
             LogIn("alice", "wonderland");
-            var modes = Create<GameModeProvider>();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             Assert.True(EngineLoop.RunUntil(() => modes.GetStateForMode(GameModes.Draft).State == EventState.EventStatus.Drafting, 5f));
             ContextObjectUtil.CreateContextObject("DraftContext").Add(new GameMode()).Mode = GameModes.Draft; // as GoToDraft leaves it
 

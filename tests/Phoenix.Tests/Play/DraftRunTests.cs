@@ -1,3 +1,4 @@
+using solnerex.core;
 using System.Linq;
 using phoenix;
 using phoenix.command;
@@ -28,7 +29,7 @@ namespace Phoenix.Tests.Play
         public DraftRunTests()
         {
             LogIn("alice", "wonderland");
-            var modes = Create<GameModeProvider>();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             Assert.True(EngineLoop.RunUntil(() => modes.GetStateForMode(GameModes.Draft).State == EventState.EventStatus.Drafting, 5f));
             draft = (DraftEventState)modes.GetStateForMode(GameModes.Draft);
         }
@@ -81,9 +82,7 @@ namespace Phoenix.Tests.Play
         [Fact]
         public void ResigningTheRunFromTheEventsScreenEndsItOnTheServer()
         {
-            var manifest = Create<DraftManifest>();
             EngineLoop.Frame();
-            Run(new solnerex.core.data.async.LoadAsyncData(manifest));
             var screen = Create<SubscriptionProvider>("events");
             screen.Data = new DataComposition(new GameModeData(GameModes.Draft));
             var events = screen.gameObject.AddComponent<EventData>();

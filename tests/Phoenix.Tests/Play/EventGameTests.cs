@@ -1,3 +1,4 @@
+using solnerex.core;
 using phoenix;
 using phoenix.data;
 using phoenix.data.events;
@@ -31,10 +32,8 @@ namespace Phoenix.Tests.Play
             Create<MatchMessageConsumer>();
             foreach (var root in Object.FindObjectsOfType<Transform>()) if (root.parent == null) Object.DontDestroyOnLoad(root.gameObject);
             // the events scene: the player's runs, the modes' manifest, the screen of the forge run with its play button
-            var modes = Create<GameModeProvider>();
-            var manifest = Create<DraftManifest>();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             EngineLoop.Frame();
-            Run(new solnerex.core.data.async.LoadAsyncData(manifest));
             var forge = modes.GetStateForMode(GameModes.Forge);
             Assert.True(EngineLoop.RunUntil(() => forge.State == EventState.EventStatus.InProgress, 5f));
             forge.EventData.Add(new GameModeData(GameModes.Forge));

@@ -1,16 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using phoenix.achievements;
-using phoenix.advancedCampaign;
 using phoenix.dailyQuests;
 using phoenix.dailyQuests.questProviders;
 using phoenix.dailyQuests.weeklyQuests;
-using phoenix.notifications;
-using solnerex.core.achievements;
-using solnerex.core.achievements.status;
-using solnerex.core.archetypes;
-using solnerex.core.commands;
-using solnerex.core.data.async;
+using Phoenix.Tests.UI;
+using solnerex.core;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -20,27 +14,16 @@ namespace Phoenix.Tests.Quests
 {
     /// The daily quests and the weekly card as the landing screen shows them: PhoenixDailyQuests over the account's
     /// quests, the WeeklyCardProvider, the quest list (QuestInstantiator) with a quest's reroll button (RerollSelectedQuest).
-    public class DailyQuestTests : ServerTest
+    public class DailyQuestTests : Phoenix.Tests.Server.ServerTest
     {
         readonly PhoenixDailyQuests quests;
         readonly EventSystem events;
 
         public DailyQuestTests()
         {
-            var session = Login();
-            Create<PhoenixNotificationProvider>();
-            Create<Archetypes>();
-            Create<AdvancedCampaignProvider>();
-            var achievements = Create<Achievements>();
-            var statuses = achievements.gameObject.AddComponent<AchievementStatuses>();
-            achievements.SetSource(new WargAchievementsSource(statuses, session, new PhoenixAchievements()));
-            quests = achievements.gameObject.AddComponent<PhoenixDailyQuests>();
-            var weekly = Create<WeeklyCardProvider>();
+            LogIn("alice", "wonderland"); // the quests and the weekly card load with the account's data
+            quests = Finder.FindOrThrow<PhoenixDailyQuests>();
             events = Create<EventSystem>();
-            EngineLoop.Frame();
-            var load = new LoadAsyncData(new List<IAsyncData> { quests, weekly });
-            CommandUtil.Execute(load);
-            Assert.True(EngineLoop.RunUntil(() => load.Completed, 5f), "the quests did not load");
         }
 
         GameObject questList(string field, SubscriptionProvider prefab)
@@ -49,7 +32,7 @@ namespace Phoenix.Tests.Quests
             var list = new GameObject("quests");
             list.SetActive(false);
             list.AddComponent<AllQuestsProvider>();
-            Set(list.AddComponent<QuestInstantiator>(), field, prefab);
+            UiTest.Set(list.AddComponent<QuestInstantiator>(), field, prefab);
             list.SetActive(true);
             return list;
         }
@@ -91,7 +74,7 @@ namespace Phoenix.Tests.Quests
             var prefab = new GameObject("weekly").AddComponent<SubscriptionProvider>();
             var animator = new GameObject("root").AddComponent<Animator>();
             animator.transform.SetParent(prefab.transform);
-            Set(prefab.gameObject.AddComponent<WeeklyCardRenderer>(), "weeklyCardRootAnim", animator);
+            UiTest.Set(prefab.gameObject.AddComponent<WeeklyCardRenderer>(), "weeklyCardRootAnim", animator);
             prefab.gameObject.AddComponent<AnimateGrayscale>().Gray = 0.5f;
 
             var list = questList("WeeklyCardRendererPrefab", prefab);

@@ -70,7 +70,7 @@ namespace Phoenix.Tests.Server
         }
 
         [Fact]
-        public void SingleCardsAreBoughtWithGoldAtTheirPrice()
+        public void SingleCardsAreBoughtWithGoldAtTheirPriceAndTheCopiesBeyondFourAreSoldBackAll()
         {
             var buy = new PurchaseSingleArchetypes(Scout, 40, 2);
             Run(buy);
@@ -79,6 +79,14 @@ namespace Phoenix.Tests.Server
             Assert.Equal(2, buy.Response.Archetypes[Scout]);
             Assert.Equal(170, gold.GetValue());
             Assert.Equal(5, collection.GetTotalCount(Scout));
+
+            var sellAll = Finder.FindOrThrow<SellAllDataProvider>(); // loaded with the account's data, as SellAllDataController finds it
+            Assert.Equal(1, sellAll.SellData.SellCards[Rarities.Common].CardCount); // the dialog it shows
+            Assert.Equal(5, sellAll.TotalSellValue);
+            sellAll.SellAll();
+            Assert.True(EngineLoop.RunUntil(() => sellAll.TransactionAvailable && !sellAll.AnyToSell, 5f));
+            Assert.Equal(4, collection.GetTotalCount(Scout));
+            Assert.Equal(45, WalletProvider.Find().Get((int)CurrencyTypes.PhoenixStones).GetValue()); // sold for stones
         }
     
         [Fact]

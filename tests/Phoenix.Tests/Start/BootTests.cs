@@ -31,7 +31,7 @@ namespace Phoenix.Tests.Start
             var asked = new List<string>();
             string json;
             while (wargSession.TryTakeOutgoing(out json)) asked.Add((string)JObject.Parse(json)["type"]);
-            Assert.Equal(new[] { "GetAbilities", "GetAchievements", "GetDecks", "RequestAccount", "RequestArchetypes" }, asked.OrderBy(t => t).ToArray());
+            Assert.Equal(new[] { "GetAbilities", "GetAchievements", "GetActiveDrafts", "GetDecks", "RequestAccount", "RequestArchetypes" }, asked.OrderBy(t => t).ToArray());
 
             wargSession.Receive("{\"type\":\"DeckList\",\"decks\":[{\"deckID\":\"3f0e8a4c-5d21-4c6b-8a7e-000000000001\",\"name\":\"Embers\"," +
                                 "\"piles\":{\"GeneralPile\":[]},\"attributes\":[]}]}");

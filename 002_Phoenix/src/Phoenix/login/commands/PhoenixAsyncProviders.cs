@@ -45,6 +45,9 @@ namespace phoenix.login.commands
             Finder.FindOrThrow<phoenix.data.league.LeagueProvider>(),
             Finder.FindOrThrow<phoenix.advancedCampaign.AdvancedCampaignProvider>(),
             Finder.FindOrThrow<phoenix.data.sets.SetFiltersProvider>(),
+            Finder.FindOrThrow<phoenix.commerce.SellAllDataProvider>(),
+            Finder.FindOrThrow<phoenix.dailyQuests.weeklyQuests.WeeklyCardProvider>(),
+            Finder.FindOrThrow<phoenix.Draft.DraftManifest>(),
          });
       }
    }

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using phoenix.data.draft.forge;
 using phoenix.data.draft.messages;
@@ -9,7 +10,7 @@ using UnityEngine;
 
 namespace phoenix.data.events
 {
-    /// Keeps the player's state in each event mode (draft, forge) from the session's messages, and asks for the drafts in progress.
+    /// Keeps the player's state in each event mode (draft, forge) from the session's messages, and asks for the drafts in progress once the session is up.
     public class GameModeProvider : MonoBehaviour
     {
         private readonly Dictionary<GameModes, EventState> states = new Dictionary<GameModes, EventState>
@@ -29,8 +30,9 @@ namespace phoenix.data.events
             }
         }
 
-        private void Start()
+        private IEnumerator Start()
         {
+            while (!session.Initialized) yield return null;
             session.Write(Outgoing.GetActiveDrafts());
         }
 
