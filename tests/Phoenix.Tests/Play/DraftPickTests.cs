@@ -149,9 +149,8 @@ namespace Phoenix.Tests.Play
         {
             var cards = pack();
             Assert.Equal("1", cards[Scout].GetComponent<FreeTypePluginTextArea>().Text);
-            L.Localizer.Load(new System.Collections.Generic.Dictionary<string, string> { { "deckbuilder.ui.totalcards", "{0} cards" } }); // a text the count formats
             mouse(cards[Scout].transform.position, cards[Scout].transform.position);
-            pickedIntoTheDeck(Scout, Verdict, Sigil);
+            pickedIntoTheDeck(Scout, Verdict, Sigil); // the count in the English table's words:
             Assert.Equal("1 cards", Object.FindObjectOfType<DraftAreaCountRenderer>().GetComponent<FreeTypePluginTextArea>().Text);
             Assert.Equal(0.1f, Object.FindObjectOfType<DraftDeckStatsRenderer>().GetComponent<Image>().fillAmount, 3);
         }
