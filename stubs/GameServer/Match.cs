@@ -97,7 +97,7 @@ namespace GameServer
         {
             public readonly string ID = Guid.NewGuid().ToString();
             readonly Gateway.Client client;
-            readonly JsonObject options;
+            readonly JsonObject options, data;
             readonly string player;
             public readonly string Opponent;
             readonly List<Entity> entities = new List<Entity>();
@@ -115,6 +115,7 @@ namespace GameServer
             public Game(JsonObject data, Gateway.Client client, JsonNode deck, JsonObject gameOptions)
             {
                 this.client = client;
+                this.data = data;
                 options = gameOptions;
                 player = client.Account.AccountId;
                 var computer = data["computer"];
@@ -370,6 +371,7 @@ namespace GameServer
                 send("GameEnded", new JsonObject { ["winners"] = new JsonArray(winner) });
                 stopSequence();
                 Ended?.Invoke(winner == player);
+                Profiles.Played(data, player, options, players[Opponent].Text(NameAttribute) ?? Opponent, winner == player);
                 client.Send("PhoenixGameCompleted", new JsonObject
                 {
                     ["gameID"] = ID,

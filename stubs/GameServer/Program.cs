@@ -49,6 +49,7 @@ namespace GameServer
             DeckBuilder.Answer(gateway);
             Sideboard.Answer(gateway);
             Observe.Answer(gateway);
+            Profiles.Answer(gateway);
         }
     }
 }

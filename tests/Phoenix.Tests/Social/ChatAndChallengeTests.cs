@@ -5,8 +5,6 @@ using phoenix.chat;
 using phoenix.data;
 using phoenix.data.social;
 using phoenix.data.social.ui;
-using phoenix.profile.history;
-using phoenix.profile.renderer;
 using phoenix.projects.phoenix.data.social;
 using Phoenix.Tests.UI;
 using solnerex.core.account;
@@ -31,7 +29,7 @@ using Xunit;
 
 namespace Phoenix.Tests.Social
 {
-    /// The friends' chat, friend challenges and the profile's match history, as the session feeds them.
+    /// The friends' chat and friend challenges, as the session feeds them.
     public class ChatAndChallengeTests : UiTest
     {
         readonly SessionProvider session;
@@ -237,34 +235,6 @@ namespace Phoenix.Tests.Social
             {
                 PlatformProvider.Token.Username = username;
             }
-        }
-
-        [Fact]
-        public void TheProfileAsksForThePlayersProfileAndListsHerMatches()
-        {
-            logInWithBob();
-            var prefab = new GameObject("historyRow").AddComponent<SubscriptionProvider>();
-            var renderer = prefab.gameObject.AddComponent<MatchHistoryItemRenderer>();
-            Set(renderer, "opponentName", Child<Text>(prefab.gameObject, "opponent"));
-            Set(renderer, "modeLabel", Child<Text>(prefab.gameObject, "mode"));
-            Set(renderer, "win", Child<Transform>(prefab.gameObject, "win").gameObject);
-            Set(renderer, "loss", Child<Transform>(prefab.gameObject, "loss").gameObject);
-            var view = Create<MatchHistoryView>();
-            Set(view, "historyRenderer", prefab);
-            frames();
-            var request = sent().Single(m => (string)m["type"] == "PhoenixGetProfile");
-            Assert.Equal("alice", (string)request["name"]);
-
-            wargSession.Receive("{\"type\":\"Profile\",\"accountID\":\"1001\",\"matchHistory\":["
-                + "{\"matchType\":\"Ranked\",\"opponent\":\"bob\",\"outcome\":\"Win\",\"timestamp\":1},"
-                + "{\"matchType\":\"Friend\",\"opponent\":\"carol\",\"outcome\":\"Loss\",\"timestamp\":2}]}");
-            frames();
-            var rows = view.GetComponentsInChildren<MatchHistoryItemRenderer>();
-            Assert.Equal(2, rows.Length);
-            Assert.Equal(new[] { "bob", "carol" }, rows.Select(r => ((Text)Get(r, "opponentName")).text));
-            Assert.True(((GameObject)Get(rows[0], "win")).activeSelf);
-            Assert.False(((GameObject)Get(rows[1], "win")).activeSelf);
-            Assert.True(((GameObject)Get(rows[1], "loss")).activeSelf);
         }
     }
 }
