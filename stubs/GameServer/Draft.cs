@@ -5,7 +5,7 @@
 // offer passes on without them, the deck sent becomes the run's; the last pick, or an empty offer, ends the picking: Playing, 0-0) → DraftStateUpdated;
 // SaveDraftDeck keeps the deck as the run's → DraftDeckSaved; ResignDraft and ClaimDraftRewards end the run → PhoenixDraftEnded with its rewards
 // (a notification when there are some: Rewards.Notify; the chests among them, "archIDs", go into the collection first: ItemsAddedToCollection), DraftEnded.
-// PlayDraftGame plays the run's next game against the computer (a best of three: Sideboard.cs), with the deck sent, else (a forge run) the cards
+// PlayDraftGame plays the run's next game against the computer (a best of three: Sideboard.cs) in the run's mode (Forge or Draft), with the deck sent, else (a forge run) the cards
 // picked; a run not in Playing is refused (MatchQueueJoinFailed). The match's result goes into the run's record (wins, or losses taking a life)
 // → DraftStateUpdated; once its lives are used up the run is ClaimingRewards (LostDraft) with the chests the manifest's "modeRewards" give
 // for its wins (the last round reached), each as data.json's "draftChests" names that chest's reward (by the game's ChestRewardStates number).
@@ -186,7 +186,7 @@ namespace GameServer
                     ["piles"] = new JsonObject { ["GeneralPile"] = new JsonArray((state["collection"]?["previousPicks"] as JsonArray ?? new JsonArray()).Select(p => (JsonNode)(string)p["Item1"]).ToArray()) },
                 };
                 client.Send("MatchQueueEntered", new JsonObject { ["estimatedWaitTime"] = 0 });
-                Sideboard.Play(gateway, client, deck, won => record(client, draft, won));
+                Sideboard.Play(gateway, client, deck, ((string)state["mode"]).EndsWith("Forge") ? "Forge" : "Draft", won => record(client, draft, won));
             });
             gateway.On("SaveDraftDeck", (client, msg) =>
             {

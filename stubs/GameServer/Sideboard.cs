@@ -1,6 +1,6 @@
 // Stand-in for the game server's best-of-three matches and the sideboarding between their games. A draft run's game
 // (PlayDraftGame, with the run's deck) is a best of three against the computer: Match.cs plays each game, started with
-// the options "2outof3Game", "GameNumber" and the winners of the games so far ("PlayerWonList"). When a game ends and
+// the run's mode ("ClientGameMode": Draft or Forge), the options "2outof3Game", "GameNumber" and the winners of the games so far ("PlayerWonList"). When a game ends and
 // no one has won two, the game's end goes out as MatchGameEnded (not GameEnded: the match goes on), the playmat's
 // Phase becomes Sideboard, then StartingSideboarding and the offer to sideboard (PhoenixSideboardSelectionRequired:
 // the deck last played, with its sideboard; "loser" when the player lost, who may then choose to go first). The deck
@@ -25,6 +25,7 @@ namespace GameServer
         {
             public Gateway Gateway;
             public JsonNode Deck;
+            public string Mode;
             public readonly List<string> Winners = new List<string>();
             public string GameID;
             public int Counter;
@@ -69,11 +70,11 @@ namespace GameServer
             });
         }
 
-        /// A draft run's game (Draft.cs's PlayDraftGame): the first game of a best of three with the deck; ended, if given,
-        /// is told whether the player won the match.
-        public static void Play(Gateway gateway, Gateway.Client client, JsonNode deck, Action<bool> ended = null)
+        /// A draft or forge run's game (Draft.cs's PlayDraftGame): the first game of a best of three with the deck, in the
+        /// run's mode (the game's ClientGameMode); ended, if given, is told whether the player won the match.
+        public static void Play(Gateway gateway, Gateway.Client client, JsonNode deck, string mode, Action<bool> ended = null)
         {
-            var series = new Series { Gateway = gateway, Deck = deck.DeepClone(), Ended = ended };
+            var series = new Series { Gateway = gateway, Deck = deck.DeepClone(), Mode = mode, Ended = ended };
             lock (matches) matches[client] = series;
             start(client, series);
         }
@@ -83,7 +84,7 @@ namespace GameServer
             var options = new JsonObject
             {
                 ["gameHandler"] = "PhoenixSolitaire",
-                ["ClientGameMode"] = "Draft",
+                ["ClientGameMode"] = series.Mode,
                 ["2outof3Game"] = "true",
                 ["GameNumber"] = (series.Winners.Count + 1).ToString(),
             };

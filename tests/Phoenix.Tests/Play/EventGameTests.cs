@@ -14,7 +14,7 @@ using Xunit;
 namespace Phoenix.Tests.Play
 {
     /// Bob's forge run, playing after his picks: the events screen's play button asks the servers' stand-in for the run's
-    /// next game, which is played on the playmat (with the cards he picked).
+    /// next game, which is played on the playmat (with the cards he picked) as a forge game.
     public class EventGameTests : Server.ServerTest
     {
         [Fact]
@@ -49,6 +49,7 @@ namespace Phoenix.Tests.Play
             Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Playmat, 10f), "the playmat did not open");
             Assert.True(CurrentMatch.Find().InMatch);
             Assert.Equal("1002", CurrentMatch.Find().Player1AccountID.ToString());
+            Assert.Equal(GameModes.Forge, CurrentMatch.Find().Mode); // the run's mode, not Draft
         }
     }
 }
