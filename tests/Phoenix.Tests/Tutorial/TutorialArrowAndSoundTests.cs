@@ -49,8 +49,11 @@ namespace Phoenix.Tests.Tutorial
             }
         }
 
-        [Fact]
-        public void TheServersArrowPointsAtTheEntitysCardUntilItIsHidden()
+        Camera camera;
+        GameObject arrow;
+
+        /// A game begun, entity 4's card on the board, and the tutorial arrow.
+        void board()
         {
             AttributeDefinitions.Initialize(PhoenixAttributes.Definitions);
             StartSession(session);
@@ -67,24 +70,49 @@ namespace Phoenix.Tests.Tutorial
             Create<MatchMessageConsumer>();
             Create<RendererManager>();
             Create<Layout>();
-            var camera = Create<Camera>("Main Camera");
+            camera = Create<Camera>("Main Camera");
             camera.tag = "MainCamera";
-            var go = new GameObject("TutorialArrow", typeof(RectTransform), typeof(Animator));
-            var arrow = go.AddComponent<TutorialArrow>();
+            arrow = new GameObject("TutorialArrow", typeof(RectTransform), typeof(Animator));
+            arrow.AddComponent<TutorialArrow>();
             EngineLoop.Frame();
             receive("{\"type\":\"MatchFound\",\"gameID\":\"g1\",\"gameOptions\":{\"gameHandler\":\"PhoenixVersus\"}}");
             receive("{\"type\":\"PhoenixSerializedGameState\",\"gameID\":\"g1\",\"playerAccounts\":[\"2002\",\"1001\"],\"entities\":[{\"entityID\":1}," +
                     "{\"entityID\":2,\"parentID\":1,\"owningPlayerID\":\"1001\"},{\"entityID\":3,\"parentID\":1,\"owningPlayerID\":\"2002\"}," +
                     "{\"entityID\":4,\"parentID\":2,\"owningPlayerID\":\"1001\"}],\"currentAttackMap\":{},\"currentStackVFX\":{}}");
+        }
 
-            receive(clientAction("{\"type\":\"ShowArrow\",\"entityIDs\":[4],\"handle\":\"a1\",\"label\":\"Attack with it\",\"waitMilliseconds\":0}"));
-            var animator = go.GetComponent<Animator>();
+        /// The arrow opens at entity 4's card with the label.
+        Animator shown(string label)
+        {
+            var animator = arrow.GetComponent<Animator>();
             Assert.True(EngineLoop.RunUntil(() => animator.GetBool("open"), 1f));
             var at = camera.WorldToViewportPoint(new Vector3(2, 0, 3));
-            Assert.Equal(new Vector2(at.x, at.y), go.GetComponent<RectTransform>().anchorMin);
-            Assert.Equal("Attack with it", go.GetComponent<ObjectText>().Text);
+            Assert.Equal(new Vector2(at.x, at.y), arrow.GetComponent<RectTransform>().anchorMin);
+            Assert.Equal(label, arrow.GetComponent<ObjectText>().Text);
+            return animator;
+        }
+
+        [Fact]
+        public void TheServersArrowPointsAtTheEntitysCardUntilItIsHidden()
+        {
+            board();
+            receive(clientAction("{\"type\":\"ShowArrow\",\"entityIDs\":[4],\"handle\":\"a1\",\"label\":\"Attack with it\",\"waitMilliseconds\":0}"));
+            var animator = shown("Attack with it");
 
             receive(clientAction("{\"type\":\"HideArrow\",\"handle\":\"a1\"}"));
+            Assert.True(EngineLoop.RunUntil(() => !animator.GetBool("open"), 1f));
+        }
+
+        [Fact]
+        public void TheServersArrowUntilInputPointsAtTheEntitysCardUntilThePlayerPresses()
+        {
+            board();
+            receive(clientAction("{\"type\":\"ShowArrowUntilInput\",\"entityIDs\":[4],\"handle\":\"a2\",\"label\":\"Click to go on\",\"waitMilliseconds\":0}"));
+            var animator = shown("Click to go on");
+            for (int i = 0; i < 10; i++) EngineLoop.Frame();
+            Assert.True(animator.GetBool("open"));
+
+            Input.SetMouseButton(true);
             Assert.True(EngineLoop.RunUntil(() => !animator.GetBool("open"), 1f));
         }
 

@@ -6,14 +6,19 @@ using solnerex.core.commands;
 using solnerex.core.eventTriggers.clientActions;
 using solnerex.core.eventTriggers.messages.incoming;
 using solnerex.core.match.commands;
+using phoenix.eventTriggers.commands;
 using UnityEngine;
 
 namespace solnerex.core.eventTriggers.commands
 {
-    /// Runs a client action: the command whose constructor takes that action alone (ShowPhoenixPopupCommand for a ShowPhoenixPopup...).
+    /// Runs a client action: the command whose constructor takes that action alone (ShowPhoenixPopupCommand for a ShowPhoenixPopup...),
+    /// or the one built from the action's values (ShowArrowUntilInputCommand: delay, label, target, arrow).
     public class RunClientActionCommand : Command
     {
-        static readonly Dictionary<Type, Func<ClientAction, Command>> factories = new Dictionary<Type, Func<ClientAction, Command>>();
+        static readonly Dictionary<Type, Func<ClientAction, Command>> factories = new Dictionary<Type, Func<ClientAction, Command>>
+        {
+            { typeof(ShowArrowUntilInput), a => { var arrow = (ShowArrowUntilInput)a; return new ShowArrowUntilInputCommand(arrow.WaitMilliseconds, arrow.Label, arrow.EntityIDs.SingleOrDefault(), arrow.Handle); } },
+        };
 
         private readonly ClientAction clientAction;
 
