@@ -19,16 +19,18 @@ namespace Phoenix.Tests.Tournament
     /// for it (a run that may switch decks: the deck select first).
     public class TournamentGameTests : ServerTest
     {
+        static readonly TournamentID Weekly = new TournamentID("weekly-open");
+
         [Fact]
         public void ARunsGameIsPlayedAgainstTheComputerAndItsResultGoesIntoTheRun()
         {
             LogIn("bob", "builder");
-            var tournaments = Create<AsyncTournamentsProvider>();
+            var tournaments = AsyncTournamentsProvider.Find();
             Run(new phoenix.SetPlayerAccountAvatar(new solnerex.core.archetypes.ArchetypeID("7c1d2e3f-0000-4000-8000-00000000a001"))); // an avatar: no choice first (32.1)
             Playmat.MatchObjects();
             var built = Playmat.BuildOnLoad();
 
-            CommandUtil.Execute(new RequestTournamentGameCommand(new TournamentEntryID("e-1002-weekly")));
+            CommandUtil.Execute(new RequestTournamentGameCommand(tournaments.GetTournamentProgress(Weekly).EntryID));
             Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(SelectDeck.ContextName), 5f), "no deck select");
             var picked = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
             picked.Deck = Decks.Find().All.Values.Single(d => d.Name == "Stone");
@@ -38,8 +40,11 @@ namespace Phoenix.Tests.Tournament
             Assert.Equal(phoenix.enums.GameModes.Event, match.Mode);
 
             CommandUtil.Execute(new ResignMatchCommand(match.GameID));
-            Assert.True(EngineLoop.RunUntil(() => tournaments.GetTournamentProgress(new TournamentID("weekly-open"))?.Losses == 2, 60f), "the loss was not recorded");
-            Assert.Equal(2, tournaments.GetTournamentProgress(new TournamentID("weekly-open")).Wins);
+            Assert.True(EngineLoop.RunUntil(() => tournaments.GetTournamentProgress(Weekly)?.Losses == 2, 60f), "the loss was not recorded");
+            Assert.Equal(2, tournaments.GetTournamentProgress(Weekly).Wins);
+            Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(PlayMatch.MATCH_ENDED_CONTEXT_NAME), 10f), "no end screen");
+            built().Continue.onClick.Invoke(); // the end screen's: back to the tournament
+            Assert.True(EngineLoop.RunUntil(() => phoenix.PhxScenesUtil.GetCurrentPhxScene() == phoenix.PhxScenes.Tournaments, 20f), "not back in the tournament");
         }
     }
 }
