@@ -5,9 +5,11 @@ using phoenix.data.context;
 using phoenix.data.events.renderer;
 using phoenix.enums;
 using phoenix.command;
+using phoenix.events.data;
+using phoenix.events.renderers;
 using phoenix.matchmaking;
-using phoenix.play.commands;
 using solnerex.core.archetypes;
+using solnerex.core.data.composition;
 using solnerex.core.deck;
 using solnerex.core.matchmaking;
 using solnerex.core.matchmaking.messages.outgoing;
@@ -16,29 +18,36 @@ using Xunit;
 
 namespace Phoenix.Tests.League
 {
-    /// The buy-in's ranked button: alice picks her deck and waits in the ranked queue of the servers' stand-in until bob,
-    /// on his own connection, joins the same queue.
+    /// The buy-in's ranked button: alice picks her deck and waits in the ranked queue of the servers' stand-in until carol,
+    /// on her own connection, joins the same queue; the match found is played on the playmat.
     public class BuyInMatchTests : Server.ServerTest
     {
         [Fact]
-        public void TheRankedButtonQueuesThePickedDeckAndAnotherPlayerInTheRankedQueueMakesTheMatch()
+        public void TheRankedButtonQueuesThePickedDeckAndTheMatchFoundIsPlayed()
         {
             LogIn("alice", "wonderland");
+            Server.Playmat.MatchObjects();
             Run(new SetPlayerAccountAvatar(new ArchetypeID("6a1c3e52-0b7e-4f43-9d0a-1f2b3c4d5e0a"))); // chosen before: no avatar choice first
-            var bob = Connect("bob", "builder");
+            var carol = Connect("carol", "singer");
             Object.DontDestroyOnLoad(GameObject.Find("dispatcher"));
 
-            Create<EnterRankedEvent>().EnterEvent();
+            var panel = new GameObject("buyIn").AddComponent<SubscriptionProvider>();
+            var buyIn = panel.gameObject.AddComponent<BuyInProvider>();
+            var button = new GameObject("BuyInButton").AddComponent<BuyInButton>();
+            button.transform.SetParent(panel.transform, false);
+            EngineLoop.Frame();
+            buyIn.SetMode(BuyInData.Mode.Ranked);
+            EngineLoop.Frame();
+            button.BuyIn();
             Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.GameDeckSelect, 5f), "no deck select");
             var selected = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
-            selected.Deck = Decks.Find().All.Values.First(d => d.Name == "Embers");
+            selected.Deck = Decks.Find().All.Values.First(d => d.Name == "Tide");
             selected.SelectionMade = true;
             var matchmaking = MatchmakingProvider.Find();
             Assert.True(EngineLoop.RunUntil(() => matchmaking.Current != null && matchmaking.Current.Status == solnerex.core.matchmaking.Statuses.InQueue, 5f), "not queued");
 
-            bob.Write(new RequestQueueMatch(new SerializableDeck { Name = "Stone" }, QueueName.PhoenixOneVsOne.ToString(), null));
-            Assert.True(EngineLoop.RunUntil(() => CurrentMatch.Find().InMatch, 5f), "no match");
-            Assert.Equal(GameModes.Ranked, ContextObjectUtil.GetContextObjectByComponent<GameMode>(MatchRequest.ContextName).Mode);
+            carol.Write(new RequestQueueMatch(new SerializableDeck { Name = "Stone" }, QueueName.PhoenixOneVsOne.ToString(), null));
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Playmat, 10f), "the match was not played");
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Phoenix.Tests.Play
             var match = CurrentMatch.Find();
             Assert.True(match.InMatch);
             Assert.NotNull(match.GameState);
-            Assert.Equal(Statuses.Started, MatchmakingProvider.Find().Current.Status);
+            Assert.Equal(Statuses.Matchmaking, MatchmakingProvider.Find().Current.Status);
         }
     }
 }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using phoenix.match.notifications;
 using solnerex.core;
+using solnerex.core.match.messages;
 using solnerex.core.matchmaking;
 using solnerex.core.matchmaking.messages.incoming;
 using solnerex.core.matchmaking.messages.outgoing;
@@ -8,10 +11,13 @@ using solnerex.core.session;
 namespace phoenix.matchmaking
 {
     /// Requests matches on the game server's session and moves the request on as the server answers: queued, in the
-    /// queue, started; refused (an error), cancelled, or lost with the session.
+    /// queue, started when the match is found, matchmaking once its game's state has come (from the frame after the match
+    /// was found: what waits on the request sees it started first), complete once the match has completed; refused (an
+    /// error), cancelled, or lost with the session.
     public class PhoenixMatchmaking : IMatchmakingSource
     {
         readonly SessionProvider session;
+        int foundFrame;
 
         public PhoenixMatchmaking(SessionProvider session)
         {
@@ -21,6 +27,8 @@ namespace phoenix.matchmaking
             session.AddListener<MatchRequestCancelled>(cancelled);
             session.AddListener<MatchRequestRejected>(rejected);
             session.AddListener<MatchFound>(found);
+            session.AddListener<SerializedGameState>(began);
+            session.AddListener<PhoenixGameCompleted>(completed);
             session.AddListener<SessionProvider.Disconnected>(disconnected);
         }
 
@@ -83,7 +91,25 @@ namespace phoenix.matchmaking
 
         void found(MatchFound message)
         {
-            if (Current != null && Current.IsActive) Current.Status = Statuses.Started;
+            if (Current == null || !Current.IsActive) return;
+            Current.Status = Statuses.Started;
+            foundFrame = UnityEngine.Time.frameCount;
+        }
+
+        void began(SerializedGameState message)
+        {
+            if (Current != null && Current.Status == Statuses.Started) session.StartCoroutine(play(Current, foundFrame));
+        }
+
+        static IEnumerator play(State state, int foundFrame)
+        {
+            while (UnityEngine.Time.frameCount == foundFrame) yield return null;
+            if (state.Status == Statuses.Started) state.Status = Statuses.Matchmaking;
+        }
+
+        void completed(PhoenixGameCompleted message)
+        {
+            if (Current != null && Current.Status == Statuses.Matchmaking) Current.Status = Statuses.Complete;
         }
 
         void disconnected(SessionProvider.Disconnected message)
