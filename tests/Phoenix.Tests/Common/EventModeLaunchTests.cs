@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using Newtonsoft.Json.Linq;
 using phoenix;
 using phoenix.command;
 using phoenix.commerce;
@@ -13,10 +11,7 @@ using phoenix.platform;
 using phoenix.scenes;
 using solnerex.core.platform.util;
 using solnerex.core.account;
-using solnerex.core.archetypes;
-using solnerex.core.attributes;
 using solnerex.core.commands;
-using solnerex.core.deck;
 using solnerex.core.match;
 using solnerex.core.matchmaking;
 using solnerex.core.session;
@@ -30,9 +25,6 @@ namespace Phoenix.Tests.Common
     /// Launching an event mode from its buy-in button: CommonCommandsUtil picks the command from the mode and the player's state in it.
     public class EventModeLaunchTests : TestEngine
     {
-        const string DeckGuid = "de000000-0000-4000-8000-000000000009";
-        const string TotemGuid = "70000000-0000-4000-8000-000000000004";
-
         readonly AsyncWargSession session = new AsyncWargSession();
 
         /// The player's state in a mode, as the mode's provider keeps it from the server.
@@ -96,27 +88,6 @@ namespace Phoenix.Tests.Common
         public void AModeThatIsNoEventHasNoLaunchCommand()
         {
             Assert.Null(CommonCommandsUtil.GenerateCommandForLaunchingGameMode(GameModes.Ranked, new ModeState(EventState.EventStatus.Initial)));
-        }
-
-        [Fact]
-        public void AGauntletBeingJoinedAsksForADeckThenStartsTheRunWithIt()
-        {
-            launch(GameModes.Gauntlet, EventState.EventStatus.Registering);
-            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.GameDeckSelect, 5f));
-            Assert.Equal(GameModes.Gauntlet, ContextObjectUtil.GetContextObjectByComponent<GameMode>(SelectDeck.ContextName).Mode);
-
-            // the deck select screen's part: the player's pick
-            ContextObjectUtil.GetContextObjectByComponent<SelectedTotem>(SelectDeck.ContextName).Totem = new ArchetypeID(TotemGuid);
-            var selected = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
-            selected.Deck = new DeckComponent(new DeckID(DeckGuid), "Embers", new Dictionary<string, Pile>(), null, new MutableAttributes());
-            selected.SelectionMade = true;
-
-            string json = null;
-            Assert.True(EngineLoop.RunUntil(() => session.TryTakeOutgoing(out json), 5f));
-            var sent = JObject.Parse(json);
-            Assert.Equal("SurvivalModeStart", (string)sent["type"]);
-            Assert.Equal(DeckGuid, (string)sent["deck"]);
-            Assert.Equal(TotemGuid, (string)sent["totemID"]);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using phoenix;
 using phoenix.command;
 using phoenix.data;
@@ -7,7 +8,10 @@ using phoenix.enums;
 using phoenix.events.data;
 using phoenix.events.prompts;
 using phoenix.events.renderers;
+using phoenix.matchmaking;
 using phoenix.UI.prompt;
+using solnerex.core;
+using solnerex.core.deck;
 using UnityEngine;
 using Xunit;
 
@@ -18,7 +22,7 @@ namespace Phoenix.Tests.League
     {
         abstract class Views : UI.UiTest
         {
-            public static GenericPrompter ForgeBuyInPrompter() { return Prompter(new[] { PhoenixModalScope.LoggedInSession }, View("BuyInForgePrompt")); }
+            public static GenericPrompter BuyInPrompter() { return Prompter(new[] { PhoenixModalScope.LoggedInSession }, View("BuyInForgePrompt"), View("BuyInEventsPrompt")); }
         }
 
         static BuyInModeSelector button(BuyInData.Mode mode)
@@ -28,13 +32,20 @@ namespace Phoenix.Tests.League
             return selector;
         }
 
+        /// Alice logged in, once the login's scenes have loaded.
+        void logIn()
+        {
+            LogIn("alice", "wonderland");
+            Assert.True(EngineLoop.RunUntil(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning, 5f));
+        }
+
         [Fact]
         public void AModeWithoutARunOffersItsBuyInAndARunInProgressOpensAgain()
         {
-            LogIn("alice", "wonderland");
+            logIn();
             Create<phoenix.rank.PveStarsProvider>();
-            var prompter = Views.ForgeBuyInPrompter();
-            var modes = Create<GameModeProvider>();
+            var prompter = Views.BuyInPrompter();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             Assert.True(EngineLoop.RunUntil(() => modes.GetStateForMode(GameModes.Draft).State == EventState.EventStatus.Drafting, 5f));
 
             button(BuyInData.Mode.Forge).SetBuyIn();
@@ -44,6 +55,27 @@ namespace Phoenix.Tests.League
             button(BuyInData.Mode.Draft).SetBuyIn();
             Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Draft, 5f), "the draft did not open");
             Assert.Equal(GameModes.Draft, ContextObjectUtil.GetContextObjectByComponent<GameMode>("DraftContext").Mode);
+        }
+
+        /// The event offers its buy-in; alice has no gauntlet run: the deck she picks begins one, and its game starts.
+        [Fact]
+        public void TheEventOffersItsBuyInAndTheGauntletBeginsARunWithThePickedDeck()
+        {
+            logIn();
+            var prompter = Views.BuyInPrompter();
+            button(BuyInData.Mode.Event).SetBuyIn();
+            Assert.True(EngineLoop.RunUntil(() => prompter.CurrentPrompt is BuyInEventsPrompt, 5f), "no event buy-in");
+
+            button(BuyInData.Mode.Gauntlet).SetBuyIn();
+            Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(SelectDeck.ContextName), 5f), "no deck select");
+            Assert.Equal(GameModes.Gauntlet, ContextObjectUtil.GetContextObjectByComponent<GameMode>(SelectDeck.ContextName).Mode);
+            var picked = ContextObjectUtil.GetContextObjectByComponent<SelectedDeck>(SelectDeck.ContextName);
+            picked.Deck = Decks.Find().All.Values.First(d => d.Name == "Tide");
+            picked.SelectionMade = true;
+            var gauntlet = Finder.FindOrThrow<GameModeProvider>().GetStateForMode(GameModes.Gauntlet);
+            Assert.True(EngineLoop.RunUntil(() => CurrentMatch.Find().InMatch, 10f), "the run's game did not start");
+            Assert.Equal(EventState.EventStatus.InProgress, gauntlet.State);
+            Assert.Equal(GameModes.Gauntlet, CurrentMatch.Find().Mode);
         }
     }
 }
