@@ -1,7 +1,10 @@
 // Stand-in for the game server's answers about the account itself: a new screen name (refused when empty, temporary
 // or held by another account) and the settings the server keeps for the account, each accepted change coming back as
 // AccountPropertiesUpdated with the changed attribute; and reconnecting to or resigning the game the player is still in ("inMatch").
+// The attributes an account set that the server keeps across sessions (its avatar, its free totem chosen) are data.json's
+// "accountAttributes", by account id: they come with the account (Kept), and Keep stores one the account sets.
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -64,6 +67,27 @@ namespace GameServer
                 }
                 client.Send("GameEnded", new JsonObject { ["gameID"] = (string)msg["gameID"], ["winners"] = new JsonArray() });
             });
+        }
+
+        /// The attributes the account set and the server keeps.
+        public static JsonNode[] Kept(JsonNode data, Gateway.Client client)
+        {
+            lock (data) return (data["accountAttributes"]?[client.Account.AccountId] as JsonArray)?.Select(a => a.DeepClone()).ToArray() ?? new JsonNode[0];
+        }
+
+        /// Keeps an attribute the account set, in place of its older value, and sends it in AccountPropertiesUpdated.
+        public static void Keep(JsonObject data, Gateway.Client client, int attribute, JsonNode value)
+        {
+            lock (data)
+            {
+                var all = data["accountAttributes"] as JsonObject;
+                if (all == null) data["accountAttributes"] = all = new JsonObject();
+                var kept = all[client.Account.AccountId] as JsonArray;
+                if (kept == null) all[client.Account.AccountId] = kept = new JsonArray();
+                foreach (var old in kept.Where(a => (int)a["name"] == attribute).ToList()) kept.Remove(old);
+                kept.Add(new JsonObject { ["name"] = attribute, ["value"] = value.DeepClone() });
+            }
+            client.Send("AccountPropertiesUpdated", updated(attribute, value));
         }
 
         static JsonObject updated(int attribute, JsonNode value)

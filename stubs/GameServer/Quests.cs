@@ -5,7 +5,7 @@
 // answers WeeklyCardProgress from "weeklyCard" (inactive without one). PhoenixSetAccountAvatar sets the account's avatar
 // (attribute 109, AvatarID) to a card its collection ("collections") holds, else answers PhoenixSetAccountAvatarFailure.
 // PhoenixRequestFreeTotemChoices answers PhoenixFreeTotemChoices with "freeTotems"; PhoenixFreeTotemSelection of one of
-// them marks the account's free totem as chosen (attribute 191, PhoenixFreeTotemChoice).
+// them marks the account's free totem as chosen (attribute 191, PhoenixFreeTotemChoice). The account keeps both (AccountAnswers.Keep).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -56,7 +56,7 @@ namespace GameServer
             {
                 var avatar = (string)msg["avatar"];
                 var owned = (data["collections"]?[client.Account.AccountId] as JsonArray)?.Any(c => (string)c["archetypeID"] == avatar) == true;
-                if (owned) client.Send("AccountPropertiesUpdated", attribute(AvatarID, avatar));
+                if (owned) AccountAnswers.Keep(data, client, AvatarID, avatar);
                 else client.Send("PhoenixSetAccountAvatarFailure", new JsonObject { ["msg"] = "The account does not own " + avatar });
             });
             gateway.On("PhoenixRequestFreeTotemChoices", (client, msg) =>
@@ -64,7 +64,7 @@ namespace GameServer
             gateway.On("PhoenixFreeTotemSelection", (client, msg) =>
             {
                 var choice = (string)msg["choice"];
-                if ((data["freeTotems"] as JsonArray)?.Any(t => (string)t == choice) == true) client.Send("AccountPropertiesUpdated", attribute(FreeTotemChoice, true));
+                if ((data["freeTotems"] as JsonArray)?.Any(t => (string)t == choice) == true) AccountAnswers.Keep(data, client, FreeTotemChoice, true);
             });
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the game server's pending notifications (the rewards of finished games, completed quests...) and the
-// player's account with its current daily quests (attribute 135, CurrentDailyQuests) and whether it is a guest's (158, GuestAccount). The data come from the "gateway"
+// player's account with its current daily quests (attribute 135, CurrentDailyQuests), whether it is a guest's (158, GuestAccount) and the attributes it set (AccountAnswers.Kept). The data come from the "gateway"
 // section of data.json ("notifications" and "dailyQuests", by account id); an acknowledged notification is gone for good.
 // An achievement completed while the player was away (a pending AchievementCompleted) is also pushed once the player is
 // in, as the server tells a client when one completes.
@@ -49,7 +49,7 @@ namespace GameServer
                     {
                         ["name"] = CurrentDailyQuests,
                         ["value"] = data["dailyQuests"]?[client.Account.AccountId]?.DeepClone() ?? new JsonArray(),
-                    }, new JsonObject { ["name"] = GuestAccount, ["value"] = client.Account.Guest } }.Concat(Referrals.Attributes(data, client)).ToArray()),
+                    }, new JsonObject { ["name"] = GuestAccount, ["value"] = client.Account.Guest } }.Concat(Referrals.Attributes(data, client)).Concat(AccountAnswers.Kept(data, client)).ToArray()),
                 },
             }));
         }

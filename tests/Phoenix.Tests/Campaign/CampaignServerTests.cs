@@ -62,6 +62,7 @@ namespace Phoenix.Tests.Campaign
             platform.Start("http://127.0.0.1:0").Wait();
             gateway = new Gateway(accounts, data);
             Campaigns.Answer(gateway);
+            GameServer.Rewards.Answer(gateway); // the account
             gateway.Start(0);
 
             Prefs.Reset();
@@ -90,10 +91,9 @@ namespace Phoenix.Tests.Campaign
             Run(new Connect(connection, connector));
             Run(new Authenticate(connection, "bob", "builder"));
             session.Initialize(connection.Session);
-            var bob = new SerializableAccount { AccountID = new AccountID("1002"), Username = "bob" };
-            var avatar = new ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01");
-            bob.Attributes.Update(new IAttribute[] { new ReadOnlyAttribute<ArchetypeID>(PhoenixAttributes.AvatarID.Key, avatar, avatar, null) });
-            account.Set(bob);
+            account.SetSource(new WargAccountSource(account, session)); // bob's account as the server gives it (his avatar chosen)
+            account.Request();
+            Assert.True(EngineLoop.RunUntil(() => account.Initialized, 5f));
             // the campaigns' archetypes, as the login's data load brings them
             archetypes.Set(new[] { campaign(Tutorial, null), campaign(Puzzles, "Puzzle") });
             EngineLoop.Frame();

@@ -27,7 +27,7 @@ namespace Phoenix.Tests.Play
         const string BronzeChest = "6c4e0000-0000-4000-8000-00000000c000";
 
         /// Runs frames until done, the player seeing each reward presented meanwhile (the last one given).
-        static bool presenting(System.Func<bool> done, ref IHasRewards shown)
+        internal static bool presenting(System.Func<bool> done, ref IHasRewards shown)
         {
             IHasRewards last = null;
             bool ended = EngineLoop.RunUntil(() =>
@@ -52,8 +52,8 @@ namespace Phoenix.Tests.Play
             SceneManager.sceneLoaded += (scene, how) => scenes.Add(scene.name);
             IHasRewards shown = null;
             LogIn("carol", "singer");
-            Assert.True(presenting(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning && SceneManager.GetActiveScene().name != "Rewards", ref shown),
-                "the login's rewards did not end"); // her pending achievement first
+            Assert.True(presenting(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning && PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Landing, ref shown),
+                "the login did not end on the landing"); // her pending achievement first; her avatar and free totem chosen before
             var modes = Create<GameModeProvider>();
             var manifest = Create<DraftManifest>();
             EngineLoop.Frame();

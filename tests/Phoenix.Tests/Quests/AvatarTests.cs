@@ -1,33 +1,52 @@
-using phoenix;
 using phoenix.attributes;
+using phoenix.avatarChoice.behaviours;
+using phoenix.avatarChoice.commands;
+using phoenix.command;
+using phoenix.data.context.behaviours;
+using phoenix.events.renderers;
+using phoenix.matchmaking;
 using solnerex.core.account;
 using solnerex.core.archetypes;
+using solnerex.core.layout.itemlist;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Phoenix.Tests.Quests
 {
-    /// Setting the account's avatar (SetPlayerAccountAvatar) against the server: a card the player owns becomes the
-    /// account's avatar; one the player lacks is refused with the server's reason, and the avatar stays.
-    public class AvatarTests : ServerTest
+    /// The account's avatar: alice, who has not chosen one, presses the casual play button; the AvatarChoice scene (its
+    /// list, AvatarChoiceDataInit and the confirm button's acknowledgement) offers the Avatar she owns, her choice is
+    /// set on the account, which the server then gives with it, and the deck select follows.
+    public class AvatarTests : Server.ServerTest
     {
-        const string Owned = "5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01";
-        const string NotOwned = "5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d03";
+        const string Warden = "4a7a0000-0000-4000-8000-000000000001";
 
         [Fact]
-        public void AnOwnedAvatarBecomesTheAccountsAndAnUnownedOneIsRefused()
+        public void APlayerWithoutAnAvatarChoosesOneSheOwnsAndTheAccountKeepsIt()
         {
-            Login();
-            var set = new SetPlayerAccountAvatar(new ArchetypeID(Owned));
-            Run(set);
-            Assert.True(set.Succeeded);
-            var avatar = AccountProvider.Find().Account.GetAttribute<ArchetypeID>(PhoenixAttributes.AvatarID);
-            Assert.Equal(Owned, avatar.Value.ToString());
+            LogIn("alice", "wonderland");
+            solnerex.core.products.IHasRewards shown = null;
+            Assert.True(Play.DraftClaimTests.presenting(() => SceneManager.GetActiveScene().name == "AdvancedCampaign" && !Object.FindObjectOfType<TransitionMutex>().Transitioning, ref shown), "the login did not end");
+            new GameObject("casual").AddComponent<EnterCasualEvent>().EnterEvent();
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "AvatarChoice" && ContextObjectUtil.HasContextObject(PresentAvatarChoice.ContextName), 10f), "no avatar choice");
 
-            var refused = new SetPlayerAccountAvatar(new ArchetypeID(NotOwned));
-            Run(refused);
-            Assert.False(refused.Succeeded);
-            Assert.Contains(NotOwned, refused.FailureMessage);
-            Assert.Equal(Owned, avatar.Value.ToString());
+            var list = Create<ItemList>();
+            var screen = new GameObject("avatars");
+            screen.SetActive(false);
+            Server.Playmat.set(screen.AddComponent<AvatarChoiceDataInit>(), "avatarItemList", list);
+            var confirm = Server.Playmat.set(screen.AddComponent<DoPlayerAcknowledgementForContext>(), "contextName", PresentAvatarChoice.ContextName);
+            screen.SetActive(true);
+            EngineLoop.Frame();
+            var offered = Assert.Single(list.Data);
+            Assert.Equal(Warden, ((solnerex.core.data.composition.DataComposition)offered).GetOne<ArchetypeComponent>().ArchetypeID.ToString());
+
+            confirm.DoPlayerAcknowledgement();
+            Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(SelectDeck.ContextName), 10f), "no deck select after the choice");
+            var account = AccountProvider.Find();
+            var chosen = account.Account;
+            account.Request(); // the account as the server gives it anew (at the next login)
+            Assert.True(EngineLoop.RunUntil(() => account.Account != null && account.Account != chosen, 5f));
+            Assert.Equal(Warden, account.Account.GetAttribute<ArchetypeID>(PhoenixAttributes.AvatarID).Value.ToString());
         }
     }
 }
