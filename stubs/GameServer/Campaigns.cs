@@ -2,8 +2,8 @@
 // MicroCampaignStatus: the
 // player's campaign nodes of data.json's "gateway"."microCampaignNodes" (each: id, status, attributes in the wire format),
 // and MicroCampaignPlayGame with the match of an available node (a solitaire game against the node's opponent, its
-// SolitaireID from the node's attribute 235) played against the computer (Match) with the deck named, or
-// MatchQueueJoinFailed for a node the player can't play. A node's game won makes the node complete: MicroCampaignGameWon
+// SolitaireID from the node's attribute 235) played against the computer (Match) with the deck named, else the node's own
+// ("deck", a node without the deck select: MicroCampaignDeckSelect, 176), or MatchQueueJoinFailed for a node the player can't play. A node's game won makes the node complete: MicroCampaignGameWon
 // (a notification: Rewards) with the node's rewards (attribute 232) and its name for the title, then the player's
 // nodes again, before the game's results. A cinematic node watched (MicroCampaignMovieCompleted) is complete: the
 // player's nodes are sent again.
@@ -48,7 +48,7 @@ namespace GameServer
                     return;
                 }
                 var soli = attribute(node, SoliID);
-                var deck = (gateway.Data["decks"]?[client.Account.AccountId] as JsonArray)?.FirstOrDefault(d => (string)d["deckID"] == (string)msg["deckID"]);
+                var deck = (gateway.Data["decks"]?[client.Account.AccountId] as JsonArray)?.FirstOrDefault(d => (string)d["deckID"] == (string)msg["deckID"]) ?? node["deck"];
                 Match.Start(gateway, client, deck, new JsonObject
                 {
                     ["gameHandler"] = "PhoenixSolitaire",

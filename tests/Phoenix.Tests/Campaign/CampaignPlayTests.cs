@@ -1,8 +1,10 @@
 using System.Linq;
+using System.Reflection;
 using phoenix.advancedCampaign;
 using phoenix.advancedCampaign.command;
 using phoenix.advancedCampaign.data;
 using phoenix.advancedCampaign.messages;
+using phoenix.advancedCampaign.subscribers;
 using phoenix.campaign;
 using phoenix.campaign.data;
 using phoenix.command;
@@ -63,10 +65,25 @@ namespace Phoenix.Tests.Campaign
             return picked.Deck;
         }
 
+        /// The campaign map's play button, on the map built each time the AdvancedCampaign scene loads; the last one built.
+        static System.Func<AdvancedCampaignPlayButton> mapOnLoad()
+        {
+            AdvancedCampaignPlayButton play = null;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name != "AdvancedCampaign") return;
+                play = new GameObject("map", typeof(SubscriptionProvider), typeof(CurrentCampaignStateProvider)).AddComponent<AdvancedCampaignPlayButton>();
+                foreach (var label in new[] { "playGameLabel", "playCinematicLabel" })
+                    typeof(AdvancedCampaignPlayButton).GetField(label, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(play, new GameObject(label));
+            };
+            return () => play;
+        }
+
         [Fact]
         public void AWonNodesGameCompletesTheNodeAndItsRewardsArrive()
         {
-            logIn();
+            var map = mapOnLoad();
+            logIn(); // alice, in the tutorial, is taken to its map
             var selection = Create<Selection>();
             Create<EntitiesProvider>();
             Create<SelectionSide>().Queues = Create<MatchQueues>();
@@ -76,9 +93,9 @@ namespace Phoenix.Tests.Campaign
             Assert.True(EngineLoop.RunUntil(() => campaigns.Initialized && campaigns.All.ContainsKey(Tutorial), 10f));
             Assert.False(boss().GetOne<IsCompleteData>().IsComplete);
 
-            // the deck select's pick (alice's Embers), then the node's game
-            CommandUtil.Execute(new SelectDeck(GameModes.Campaign, s => new StartAdvancedCampaignGame(Tutorial, Boss, s)));
-            pick("Embers");
+            // the map's play button on its selected node: a node without the deck select plays with its own deck
+            Assert.Equal(Boss, map().Model.Selected.GetOne<NodeData>().Node);
+            map().PlayGame();
             Assert.True(EngineLoop.RunUntil(() => selection.CurrentOffer is IMulliganChoice, 10f), "the node's game did not start");
             var match = CurrentMatch.Find();
             Assert.Equal(GameModes.Story, match.Mode);
