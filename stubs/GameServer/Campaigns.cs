@@ -6,7 +6,8 @@
 // ("deck", a node without the deck select: MicroCampaignDeckSelect, 176), or MatchQueueJoinFailed for a node the player can't play. A node's game won makes the node complete: MicroCampaignGameWon
 // (a notification: Rewards) with the node's rewards (attribute 232) and its name for the title, then the player's
 // nodes again, before the game's results. A cinematic node watched (MicroCampaignMovieCompleted) is complete: the
-// player's nodes are sent again.
+// player's nodes are sent again. A campaign bought (a product with the campaign's id, attribute 230, bought and opened in
+// Store.cs) makes the first of the player's locked nodes of it available, and the player's nodes are sent again.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -14,7 +15,7 @@ namespace GameServer
 {
     public static class Campaigns
     {
-        const int SoliID = 235, NameID = 183, RewardsID = 232;
+        const int SoliID = 235, NameID = 183, RewardsID = 232, ParentID = 230;
 
         public static void Answer(Gateway gateway)
         {
@@ -67,6 +68,21 @@ namespace GameServer
                     lock (gateway.Data) client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes.DeepClone() });
                 });
             });
+        }
+
+        /// A product bought and opened (Store): a campaign's first locked node of the player's is available. Whether it is a campaign.
+        internal static bool Open(JsonNode data, Gateway.Client client, JsonNode product)
+        {
+            var campaign = (string)attribute(product, ParentID);
+            var node = (data["microCampaignNodes"]?[client.Account.AccountId] as JsonArray)?.FirstOrDefault(n => (string)attribute(n, ParentID) == campaign && (string)n["status"] == "Locked");
+            if (node != null) node["status"] = "Available";
+            return campaign != null;
+        }
+
+        /// The player's nodes.
+        internal static void Status(JsonNode data, Gateway.Client client)
+        {
+            lock (data) client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = data["microCampaignNodes"]?[client.Account.AccountId]?.DeepClone() ?? new JsonArray() });
         }
 
         static JsonNode attribute(JsonNode node, int key)

@@ -2,7 +2,7 @@
 // balances (currencies numbered as the game's CurrencyTypes) and the store's products (archetype ids), from the "gateway"
 // section of data.json ("collections" and "wallets" by account id, "products"). A product bought (PurchaseProducts, kept
 // unopened in the collection) or bought and opened (PurchaseAndOpenProducts) is paid at its archetype's price (attribute Price) in the currency named, a pack opening into
-// twelve cards of its set; a pack the player owns opens the same way (OpenProductsByArchetypeID); single cards
+// twelve cards of its set, a campaign into its first node (Campaigns.Open; the player's nodes follow the ProductsOpened); a pack the player owns opens the same way (OpenProductsByArchetypeID); single cards
 // (PurchaseArchetypes) are paid in gold at the prices the client sends. The payment leaves the wallet, the cards enter
 // the collection; what the wallet can't pay, or a pack not owned, is refused with the reason.
 using System;
@@ -99,6 +99,7 @@ namespace GameServer
             var products = (msg["products"] as JsonArray ?? new JsonArray()).Select(id => archetype(data, (string)id)).ToList();
             var items = new JsonArray();
             string error = null;
+            bool campaign = false;
             int currency;
             if (!currencies.TryGetValue(type, out currency)) error = "Unknown currency: " + type;
             else if (products.Count == 0 || products.Any(p => priceOf(p, currency) == null)) error = "Not for sale in " + type;
@@ -106,6 +107,7 @@ namespace GameServer
             {
                 error = error ?? pay(data, client, currency, type, products.Sum(p => priceOf(p, currency).Value));
                 if (error == null && andOpen) foreach (var product in products) foreach (var card in open(data, product)) items.Add(add(data, client, card, 1));
+                if (error == null && andOpen) foreach (var product in products) campaign |= Campaigns.Open(data, client, product);
                 if (error == null && !andOpen) foreach (var product in products) items.Add(add(data, client, (string)product["archetypeID"], 1));
             }
             if (error != null)
@@ -118,6 +120,7 @@ namespace GameServer
             if (andOpen)
             {
                 client.Send("ProductsOpened", new JsonObject { ["products"] = bought, ["items"] = items, ["decrementItemCount"] = false });
+                if (campaign) Campaigns.Status(data, client);
                 return;
             }
             client.Send("ItemsAddedToCollection", new JsonObject { ["items"] = items });

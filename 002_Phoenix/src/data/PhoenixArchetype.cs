@@ -16,7 +16,8 @@ namespace phoenix.data
         public readonly ImageData ImageData;
         public readonly DescriptionFromAttribute DescriptionFromAttribute;
         public readonly SelectableData SelectableData;
-        /// The archetype's product data when the archetype is sold (it has a product type), else null.
+        /// The archetype's product data when the archetype is sold (it has a product type) or is a campaign (the campaign
+        /// select orders the campaigns by it and reads their price), else null.
         public readonly ProductData ProductData;
         /// The archetype's campaign data when it belongs to a campaign (a campaign, a node, a puzzle), else null.
         public readonly CampaignData CampaignData;
@@ -27,7 +28,7 @@ namespace phoenix.data
             ImageData = new ImageData(attributes.GetAttribute(PhoenixAttributes.CardImage));
             DescriptionFromAttribute = new DescriptionFromAttribute(attributes.GetAttribute(PhoenixAttributes.Description));
             SelectableData = new SelectableData();
-            if (attributes.GetAttribute(PhoenixAttributes.ProductType).Value != null)
+            if (attributes.GetAttribute(PhoenixAttributes.ProductType).Value != null || attributes.GetAttribute(PhoenixAttributes.MicroCampaignParent).Value != null)
             {
                 ProductData = new ProductData(attributes, archetypeID);
             }

@@ -305,45 +305,5 @@ namespace Phoenix.Tests.Campaign
             Assert.False(campaigns.HaveNewCampaignAvailable);
             Assert.Equal(3, phoenix.preferences.Prefs.Instance.SeenCampaigns.Get().Get().Split('|').Length);
         }
-        [Fact]
-        public void BuyingACampaignOpensItAndEntersItOnceTheServerSendsItsNodes()
-        {
-            var second = new CampaignID("c0000000-0000-4000-8000-000000000002");
-            SceneManager.LoadScene("CampaignSelect");
-            EngineLoop.Frame();
-            var wallet = Create<solnerex.core.commerce.WalletProvider>();
-            wallet.SetSource(new phoenix.commerce.PhoenixWalletSource(Object.FindObjectOfType<SessionProvider>(), Create<phoenix.commerce.WalletFactory>()));
-            session.Receive("{\"type\":\"CurrencyBalances\",\"balances\":[{\"currency\":400391,\"amount\":1250}]}");
-            Create<phoenix.commerce.TransactionMutex>();
-            Create<phoenix.commerce.external.GoToExternalProductSuggestion>();
-            Create<phoenix.analytics.PerformanceMetrics>();
-            var attributes = new MutableAttributes();
-            attributes.Update(new IAttribute[] { new ReadOnlyAttribute<CampaignID>(PhoenixAttributes.MicroCampaignParent.Key, second, second, null) });
-            var bought = new DataComposition(new ProductData(attributes, new ArchetypeID(second.ToString())), new CampaignData(attributes),
-                new AdvancedCampaignNodeData());
-            MapProviders.Put(campaigns, second, bought);
-            EngineLoop.Frame();
-            while (session.TryTakeOutgoing(out _)) { }
-
-            var offer = Create<SubscriptionProvider>("offer");
-            var purchase = offer.gameObject.AddComponent<AdvancedCampaignPurchaseButton>();
-            Set(purchase, "button", offer.gameObject.AddComponent<Button>());
-            offer.Data = bought;
-            EngineLoop.Frame();
-            Assert.True(((ISelectableValidator)purchase).Validate());
-
-            purchase.PurchaseCampaign();
-            Assert.True(EngineLoop.RunUntil(() => sent("PurchaseAndOpenProducts") is JObject msg
-                && (string)msg["products"][0] == second.ToString() && (string)msg["purchaseType"] == "PhoenixStones", 2f));
-            Assert.False(offer.GetComponent<Button>().interactable);
-
-            session.Receive("{\"type\":\"ProductsOpened\",\"products\":[],\"items\":[]}");
-            for (int i = 0; i < 5; i++) EngineLoop.Frame();
-            Assert.False(ContextObjectUtil.HasContextObject("AdvancedCampaignContext"));
-
-            session.Receive("{\"type\":\"MicroCampaignStatus\",\"nodes\":[]}");
-            Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject("AdvancedCampaignContext"), 2f));
-            Assert.Equal(second, ContextObjectUtil.GetContextObjectByComponent<AdvancedCampaignContext>("AdvancedCampaignContext").CampaignID);
-        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using phoenix;
 using phoenix.advancedCampaign;
 using phoenix.advancedCampaign.command;
 using phoenix.advancedCampaign.data;
@@ -14,6 +15,7 @@ using phoenix.data.rewards;
 using phoenix.data.survival;
 using phoenix.data.survival.messages;
 using phoenix.commerce;
+using phoenix.commerce.external;
 using phoenix.enums;
 using phoenix.match;
 using phoenix.match.commands;
@@ -21,15 +23,19 @@ using phoenix.match.delorean;
 using phoenix.matchmaking;
 using phoenix.rewards;
 using phoenix.rewards.commands;
+using phoenix.UI.globalNav;
 using Phoenix.Tests.Server;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
+using solnerex.core.commerce;
 using solnerex.core.data.composition;
 using solnerex.core.deck;
 using solnerex.core.match.data;
 using solnerex.core.match.selection;
+using solnerex.core.ui;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Phoenix.Tests.Campaign
@@ -39,7 +45,8 @@ namespace Phoenix.Tests.Campaign
     /// run begun with a deck, its status and its game.
     public class CampaignPlayTests : ServerTest
     {
-        static readonly CampaignID Tutorial = new CampaignID("cb52ce9a-86f2-4840-a82a-35444d73bd23"), Boss = new CampaignID("7d1e0000-0000-4000-8000-000000000002");
+        static readonly CampaignID Tutorial = new CampaignID("cb52ce9a-86f2-4840-a82a-35444d73bd23"), Boss = new CampaignID("7d1e0000-0000-4000-8000-000000000002"),
+            Embers = new CampaignID("ca3b0000-0000-4000-8000-000000000002");
 
         /// Logs alice in; her pending reward, shown after the login, is seen as the rewards screen's count leaves it.
         void logIn()
@@ -137,6 +144,31 @@ namespace Phoenix.Tests.Campaign
             Run(wait);
             Assert.True(wait.Status().Succeeded);
             Assert.Contains(won, AvailableRewards.Get(false));
+        }
+
+        /// The campaign select's item of a campaign for sale (alice's locked one), its purchase button in gems: bought, it opens on its first node.
+        [Fact]
+        public void ABoughtCampaignOpensOnItsFirstNode()
+        {
+            var map = mapOnLoad();
+            logIn();
+            var campaigns = Finder.FindOrThrow<AdvancedCampaignProvider>();
+            CommandUtil.Execute(new SceneTransition(PhxScenes.CampaignSelect, string.Empty, string.Empty));
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.CampaignSelect && !Finder.FindOrThrow<TransitionMutex>().Transitioning, 10f));
+            Assert.Equal(CampaignProgressStatus.Unstarted, campaigns.All[Embers].GetOne<AdvancedCampaignProgressData>().Status);
+            Create<GoToExternalProductSuggestion>();
+            var item = Create<SubscriptionProvider>("item");
+            var purchase = item.gameObject.AddComponent<AdvancedCampaignPurchaseButton>();
+            typeof(AdvancedCampaignPurchaseButton).GetField("button", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(purchase, item.gameObject.AddComponent<Button>());
+            item.Data = campaigns.All[Embers];
+            EngineLoop.Frame();
+            Assert.True(((ISelectableValidator)purchase).Validate());
+
+            purchase.PurchaseCampaign();
+            var first = new CampaignID("7d1e0000-0000-4000-8000-000000000031");
+            Assert.True(EngineLoop.RunUntil(() => map()?.Model?.Selected?.GetOne<NodeData>().Node == first, 10f), "the campaign did not open on its node");
+            Assert.Equal(OpponentStatus.Available, map().Model.Selected.GetOne<NodeData>().Status);
+            Assert.Equal(10, Finder.FindOrThrow<WalletProvider>().Get((int)CurrencyTypes.PhoenixStones).GetValue());
         }
 
         /// As the gauntlet's launch runs it (CommonCommandsUtil): the deck picked, the run begun, then its game.
