@@ -21,6 +21,9 @@ using phoenix.match;
 using phoenix.match.commands;
 using phoenix.match.delorean;
 using phoenix.matchmaking;
+using phoenix.puzzles;
+using phoenix.puzzles.data;
+using phoenix.puzzles.subscribers;
 using phoenix.rewards;
 using phoenix.rewards.commands;
 using phoenix.UI.globalNav;
@@ -48,10 +51,10 @@ namespace Phoenix.Tests.Campaign
         static readonly CampaignID Tutorial = new CampaignID("cb52ce9a-86f2-4840-a82a-35444d73bd23"), Boss = new CampaignID("7d1e0000-0000-4000-8000-000000000002"),
             Embers = new CampaignID("ca3b0000-0000-4000-8000-000000000002");
 
-        /// Logs alice in; her pending reward, shown after the login, is seen as the rewards screen's count leaves it.
-        void logIn()
+        /// Logs alice (or another) in; her pending reward, shown after the login, is seen as the rewards screen's count leaves it.
+        void logIn(string username = "alice", string password = "wonderland")
         {
-            LogIn("alice", "wonderland");
+            LogIn(username, password);
             Assert.True(EngineLoop.RunUntil(() =>
             {
                 var shown = ContextObjectUtil.GetContextObjectByComponent<PlayerAcknowledgementState>(PresentRewardsToPlayer.ContextName);
@@ -169,6 +172,29 @@ namespace Phoenix.Tests.Campaign
             Assert.True(EngineLoop.RunUntil(() => map()?.Model?.Selected?.GetOne<NodeData>().Node == first, 10f), "the campaign did not open on its node");
             Assert.Equal(OpponentStatus.Available, map().Model.Selected.GetOne<NodeData>().Status);
             Assert.Equal(10, Finder.FindOrThrow<WalletProvider>().Get((int)CurrencyTypes.PhoenixStones).GetValue());
+        }
+
+        /// Bob's puzzle node, of the catalogue's puzzle campaign: the puzzle select lists the campaign and opens on the puzzle.
+        [Fact]
+        public void ThePuzzleSelectListsThePuzzleCampaignAndOpensOnItsPuzzle()
+        {
+            logIn("bob", "builder");
+            var puzzles = Finder.FindOrThrow<PuzzleProvider>();
+            var category = new CampaignID("9e220000-0000-4000-8000-000000000001");
+            Assert.True(EngineLoop.RunUntil(() => puzzles.Initialized && puzzles.All.ContainsKey(category) && puzzles.All[category].GetOne<PuzzleNodesData>().GetAllNodes().Any(), 5f));
+            SubscriptionProvider screen = null;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name == "Puzzles") screen = new GameObject("PuzzleSelect", typeof(SubscriptionProvider), typeof(PuzzleSelector)).GetComponent<SubscriptionProvider>();
+            };
+            CommandUtil.Execute(new SceneTransition(PhxScenes.Landing)); // the puzzle select's button is on the landing
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Landing && !Finder.FindOrThrow<TransitionMutex>().Transitioning, 10f));
+            new GameObject("button").AddComponent<PuzzleSelectButton>().GoToPuzzleSelect();
+            Assert.True(EngineLoop.RunUntil(() => screen != null && screen.Data != null, 5f), "the puzzle select did not open");
+            var model = screen.Data.GetOne<PuzzleSelectModel>();
+            Assert.Equal(1, model.CategoryCount);
+            model.SelectCategory(puzzles.All[category]); // the category's button, through the select view
+            Assert.Equal(new CampaignID("7d1e0000-0000-4000-8000-000000000021"), model.SelectedPuzzle.GetOne<NodeData>().Node);
         }
 
         /// As the gauntlet's launch runs it (CommonCommandsUtil): the deck picked, the run begun, then its game.

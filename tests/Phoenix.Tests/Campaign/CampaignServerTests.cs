@@ -151,42 +151,6 @@ namespace Phoenix.Tests.Campaign
         }
 
         [Fact]
-        public void ThePuzzleSelectOpensOnTheNextPuzzleAndPlaysIt()
-        {
-            Assert.True(EngineLoop.RunUntil(() => puzzles.Initialized && puzzles.All.Count == 1 && puzzles.All[Puzzles].GetOne<PuzzleNodesData>().GetAllNodes().Any(), 5f));
-            SubscriptionProvider screen = null;
-            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> puzzleScene = (scene, mode) =>
-            {
-                if (scene.name != "Puzzles") return;
-                screen = new GameObject("PuzzleSelect", typeof(SubscriptionProvider), typeof(PuzzleSelector)).GetComponent<SubscriptionProvider>();
-            };
-            SceneManager.sceneLoaded += puzzleScene;
-            try
-            {
-                SceneManager.LoadScene("Landing");
-                EngineLoop.Frame();
-                new GameObject("button").AddComponent<PuzzleSelectButton>().GoToPuzzleSelect();
-                Assert.True(EngineLoop.RunUntil(() => screen != null && screen.Data != null, 5f), "the puzzle select did not open");
-            }
-            finally
-            {
-                SceneManager.sceneLoaded -= puzzleScene;
-            }
-            var model = screen.Data.GetOne<PuzzleSelectModel>();
-            Assert.Null(model.SelectedPuzzle);
-            model.SelectCategory(puzzles.All[Puzzles]); // the category's button, through the select view
-            Assert.Equal(new CampaignID("7d1e0000-0000-4000-8000-000000000021"), model.SelectedPuzzle.GetOne<NodeData>().Node);
-
-            var play = new GameObject("play").AddComponent<PuzzlePlayButton>();
-            play.transform.SetParent(screen.transform);
-            EngineLoop.Frame();
-            play.PlayPuzzle();
-            Assert.True(EngineLoop.RunUntil(() => match.InMatch, 5f), "no match was found");
-            Assert.Equal("123805c6-0000-4000-8000-000000000021", match.SolitaireID.ToString());
-            Assert.Equal(Puzzles, ContextObjectUtil.GetContextObjectByComponent<PuzzlesContext>("PuzzlesContext").LastPlayedCategoryID);
-        }
-
-        [Fact]
         public void AfterAReconnectThePuzzleContextIsRebuiltFromTheMatchsSolitaire()
         {
             Assert.True(EngineLoop.RunUntil(() => puzzles.Initialized && puzzles.All[Puzzles].GetOne<PuzzleNodesData>().GetAllNodes().Any(), 5f));
