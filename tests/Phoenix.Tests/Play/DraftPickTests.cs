@@ -1,3 +1,4 @@
+using solnerex.core;
 using System.Linq;
 using phoenix;
 using phoenix.animation.effects;
@@ -49,7 +50,7 @@ namespace Phoenix.Tests.Play
         public DraftPickTests()
         {
             LogIn("alice", "wonderland");
-            var modes = Create<GameModeProvider>();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             Assert.True(EngineLoop.RunUntil(() => modes.GetStateForMode(GameModes.Draft).State == EventState.EventStatus.Drafting, 5f));
             ContextObjectUtil.CreateContextObject("DraftContext").Add(new GameMode()).Mode = GameModes.Draft; // as GoToDraft leaves it
 
@@ -148,9 +149,8 @@ namespace Phoenix.Tests.Play
         {
             var cards = pack();
             Assert.Equal("1", cards[Scout].GetComponent<FreeTypePluginTextArea>().Text);
-            L.Localizer.Load(new System.Collections.Generic.Dictionary<string, string> { { "deckbuilder.ui.totalcards", "{0} cards" } }); // a text the count formats
             mouse(cards[Scout].transform.position, cards[Scout].transform.position);
-            pickedIntoTheDeck(Scout, Verdict, Sigil);
+            pickedIntoTheDeck(Scout, Verdict, Sigil); // the count in the English table's words:
             Assert.Equal("1 cards", Object.FindObjectOfType<DraftAreaCountRenderer>().GetComponent<FreeTypePluginTextArea>().Text);
             Assert.Equal(0.1f, Object.FindObjectOfType<DraftDeckStatsRenderer>().GetComponent<Image>().fillAmount, 3);
         }
