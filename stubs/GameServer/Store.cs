@@ -2,7 +2,8 @@
 // balances (currencies numbered as the game's CurrencyTypes) and the store's products (archetype ids), from the "gateway"
 // section of data.json ("collections" and "wallets" by account id, "products"). A product bought (PurchaseProducts, kept
 // unopened in the collection) or bought and opened (PurchaseAndOpenProducts) is paid at its archetype's price (attribute Price) in the currency named, a pack opening into
-// twelve cards of its set, a campaign into its first node (Campaigns.Open; the player's nodes follow the ProductsOpened); a pack the player owns opens the same way (OpenProductsByArchetypeID); single cards
+// twelve cards of its set, a campaign into its first node (Campaigns.Open; the player's nodes follow the ProductsOpened);
+// a pack the player owns opens the same way (OpenProductsByArchetypeID); single cards
 // (PurchaseArchetypes) are paid in gold at the prices the client sends. The payment leaves the wallet, the cards enter
 // the collection; what the wallet can't pay, or a pack not owned, is refused with the reason.
 using System;
