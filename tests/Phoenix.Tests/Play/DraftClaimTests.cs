@@ -54,10 +54,8 @@ namespace Phoenix.Tests.Play
             LogIn("carol", "singer");
             Assert.True(presenting(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning && PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Landing, ref shown),
                 "the login did not end on the landing"); // her pending achievement first; her avatar and free totem chosen before
-            var modes = Create<GameModeProvider>();
-            var manifest = Create<DraftManifest>();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             EngineLoop.Frame();
-            Run(new solnerex.core.data.async.LoadAsyncData(manifest));
             var draft = (DraftEvent)modes.GetStateForMode(GameModes.Draft);
             Assert.True(EngineLoop.RunUntil(() => draft.State == EventState.EventStatus.CompletedDefeat, 5f));
             var screen = Create<SubscriptionProvider>("events");

@@ -1,3 +1,4 @@
+using solnerex.core;
 using phoenix;
 using phoenix.data;
 using phoenix.data.events;
@@ -14,7 +15,7 @@ using Xunit;
 namespace Phoenix.Tests.Play
 {
     /// Bob's forge run, playing after his picks: the events screen's play button asks the servers' stand-in for the run's
-    /// next game, which is played on the playmat (with the cards he picked).
+    /// next game, which is played on the playmat (with the cards he picked) as a forge game.
     public class EventGameTests : Server.ServerTest
     {
         [Fact]
@@ -31,10 +32,8 @@ namespace Phoenix.Tests.Play
             Create<MatchMessageConsumer>();
             foreach (var root in Object.FindObjectsOfType<Transform>()) if (root.parent == null) Object.DontDestroyOnLoad(root.gameObject);
             // the events scene: the player's runs, the modes' manifest, the screen of the forge run with its play button
-            var modes = Create<GameModeProvider>();
-            var manifest = Create<DraftManifest>();
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             EngineLoop.Frame();
-            Run(new solnerex.core.data.async.LoadAsyncData(manifest));
             var forge = modes.GetStateForMode(GameModes.Forge);
             Assert.True(EngineLoop.RunUntil(() => forge.State == EventState.EventStatus.InProgress, 5f));
             forge.EventData.Add(new GameModeData(GameModes.Forge));
@@ -49,6 +48,7 @@ namespace Phoenix.Tests.Play
             Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Playmat, 10f), "the playmat did not open");
             Assert.True(CurrentMatch.Find().InMatch);
             Assert.Equal("1002", CurrentMatch.Find().Player1AccountID.ToString());
+            Assert.Equal(GameModes.Forge, CurrentMatch.Find().Mode); // the run's mode, not Draft
         }
     }
 }
