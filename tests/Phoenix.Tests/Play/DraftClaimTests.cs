@@ -52,8 +52,8 @@ namespace Phoenix.Tests.Play
             SceneManager.sceneLoaded += (scene, how) => scenes.Add(scene.name);
             IHasRewards shown = null;
             LogIn("carol", "singer");
-            Assert.True(presenting(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning && SceneManager.GetActiveScene().name != "Rewards", ref shown),
-                "the login's rewards did not end"); // her pending achievement first
+            Assert.True(presenting(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning && PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Landing, ref shown),
+                "the login did not end on the landing"); // her pending achievement first; her avatar and free totem chosen before
             var modes = Finder.FindOrThrow<GameModeProvider>();
             EngineLoop.Frame();
             var draft = (DraftEvent)modes.GetStateForMode(GameModes.Draft);
