@@ -26,7 +26,6 @@ namespace Phoenix.Tests.Tournament
         {
             LogIn("bob", "builder");
             var tournaments = AsyncTournamentsProvider.Find();
-            Run(new phoenix.SetPlayerAccountAvatar(new solnerex.core.archetypes.ArchetypeID("7c1d2e3f-0000-4000-8000-00000000a001"))); // an avatar: no choice first (32.1)
             Playmat.MatchObjects();
             var built = Playmat.BuildOnLoad();
 
