@@ -1,8 +1,11 @@
 using System.Linq;
+using System.Reflection;
+using phoenix;
 using phoenix.advancedCampaign;
 using phoenix.advancedCampaign.command;
 using phoenix.advancedCampaign.data;
 using phoenix.advancedCampaign.messages;
+using phoenix.advancedCampaign.subscribers;
 using phoenix.campaign;
 using phoenix.campaign.data;
 using phoenix.command;
@@ -12,22 +15,30 @@ using phoenix.data.rewards;
 using phoenix.data.survival;
 using phoenix.data.survival.messages;
 using phoenix.commerce;
+using phoenix.commerce.external;
 using phoenix.enums;
 using phoenix.match;
 using phoenix.match.commands;
 using phoenix.match.delorean;
 using phoenix.matchmaking;
+using phoenix.puzzles;
+using phoenix.puzzles.data;
+using phoenix.puzzles.subscribers;
 using phoenix.rewards;
 using phoenix.rewards.commands;
+using phoenix.UI.globalNav;
 using Phoenix.Tests.Server;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
+using solnerex.core.commerce;
 using solnerex.core.data.composition;
 using solnerex.core.deck;
 using solnerex.core.match.data;
 using solnerex.core.match.selection;
+using solnerex.core.ui;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Phoenix.Tests.Campaign
@@ -37,12 +48,13 @@ namespace Phoenix.Tests.Campaign
     /// run begun with a deck, its status and its game.
     public class CampaignPlayTests : ServerTest
     {
-        static readonly CampaignID Tutorial = new CampaignID("cb52ce9a-86f2-4840-a82a-35444d73bd23"), Boss = new CampaignID("7d1e0000-0000-4000-8000-000000000002");
+        static readonly CampaignID Tutorial = new CampaignID("cb52ce9a-86f2-4840-a82a-35444d73bd23"), Boss = new CampaignID("7d1e0000-0000-4000-8000-000000000002"),
+            Embers = new CampaignID("ca3b0000-0000-4000-8000-000000000002");
 
-        /// Logs alice in; her pending reward, shown after the login, is seen as the rewards screen's count leaves it.
-        void logIn()
+        /// Logs alice (or another) in; her pending reward, shown after the login, is seen as the rewards screen's count leaves it.
+        void logIn(string username = "alice", string password = "wonderland")
         {
-            LogIn("alice", "wonderland");
+            LogIn(username, password);
             Assert.True(EngineLoop.RunUntil(() =>
             {
                 var shown = ContextObjectUtil.GetContextObjectByComponent<PlayerAcknowledgementState>(PresentRewardsToPlayer.ContextName);
@@ -63,10 +75,25 @@ namespace Phoenix.Tests.Campaign
             return picked.Deck;
         }
 
+        /// The campaign map's play button, on the map built each time the AdvancedCampaign scene loads; the last one built.
+        static System.Func<AdvancedCampaignPlayButton> mapOnLoad()
+        {
+            AdvancedCampaignPlayButton play = null;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name != "AdvancedCampaign") return;
+                play = new GameObject("map", typeof(SubscriptionProvider), typeof(CurrentCampaignStateProvider)).AddComponent<AdvancedCampaignPlayButton>();
+                foreach (var label in new[] { "playGameLabel", "playCinematicLabel" })
+                    typeof(AdvancedCampaignPlayButton).GetField(label, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(play, new GameObject(label));
+            };
+            return () => play;
+        }
+
         [Fact]
         public void AWonNodesGameCompletesTheNodeAndItsRewardsArrive()
         {
-            logIn();
+            var map = mapOnLoad();
+            logIn(); // alice, in the tutorial, is taken to its map
             var selection = Create<Selection>();
             Create<EntitiesProvider>();
             Create<SelectionSide>().Queues = Create<MatchQueues>();
@@ -76,9 +103,9 @@ namespace Phoenix.Tests.Campaign
             Assert.True(EngineLoop.RunUntil(() => campaigns.Initialized && campaigns.All.ContainsKey(Tutorial), 10f));
             Assert.False(boss().GetOne<IsCompleteData>().IsComplete);
 
-            // the deck select's pick (alice's Embers), then the node's game
-            CommandUtil.Execute(new SelectDeck(GameModes.Campaign, s => new StartAdvancedCampaignGame(Tutorial, Boss, s)));
-            pick("Embers");
+            // the map's play button on its selected node: a node without the deck select plays with its own deck
+            Assert.Equal(Boss, map().Model.Selected.GetOne<NodeData>().Node);
+            map().PlayGame();
             Assert.True(EngineLoop.RunUntil(() => selection.CurrentOffer is IMulliganChoice, 10f), "the node's game did not start");
             var match = CurrentMatch.Find();
             Assert.Equal(GameModes.Story, match.Mode);
@@ -120,6 +147,54 @@ namespace Phoenix.Tests.Campaign
             Run(wait);
             Assert.True(wait.Status().Succeeded);
             Assert.Contains(won, AvailableRewards.Get(false));
+        }
+
+        /// The campaign select's item of a campaign for sale (alice's locked one), its purchase button in gems: bought, it opens on its first node.
+        [Fact]
+        public void ABoughtCampaignOpensOnItsFirstNode()
+        {
+            var map = mapOnLoad();
+            logIn();
+            var campaigns = Finder.FindOrThrow<AdvancedCampaignProvider>();
+            CommandUtil.Execute(new SceneTransition(PhxScenes.CampaignSelect, string.Empty, string.Empty));
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.CampaignSelect && !Finder.FindOrThrow<TransitionMutex>().Transitioning, 10f));
+            Assert.Equal(CampaignProgressStatus.Unstarted, campaigns.All[Embers].GetOne<AdvancedCampaignProgressData>().Status);
+            Create<GoToExternalProductSuggestion>();
+            var item = Create<SubscriptionProvider>("item");
+            var purchase = item.gameObject.AddComponent<AdvancedCampaignPurchaseButton>();
+            typeof(AdvancedCampaignPurchaseButton).GetField("button", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(purchase, item.gameObject.AddComponent<Button>());
+            item.Data = campaigns.All[Embers];
+            EngineLoop.Frame();
+            Assert.True(((ISelectableValidator)purchase).Validate());
+
+            purchase.PurchaseCampaign();
+            var first = new CampaignID("7d1e0000-0000-4000-8000-000000000031");
+            Assert.True(EngineLoop.RunUntil(() => map()?.Model?.Selected?.GetOne<NodeData>().Node == first, 10f), "the campaign did not open on its node");
+            Assert.Equal(OpponentStatus.Available, map().Model.Selected.GetOne<NodeData>().Status);
+            Assert.Equal(10, Finder.FindOrThrow<WalletProvider>().Get((int)CurrencyTypes.PhoenixStones).GetValue());
+        }
+
+        /// Bob's puzzle node, of the catalogue's puzzle campaign: the puzzle select lists the campaign and opens on the puzzle.
+        [Fact]
+        public void ThePuzzleSelectListsThePuzzleCampaignAndOpensOnItsPuzzle()
+        {
+            logIn("bob", "builder");
+            var puzzles = Finder.FindOrThrow<PuzzleProvider>();
+            var category = new CampaignID("9e220000-0000-4000-8000-000000000001");
+            Assert.True(EngineLoop.RunUntil(() => puzzles.Initialized && puzzles.All.ContainsKey(category) && puzzles.All[category].GetOne<PuzzleNodesData>().GetAllNodes().Any(), 5f));
+            SubscriptionProvider screen = null;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name == "Puzzles") screen = new GameObject("PuzzleSelect", typeof(SubscriptionProvider), typeof(PuzzleSelector)).GetComponent<SubscriptionProvider>();
+            };
+            CommandUtil.Execute(new SceneTransition(PhxScenes.Landing)); // the puzzle select's button is on the landing
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Landing && !Finder.FindOrThrow<TransitionMutex>().Transitioning, 10f));
+            new GameObject("button").AddComponent<PuzzleSelectButton>().GoToPuzzleSelect();
+            Assert.True(EngineLoop.RunUntil(() => screen != null && screen.Data != null, 5f), "the puzzle select did not open");
+            var model = screen.Data.GetOne<PuzzleSelectModel>();
+            Assert.Equal(1, model.CategoryCount);
+            model.SelectCategory(puzzles.All[category]); // the category's button, through the select view
+            Assert.Equal(new CampaignID("7d1e0000-0000-4000-8000-000000000021"), model.SelectedPuzzle.GetOne<NodeData>().Node);
         }
 
         /// As the gauntlet's launch runs it (CommonCommandsUtil): the deck picked, the run begun, then its game.

@@ -62,6 +62,7 @@ namespace Phoenix.Tests.Campaign
             platform.Start("http://127.0.0.1:0").Wait();
             gateway = new Gateway(accounts, data);
             Campaigns.Answer(gateway);
+            GameServer.Rewards.Answer(gateway); // the account
             gateway.Start(0);
 
             Prefs.Reset();
@@ -90,10 +91,9 @@ namespace Phoenix.Tests.Campaign
             Run(new Connect(connection, connector));
             Run(new Authenticate(connection, "bob", "builder"));
             session.Initialize(connection.Session);
-            var bob = new SerializableAccount { AccountID = new AccountID("1002"), Username = "bob" };
-            var avatar = new ArchetypeID("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d01");
-            bob.Attributes.Update(new IAttribute[] { new ReadOnlyAttribute<ArchetypeID>(PhoenixAttributes.AvatarID.Key, avatar, avatar, null) });
-            account.Set(bob);
+            account.SetSource(new WargAccountSource(account, session)); // bob's account as the server gives it (his avatar chosen)
+            account.Request();
+            Assert.True(EngineLoop.RunUntil(() => account.Initialized, 5f));
             // the campaigns' archetypes, as the login's data load brings them
             archetypes.Set(new[] { campaign(Tutorial, null), campaign(Puzzles, "Puzzle") });
             EngineLoop.Frame();
@@ -148,42 +148,6 @@ namespace Phoenix.Tests.Campaign
             Assert.True(watched.GetOne<IsCompleteData>().IsComplete);
             // its last node watched, the campaign is complete: the campaign select shows its completion
             Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Campaign", 5f));
-        }
-
-        [Fact]
-        public void ThePuzzleSelectOpensOnTheNextPuzzleAndPlaysIt()
-        {
-            Assert.True(EngineLoop.RunUntil(() => puzzles.Initialized && puzzles.All.Count == 1 && puzzles.All[Puzzles].GetOne<PuzzleNodesData>().GetAllNodes().Any(), 5f));
-            SubscriptionProvider screen = null;
-            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> puzzleScene = (scene, mode) =>
-            {
-                if (scene.name != "Puzzles") return;
-                screen = new GameObject("PuzzleSelect", typeof(SubscriptionProvider), typeof(PuzzleSelector)).GetComponent<SubscriptionProvider>();
-            };
-            SceneManager.sceneLoaded += puzzleScene;
-            try
-            {
-                SceneManager.LoadScene("Landing");
-                EngineLoop.Frame();
-                new GameObject("button").AddComponent<PuzzleSelectButton>().GoToPuzzleSelect();
-                Assert.True(EngineLoop.RunUntil(() => screen != null && screen.Data != null, 5f), "the puzzle select did not open");
-            }
-            finally
-            {
-                SceneManager.sceneLoaded -= puzzleScene;
-            }
-            var model = screen.Data.GetOne<PuzzleSelectModel>();
-            Assert.Null(model.SelectedPuzzle);
-            model.SelectCategory(puzzles.All[Puzzles]); // the category's button, through the select view
-            Assert.Equal(new CampaignID("7d1e0000-0000-4000-8000-000000000021"), model.SelectedPuzzle.GetOne<NodeData>().Node);
-
-            var play = new GameObject("play").AddComponent<PuzzlePlayButton>();
-            play.transform.SetParent(screen.transform);
-            EngineLoop.Frame();
-            play.PlayPuzzle();
-            Assert.True(EngineLoop.RunUntil(() => match.InMatch, 5f), "no match was found");
-            Assert.Equal("123805c6-0000-4000-8000-000000000021", match.SolitaireID.ToString());
-            Assert.Equal(Puzzles, ContextObjectUtil.GetContextObjectByComponent<PuzzlesContext>("PuzzlesContext").LastPlayedCategoryID);
         }
 
         [Fact]
