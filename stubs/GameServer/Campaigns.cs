@@ -4,8 +4,8 @@
 // and MicroCampaignPlayGame with the match of an available node (a solitaire game against the node's opponent, its
 // SolitaireID from the node's attribute 235) played against the computer (Match) with the deck named, else the node's
 // own ("deck", for a node without the deck select, MicroCampaignDeckSelect 176), or MatchQueueJoinFailed for a node the
-// player can't play. A node's game won makes the node complete: MicroCampaignGameWon (a notification: Rewards) with the
-// node's rewards (attribute 232) and its name for the title, then the player's nodes again, before the game's results.
+// player can't play. A node's game won makes the node complete: its rewards (attribute 232) are paid in (Store.Credit)
+// and MicroCampaignGameWon (a notification: Rewards) sent with them and its name for the title, then the player's nodes again, before the game's results.
 // A cinematic node watched (MicroCampaignMovieCompleted) is complete: the player's nodes are sent again. A campaign
 // bought (a product with the campaign's id, attribute 230, bought and opened in Store.cs) makes the first of the
 // player's locked nodes of it available, and the player's nodes are sent again.
@@ -65,6 +65,7 @@ namespace GameServer
                         node["status"] = "Complete";
                         message = new JsonObject { ["rewards"] = attribute(node, RewardsID)?.DeepClone() ?? new JsonArray(), ["rewardTitle"] = attribute(node, NameID)?.DeepClone() };
                     }
+                    Store.Credit(gateway.Data, client, message["rewards"].AsArray());
                     Rewards.Notify(gateway, client, "MicroCampaignGameWon", message);
                     lock (gateway.Data) client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes.DeepClone() });
                 });

@@ -142,6 +142,7 @@ namespace Phoenix.Tests.Campaign
             var won = Assert.Single(end.Rewards.OfType<MicroCampaignGameWon>());
             Assert.Equal("node.0.2", won.RewardTitle.ID);
             Assert.Equal(50, won.Rewards[0].RewardAmount);
+            Assert.Equal(300, WalletProvider.Find().Get((int)CurrencyTypes.PhoenixBux).GetValue()); // paid in
             Assert.Equal("5b0c6f3e-2a41-4c5e-9d0e-1f6a8c3b7d03", ((ArchetypeReward)won.Rewards[1]).Rewards.Single().ToString());
             var wait = new WaitForRewards(won);
             Run(wait);
