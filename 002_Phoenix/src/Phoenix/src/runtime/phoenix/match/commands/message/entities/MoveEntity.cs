@@ -4,12 +4,14 @@ using solnerex.core.match;
 using solnerex.core.match.commands;
 using solnerex.core.match.messages;
 using phoenix.animation;
+using phoenix.match.clickanddrag;
 using UnityEngine;
 
 namespace phoenix.match.commands.message.entities
 {
     /// An entity moves under another: the animated match moves it, then the card travels from where it was shown
-    /// (or from where its source override is shown) to its new place, and the cards of both places close up.
+    /// (or from where its source override is shown) to its new place, and the cards of both places close up. A card whose
+    /// play was predicted is reconciled.
     public sealed class MoveEntity : TemporallyEnforcedCommand
     {
         private readonly EntityMoved message;
@@ -41,6 +43,11 @@ namespace phoenix.match.commands.message.entities
             }
             oldParent = moved.Parent;
             destination.AddChild(moved);
+            PlayPredictor predictor;
+            if (Finder.TryFind(out predictor) && predictor.AwaitingReconciliation(moved))
+            {
+                predictor.ReconcilePlay(moved, false); // the play predicted is confirmed: the card leaves purgatory
+            }
         }
 
         protected override IEnumerator execute()
