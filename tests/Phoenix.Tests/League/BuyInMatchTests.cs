@@ -27,7 +27,7 @@ namespace Phoenix.Tests.League
         {
             LogIn("alice", "wonderland");
             Server.Playmat.MatchObjects();
-            Run(new SetPlayerAccountAvatar(new ArchetypeID("6a1c3e52-0b7e-4f43-9d0a-1f2b3c4d5e0a"))); // chosen before: no avatar choice first
+            Run(new SetPlayerAccountAvatar(new ArchetypeID("4a7a0000-0000-4000-8000-000000000001"))); // Ember Warden chosen before: no avatar choice first
             var carol = Connect("carol", "singer");
             Object.DontDestroyOnLoad(GameObject.Find("dispatcher"));
 

@@ -25,7 +25,7 @@ namespace Phoenix.Tests.Play
     /// starts on it, then the draft scene; a wallet short of the entry's price gets the gem suggestion instead.
     public class DraftEntryTests : Server.ServerTest
     {
-        const string EmberAvatar = "6a1c3e52-0b7e-4f43-9d0a-1f2b3c4d5e0a";
+        const string EmberWarden = "4a7a0000-0000-4000-8000-000000000001";
 
         GameModeProvider modes;
         EnterEventsJoinEventButton join;
@@ -39,7 +39,7 @@ namespace Phoenix.Tests.Play
         void openForge(string username, string password)
         {
             LogIn(username, password);
-            Run(new SetPlayerAccountAvatar(new solnerex.core.archetypes.ArchetypeID(EmberAvatar))); // chosen before: no avatar choice first
+            Run(new SetPlayerAccountAvatar(new solnerex.core.archetypes.ArchetypeID(EmberWarden))); // chosen before: no avatar choice first
             // the landing's objects: the player's runs, the modes' manifest, the gem suggestion, the purchases' lock, the forge's buy-in
             modes = Finder.FindOrThrow<GameModeProvider>();
             Create<GoToExternalProductSuggestion>();

@@ -40,7 +40,7 @@ namespace Phoenix.Tests.Social
         public FriendChallengeTests()
         {
             LogIn("alice", "wonderland");
-            Run(new SetPlayerAccountAvatar(new ArchetypeID("6a1c3e52-0b7e-4f43-9d0a-1f2b3c4d5e0a"))); // chosen before: no avatar choice first
+            Run(new SetPlayerAccountAvatar(new ArchetypeID("4a7a0000-0000-4000-8000-000000000001"))); // Ember Warden chosen before: no avatar choice first
             erin = Connect("erin", "runner");
             erin.AddListener<SpecificClientMatchRequested>(m => challenge = m);
             var social = Finder.FindOrThrow<PhoenixSocialProvider>();
