@@ -20,16 +20,8 @@ namespace GameServer
 
         public static void Answer(Gateway gateway)
         {
-            gateway.OnLogin(client =>
-            {
-                var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId];
-                lock (gateway.Data) client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes == null ? new JsonArray() : nodes.DeepClone() });
-            });
-            gateway.On("MicroCampaignGetStatus", (client, msg) =>
-            {
-                var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId];
-                client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes == null ? new JsonArray() : nodes.DeepClone() });
-            });
+            gateway.OnLogin(client => Status(gateway.Data, client));
+            gateway.On("MicroCampaignGetStatus", (client, msg) => Status(gateway.Data, client));
             gateway.On("MicroCampaignMovieCompleted", (client, msg) =>
             {
                 var nodes = gateway.Data["microCampaignNodes"]?[client.Account.AccountId] as JsonArray;
@@ -37,7 +29,7 @@ namespace GameServer
                 {
                     var node = nodes?.FirstOrDefault(n => (string)n["id"] == (string)msg["videoWatchedID"]);
                     if (node != null && (string)node["status"] == "Available") node["status"] = "Complete";
-                    client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes == null ? new JsonArray() : nodes.DeepClone() });
+                    Status(gateway.Data, client);
                 }
             });
             gateway.On("MicroCampaignPlayGame", (client, msg) =>
@@ -67,7 +59,7 @@ namespace GameServer
                     }
                     Store.Credit(gateway.Data, client, message["rewards"].AsArray());
                     Rewards.Notify(gateway, client, "MicroCampaignGameWon", message);
-                    lock (gateway.Data) client.Send("MicroCampaignStatus", new JsonObject { ["nodes"] = nodes.DeepClone() });
+                    Status(gateway.Data, client);
                 });
             });
         }
