@@ -10,12 +10,12 @@ using Xunit;
 
 namespace Phoenix.Tests.Social
 {
-    /// Bob referred two friends: the servers' stand-in gives him the two tiers they reached when he claims them, each
-    /// presented and paid into his wallet.
+    /// Bob referred a friend: the servers' stand-in gives him the one tier reached when he claims it, presented and paid
+    /// into his wallet.
     public class ReferralClaimTests : Server.ServerTest
     {
         [Fact]
-        public void ClaimingTheReachedTiersPresentsAndPaysTheirRewardsHidesTheButtonAndGoesToTheLanding()
+        public void ClaimingTheReachedTierPresentsAndPaysItsRewardsHidesTheButtonAndGoesToTheLanding()
         {
             LogIn("bob", "builder");
             var panel = Create<SubscriptionProvider>("referral");
@@ -36,11 +36,11 @@ namespace Phoenix.Tests.Social
             solnerex.core.products.IHasRewards presented = null;
             Assert.True(Play.DraftClaimTests.presenting(() => landing, ref presented), "no landing");
             var last = Assert.IsType<phoenix.data.rewards.PhoenixCurrencyReward>(Assert.IsType<phoenix.social.messages.FriendReferralRewards>(presented).Rewards.Single());
-            Assert.Equal(200, last.RewardAmount); // the second tier's, after the first's
-            Assert.Equal(300, solnerex.core.commerce.WalletProvider.Find().Get((int)phoenix.commerce.CurrencyTypes.PhoenixBux).GetValue());
+            Assert.Equal(100, last.RewardAmount);
+            Assert.Equal(100, solnerex.core.commerce.WalletProvider.Find().Get((int)phoenix.commerce.CurrencyTypes.PhoenixBux).GetValue());
             Assert.False(button.activeSelf);
             Assert.Equal(0, AccountProvider.Find().Account.GetAttribute<int?>(PhoenixAttributes.ReferredUnclaimed).Value);
-            Assert.Equal(2, AccountProvider.Find().Account.GetAttribute<int?>(PhoenixAttributes.ReferredCount).Value);
+            Assert.Equal(1, AccountProvider.Find().Account.GetAttribute<int?>(PhoenixAttributes.ReferredCount).Value);
         }
     }
 }

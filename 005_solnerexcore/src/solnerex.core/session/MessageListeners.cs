@@ -5,7 +5,8 @@ using UnityEngine;
 
 namespace solnerex.core.session
 {
-    /// The listeners of a message bus, by message type: a message reaches those of its class, its base classes and its interfaces.
+    /// The listeners of a message bus, by message type: a message reaches those of its base classes (the most general first),
+    /// then those of its class and of its interfaces.
     sealed class MessageListeners
     {
         readonly Dictionary<Type, List<KeyValuePair<Delegate, Action<object>>>> byType = new Dictionary<Type, List<KeyValuePair<Delegate, Action<object>>>>();
@@ -23,7 +24,7 @@ namespace solnerex.core.session
         public void Dispatch(object message)
         {
             var types = new List<Type>();
-            for (var type = message.GetType(); type != null; type = type.BaseType) types.Add(type);
+            for (var type = message.GetType(); type != null; type = type.BaseType) types.Insert(0, type);
             types.AddRange(message.GetType().GetInterfaces());
             foreach (var calls in types.Where(byType.ContainsKey).Select(t => byType[t].ToArray()).ToArray())
             {
