@@ -126,6 +126,7 @@ namespace Phoenix.Tests.Match
             erin.Write(new PrivateChat(new AccountID("1001"), "gg", "Emote"));
             Assert.True(EngineLoop.RunUntil(() => bubble.activeSelf, 5f));
             Assert.Equal(L.LT("emote.gg"), text.text);
+            Assert.False(UnityEngine.Object.FindObjectOfType<PhoenixChatProvider>().ChatData.HasChatNotification); // no line of the friends' chat
             Assert.True(EngineLoop.RunUntil(() => !bubble.activeSelf, 3f));
 
             processor.ToggleMute();

@@ -21,7 +21,7 @@ namespace solnerex.core.chat.provider
         /// A chat line the player sent (an emote is none).
         public event Action<PrivateChatMessage> PrivateMessageSent;
 
-        /// A chat line another player sent to the player.
+        /// A chat line another player sent to the player (an emote is none).
         public event Action<PrivateChatMessage> PrivateMessageReceived;
 
         private void Start()
@@ -58,6 +58,7 @@ namespace solnerex.core.chat.provider
 
         private void onPrivateChat(PrivateChat chat)
         {
+            if (chat.Purpose == phoenix.match.emotes.commands.SendEmoteMessage.EMOTE_CHAT_PURPOSE_STRING) return; // an opponent's emote: the playmat's
             var self = account.Account;
             var message = new PrivateChatMessage(chat.AccountID, chat.AccountID.ToString(), self.AccountID, self.Username,
                 chat.Message, true, chat.Purpose, true);
