@@ -115,9 +115,9 @@ namespace phoenix.match.timer
             {
                 this.sourceTimer = timer;
                 timerInstance = GameObjectUtil.Instantiate(this.TimerPrefab, this.transform);
-                timerInstance.Model = timer;
                 timerInstance.ShowDebug = this.ShowDebug;
             }
+            timerInstance.Model = timer;
         }
 
         public void TimerStopped(bool expired)
