@@ -46,7 +46,6 @@ namespace Phoenix.Tests.Commerce
             LogIn("alice", "wonderland");
             var products = Finder.FindOrThrow<ProductProvider>();
             Assert.True(EngineLoop.RunUntil(() => products.Initialized && !Finder.FindOrThrow<TransitionMutex>().Transitioning, 5f));
-            Object.DontDestroyOnLoad(Create<phoenix.scenes.SceneChangeEndorser>().gameObject);
 
             entry().Event_EnterStoreOrSubsection();
             Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Store", 5f));

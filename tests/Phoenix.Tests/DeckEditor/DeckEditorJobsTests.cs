@@ -169,7 +169,7 @@ namespace Phoenix.Tests.DeckEditor
         [Fact]
         public void TheBuilderEnteredOnADeckRenamesItSavesItOnTheServerAndLeaves()
         {
-            foreach (var kept in new Component[] { Create<SceneChangeEndorser>(), Create<LocalDeckListViewState>(), Create<EditDeckProvider>(),
+            foreach (var kept in new Component[] { Create<LocalDeckListViewState>(), Create<EditDeckProvider>(),
                 Object.FindObjectOfType<DeckLastEditedTimes>(), Object.FindObjectOfType<GameModeProvider>() })
             {
                 Object.DontDestroyOnLoad(kept.gameObject);

@@ -17,7 +17,8 @@ using Xunit;
 
 namespace Phoenix.Tests.League
 {
-    /// The landing's mode buttons: a mode without a run of alice's offers its buy-in; her draft run in progress opens again.
+    /// The landing's mode buttons: a mode without a run of alice's offers its buy-in (after bob's login with his forge run,
+    /// then his logout); her draft run in progress opens again.
     public class BuyInModeSelectorTests : Server.ServerTest
     {
         abstract class Views : UI.UiTest
@@ -42,10 +43,13 @@ namespace Phoenix.Tests.League
         [Fact]
         public void AModeWithoutARunOffersItsBuyInAndARunInProgressOpensAgain()
         {
-            logIn();
+            LogIn("bob", "builder");
+            Assert.True(EngineLoop.RunUntil(() => Finder.FindOrThrow<GameModeProvider>().GetStateForMode(GameModes.Forge).State == EventState.EventStatus.InProgress, 5f));
+            LogOutAndIn("alice", "wonderland");
+            Assert.True(EngineLoop.RunUntil(() => !Finder.FindOrThrow<TransitionMutex>().Transitioning, 5f));
+            var modes = Finder.FindOrThrow<GameModeProvider>();
             Create<phoenix.rank.PveStarsProvider>();
             var prompter = Views.BuyInPrompter();
-            var modes = Finder.FindOrThrow<GameModeProvider>();
             Assert.True(EngineLoop.RunUntil(() => modes.GetStateForMode(GameModes.Draft).State == EventState.EventStatus.Drafting, 5f));
 
             button(BuyInData.Mode.Forge).SetBuyIn();

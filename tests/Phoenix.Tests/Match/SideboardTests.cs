@@ -50,7 +50,6 @@ namespace Phoenix.Tests.Match
             var side = Create<SelectionSide>();
             side.Queues = Create<MatchQueues>();
             Create<EditDeckProvider>();
-            Create<SceneChangeEndorser>();
             Create<LocalDeckListViewState>();
             Create<DeckLastEditedTimes>();
             foreach (var root in Object.FindObjectsOfType<Transform>()) if (root.parent == null) Object.DontDestroyOnLoad(root.gameObject);

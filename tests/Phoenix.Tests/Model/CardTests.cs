@@ -86,7 +86,7 @@ namespace Phoenix.Tests.Model
                 archetypes.SetSource(new WargArchetypesSource(session, Create<CommandExecutor>(), new PhoenixArchetypes(), null, 2));
 
                 Assert.True(EngineLoop.RunUntil(() => archetypes.Initialized && collection.Initialized, 5f), "the card definitions did not come");
-                Assert.Equal(18, archetypes.All.Count);
+                Assert.Equal(20, archetypes.All.Count);
 
                 var scout = archetypes.All[new ArchetypeID(Scout)].Composition;
                 var type = scout.GetOne<CardTypeData>();

@@ -11,7 +11,7 @@ using Xunit;
 namespace Phoenix.Tests.Play
 {
     /// The deck select screen's play button: usable once one of alice's decks (as the server gives them) is selected,
-    /// and marking that deck as the last used.
+    /// and marking that deck as the last used; a deck without an avatar shows the default avatar's image.
     public class DeckSelectHelpersTests : Server.ServerTest
     {
         [Fact]
@@ -36,6 +36,8 @@ namespace Phoenix.Tests.Play
             Assert.Equal(0, times.LastTimeUsed(embers.DeckID));
             used.SetTime();
             Assert.NotEqual(0, times.LastTimeUsed(embers.DeckID));
+            var tide = Decks.Find().All.Values.First(d => d.Name == "Tide"); // no avatar: its image is the default avatar's
+            Assert.Equal("avatars/champion", tide.Composition.GetOne<phoenix.data.Cards.ImageLookup>().ImageName);
         }
     }
 }

@@ -27,6 +27,9 @@ namespace Phoenix.Tests.Quests
             LogIn("alice", "wonderland");
             solnerex.core.products.IHasRewards shown = null;
             Assert.True(Play.DraftClaimTests.presenting(() => SceneManager.GetActiveScene().name == "AdvancedCampaign" && !Object.FindObjectOfType<TransitionMutex>().Transitioning, ref shown), "the login did not end");
+            var profile = Create<phoenix.profile.DataForPlayerAvatar>(); // her profile's avatar: the default one, until she chooses
+            EngineLoop.Frame();
+            Assert.Equal("Wanderer", profile.SubscriptionProvider.Data.GetOne<phoenix.match.data.player.AvatarData>().AvatarName);
             new GameObject("casual").AddComponent<EnterCasualEvent>().EnterEvent();
             Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "AvatarChoice" && ContextObjectUtil.HasContextObject(PresentAvatarChoice.ContextName), 10f), "no avatar choice");
 

@@ -54,6 +54,20 @@ namespace Phoenix.Tests.Server
             SceneManager.LoadScene(Player.Scenes.Main);
             var login = PhxScenes.Login.GetSceneNameForPhxScene();
             Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == login, 30f));
+            logInOnTheScreen(login, username, password);
+        }
+
+        /// The player logs out with the options' logout button; back on the login screen, the next one logs in.
+        protected void LogOutAndIn(string username, string password)
+        {
+            Create<phoenix.UI.LogoutButton>().Logout();
+            var login = PhxScenes.Login.GetSceneNameForPhxScene();
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == login && GameObject.Find("LoginUI") != null, 30f), "no login screen");
+            logInOnTheScreen(login, username, password);
+        }
+
+        void logInOnTheScreen(string login, string username, string password)
+        {
             Prefs.Instance.PlatformAuthURL.Get().Change(Platform.Url);
             Prefs.Instance.AnalyticsURL.Get().Change(Platform.Url + "/collector/v1/");
             Prefs.Instance.AssetURL.Get().Change(Platform.Url);
