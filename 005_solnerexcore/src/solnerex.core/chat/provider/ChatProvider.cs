@@ -58,7 +58,7 @@ namespace solnerex.core.chat.provider
 
         private void onPrivateChat(PrivateChat chat)
         {
-            if (chat.Purpose == phoenix.match.emotes.commands.SendEmoteMessage.EMOTE_CHAT_PURPOSE_STRING) return; // an opponent's emote: the playmat's
+            if (chat.Purpose == phoenix.match.emotes.commands.SendEmoteMessage.EMOTE_CHAT_PURPOSE_STRING) return; // an opponent's emote, which the playmat shows
             var self = account.Account;
             var message = new PrivateChatMessage(chat.AccountID, chat.AccountID.ToString(), self.AccountID, self.Username,
                 chat.Message, true, chat.Purpose, true);
