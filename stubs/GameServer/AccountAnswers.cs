@@ -1,6 +1,7 @@
 // Stand-in for the game server's answers about the account itself: a new screen name (refused when empty, temporary
 // or held by another account) and the settings the server keeps for the account, each accepted change coming back as
-// AccountPropertiesUpdated with the changed attribute; and reconnecting to or resigning the game the player is still in ("inMatch").
+// AccountPropertiesUpdated with the changed attribute; and reconnecting to or resigning the game the player is still in
+// ("inMatch"), which Match resumes.
 // The attributes an account set that the server keeps across sessions (its avatar, its free totem chosen) are data.json's
 // "accountAttributes", by account id: they come with the account (Kept), and Keep stores one the account sets.
 using System.Collections.Generic;
@@ -45,27 +46,11 @@ namespace GameServer
             });
             gateway.On("ReconnectToGame", (client, msg) =>
             {
-                var inMatch = gateway.Data["inMatch"]?.AsObject();
-                string gameID = null;
-                if (inMatch != null) lock (inMatch) gameID = (string)inMatch[client.Account.AccountId];
-                if (gameID == null || gameID != (string)msg["gameID"])
-                {
-                    client.Send("MatchQueueJoinFailed", new JsonObject { ["reason"] = "matchmaking.noGameInProgress" });
-                    return;
-                }
-                client.Send("MatchFound", new JsonObject { ["gameID"] = gameID, ["gameOptions"] = new JsonObject { ["gameHandler"] = "PhoenixVersus", ["Reconnecting"] = "true" } });
+                if (!Match.Resume(gateway, client, (string)msg["gameID"], true)) client.Send("MatchQueueJoinFailed", new JsonObject { ["reason"] = "matchmaking.noGameInProgress" });
             });
             gateway.On("ResignMatch", (client, msg) =>
             {
-                if (Match.ResignMatch(client, msg)) return;
-                var inMatch = gateway.Data["inMatch"]?.AsObject();
-                if (inMatch == null) return;
-                lock (inMatch)
-                {
-                    if ((string)inMatch[client.Account.AccountId] != (string)msg["gameID"]) return;
-                    inMatch.Remove(client.Account.AccountId);
-                }
-                client.Send("GameEnded", new JsonObject { ["gameID"] = (string)msg["gameID"], ["winners"] = new JsonArray() });
+                if (!Match.ResignMatch(client, msg) && Match.Resume(gateway, client, (string)msg["gameID"], false)) Match.ResignMatch(client, msg);
             });
         }
 

@@ -16,7 +16,7 @@
 // The computer plays the first card of its hand it can pay and attacks with its
 // units. A player at no Health loses: MatchGameEnded and GameEnded (in a sequence, where the game reads them), then
 // PhoenixGameCompleted with the results; resigning (ResignGame, or ResignMatch, which AccountAnswers hands here first)
-// loses too.
+// loses too. The game a player is still in at login ("inMatch") is resumed as one of these (Resume), to be rejoined or resigned.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +60,23 @@ namespace GameServer
             return game.ID;
         }
 
+        /// Resumes the player's game in progress (data.json's "inMatch", of which the stand-in keeps only the id) as one of
+        /// these games under that id, played with the computer's deck: begun again (MatchFound, Reconnecting, then its
+        /// state) when the player rejoins it, else only made ready to be resigned. Its end takes it out of "inMatch".
+        /// False when the player is in no game of that id.
+        public static bool Resume(Gateway gateway, Gateway.Client client, string gameID, bool begin)
+        {
+            var inMatch = gateway.Data["inMatch"]?.AsObject();
+            if (inMatch == null || gameID == null) return false;
+            lock (inMatch) if ((string)inMatch[client.Account.AccountId] != gameID) return false;
+            var deck = new JsonObject { ["piles"] = new JsonObject { ["GeneralPile"] = gateway.Data["computer"]["deck"].DeepClone() } };
+            var options = new JsonObject { ["gameHandler"] = "PhoenixVersus", ["Reconnecting"] = "true" };
+            var game = new Game(gateway.Data, client, deck, options, gameID) { Ended = won => { lock (inMatch) inMatch.Remove(client.Account.AccountId); } };
+            lock (games) games[client] = game;
+            if (begin) lock (game) game.Begin();
+            return true;
+        }
+
         /// Resigns the player's game against the computer (ResignMatch); false when the player plays none.
         public static bool ResignMatch(Gateway.Client client, JsonObject msg)
         {
@@ -101,7 +118,7 @@ namespace GameServer
 
         class Game
         {
-            public readonly string ID = Guid.NewGuid().ToString();
+            public readonly string ID;
             readonly Gateway.Client client;
             readonly JsonObject options, data;
             readonly string player;
@@ -119,8 +136,9 @@ namespace GameServer
 
             public Action<bool> Ended;
 
-            public Game(JsonObject data, Gateway.Client client, JsonNode deck, JsonObject gameOptions)
+            public Game(JsonObject data, Gateway.Client client, JsonNode deck, JsonObject gameOptions, string gameID = null)
             {
+                ID = gameID ?? Guid.NewGuid().ToString();
                 this.client = client;
                 this.data = data;
                 options = gameOptions;

@@ -12,12 +12,13 @@ using solnerex.core.match.selection;
 using solnerex.core.matchmaking;
 using Phoenix.Tests.Login;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Phoenix.Tests.Options
 {
-    /// A match left in progress: the reconnect dialog takes the player back into it or resigns it; the quit dialog resigns the game.
+    /// A match left in progress: the quit dialog resigns the game; with none in progress, reconnecting asks nothing.
     public class ReconnectAndQuitTests : SessionTest
     {
         readonly CurrentMatch match;
@@ -39,49 +40,14 @@ namespace Phoenix.Tests.Options
             Frames(2);
         }
 
-        ReconnectDialog dialog()
-        {
-            Create<ReconnectStatus>().SetInProgressGame(new GameID("game-4004"));
-            var dialog = Create<ReconnectDialog>();
-            Frames(1);
-            return dialog;
-        }
-
-        [Fact]
-        public void ReconnectingAsksForTheGameInProgressAndTheServersAnswerResumesTheMatch()
-        {
-            dialog().Event_ReconnectToGame();
-
-            var sent = Sent().Single();
-            Assert.Equal("ReconnectToGame", (string)sent["type"]);
-            Assert.Equal("game-4004", (string)sent["gameID"]);
-            Assert.Equal(Statuses.Queued, MatchmakingProvider.Find().Current.Status);
-
-            receive("{\"type\":\"MatchFound\",\"gameID\":\"game-4004\",\"gameOptions\":{\"gameHandler\":\"PhoenixVersus\",\"Reconnecting\":\"true\"}}");
-            Assert.True(match.InMatch);
-            Assert.True(match.Reconnecting);
-            Assert.Equal(new GameID("game-4004"), match.GameID);
-            Assert.Equal(Statuses.Started, MatchmakingProvider.Find().Current.Status);
-        }
-
         [Fact]
         public void ReconnectingWithNoGameInProgressAsksNothing()
         {
             var status = Create<ReconnectStatus>();
             status.ClearInProgressGame();
-            Assert.Null(status.Reconnect());
-            Assert.Empty(Sent());
-        }
-
-        [Fact]
-        public void ResigningFromTheReconnectDialogResignsTheWholeMatch()
-        {
-            dialog().Event_ResignGame();
+            status.Reconnect();
             Frames(1);
-
-            var sent = Sent().Single();
-            Assert.Equal("ResignMatch", (string)sent["type"]);
-            Assert.Equal("game-4004", (string)sent["gameID"]);
+            Assert.Empty(Sent());
         }
 
         [Fact]
@@ -111,6 +77,44 @@ namespace Phoenix.Tests.Options
             quitDialog.NoButton.Confirm();
             Frames(2);
             Assert.Empty(Sent());
+        }
+    }
+
+    /// dave, still in game-4004 (data.json's "inMatch"), logs in on the login screen: the login goes on to the Reconnect
+    /// scene, whose ReconnectDialog is built as the scene holds it; its buttons rejoin the game or resign it.
+    public class ReconnectDialogTests : Phoenix.Tests.Server.ServerTest
+    {
+        ReconnectDialog dialog()
+        {
+            ReconnectDialog built = null;
+            SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name == PhxScenes.Reconnect.GetSceneNameForPhxScene()) built = new GameObject("ReconnectDialog").AddComponent<ReconnectDialog>();
+            };
+            LogIn("dave", "diver");
+            Assert.True(EngineLoop.RunUntil(() => built != null && !UnityEngine.Object.FindObjectOfType<TransitionMutex>().Transitioning, 10f), "no reconnect dialog");
+            return built;
+        }
+
+        [Fact]
+        public void RejoiningPlaysTheGameInProgressOnThePlaymat()
+        {
+            var rejoin = dialog();
+            Phoenix.Tests.Server.Playmat.MatchObjects();
+            var playmat = Phoenix.Tests.Server.Playmat.BuildOnLoad();
+            rejoin.Event_ReconnectToGame();
+            Assert.True(EngineLoop.RunUntil(() => playmat()?.Mulligan != null && playmat().Mulligan.Cards.Count > 0, 60f), "the game's state was not shown");
+            Assert.Equal(PhxScenes.Playmat, PhxScenesUtil.GetCurrentPhxScene());
+            Assert.Equal(new GameID("game-4004"), CurrentMatch.Find().GameID);
+            Assert.True(CurrentMatch.Find().Reconnecting);
+        }
+
+        [Fact]
+        public void ResigningEndsTheGameInProgressAndGoesToTheLanding()
+        {
+            dialog().Event_ResignGame();
+            Assert.True(EngineLoop.RunUntil(() => PhxScenesUtil.GetCurrentPhxScene() == PhxScenes.Landing, 30f), "not on the landing");
+            Assert.Equal(ReconnectStatus.MatchStatus.NotInMatch, UnityEngine.Object.FindObjectOfType<ReconnectStatus>().Status);
         }
     }
 }

@@ -1,7 +1,6 @@
-using solnerex.core;
+using solnerex.core.commands;
 using solnerex.core.match;
-using solnerex.core.match.messages.outgoing;
-using solnerex.core.matchmaking;
+using phoenix.match.commands;
 using UnityEngine;
 
 namespace phoenix.reconnect
@@ -26,15 +25,15 @@ namespace phoenix.reconnect
 			Status = game != null ? MatchStatus.InProgress : MatchStatus.NotInMatch;
 		}
 
-		/// Asks the server to take the player back into the game in progress; its MatchFound starts the match again.
-		public State Reconnect()
+		/// Asks the server to take the player back into the game in progress (the Reconnect request), then plays it.
+		public void Reconnect()
 		{
 			if (Status != MatchStatus.InProgress)
 			{
 				Debug.LogWarning("No game in progress to reconnect to.");
-				return null;
+				return;
 			}
-			return MatchmakingProvider.Find().RequestMatch(new ReconnectToGame(InProgressGame));
+			CommandUtil.Execute(new Reconnect(this).ThenMaybe(new PlayMatch()));
 		}
 
 		public void ClearInProgressGame()
