@@ -46,6 +46,11 @@ namespace phoenix.match.commands.sequences
 
 			var mulliganEffect
 				= sequence.FindCommandRecursive<MulliganEffectCommand>();
+			if (mulliganEffect == null)
+			{
+				initialized = true;
+				yield break;
+			}
 
 			EntityComponent player;
 			if (mulliganEffect.PlayerEntityId != null
