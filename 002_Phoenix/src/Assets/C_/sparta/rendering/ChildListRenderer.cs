@@ -81,6 +81,10 @@ public sealed class ChildListRenderer : Subscriber<EntityComponent>
 						data.Add (child.Composition);
 					}
 					markDirty();
+					if (_comparer != null)
+					{
+						Sort(_comparer);
+					}
 				}
 
 				if (_comparer != null)
