@@ -68,11 +68,10 @@ namespace phoenix.play.ui
             if (!inQueue)
             {
                 refreshDefaultTime = true;
-                return;
             }
 
             QueueEntered queueEnteredContext = ContextObjectUtil.GetContextObjectByComponent<QueueEntered>("RequestMatchContext");
-            bool hasQueueEnteredObject = queueEnteredContext != null && queueEnteredContext.QueueEnteredMessage != null;
+            bool hasQueueEnteredObject = inQueue && queueEnteredContext != null && queueEnteredContext.QueueEnteredMessage != null;
 
             if(showNoTimerItems)
             {
@@ -102,6 +101,11 @@ namespace phoenix.play.ui
                         activeWhenQueued.SetActive(hasQueueEnteredObject);
                     }
                 }
+            }
+
+            if (!inQueue)
+            {
+                return;
             }
 
             TimeSpan estimatedWaitTime = TimeSpan.FromSeconds(defaultEstimatedSeconds);
