@@ -86,7 +86,7 @@ namespace phoenix.data.deck.validation
         {
             var minCount = configMode == DeckBuilderConfig.Mode.Draft ? DeckConstants.Draft.MinDeckCount : DeckConstants.Default.MinDeckCount;
 
-			var pileRules = BaseConstructedPileRules();
+			var pileRules = configMode == DeckBuilderConfig.Mode.Draft ? BaseDraftPileRules() : BaseConstructedPileRules();
 
 			var newGeneralPileRules = Enumerable.Concat(pileRules["GeneralPile"], new IDeckRule[]{
 				new MinCountRule(minCount),
@@ -98,7 +98,7 @@ namespace phoenix.data.deck.validation
 				{ "SideboardPile", pileRules["SideboardPile"] }
 			};
 
-            return new DeckValidator(BaseConstructedDeckRules(), finalPileRules);
+            return new DeckValidator(configMode == DeckBuilderConfig.Mode.Draft ? BaseDraftDeckRules() : BaseConstructedDeckRules(), finalPileRules);
         }
 
         public static DeckValidator GetImportValidator()
