@@ -54,9 +54,9 @@ namespace phoenix.analytics
         onAppExit();
     }
 
-    private void OnApplicationPause()
+    private void OnApplicationPause(bool pauseStatus)
     {
-      if(Application.isMobilePlatform)
+      if(pauseStatus && Application.isMobilePlatform)
         onAppExit();
     }
 
