@@ -87,6 +87,7 @@ namespace phoenix
                 GameObject.Destroy(transform.gameObject);
             }
 
+            DropDownList.sizeDelta = new Vector2(DropDownList.sizeDelta.x, DropDownList.sizeDelta.y - cellHeight * nodes.Count);
             nodes.Clear();
             createdNodes.Clear();
         }
