@@ -44,6 +44,7 @@ namespace Phoenix.Tests.Tournament
             Assert.True(EngineLoop.RunUntil(() => ContextObjectUtil.HasContextObject(PlayMatch.MATCH_ENDED_CONTEXT_NAME), 10f), "no end screen");
             built().Continue.onClick.Invoke(); // the end screen's: back to the tournament
             Assert.True(EngineLoop.RunUntil(() => phoenix.PhxScenesUtil.GetCurrentPhxScene() == phoenix.PhxScenes.Tournaments, 20f), "not back in the tournament");
+            Assert.True(EngineLoop.RunUntil(() => match.GameState == null, 5f), "the finished game's data was kept for the run's next game");
         }
     }
 }

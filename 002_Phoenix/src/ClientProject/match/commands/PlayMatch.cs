@@ -176,6 +176,7 @@ namespace phoenix.match.commands
                     
                     nextCommand = new PresentAllPendingRewardsToPlayer()
                         .Then(new EnterTournament(currentMatch.TournamentID))
+                        .Then(x => currentMatch.ClearData(gameId))
                         .AsCommand();
                 }
                 else
