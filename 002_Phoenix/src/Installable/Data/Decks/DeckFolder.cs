@@ -101,7 +101,7 @@ public static class DeckFile
 
 	public static string[] GetDeckList (string folderpath)
 	{
-		var results = Directory.Exists (folderpath) ? Directory.GetFiles(folderpath, "*" + EXTENSION, SearchOption.AllDirectories).Select(Path.GetFileNameWithoutExtension).ToArray() : new string[0];
+		var results = Directory.Exists (folderpath) ? Directory.GetFiles(folderpath, "*" + EXTENSION, SearchOption.AllDirectories).Select(f => Path.ChangeExtension(f.Substring(folderpath.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), null)).ToArray() : new string[0];
 		return results;
 	}
 }
