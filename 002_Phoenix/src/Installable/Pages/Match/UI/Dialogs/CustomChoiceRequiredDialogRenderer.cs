@@ -82,6 +82,7 @@ public class CustomChoiceRequiredDialogRenderer : AnimatedDialogRenderer
 
 		this.ArchetypeSelectionList.Data.Clear();
 		this.ArchetypeSelectionList.SetData (this.RevealedArchetypes);
+		InputManager.Find().RemoveListener<PressStartedEvent>(this.handleClick);
 		InputManager.Find().AddListener<PressStartedEvent>(this.handleClick);
 	}
 	
@@ -95,6 +96,7 @@ public class CustomChoiceRequiredDialogRenderer : AnimatedDialogRenderer
 				var index = this.RevealedArchetypes.IndexOf(clickedEntity.Composition);
 				if (index >= 0)
 				{
+					InputManager.Find().RemoveListener<PressStartedEvent>(this.handleClick);
 					this.choice.Select(index);
 					this.choice.Root.Advance();
 				}
