@@ -81,9 +81,9 @@ namespace phoenix.commerce.openPackDisplay
             layout.SetItems(packItemBounds);
 
             int indexToSelect = 0;
-            for (int i = packComposition.Count - 1; i >= 0; i--)
+            for (int i = PackItems.Count - 1; i >= 0; i--)
             {
-                ProductData packItemData = packComposition[i].GetOne<ProductData>();
+                ProductData packItemData = PackItems[i].GetComponent<SubscriptionProvider>().Data.GetOne<ProductData>();
                 if (openPacksController.CanOpenPackFromSet(packItemData.SetNumber))
                 {
                     indexToSelect = i;
