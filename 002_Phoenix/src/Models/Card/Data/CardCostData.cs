@@ -135,7 +135,7 @@ namespace phoenix.data.Cards
 
         public float EnergyMod
         {
-            get { return energyMod.Value != null ? float.Parse(energyMod.Value) : 0; }
+            get { return energyMod.Value != null ? float.Parse(energyMod.Value, System.Globalization.CultureInfo.InvariantCulture) : 0; }
         }
 
         public solnerex.core.attributes.AttributeColorer.State CostModifiedState
