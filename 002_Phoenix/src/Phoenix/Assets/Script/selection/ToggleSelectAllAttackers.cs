@@ -37,7 +37,10 @@ namespace phoenix.match.selection
         private System.Collections.IEnumerator handleToggle()
         {
             if (!playmatInput.IsIdle)
+            {
+                isAttacking = false;
                 yield break;
+            }
             Command all = (selection.CurrentChoice is MultipleSelectionWithTargetsNode)
                 ? (Command)new UnselectAllAttackers()
                 : (Command) new SelectAllAttackers();
