@@ -158,7 +158,7 @@ public class PuzzleProvider : MapProvider<CampaignID, DataComposition>, IAsyncDa
 
     private void updateData(IDictionary<CampaignID, DataComposition> puzzlesDictionary)
     {
-        foreach (var puzzle in puzzlesDictionary)
+        foreach (var puzzle in puzzlesDictionary.ToList())
         {
             writableAll[puzzle.Key] = puzzle.Value;
         }
