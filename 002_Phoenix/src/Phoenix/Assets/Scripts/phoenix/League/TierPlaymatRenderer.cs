@@ -23,6 +23,11 @@ namespace phoenix
     {
       base.modelChanged();
 
+      Tier1.SetActive(false);
+      Tier2.SetActive(false);
+      Tier3.SetActive(false);
+      Master.SetActive(false);
+
       League l = (League)model.Tier.League;
 
       if (l == League.Master)
