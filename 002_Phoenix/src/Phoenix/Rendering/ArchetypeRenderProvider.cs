@@ -204,7 +204,7 @@ namespace phoenix.cards
         private SubscriptionProvider prefabForArchData(CardTypeData typeData, VisibilityConfiguration config, PrefabSet set)
         {
             SubscriptionProvider prefab = null;
-            if (typeData.CardType.HasValue)
+            if (typeData != null && typeData.CardType.HasValue)
             {
                 switch (typeData.CardType.Value)
                 {
