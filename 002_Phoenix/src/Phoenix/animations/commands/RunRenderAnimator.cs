@@ -19,7 +19,7 @@ namespace phoenix.animation.commands
         protected override IEnumerator execute()
         {
             var blocker = animator.GetComponent<BlockingAnimation>();
-            while (animator != null && animator.isActiveAndEnabled && blocker != null && blocker.Blocking)
+            while (animator != null && animator.isActiveAndEnabled && (blocker == null || blocker.Blocking))
             {
                 yield return null;
             }
