@@ -47,6 +47,8 @@ namespace phoenix.campaign
 
             renderers.Clear();                                                                                              // clear the renderers since they're all destroyed now
 
+            currentChestRewardNode = null;
+
             foreach (var node in model.Nodes[Colors.Colorless])                                                             // iterate thru all the colorless chest nodes from the model, referring to CampaignNodesData class
             {
                 var nodeData = node.GetOne<NodeData>();
@@ -64,7 +66,7 @@ namespace phoenix.campaign
                 {
                     var rewardArchID = currentChestRewardNode.ArchetypeRewards[i];
 
-                    GameObjectUtil.Instantiate(archRewardDict[rewardArchID], transform);                       // instantiate it
+                    renderers.Add(GameObjectUtil.Instantiate(archRewardDict[rewardArchID], transform).gameObject);        // instantiate it
                 }
             }
         }
