@@ -22,6 +22,10 @@ namespace phoenix.data.context.behaviours
         private void Update()
         {
             var contextObj = ContextObjectUtil.GetContextObject(contextName);
+            if (contextObj == null)
+            {
+                return;
+            }
             var playerSelection = contextObj.GetOne<PlayerAcknowledgementState>();
             var interactable = interactableWhileAcknowledged ? playerSelection.Acknowledged : !playerSelection.Acknowledged;
             Selectable.interactable = interactable;
