@@ -62,7 +62,7 @@ namespace phoenix.projects.phoenix.UI.globalNav
         gameObject.SetActive(false);
       }
 
-      if (gameObject.activeSelf && this.HideOutOfMultiGameMatch && !match.MultigameMatch)
+      if (gameObject.activeSelf && this.HideOutOfMultiGameMatch && (!matchFoundAndValid || !match.MultigameMatch))
       {
         gameObject.SetActive(false);
       }
