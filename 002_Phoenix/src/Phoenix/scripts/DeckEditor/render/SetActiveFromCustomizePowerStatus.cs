@@ -23,10 +23,7 @@ namespace phoenix.DeckEditor.render
 			if (cachedManaWizardActive != (bool)Prefs.Instance.DisableAdvancedDeckBuilder.Get())
 			{
 				cachedManaWizardActive = (bool)Prefs.Instance.DisableAdvancedDeckBuilder.Get();
-				if (cachedManaWizardActive)
-				{
-					dirtyUpdate();
-				}
+				dirtyUpdate();
 			}
 		}
 	
