@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace phoenix.match.emotes {
 	[SolnerexJsonMessage(false)]
-	public class PhoenixEmoteCommand : MonoBehaviour {
+	public class PhoenixEmoteCommand {
 		
 		[JsonName("gameID")] public GameID GameID;
 		[JsonName("emote")] public string Emote;
