@@ -204,7 +204,7 @@ namespace phoenix
 				}
 				else
 				{
-					addTokens(string.Format("{0}/{1}", (int)strengthData.Strength, (int)healthData.Health));
+					addTokens(string.Format("{0}/{1}", (int)strengthData.Strength, (int)testHealth));
 				}
 			}
 		}
