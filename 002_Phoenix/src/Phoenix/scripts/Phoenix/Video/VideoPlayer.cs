@@ -67,6 +67,7 @@ namespace phoenix.video
 		{
 			if (Application.isMobilePlatform) {
 				Handheld.PlayFullScreenMovie("videos/dwdsplash.mp4", Color.black, FullScreenMovieControlMode.CancelOnInput, FullScreenMovieScalingMode.AspectFit);
+				complete();
 				yield break;
 			}
 			
