@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -46,7 +47,7 @@ namespace phoenix.UI
 		{
 			yield return new WaitForSeconds(this.delay);
 
-			int current = int.Parse(this.text.Replace(",", string.Empty));
+			int current = int.Parse(this.text.Replace(",", string.Empty), NumberStyles.Number, CultureInfo.CurrentCulture);
 			int delta = Math.Abs(newValue - current);
 			float startTime = Time.time;
 			float duration = delta / intPerSecond;
