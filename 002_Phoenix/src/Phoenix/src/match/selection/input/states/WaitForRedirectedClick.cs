@@ -29,7 +29,7 @@ namespace phoenix.match.selection.input.states
 				yield return null;
 			}
 
-			if( ( this.press.Current.Position - this.press.Up.Value.Position ).magnitude <= this.playmatInput.ClickSlop )
+			if( ( this.press.Down.Position - this.press.Up.Value.Position ).magnitude <= this.playmatInput.ClickSlop )
 			{
 				var abilitySelection = this.choiceAsAbilitySelection();
 				abilitySelection.Select( this.redirect.Ability );
