@@ -68,6 +68,7 @@ namespace phoenix.tournament.subscribers
             base.modelChanged();
 
             archetypes = Finder.FindOrThrow<Archetypes>();
+            spriteNameToRewardDisplay.Clear();
 
             foreach (SubscriptionProvider provider in rewardSlotProviders)
             {
