@@ -93,7 +93,7 @@ namespace phoenix.match.selection.input.states {
                         PlaymatSelections.displayReveal(selectable);
                         yield break;
                     } else {
-                        SelectRequest request = new SelectRequest(selectable.Single());
+                        SelectRequest request = new SelectRequest(selectable.First());
                         IEnumerator context = this.trySelect(request);
                         while (context.MoveNext()) {
                             yield return context.Current;
