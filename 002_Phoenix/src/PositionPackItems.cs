@@ -52,6 +52,7 @@ namespace phoenix.commerce.openPackDisplay
                 changePerFrameAmount = maxPerFrameChangeAmount * percentComplete;
                 elapsedTime += Time.deltaTime;
                 currentSpeed = itemSpeed * changePerFrameAmount;
+                bool anyItemMoving = false;
 
                 for (int i = 0; i < packItemsCreator.PackItems.Count; i++)
                 {
@@ -60,10 +61,11 @@ namespace phoenix.commerce.openPackDisplay
                     currentPosition = packItem.transform.localPosition;
                     targetPosition = Vector3.Lerp(itemTransfrom.position, packItem.transform.position, 0);
                     packItem.transform.localPosition = initiallySet ? Vector3.MoveTowards(currentPosition, targetPosition, currentSpeed) : targetPosition;
+                    anyItemMoving |= (targetPosition - currentPosition) != Vector3.zero;
 
                     if (i == packItemsCreator.PackItems.Count - 1)
                     {
-                        ItemsInMotion = (targetPosition - currentPosition) != Vector3.zero;
+                        ItemsInMotion = anyItemMoving;
                     }
 
                     if (ItemsInMotion)
