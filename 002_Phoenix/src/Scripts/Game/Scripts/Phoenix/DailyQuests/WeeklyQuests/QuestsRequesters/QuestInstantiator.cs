@@ -94,7 +94,7 @@ namespace phoenix.dailyQuests
 
 		private void Update()
 		{
-			if (cachedVersion != weeklyCardProvider.Version && weeklyCardSupscriptionProvider != null)
+			if (cachedVersion != weeklyCardProvider.Version)
 			{
 				cachedVersion = weeklyCardProvider.Version;
 				weeklyQuest();
