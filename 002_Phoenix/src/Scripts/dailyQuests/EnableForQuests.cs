@@ -14,7 +14,7 @@ namespace phoenix.dailyQuests
 		private void Start()
 		{
 			PhoenixDailyQuests quests = Finder.FindOrThrow<PhoenixDailyQuests>();
-			bool questsShown = quests.All.Any() == disableInstead;
+			bool questsShown = quests.All.Any() != disableInstead;
 			toggledObject.SetActive(questsShown);
 		}
 	}
