@@ -36,7 +36,11 @@ public class SideboardModeSource : ICardSource
 
     public ICollection<Colors> Colors
     {
-        get { return colors; }
+        get
+        {
+            updateDeckColors();
+            return colors;
+        }
     }
 
     public ReadOnlyCollection<phoenix.deckEditor.ArchetypeStack> Items
@@ -82,9 +86,9 @@ public class SideboardModeSource : ICardSource
 
     private void updateDeckColors()
     {
-        if (cachedColors != generalPile.StacksVersion)
+        if (cachedColors != Version)
         {
-            cachedColors = generalPile.StacksVersion;
+            cachedColors = Version;
 
             colors.Clear();
 
