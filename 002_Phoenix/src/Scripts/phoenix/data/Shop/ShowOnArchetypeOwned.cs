@@ -57,6 +57,7 @@ namespace phoenix.data.Shop
         protected override void modelChanged()
         {
             base.modelChanged();
+            archID = null;
             collection = Collection.Find();
             updateTarget();
         }
