@@ -148,7 +148,7 @@ namespace phoenix.match.prediction
 					var endorser = rewindComeIntoPlayVFXInstance.GetComponent<AnimationCompleteEndorser>();
 					if (endorser != null)
 					{
-						while (endorser.Endorsed)
+						while (!endorser.Endorsed)
 						{
 							yield return null;
 						}
