@@ -7,19 +7,19 @@ namespace phoenix.ui {
 	public class BubbleDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
 	
 		public void OnBeginDrag(PointerEventData eventData) {
-			ScrollRect parentScrollRect = GetComponentInParent<ScrollRect>();
+			ScrollRect parentScrollRect = transform.parent != null ? transform.parent.GetComponentInParent<ScrollRect>() : null;
 			if(parentScrollRect!=null)
 				parentScrollRect.OnBeginDrag(eventData);
 		}
 		
 		public void OnDrag(PointerEventData eventData) {
-			ScrollRect parentScrollRect = GetComponentInParent<ScrollRect>();
+			ScrollRect parentScrollRect = transform.parent != null ? transform.parent.GetComponentInParent<ScrollRect>() : null;
 			if(parentScrollRect!=null)
 				parentScrollRect.OnDrag(eventData);
 		}
 		
 		public void OnEndDrag(PointerEventData eventData) {
-			ScrollRect parentScrollRect = GetComponentInParent<ScrollRect>();
+			ScrollRect parentScrollRect = transform.parent != null ? transform.parent.GetComponentInParent<ScrollRect>() : null;
 			if(parentScrollRect!=null)
 				parentScrollRect.OnEndDrag(eventData);
 		}
