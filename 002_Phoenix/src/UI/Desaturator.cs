@@ -8,12 +8,14 @@ namespace solnerex.core.ui {
 		[Range(0, 1)]
 		public float Desaturation;
 		private Material clonedMaterial;
+		private Material originalMaterial;
 		private Image img;
 		public float cached = -1f;
 
 		void OnEnable ()
 		{
 			img = GetComponent<Image>();
+			originalMaterial = img.material;
 			clonedMaterial = Instantiate(img.material);
 			clonedMaterial.name = img.material.name + "(Cloned)";
 			img.material = clonedMaterial;
@@ -23,6 +25,7 @@ namespace solnerex.core.ui {
 
 		void OnDisable()
 		{
+			img.material = originalMaterial;
 			Destroy(clonedMaterial);
 		}
 
