@@ -23,7 +23,7 @@ namespace phoenix.match.persistedEffects
                 throw new ArgumentNullException("effectName", "Cannot add a persisted effect with a null or empty name.");
             }
 
-            PersistedEffect prefab = Resources.Load<PersistedEffect>(Path.Combine(PrefabFolder, effectName));
+            PersistedEffect prefab = Resources.Load<PersistedEffect>(PrefabFolder + "/" + effectName);
             if (prefab == null)
             {
                 Debug.LogWarningFormat("Attempted to spawn a persisted effect named {0}, but it was not found in {1}.",
