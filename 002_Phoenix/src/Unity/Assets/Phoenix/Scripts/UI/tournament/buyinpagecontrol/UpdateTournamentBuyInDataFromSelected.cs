@@ -115,7 +115,7 @@ namespace phoenix.tournament {
 		}
 
 		IEnumerator updateData() {
-			while (!requestTournamentDataOnStart.Initialized) {
+			while (!requestTournamentDataOnStart.Initialized || updatingData) {
 				yield return null;
 			}
 			if(!updatingData && requestTournamentDataOnStart.SortedTournaments.Count > 0 ) {
