@@ -80,7 +80,8 @@ namespace phoenix.campaign
 
         public bool IsLaneComplete(string laneName)
         {
-            return GetFirstAvailableNodeInLane(laneName).GetOne<NodeData>().Status == OpponentStatus.Complete;
+            var laneNode = GetFirstAvailableNodeInLane(laneName);
+            return laneNode != null && laneNode.GetOne<NodeData>().Status == OpponentStatus.Complete;
         }
 
         public NodeData BossNode
