@@ -226,7 +226,8 @@ namespace phoenix.campaign
 
     public bool IsFirstAvailableGameLikeABoss()
     {
-     return GetFirstAvailableNode().LaneName == "Boss";
+     var node = GetFirstAvailableNode();
+     return node != null && node.LaneName == "Boss";
     }
 
     /// <summary>
