@@ -101,7 +101,12 @@ public class RevealPackCard : Subscriber< ArchetypeComponent > , IListItem , IGa
         if( this.revealData.Revealed )
             this.Reveal();
         else
+        {
+            this.revealRun = false;
+            this.cardBack.SetActive( true );
+            this.unrevealedTransform.SetActive( false );
             this.initialBurst.gameObject.SetActive( true );
+        }
     }
 
     public bool Selected { get; set; }
