@@ -221,7 +221,7 @@ namespace phoenix.cards {
                     switch(mode)
                     {
                         case DisplayMode.Detailed:
-                            prefab = this.prefabForArchData(archTypeData, config);
+                            prefab = archTypeData != null ? this.prefabForArchData(archTypeData, config) : null;
                             break;
                         case DisplayMode.Simple:
                             prefab = archTypeData != null && archTypeData.CardType == CardTypes.Power ? ManaTileCardRenderer.Prefab : TileCardRenderer.Prefab;
