@@ -369,7 +369,7 @@ namespace phoenix.match.selection
                 yield return null;
             }
 
-            if ((press.Current.Position - press.Up.Value.Position).magnitude <= this.ClickSlop)
+            if ((press.Down.Position - press.Up.Value.Position).magnitude <= this.ClickSlop)
             {
                 this.abilitySelection.Select(redirect.Ability);
                 this.abilitySelection.Root.Advance();
