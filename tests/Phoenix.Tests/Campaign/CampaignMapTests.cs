@@ -124,6 +124,11 @@ namespace Phoenix.Tests.Campaign
             EngineLoop.Frame();
             shown = screen.GetComponentsInChildren<SubscriptionProvider>().Where(p => p != screen).ToList();
             Assert.Equal(new[] { find(1, N3) }, shown.Select(p => p.Data));
+
+            screen.Data = map(0, null); // a campaign with no node to select
+            EngineLoop.Frame();
+            shown = screen.GetComponentsInChildren<SubscriptionProvider>().Where(p => p != screen).ToList();
+            Assert.Equal(new[] { find(0, N1), find(0, N2) }, shown.Select(p => p.Data));
         }
 
         [Fact]

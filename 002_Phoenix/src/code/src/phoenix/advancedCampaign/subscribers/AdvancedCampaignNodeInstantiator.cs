@@ -104,7 +104,8 @@ namespace phoenix.advancedCampaign.subscribers
           instance.Data.Add(new SeenCampaignNodesData(seenUnlocks));
         }
 
-        if (nodeData.Node == this.Model.GetOne<SelectedData>().Selected.GetOne<NodeData>().Node)
+        var selectedNode = this.Model.GetOne<SelectedData>().Selected;
+        if (selectedNode != null && nodeData.Node == selectedNode.GetOne<NodeData>().Node)
         {
           Selectable nodeSelectable = instance.GetComponent<Selectable>();
           if (nodeSelectable != null && nodeSelectable.IsActive() && nodeSelectable.interactable)
