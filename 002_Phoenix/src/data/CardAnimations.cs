@@ -160,8 +160,8 @@ public class CardAnimations : MonoBehaviour
       var motion = CreateAndPlayMove(entity, null, primaryCurve, configurations);
 
       // Do the other animations.
-      CreateMovesForChildren(oldParent, entity, configurations);
-      CreateMovesForChildren(newParent, entity, configurations);
+      if (oldParent != null) { CreateMovesForChildren(oldParent, entity, configurations); }
+      if (newParent != null) { CreateMovesForChildren(newParent, entity, configurations); }
 
       return motion;
    }
