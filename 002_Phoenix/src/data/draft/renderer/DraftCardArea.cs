@@ -57,8 +57,9 @@ namespace phoenix.data.draft.renderer
                 }));
                 itemList.SetData(SelectedItems);
             }
-            else
+            else if (Area != ArchetypeSourceData.Sources.Deck)
             {
+                cachedListVersion = ulong.MaxValue;
                 var archIDsToStacks = newStacks.StacksByArchID;
                 var idsToCards = newStacks.CardsByArchID;
                 foreach (var stack in archIDsToStacks.Values)
