@@ -120,7 +120,7 @@ public sealed class ListCardArea : CardArea
 			{
 				localCards.Capacity = this.areaCards.Count;
 			}
-			for (int i = 0; i < this.areaCards.Count; i++)
+			for (int i = this.offset; i < this.areaCards.Count; i++)
 			{
 				var composition = this.areaCards[i];
 				if (composition == null)
