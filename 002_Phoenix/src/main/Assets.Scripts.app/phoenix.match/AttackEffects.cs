@@ -388,6 +388,7 @@ namespace phoenix.match
 		{
 			attackEffects.Clear();
 			defendEffects.Clear();
+			attackerDamageDone.Clear();
 			markDirty();
 		}
 
