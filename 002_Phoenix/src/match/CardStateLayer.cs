@@ -117,6 +117,7 @@ namespace phoenix.match.layout
             }
             foreach(var id in nonExistantEntities)
             {
+                Destroy(animationStatesByCard[id].gameObject);
                 animationStatesByCard.Remove(id);
 				combatRotationManager.RemoveEntity(id);
 			}
