@@ -72,7 +72,7 @@ public class CruftyStringDrag
 
     private float applyFriction(float velocity, float maxVelocity, float maxFriction, float deltaT, AnimationCurve curve)
     {
-        var magnitudeMod = Mathf.Abs(velocity)/maxVelocity;
+        var magnitudeMod = maxVelocity != 0 ? Mathf.Abs(velocity)/maxVelocity : 0f;
         return Mathf.MoveTowards(velocity, 0, curve.Evaluate(magnitudeMod)*maxFriction*deltaT);
     }
 }
