@@ -86,6 +86,8 @@ namespace Phoenix.Tests.DeckEditor
             scene.ExportDeck();
             var text = Clipboard.GetText();
             Assert.Contains("3 Ember Scout", text);
+            var verdicts = text.Split('\n').Single(line => line.Contains("Verdict")).Trim();
+            Clipboard.SetText(text + "\n----------------------------------------\n" + verdicts, false); // as a deck with a sideboard exports
 
             var import = new ImportClipboardDeckCommand();
             Run(import);
@@ -93,6 +95,7 @@ namespace Phoenix.Tests.DeckEditor
             var piles = import.ImportedDeck.ToSerializableDeck().Piles;
             Assert.Equal(3, piles["GeneralPile"].Count(id => id == Scout));
             Assert.Equal(2, piles["GeneralPile"].Count(id => id == Verdict));
+            Assert.Equal(2, piles["SideboardPile"].Count(id => id == Verdict));
         }
 
         [Fact]

@@ -130,7 +130,8 @@ namespace deckbuilder.commands
 				{
 					if (sideboardBreak.IsMatch(trimmed) && currentPile == mainPile)
 					{
-						break;
+						currentPile = sideboardPile;
+						continue;
 					}
 					Debug.LogWarningFormat("Line {0} does not match the export format", trimmed);
 					Succeeded = false;
