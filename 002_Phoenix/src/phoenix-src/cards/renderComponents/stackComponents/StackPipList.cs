@@ -103,7 +103,9 @@ namespace phoenix.cards.renderComponents.stackComponents {
                 if (sourceData.Source != ArchetypeSourceData.Sources.Draft) {
                     deckEditScene.Model.Sideboard.CardCounts.TryGetValue(model.Archetype.ArchetypeID, out inSideboard);
                     available += inSideboard;
-
+                    if (sourceData.Source == ArchetypeSourceData.Sources.Sideboard) {
+                        max = available;
+                    }
                 }
             }
 
