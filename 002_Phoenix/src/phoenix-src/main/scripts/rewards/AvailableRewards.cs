@@ -101,7 +101,7 @@ namespace phoenix.rewards
 							}
 							archsOfPackInCurrentReward.Clear();
 						}
-						else
+						else if (isNotDupe)
 						{
 							tryAdd(rewardSource, availableRewards);
 						}
