@@ -28,7 +28,7 @@ namespace phoenix.match.persistedEffects.conditions
             if (offer == null || !offer.AvailableSelections.Contains(entity.EntityID))
                 return not;
 
-            return !not && offer.PeekNode(entity.EntityID) is IActionSelection;
+            return (offer.PeekNode(entity.EntityID) is IActionSelection) != not;
         }
     }
 }
