@@ -12,7 +12,7 @@ namespace phoenix.match.persistedEffects.conditions
         public override bool Applies(EntityComponent entity, PhoenixMatchConfiguration config)
         {
             MOZConfig mozConfig = config.TryGetOne<MOZConfig>();
-            return !not && mozConfig != null && mozConfig.IsMoz;
+            return not != (mozConfig != null && mozConfig.IsMoz);
         }
     }
 }
