@@ -3,6 +3,8 @@ using solnerex.core.asynctournament.messages;
 using phoenix.data.context;
 using phoenix.tournament.data;
 
+using System.Collections.Generic;
+
 using UnityEngine;
 
 namespace phoenix.tournament.subscribers
@@ -19,6 +21,8 @@ namespace phoenix.tournament.subscribers
 		[SerializeField]
 		private GameObject pipLoss = null;
 
+		private readonly List<GameObject> instantiatedPips = new List<GameObject>();
+
 
 
 		protected override void modelChanged()
@@ -27,12 +31,22 @@ namespace phoenix.tournament.subscribers
 
 			GameObject pipToAnimateWinLoss = null;
 
+			foreach (GameObject pip in instantiatedPips)
+			{
+				if (pip != null)
+				{
+					UnityEngine.Object.Destroy(pip);
+				}
+			}
+			instantiatedPips.Clear();
+
 			int maxMatches = Mathf.Min(model.GameHistoryList.Games.Length, numberOfMatchesShown);
 			for(int i = 0; i < maxMatches; i++)
 			{
 				AsyncTournamentGameHistory game = model.GameHistoryList.Games[i];
 				GameObject prefab = game.GameResult == GAMERESULT_WIN ? pipWin : pipLoss;
 				GameObject instantiated = GameObjectUtil.Instantiate(prefab, transform);
+				instantiatedPips.Add(instantiated);
 				var toolTipSource = instantiated.GetComponent<solnerex.core.ui.ugui.tooltips.StringTooltipSource>();
 				toolTipSource.TooltipString = game.OpponentName;
 
