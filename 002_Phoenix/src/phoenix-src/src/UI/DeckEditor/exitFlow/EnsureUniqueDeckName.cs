@@ -50,13 +50,13 @@ namespace phoenix.DeckEditor.exitFlow
 				}
 			}
 			
-			bool hasDuplicates = matchingKeys.ContainsKey(name);
+			bool hasDuplicates = matchingKeys.ContainsKey(name) || names.Contains(name);
 			if (hasDuplicates)
 			{
-				int nextNumber = matchingKeys[name];
+				int nextNumber = matchingKeys[checkName.Key];
 				++nextNumber;
 
-				nextAvailable = string.Format("{0} ({1})", name, nextNumber);
+				nextAvailable = string.Format("{0} ({1})", checkName.Key, nextNumber);
 			}
 
 			return hasDuplicates;
@@ -70,7 +70,7 @@ namespace phoenix.DeckEditor.exitFlow
 			{
 				string fullSuffixMatch = duplicateRegex.Match(name).Groups[0].Value;
 				int index = int.Parse(duplicateRegex.Match(name).Groups[1].Value);
-				string baseName = name.Substring(0, name.Length - fullSuffixMatch.Length);
+				string baseName = name.Substring(0, name.Length - fullSuffixMatch.Length).TrimEnd();
 				return new KeyValuePair<string, int>(baseName, index);
 			}
 
