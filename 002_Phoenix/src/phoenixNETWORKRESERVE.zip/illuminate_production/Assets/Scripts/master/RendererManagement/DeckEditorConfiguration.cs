@@ -29,7 +29,8 @@ public class DeckEditorConfiguration : MonoBehaviour, IConfigurationFactory
         new phoenix.data.Cards.CardDisplayModeData(),
         new HierarchyData(),
         new MOZConfig(),
-        new SelectableData()
+        new SelectableData(),
+        new GrayConfig()
       });
     }
     leasedConfigurations.Add(config);
