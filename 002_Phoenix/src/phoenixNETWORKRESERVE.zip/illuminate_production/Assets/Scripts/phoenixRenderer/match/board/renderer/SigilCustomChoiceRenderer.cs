@@ -24,7 +24,7 @@ public sealed class SigilCustomChoiceRenderer : VersionedSubscriber<SigilChoiceD
 
   override protected void dirtyUpdate() {
     if (buttonInstance != null) {
-      Destroy(buttonInstance);
+      Destroy(buttonInstance.gameObject);
       buttonInstance = null;
     }
 
