@@ -16,6 +16,8 @@ namespace phoenix.totems
 
         public void Event_SetBoolFalse_Preview(string paramName)
         {
+            animator.SetBool(paramName, false);
+
             if(buttonManager == null)
             {
                 buttonManager = Finder.TryFind<TotemPreviewButtonManager>();
