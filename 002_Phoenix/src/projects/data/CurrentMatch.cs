@@ -235,10 +235,8 @@ namespace phoenix.data
             string replayData;
             message.GameOptions.TryGetValue("IsReplay", out replayData);
             bool replayBool = false;
-            if (Boolean.TryParse(replayData, out replayBool))
-            {
-                this.IsReplay = replayBool;
-            }
+            Boolean.TryParse(replayData, out replayBool);
+            this.IsReplay = replayBool;
 
             string sideData;
             message.GameOptions.TryGetValue("Sideboarding", out sideData);
