@@ -99,7 +99,7 @@ namespace phoenix.animation.effects.targeted
         }
       }
 
-      var preHitProjectile = getInstance(effect).PreHitProjectile;
+      var preHitProjectile = instance.PreHitProjectile;
       if (preHitProjectile != null)
       {
 
@@ -136,7 +136,7 @@ namespace phoenix.animation.effects.targeted
       {
         hitInstance = makeInstance(hitEffect);
       }
-      getInstance(effect).Hit.Play(hitInstance);
+      instance.Hit.Play(hitInstance);
     }
     
     private GameObject makeInstance(GameObject prefab)
