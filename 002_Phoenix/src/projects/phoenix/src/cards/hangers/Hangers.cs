@@ -79,6 +79,7 @@ namespace phoenix.cards.hangers
 				getHangerObjects(stackObjects, getStackHangerEntries(), MAX_STACK_HANGERS);
 				RightHangers.ClearItems();
 				LeftHangers.ClearItems();
+				StackHangers.ClearItems();
 				if(hangerObjects.Any())
 				{
 					if(onRight) RightHangers.SetItems(hangerObjects);
