@@ -6,7 +6,7 @@ namespace phoenix.projects.phoenix.configuration
 	{
 		void Awake()
 		{
-			Random.InitState(Time.renderedFrameCount);
+			Random.InitState(System.Environment.TickCount);
 		}
 	}
 }
