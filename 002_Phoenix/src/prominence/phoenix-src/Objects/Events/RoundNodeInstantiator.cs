@@ -31,6 +31,11 @@ public class RoundNodeInstantiator : Subscriber<RoundData>
 
 	private void createNode()
 	{
+		if (node != null)
+		{
+			Destroy(node);
+		}
+
 		// Create this round's node's appropriate prefab
 		var selected = nodePrefabs[0];
 		var rewards = getNextRound().Rewards;
