@@ -42,7 +42,11 @@ public class PurchasesCollectionSource : ICardSource
 
 	public ICollection<Colors> Colors
 	{
-		get { return colors; }
+		get
+		{
+			updateDeckColors();
+			return colors;
+		}
 	}
 
 	public ReadOnlyCollection<ArchetypeStack> Items
