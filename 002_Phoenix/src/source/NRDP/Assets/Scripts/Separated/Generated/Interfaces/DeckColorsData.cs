@@ -36,12 +36,13 @@ public class DeckColorsData : VersionedDataComponent, IEnumerable<Colors>
     Tuple<List<Colors>, List<Colors>> count()
     {
         var archetypes = Finder.FindOrThrow<Archetypes>();
-        if (colors == null || countedArchetypes != archetypes.Version)
+        ulong counted = archetypes.Version + GetOne<DeckComponent>().Version;
+        if (colors == null || countedArchetypes != counted)
         {
             Pile deck;
             GetOne<DeckComponent>().Piles.TryGetValue("GeneralPile", out deck);
             colors = DeckUtil.GetColorsForDeck(deck ?? new Pile(null));
-            countedArchetypes = archetypes.Version;
+            countedArchetypes = counted;
         }
         return colors;
     }
