@@ -33,7 +33,7 @@ namespace phoenix.rewards
                     hasRewards = !rewardPoint; // prevent showing for point increments (higher tier, not completing another echievment)
                 }
 
-                if (hasRewards && achievementCompleted.HasChestlessRewards())
+                if (hasRewards && achievementCompleted.Achievement != null && achievementCompleted.HasChestlessRewards())
                 {
                     Debug.LogFormat("Not presenting chestless reward {0}.", achievementCompleted.Achievement.Name.ID);
                     hasRewards = false;
