@@ -36,6 +36,9 @@ namespace phoenix.command
                 yield return null;
 
             removeResponseListeners();
+            context = postResponse();
+            while (context.MoveNext())
+                yield return context.Current;
             requestComplete();
         }
 
