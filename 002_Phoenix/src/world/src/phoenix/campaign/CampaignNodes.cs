@@ -79,7 +79,7 @@ namespace phoenix.campaign
 
         private bool checkForComplete()
         {
-            var isComplete = false;
+            var isComplete = true;
 
             foreach (var node in campaignProvider.All)
             {
