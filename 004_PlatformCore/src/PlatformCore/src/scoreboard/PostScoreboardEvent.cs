@@ -40,7 +40,7 @@ namespace platformCore.scoreboard{
             while (!post.isDone && !send.isDone){
                 yield return null;
             }
-            if (post.isError){
+            if (post.isError || post.responseCode >= 400){
                 Debug.LogError("failed to post scoreboard event " + fullURL + ", " + delta + ": " + post.responseCode + " -> " + post.error);
                 status = new ErrorInfo{Code = (int) post.responseCode, Exception = new System.Exception(post.error)};
             } else {
