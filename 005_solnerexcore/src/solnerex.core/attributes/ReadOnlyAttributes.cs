@@ -13,6 +13,9 @@ namespace solnerex.core.attributes
     {
         protected readonly Dictionary<int, ReadOnlyAttribute> attributes = new Dictionary<int, ReadOnlyAttribute>();
 
+        /// Attributes handed out earlier and since replaced by a typed one of the same key; they keep taking values.
+        readonly Dictionary<int, ReadOnlyAttribute> replaced = new Dictionary<int, ReadOnlyAttribute>();
+
         public ReadOnlyAttributes()
         {
         }
@@ -27,7 +30,7 @@ namespace solnerex.core.attributes
             ReadOnlyAttribute found;
             if (attributes.TryGetValue(definition.Key, out found) && found is ReadOnlyAttribute<T> typed) return typed;
             typed = (ReadOnlyAttribute<T>)AttributeValues.Create(attributeType, definition.Key, typeof(T), default(T), default(T), default(T));
-            if (found != null) typed.SetFrom(found);
+            if (found != null) { typed.SetFrom(found); replaced[definition.Key] = found; }
             attributes[definition.Key] = typed;
             return typed;
         }
@@ -66,6 +69,8 @@ namespace solnerex.core.attributes
                 attributes.Add(attribute.Name, held = AttributeValues.Create(attributeType, attribute.Name, type, null, null, null));
             }
             held.SetFrom(source);
+            ReadOnlyAttribute old;
+            if (replaced.TryGetValue(attribute.Name, out old)) old.SetFrom(source);
         }
 
         /// The generic class of the attributes held here.
