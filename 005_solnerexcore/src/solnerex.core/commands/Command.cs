@@ -53,7 +53,7 @@ namespace solnerex.core.commands
         /// Ends the command where it stands, as when whatever ran it was interrupted.
         internal void abandon()
         {
-            if (started && !completed) CommandRegistry.remove(this);
+            if (started && !completed) end();
         }
 
         void end()
