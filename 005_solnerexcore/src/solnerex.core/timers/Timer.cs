@@ -34,7 +34,7 @@ namespace solnerex.core.timers
         {
             get
             {
-                if (!Running || Paused) return TimeSpan.FromSeconds(Remaining);
+                if (stoppedAt == null && (!Running || Paused)) return TimeSpan.FromSeconds(Remaining);
                 var now = stoppedAt ?? Time.unscaledTime;
                 return TimeSpan.FromSeconds(Remaining - (now - received));
             }
