@@ -48,7 +48,7 @@ namespace phoenix {
                 currentRewardsContainer = rewardContainerContext.iCanHasRewards;
                 AchievementCompleted questCompleted = currentRewardsContainer as AchievementCompleted;
                 //Only toast normal rewards Quests (Non-chestless ones).
-                if (questCompleted != null && !questCompleted.HasChestlessRewards() && questCompleted.HasNormalPresentableRewards())
+                if (questCompleted != null && questCompleted.Achievement != null && !questCompleted.HasChestlessRewards() && questCompleted.HasNormalPresentableRewards())
                 {
                     // Clear out Toasts from the Toaster                
                     GameObjectUtil.DestroyAllChildren(Finder.FindOrThrow<Toaster>().transform, null);
