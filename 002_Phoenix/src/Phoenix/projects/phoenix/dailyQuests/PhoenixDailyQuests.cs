@@ -196,7 +196,7 @@ namespace phoenix.dailyQuests{
         private void onCompleted(AchievementCompleted msg)
         {
 
-            ReadOnlyAttribute<bool?> isDaily = msg.Achievement.Attributes.GetAttribute<bool?>(PhoenixAttributes.DailyQuest);
+            ReadOnlyAttribute<bool?> isDaily = msg.Achievement?.Attributes.GetAttribute<bool?>(PhoenixAttributes.DailyQuest);
             if (isDaily != null && (isDaily.Value ?? true))
             {
                 cachedQuests.Remove(msg.Achievement.AchievementID);
