@@ -409,7 +409,7 @@ namespace phoenix.advancedCampaign
 
         private void updateData(IDictionary<CampaignID, DataComposition> campaignData)
         {
-            foreach (KeyValuePair<CampaignID, DataComposition> pair in campaignData)
+            foreach (KeyValuePair<CampaignID, DataComposition> pair in campaignData.ToList())
             {
                 writableAll[pair.Key] = pair.Value;
             }
