@@ -20,9 +20,13 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
         return category;
     }
 
-    /// Plays the sound of that name (from Resources) on a source of its own.
+    /// Plays the sound of that name (from Resources) on a source of its own, releasing the sources that have stopped.
     public static AudioSource Play(string audioID)
     {
+        foreach (var done in Instance.GetComponentsInChildren<AudioSource>())
+        {
+            if (!done.isPlaying) Destroy(done.gameObject);
+        }
         var source = new GameObject(audioID).AddComponent<AudioSource>();
         source.transform.SetParent(Instance.transform, false);
         source.clip = Resources.Load<AudioClip>(audioID);
