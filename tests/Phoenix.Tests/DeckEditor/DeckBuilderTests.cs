@@ -153,6 +153,10 @@ namespace Phoenix.Tests.DeckEditor
             Run(new DeleteCurrentDeck());
             Assert.False(decks.All.ContainsKey(Embers));
             Assert.DoesNotContain(Gateway.Data["decks"]["1001"].AsArray(), d => (string)d["deckID"] == Embers.ToString());
+
+            Gateway.On("DeleteDeck", (client, message) => client.Send("DeleteDeckFailed", new System.Text.Json.Nodes.JsonObject()));
+            Run(new DeleteCurrentDeck());
+            Assert.Single(decks.All);
         }
 
         [Fact]

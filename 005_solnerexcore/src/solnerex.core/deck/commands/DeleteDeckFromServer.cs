@@ -28,6 +28,7 @@ namespace solnerex.core.deck.commands
         {
             var session = Finder.FindOrThrow<SessionProvider>();
             session.AddListener<DeckDeleted>(handle);
+            session.AddListener<DeleteDeckFailed>(refused);
             session.AddListener<SessionProvider.Disconnected>(disconnected);
             waiting = true;
             session.Write(new DeleteDeck(deckID));
@@ -36,6 +37,7 @@ namespace solnerex.core.deck.commands
                 yield return null;
             }
             session.RemoveListener<DeckDeleted>(handle);
+            session.RemoveListener<DeleteDeckFailed>(refused);
             session.RemoveListener<SessionProvider.Disconnected>(disconnected);
         }
 
@@ -51,6 +53,11 @@ namespace solnerex.core.deck.commands
                 decks.Remove(deckID);
             }
             Success = true;
+            waiting = false;
+        }
+
+        private void refused(DeleteDeckFailed msg)
+        {
             waiting = false;
         }
 
