@@ -23,8 +23,8 @@ public class LayoutItemPositioner : MonoBehaviour
         float top = 0f;
         foreach (var item in newItems)
         {
-            var size = localSize(item.GetComponent<MonoBounds>());
             item.transform.SetParent(transform, false);
+            var size = localSize(item.GetComponent<MonoBounds>());
             item.transform.localPosition = new Vector3(0f, top - size.y * 0.5f, 0f);
             top -= size.y + spacing;
             items.Add(item);

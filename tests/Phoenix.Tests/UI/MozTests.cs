@@ -306,13 +306,14 @@ namespace Phoenix.Tests.UI
         public void AHoveredCardWithKeywordsShowsTheirHangersBesideIt()
         {
             hangersScene();
+            rightHangers.transform.localScale = new Vector3(2, 2, 1);
             pointAt(210, 310);
             Assert.True(EngineLoop.RunUntil(() => hangersContent.Active, 2f));
             Frames(2);
             Assert.True(hangersContent.gameObject.activeSelf);
             Assert.Empty(leftHangers.Items);
             Assert.Equal(new[] { L.LT("hanger.gameterms.Flying.description"), L.LT("hanger.gameterms.Deadly.description") }, descriptions(rightHangers));
-            Assert.True(rightHangers.Items[1].transform.position.y < rightHangers.Items[0].transform.position.y);
+            Assert.Equal(1f, rightHangers.Items[0].transform.localPosition.y - rightHangers.Items[1].transform.localPosition.y, 3);
             Assert.True(rightHangers.Items[0].transform.position.x > hangersCard.position.x);
 
             pointAt(900, 600);
