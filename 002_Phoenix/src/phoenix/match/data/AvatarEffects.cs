@@ -148,7 +148,6 @@ namespace phoenix.match.data
 
 		public IEnumerator ShowUI(bool skipIntro)
 		{
-			this.init();
 			if(phoenix.data.CurrentMatch.Find().GameNumber > 1)
 			{
 				// Skip avatar video
@@ -163,6 +162,7 @@ namespace phoenix.match.data
 			while (catchup.MoveNext())
 				yield return catchup.Current;
 
+			this.init();
 			MulliganControl muli = MulliganControl.Find();
 			muli.SetButtonStates();
 			// Pop up UI
