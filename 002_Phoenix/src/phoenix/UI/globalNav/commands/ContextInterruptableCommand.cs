@@ -31,7 +31,7 @@ namespace phoenix.UI.globalNav.commands
 
             ContextObjectUtil.CleanupContextObject(contextName, true);
            
-            if (nextRoutineIfUninterrupted != null)
+            if (nextRoutineIfUninterrupted != null && !innerInterruptable.Interrupted)
             {
                 while (nextRoutineIfUninterrupted.MoveNext())
                 {
