@@ -33,19 +33,19 @@ namespace phoenix.campaign
             {
                 case Colors.Fire:
                 default:
-                    label.text = FireLocKey;
+                    label.text = L.LT(FireLocKey);
                     break;
                 case Colors.Justice:
-                    label.text = LightLocKey;
+                    label.text = L.LT(LightLocKey);
                     break;
                 case Colors.Time:
-                    label.text = WildLocKey;
+                    label.text = L.LT(WildLocKey);
                     break;
                 case Colors.Primal:
-                    label.text = StormLocKey;
+                    label.text = L.LT(StormLocKey);
                     break;
                 case Colors.Shadow:
-                    label.text = ShadowLocKey;
+                    label.text = L.LT(ShadowLocKey);
                     break;
             }
         }
