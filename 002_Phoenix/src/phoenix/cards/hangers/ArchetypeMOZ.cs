@@ -150,8 +150,8 @@ namespace phoenix.cards.hangers
                         if (mozConfig.Type != MOZType.NoHangers)
                         {
                             HangersInstance.GenerateHangers(placeOnRight, false);
-                            mozPosition.ApplyToTransform(HangersInstance.transform);
                         }
+                        mozPosition.ApplyToTransform(HangersInstance.transform);
 
                         PhoenixConfiguration cardConfig = null;
                         if (mozConfig.Type == MOZType.HangersOnly)
